@@ -1,0 +1,907 @@
+namespace App.Support
+{
+    using Microsoft.FSharp.Core;
+    using System;
+
+    /// <summary>
+    /// Ordering and equality helpers for pieces, moves and player clocks, plus small function
+    /// objects that place pieces and copy moves and strings. Every comparison is lexicographic: the
+    /// first field that differs decides, and the result is always -1, 0 or 1 from the field
+    /// comparisons, except where a delegated comparer returns its own value.
+    /// </summary>
+    internal static class ComparisonHelpers
+    {
+        /// <summary>
+        /// Orders pieces by cx, then cy, then cz, then da. Two pieces compare equal only when all
+        /// four fields match, so sorting with this keeps no other field stable.
+        /// </summary>
+        internal static int ComparePiecesByCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
+        {
+            int result = 0;
+            int leftX = @this.cx;
+            int rightX = obj.cx;
+            // Explicit less and greater tests instead of subtraction, so extreme ints cannot
+            // overflow into a wrong sign.
+            if (leftX < rightX)
+            {
+                result = -1;
+            }
+            else if (leftX > rightX)
+            {
+                result = 1;
+            }
+            else
+            {
+                result = 0;
+            }
+            if (result == 0)
+            {
+                int leftY = @this.cy;
+                int rightY = obj.cy;
+                int yResult;
+                if (leftY < rightY)
+                {
+                    yResult = -1;
+                }
+                else if (leftY > rightY)
+                {
+                    yResult = 1;
+                }
+                else
+                {
+                    yResult = 0;
+                }
+                if (yResult == 0)
+                {
+                    bool leftFlag = @this.cz;
+                    bool rightFlag = obj.cz;
+                    int flagResult;
+                    // Booleans are mapped to 0 and 1, so false sorts before true.
+                    if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                    {
+                        flagResult = -1;
+                    }
+                    else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                    {
+                        flagResult = 1;
+                    }
+                    else
+                    {
+                        flagResult = 0;
+                    }
+                    if (flagResult == 0)
+                    {
+                        // da is the last tie breaker; enum values compare by their underlying
+                        // numbers, not by declaration names.
+                        global::FSharpChess.enmID leftId = @this.da;
+                        global::FSharpChess.enmID rightId = obj.da;
+                        if (leftId < rightId)
+                        {
+                            return -1;
+                        }
+                        if (leftId > rightId)
+                        {
+                            return 1;
+                        }
+                        return 0;
+                    }
+                    return flagResult;
+                }
+                return yResult;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Orders pieces by cu, then cv, then cw, and only on a full tie falls back to the
+        /// coordinate ordering above. Example: two pieces with equal cu and cv but cw false and
+        /// true give -1 without reading the coordinates.
+        /// </summary>
+        internal static int ComparePiecesByNameThenCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
+        {
+            int result = 0;
+            global::FSharpChess.enmName leftName = @this.cu;
+            global::FSharpChess.enmName rightName = obj.cu;
+            if (leftName < rightName)
+            {
+                result = -1;
+            }
+            else if (leftName > rightName)
+            {
+                result = 1;
+            }
+            else
+            {
+                result = 0;
+            }
+            if (result == 0)
+            {
+                int leftValue = @this.cv;
+                int rightValue = obj.cv;
+                int valueResult;
+                if (leftValue < rightValue)
+                {
+                    valueResult = -1;
+                }
+                else if (leftValue > rightValue)
+                {
+                    valueResult = 1;
+                }
+                else
+                {
+                    valueResult = 0;
+                }
+                if (valueResult == 0)
+                {
+                    bool leftFlag = @this.cw;
+                    bool rightFlag = obj.cw;
+                    int flagResult;
+                    if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                    {
+                        flagResult = -1;
+                    }
+                    else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                    {
+                        flagResult = 1;
+                    }
+                    else
+                    {
+                        flagResult = 0;
+                    }
+                    if (flagResult == 0)
+                    {
+                        // The trailing unit argument is ignored by the callee, so null is passed
+                        // for it.
+                        return ComparePiecesByCoordinates(@this, obj, null);
+                    }
+                    return flagResult;
+                }
+                return valueResult;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Same field order as ComparePiecesByCoordinates (cx, cy, cz, da); kept as a separate
+        /// routine for the comparer-based path below.
+        /// </summary>
+        internal static int ComparePiecesByCoordinatesAndId(global::FSharpChess.Piece @this, global::FSharpChess.Piece objTemp, Unit unitVar)
+        {
+            int result = 0;
+            int leftX = @this.cx;
+            int rightX = objTemp.cx;
+            if (leftX < rightX)
+            {
+                result = -1;
+            }
+            else if (leftX > rightX)
+            {
+                result = 1;
+            }
+            else
+            {
+                result = 0;
+            }
+            if (result == 0)
+            {
+                int leftY = @this.cy;
+                int rightY = objTemp.cy;
+                int yResult;
+                if (leftY < rightY)
+                {
+                    yResult = -1;
+                }
+                else if (leftY > rightY)
+                {
+                    yResult = 1;
+                }
+                else
+                {
+                    yResult = 0;
+                }
+                if (yResult == 0)
+                {
+                    bool leftFlag = @this.cz;
+                    bool rightFlag = objTemp.cz;
+                    int flagResult;
+                    if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                    {
+                        flagResult = -1;
+                    }
+                    else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                    {
+                        flagResult = 1;
+                    }
+                    else
+                    {
+                        flagResult = 0;
+                    }
+                    if (flagResult == 0)
+                    {
+                        global::FSharpChess.enmID leftId = @this.da;
+                        global::FSharpChess.enmID rightId = objTemp.da;
+                        if (leftId < rightId)
+                        {
+                            return -1;
+                        }
+                        if (leftId > rightId)
+                        {
+                            return 1;
+                        }
+                        return 0;
+                    }
+                    return flagResult;
+                }
+                return yResult;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// obj is tested for null but every field is read from objTemp, so callers must pass the
+        /// same piece as both, typed and untyped. A null obj sorts this piece after it and returns
+        /// 1.
+        /// </summary>
+        internal static int CompareNullablePiece(global::FSharpChess.Piece @this, object obj, global::FSharpChess.Piece objTemp, Unit unitVar)
+        {
+            if (obj != null)
+            {
+                int result = 0;
+                global::FSharpChess.enmName leftName = @this.cu;
+                global::FSharpChess.enmName rightName = objTemp.cu;
+                if (leftName < rightName)
+                {
+                    result = -1;
+                }
+                else if (leftName > rightName)
+                {
+                    result = 1;
+                }
+                else
+                {
+                    result = 0;
+                }
+                if (result == 0)
+                {
+                    int leftValue = @this.cv;
+                    int rightValue = objTemp.cv;
+                    int valueResult;
+                    if (leftValue < rightValue)
+                    {
+                        valueResult = -1;
+                    }
+                    else if (leftValue > rightValue)
+                    {
+                        valueResult = 1;
+                    }
+                    else
+                    {
+                        valueResult = 0;
+                    }
+                    if (valueResult == 0)
+                    {
+                        bool leftFlag = @this.cw;
+                        bool rightFlag = objTemp.cw;
+                        int flagResult;
+                        if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                        {
+                            flagResult = -1;
+                        }
+                        else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                        {
+                            flagResult = 1;
+                        }
+                        else
+                        {
+                            flagResult = 0;
+                        }
+                        if (flagResult == 0)
+                        {
+                            // Ties on cu, cv and cw are broken by cx, cy, cz and da.
+                            return ComparePiecesByCoordinatesAndId(@this, objTemp, null);
+                        }
+                        return flagResult;
+                    }
+                    return valueResult;
+                }
+                return result;
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// Orders moves by dm, then dn, then dp, then dq. The TimeSpan comparison goes through the
+        /// F# generic comparer rather than a direct compare.
+        /// </summary>
+        internal static int CompareMovesByTimeAndFlags(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        {
+            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.dm, obj.dm);
+            if (timeResult != 0)
+            {
+                return timeResult;
+            }
+            bool leftFlag = @this.dn;
+            bool rightFlag = obj.dn;
+            int flagResult;
+            if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+            {
+                flagResult = -1;
+            }
+            else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+            {
+                flagResult = 1;
+            }
+            else
+            {
+                flagResult = 0;
+            }
+            if (flagResult != 0)
+            {
+                return flagResult;
+            }
+            int leftValue = @this.dp;
+            int rightValue = obj.dp;
+            int valueResult;
+            if (leftValue < rightValue)
+            {
+                valueResult = -1;
+            }
+            else if (leftValue > rightValue)
+            {
+                valueResult = 1;
+            }
+            else
+            {
+                valueResult = 0;
+            }
+            if (valueResult != 0)
+            {
+                return valueResult;
+            }
+            leftValue = @this.dq;
+            rightValue = obj.dq;
+            if (leftValue < rightValue)
+            {
+                return -1;
+            }
+            if (leftValue > rightValue)
+            {
+                return 1;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Orders moves by dj, dk and dl as unsigned 64-bit values, then by the time and flag
+        /// fields. Unsigned comparison matters: a value with the top bit set sorts after every
+        /// smaller one instead of as negative.
+        /// </summary>
+        internal static int CompareMovesByBitboards(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        {
+            ulong leftBits = @this.dj;
+            ulong rightBits = obj.dj;
+            int firstResult;
+            if (leftBits < rightBits)
+            {
+                firstResult = -1;
+            }
+            else if (leftBits > rightBits)
+            {
+                firstResult = 1;
+            }
+            else
+            {
+                firstResult = 0;
+            }
+            if (firstResult == 0)
+            {
+                leftBits = @this.dk;
+                rightBits = obj.dk;
+                int secondResult;
+                if (leftBits < rightBits)
+                {
+                    secondResult = -1;
+                }
+                else if (leftBits > rightBits)
+                {
+                    secondResult = 1;
+                }
+                else
+                {
+                    secondResult = 0;
+                }
+                if (secondResult == 0)
+                {
+                    leftBits = @this.dl;
+                    rightBits = obj.dl;
+                    int thirdResult;
+                    if (leftBits < rightBits)
+                    {
+                        thirdResult = -1;
+                    }
+                    else if (leftBits > rightBits)
+                    {
+                        thirdResult = 1;
+                    }
+                    else
+                    {
+                        thirdResult = 0;
+                    }
+                    if (thirdResult == 0)
+                    {
+                        return CompareMovesByTimeAndFlags(@this, obj, null);
+                    }
+                    return thirdResult;
+                }
+                return secondResult;
+            }
+            return firstResult;
+        }
+
+        /// <summary>
+        /// Full move ordering: dg, dh, di, then the three ulong fields, then dm, dn, dp and dq.
+        /// Every field of the move takes part, so two moves compare 0 only when MovesEqual would
+        /// also hold.
+        /// </summary>
+        internal static int CompareMovesByFromTo(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        {
+            int leftFrom = @this.dg;
+            int rightFrom = obj.dg;
+            int fromResult;
+            if (leftFrom < rightFrom)
+            {
+                fromResult = -1;
+            }
+            else if (leftFrom > rightFrom)
+            {
+                fromResult = 1;
+            }
+            else
+            {
+                fromResult = 0;
+            }
+            if (fromResult == 0)
+            {
+                int leftTo = @this.dh;
+                int rightTo = obj.dh;
+                int toResult;
+                if (leftTo < rightTo)
+                {
+                    toResult = -1;
+                }
+                else if (leftTo > rightTo)
+                {
+                    toResult = 1;
+                }
+                else
+                {
+                    toResult = 0;
+                }
+                if (toResult == 0)
+                {
+                    ulong leftBits = @this.di;
+                    ulong rightBits = obj.di;
+                    int bitsResult;
+                    if (leftBits < rightBits)
+                    {
+                        bitsResult = -1;
+                    }
+                    else if (leftBits > rightBits)
+                    {
+                        bitsResult = 1;
+                    }
+                    else
+                    {
+                        bitsResult = 0;
+                    }
+                    if (bitsResult == 0)
+                    {
+                        return CompareMovesByBitboards(@this, obj, null);
+                    }
+                    return bitsResult;
+                }
+                return toResult;
+            }
+            return fromResult;
+        }
+
+        /// <summary>
+        /// Same tail ordering as CompareMovesByTimeAndFlags, but the TimeSpan step uses the
+        /// supplied comparer, so a custom comparer can change only how dm is ordered.
+        /// </summary>
+        internal static int CompareMovesWithComparer(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, Unit unitVar)
+        {
+            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.dm, objTemp.dm);
+            if (timeResult != 0)
+            {
+                return timeResult;
+            }
+            bool leftFlag = @this.dn;
+            bool rightFlag = objTemp.dn;
+            int flagResult;
+            if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+            {
+                flagResult = -1;
+            }
+            else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+            {
+                flagResult = 1;
+            }
+            else
+            {
+                flagResult = 0;
+            }
+            if (flagResult != 0)
+            {
+                return flagResult;
+            }
+            int leftValue = @this.dp;
+            int rightValue = objTemp.dp;
+            int valueResult;
+            if (leftValue < rightValue)
+            {
+                valueResult = -1;
+            }
+            else if (leftValue > rightValue)
+            {
+                valueResult = 1;
+            }
+            else
+            {
+                valueResult = 0;
+            }
+            if (valueResult != 0)
+            {
+                return valueResult;
+            }
+            leftValue = @this.dq;
+            rightValue = objTemp.dq;
+            if (leftValue < rightValue)
+            {
+                return -1;
+            }
+            if (leftValue > rightValue)
+            {
+                return 1;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// A positive n is returned unchanged and skips every field; zero or a negative n continues
+        /// with dj, dk, dl and then the comparer-based tail. A negative n is not returned, so only
+        /// a positive earlier result short-circuits.
+        /// </summary>
+        internal static int CompareMovesWithComparerOffset(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, int n, Unit unitVar)
+        {
+            if (n > 0)
+            {
+                return n;
+            }
+            ulong leftBits = @this.dj;
+            ulong rightBits = objTemp.dj;
+            int firstResult;
+            if (leftBits < rightBits)
+            {
+                firstResult = -1;
+            }
+            else if (leftBits > rightBits)
+            {
+                firstResult = 1;
+            }
+            else
+            {
+                firstResult = 0;
+            }
+            if (firstResult != 0)
+            {
+                return firstResult;
+            }
+            leftBits = @this.dk;
+            rightBits = objTemp.dk;
+            int secondResult;
+            if (leftBits < rightBits)
+            {
+                secondResult = -1;
+            }
+            else if (leftBits > rightBits)
+            {
+                secondResult = 1;
+            }
+            else
+            {
+                secondResult = 0;
+            }
+            if (secondResult != 0)
+            {
+                return secondResult;
+            }
+            leftBits = @this.dl;
+            rightBits = objTemp.dl;
+            int thirdResult;
+            if (leftBits < rightBits)
+            {
+                thirdResult = -1;
+            }
+            else if (leftBits > rightBits)
+            {
+                thirdResult = 1;
+            }
+            else
+            {
+                thirdResult = 0;
+            }
+            if (thirdResult != 0)
+            {
+                return thirdResult;
+            }
+            return CompareMovesWithComparer(comp, @this, objTemp, null);
+        }
+
+        /// <summary>
+        /// Checks dh and di first, then every remaining field except dg, so two moves differing
+        /// only in dg are equal here but not in MovesEqual.
+        /// </summary>
+        internal static bool MovesEqualWithComparer(global::FSharpChess.Move @this, global::FSharpChess.Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
+        {
+            if ((@this.dh == that.dh) && (@this.di == that.di))
+            {
+                if (@this.dj != that.dj)
+                {
+                    return false;
+                }
+                if (@this.dk != that.dk)
+                {
+                    return false;
+                }
+                if (@this.dl != that.dl)
+                {
+                    return false;
+                }
+                // TimeSpan equality goes through the supplied equality comparer; the other fields
+                // use plain value equality.
+                if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TimeSpan>(comp, @this.dm, that.dm))
+                {
+                    return false;
+                }
+                if (@this.dn != that.dn)
+                {
+                    return false;
+                }
+                if (@this.dp != that.dp)
+                {
+                    return false;
+                }
+                if (@this.dq != that.dq)
+                {
+                    return false;
+                }
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Equality over every move field, dg through dq. Cheap integer checks run before the
+        /// generic TimeSpan check.
+        /// </summary>
+        internal static bool MovesEqual(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        {
+            if ((@this.dg != obj.dg) || (@this.dh != obj.dh))
+            {
+                return false;
+            }
+            if (@this.di != obj.di)
+            {
+                return false;
+            }
+            if (@this.dj != obj.dj)
+            {
+                return false;
+            }
+            if (@this.dk != obj.dk)
+            {
+                return false;
+            }
+            if (@this.dl != obj.dl)
+            {
+                return false;
+            }
+            if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<TimeSpan>(@this.dm, obj.dm))
+            {
+                return false;
+            }
+            if (@this.dn != obj.dn)
+            {
+                return false;
+            }
+            if (@this.dp != obj.dp)
+            {
+                return false;
+            }
+            if (@this.dq != obj.dq)
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Orders clocks by dr, then ds, then dt, then du. A null obj makes this clock sort after
+        /// it and returns 1; this itself must not be null.
+        /// </summary>
+        internal static int ComparePlayerClocks(global::FSharpChess.PlayerClock @this, global::FSharpChess.PlayerClock obj, Unit unitVar)
+        {
+            if (obj != null)
+            {
+                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.dr, obj.dr);
+                if (timeResult != 0)
+                {
+                    return timeResult;
+                }
+                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.ds, obj.ds);
+                if (dateResult != 0)
+                {
+                    return dateResult;
+                }
+                bool leftFlag = @this.dt;
+                bool rightFlag = obj.dt;
+                int flagResult;
+                if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                {
+                    flagResult = -1;
+                }
+                else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                {
+                    flagResult = 1;
+                }
+                else
+                {
+                    flagResult = 0;
+                }
+                if (flagResult != 0)
+                {
+                    return flagResult;
+                }
+                leftFlag = @this.du;
+                rightFlag = obj.du;
+                if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                {
+                    return -1;
+                }
+                if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                {
+                    return 1;
+                }
+                return 0;
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// As ComparePlayerClocks but with the supplied comparer for the TimeSpan and DateTime
+        /// steps. The null test is on obj while fields are read from objTemp, so both must refer to
+        /// the same clock.
+        /// </summary>
+        internal static int ComparePlayerClocksWithComparer(System.Collections.IComparer comp, global::FSharpChess.PlayerClock @this, object obj, global::FSharpChess.PlayerClock objTemp, Unit unitVar)
+        {
+            if (obj != null)
+            {
+                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.dr, objTemp.dr);
+                if (timeResult != 0)
+                {
+                    return timeResult;
+                }
+                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, @this.ds, objTemp.ds);
+                if (dateResult != 0)
+                {
+                    return dateResult;
+                }
+                bool leftFlag = @this.dt;
+                bool rightFlag = objTemp.dt;
+                int flagResult;
+                if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                {
+                    flagResult = -1;
+                }
+                else if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                {
+                    flagResult = 1;
+                }
+                else
+                {
+                    flagResult = 0;
+                }
+                if (flagResult != 0)
+                {
+                    return flagResult;
+                }
+                leftFlag = @this.du;
+                rightFlag = objTemp.du;
+                if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
+                {
+                    return -1;
+                }
+                if ((leftFlag ? 1 : 0) > (rightFlag ? 1 : 0))
+                {
+                    return 1;
+                }
+                return 0;
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// Writes the flag only while et holds at least one entry; with an empty et the current ew
+        /// value stays as it is.
+        /// </summary>
+        internal static void UpdateAnalsFlag(global::FSharpChess.Anals anals, bool value, Unit unitVar0)
+        {
+            if (anals.et.Count > 0)
+            {
+                anals.ew.contents = value;
+            }
+        }
+
+        /// <summary>
+        /// Function object that places one piece on a board position; the tuple is name, flag,
+        /// column, row, id.
+        /// </summary>
+        [Serializable]
+        internal class PiecePlacer : FSharpFunc<Tuple<global::FSharpChess.enmName, bool, int, int, global::FSharpChess.enmID>, Unit>
+        {
+            public global::FSharpChess.Posn position;
+
+            internal PiecePlacer(global::FSharpChess.Posn position)
+            {
+                this.position = position;
+            }
+
+            public override Unit Invoke(Tuple<global::FSharpChess.enmName, bool, int, int, global::FSharpChess.enmID> tupledArg)
+            {
+                global::FSharpChess.enmName name = tupledArg.Item1;
+                bool flag = tupledArg.Item2;
+                int column = tupledArg.Item3;
+                int row = tupledArg.Item4;
+                global::FSharpChess.enmID id = tupledArg.Item5;
+                // Squares are numbered row times 8 plus column, assuming column stays in 0..7 so
+                // the OR does not collide with row bits. Example: column 4, row 1 gives square 12.
+                int square = (row << 3) | column;
+                global::FSharpChess.Piece piece = global::FSharpChess.Piece.create(name, square, flag, -1, 0, false, id);
+                // ec maps square to piece id and ed maps id to piece; both are written so the two
+                // tables stay consistent. An id or square outside the array bounds throws.
+                this.position.ec[square] = (int) id;
+                this.position.ed[(int) id] = piece;
+                return null;
+            }
+        }
+
+        [Serializable]
+        internal class MoveCopier : FSharpFunc<global::FSharpChess.Move, global::FSharpChess.Move>
+        {
+            internal MoveCopier()
+            {
+            }
+
+            public override global::FSharpChess.Move Invoke(global::FSharpChess.Move arg00)
+            {
+                return global::FSharpChess.Move.copy(arg00);
+            }
+        }
+
+        [Serializable]
+        internal class StringCopier : FSharpFunc<string, string>
+        {
+            internal StringCopier()
+            {
+            }
+
+            public override string Invoke(string arg00)
+            {
+                // string.Copy returns a new string instance rather than the same reference; a null
+                // argument throws.
+                return string.Copy(arg00);
+            }
+        }
+    }
+}

@@ -1,0 +1,388 @@
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Collections;
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using FSharpChess;
+
+namespace App.Support
+{
+  internal static class WinBoardLog
+  {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly WbMut WbState;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly Posn StartPosition;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly ListView LogListView;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly ListView WinBoardListView;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly ColumnHeader DirColumnHeader;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly ColumnHeader MessageColumnHeader;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly int DirColumnIndex;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly int MessageColumnIndex;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly Form LogForm;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly Form WinBoardForm;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<Unit> ResetRequested;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<string> MessageReceived;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<Move> MoveMade;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<Unit> GameStarted;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<Unit> GameEnded;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly FSharpEvent<Unit> ClockTicked;
+
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static int PendingCount;
+    /// <summary>
+    /// All fields are set in one pass on first use of the type. If any step throws, the type cannot
+    /// be used afterwards.
+    /// </summary>
+    static WinBoardLog()
+    {
+      WbMut wbMut = WbMut.def();
+      WinBoardLog.WbState = wbMut;
+      Posn start = Posn.start;
+      WinBoardLog.StartPosition = start;
+      ListView listView = new ListView();
+      WinBoardLog.WinBoardListView = listView;
+      Funcs.zo.Dock = DockStyle.Fill;
+      Funcs.zo.FullRowSelect = true;
+      Funcs.zo.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+      Funcs.zo.Location = new System.Drawing.Point(0, 0);
+      Funcs.zo.Name = "lvwWinBoard";
+      Funcs.zo.Size = new System.Drawing.Size(500, 250);
+      Funcs.zo.TabIndex = 143;
+      Funcs.zo.View = View.Details;
+      WinBoardLog.DirColumnHeader = new ColumnHeader();
+      WinBoardLog.MessageColumnHeader = new ColumnHeader();
+      // The stored indexes follow the order of the two Add calls, so swapping those calls swaps
+      // the indexes.
+      WinBoardLog.DirColumnIndex = Funcs.zo.Columns.Add(Funcs.zp);
+      WinBoardLog.MessageColumnIndex = Funcs.zo.Columns.Add(Funcs.zq);
+      Funcs.zp.Text = "Dir";
+      Funcs.zp.Width = 29;
+      Funcs.zq.Text = "Message";
+      Funcs.zq.Width = 400;
+      WinBoardLog.LogListView = Funcs.zo;
+      Form form = new Form();
+      WinBoardLog.WinBoardForm = form;
+      Funcs.zt.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+      Funcs.zt.ClientSize = new System.Drawing.Size(500, 250);
+      Funcs.zt.Controls.Add(Funcs.lvwWinBoard1);
+      Funcs.zt.FormBorderStyle = FormBorderStyle.Sizable;
+      Funcs.zt.Name = "frmWinBoard";
+      Funcs.zt.Text = "WinBoard Message Log";
+      // The log window opens minimized.
+      Funcs.zt.WindowState = FormWindowState.Minimized;
+      WinBoardLog.LogForm = Funcs.zt;
+      WinBoardLog.ResetRequested = new FSharpEvent<Unit>();
+      WinBoardLog.MessageReceived = new FSharpEvent<string>();
+      WinBoardLog.MoveMade = new FSharpEvent<Move>();
+      WinBoardLog.GameStarted = new FSharpEvent<Unit>();
+      WinBoardLog.GameEnded = new FSharpEvent<Unit>();
+      WinBoardLog.ClockTicked = new FSharpEvent<Unit>();
+    }
+  }
+}
+
+namespace FSharpChess
+{
+  [CompilationMapping(SourceConstructFlags.Module)]
+  public static partial class Search_full
+  {
+    /// <summary>
+    /// Returns true only when the opponent of pr can move to every square in ordl. An empty list
+    /// gives true. The first square the opponent cannot reach ends the walk with false.
+    /// </summary>
+    internal static bool AllSquaresSafe(Posn psn, Player pr, FSharpList<int> ordl)
+    {
+      while (true)
+      {
+        FSharpList<int> @object = FSharpList<int>.Empty;
+        if (ordl.Equals(@object, LanguagePrimitives.GenericEqualityComparer))
+          return true;
+        int head = ordl.Head;
+        if (!Attack.CanBeMovedToBy(head, Attack.OtherPlayer(pr), psn, true))
+          return false;
+        ordl = ordl.Tail;
+      }
+    }
+
+    internal static bool IsKingSafe(Posn psn, Player pr, int kingsq, Unit unitVar0)
+    {
+      // Uses the squares listed in Ref.movsK for kingsq, so the result is true only when the
+      // opponent reaches all of them.
+      FSharpList<int> kingMoves = Ref.movsK[kingsq];
+      bool result = AllSquaresSafe(psn, pr, kingMoves);
+      return result;
+    }
+
+    /// <summary>
+    /// True only when kg and kh both hold and the opponent reaches every square listed for the
+    /// square read below. Each test runs only if the ones before it passed.
+    /// </summary>
+    public static bool simple_stalemate(Posn psn)
+    {
+      Player player = psn.en;
+      bool dw = player.dw;
+      int index;
+      // Which entry is read depends on the side to move: 4 when dw is set, 20 otherwise.
+      if (dw)
+        index = 4;
+      else
+        index = 20;
+      int index2 = index;
+      int num = psn.ed[index2].cv;
+      bool flag;
+      if (kg(psn, dw, null))
+        flag = kh(num, null);
+      else
+        flag = false;
+      bool result;
+      if (flag)
+        result = IsKingSafe(psn, player, num, null);
+      else
+        result = false;
+      return result;
+    }
+
+    /// <summary>
+    /// Non-pawns always give false. With col set, the destination's Ref.ri value must be 6 or 7.
+    /// Without it, the value must be 0 or 1.
+    /// </summary>
+    internal static bool IsPawnAdvanceDangerous(Move mv, Piece pc, bool col, Unit unitVar0)
+    {
+      bool result;
+      if (pc.cu == enmName.Pawn)
+      {
+        bool flag;
+        if (col)
+          flag = Ref.ri[mv.dd] > 5;
+        else
+          flag = false;
+        bool flag2;
+        if (flag)
+          result = true;
+        else
+        {
+          if (!col)
+            flag2 = Ref.ri[mv.dd] < 2;
+          else
+            flag2 = false;
+          result = flag2;
+        }
+      }
+      else
+        result = false;
+      return result;
+    }
+
+    internal static bool CapturesQueen(Move mv, Posn psn, Unit unitVar0)
+    {
+      bool cu;
+      // A de of -1 is never used as an index into psn.ed, and such moves count as not taking a
+      // queen.
+      if (mv.de != -1)
+        cu = psn.ed[mv.de].cu == enmName.Queen;
+      else
+        cu = false;
+      return cu;
+    }
+
+    /// <summary>
+    /// The rank test is the mirror of IsPawnAdvanceDangerous. With col set, Ref.ri values 0 or 1
+    /// count. Without it, 6 or 7 count. col is the moving piece's cw, not the captured pawn's.
+    /// </summary>
+    internal static bool IsPawnCaptureDangerous(Move mv, Posn psn, bool col, Unit unitVar0)
+    {
+      bool capturesPawn;
+      if (mv.de != -1)
+        capturesPawn = psn.ed[mv.de].cu == enmName.Pawn;
+      else
+        capturesPawn = false;
+      bool result;
+      if (capturesPawn)
+      {
+        bool flag;
+        if (col)
+          flag = Ref.ri[mv.dd] < 2;
+        else
+          flag = false;
+        bool flag2;
+        if (flag)
+          result = true;
+        else
+        {
+          if (!col)
+            flag2 = Ref.ri[mv.dd] > 5;
+          else
+            flag2 = false;
+          result = flag2;
+        }
+      }
+      else
+        result = false;
+      return result;
+    }
+
+    [CompilationArgumentCounts(new int[] { 1, 1 })]
+    public static bool capture_is_dangerous(Move mv, Posn psn)
+    {
+      int db = mv.db;
+      Piece piece = psn.ed[db];
+      bool cw = piece.cw;
+      bool flag;
+      // The tests run as pawn advance, then queen capture, then pawn capture, and they stop at the
+      // first true one.
+      if (IsPawnAdvanceDangerous(mv, piece, cw, null))
+        flag = true;
+      else
+        flag = CapturesQueen(mv, psn, null);
+      bool result;
+      if (flag)
+        result = true;
+      else
+        result = IsPawnCaptureDangerous(mv, psn, cw, null);
+      return result;
+    }
+
+    /// <summary>
+    /// This is the same pawn test as IsPawnAdvanceDangerous, and captures play no part here.
+    /// </summary>
+    [CompilationArgumentCounts(new int[] { 1, 1 })]
+    public static bool move_is_dangerous(Move mv, Posn psn)
+    {
+      int db = mv.db;
+      Piece piece = psn.ed[db];
+      bool cw = piece.cw;
+      bool result;
+      if (piece.cu == enmName.Pawn)
+      {
+        bool flag;
+        if (cw)
+          flag = Ref.ri[mv.dd] > 5;
+        else
+          flag = false;
+        bool flag2;
+        if (flag)
+          result = true;
+        else
+        {
+          if (!cw)
+            flag2 = Ref.ri[mv.dd] < 2;
+          else
+            flag2 = false;
+          result = flag2;
+        }
+      }
+      else
+        result = false;
+      return result;
+    }
+
+    /// <summary>
+    /// Returns depth - 1, or depth when the move earns a one-ply extension, so the result never
+    /// exceeds depth. For example, depth 5 gives 4, or 5 if extended. Depth 0 gives -1 unless
+    /// extended.
+    /// </summary>
+    [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
+    public static int full_new_depth(int depth, Move mv, Posn psn, bool single_reply, bool in_pv)
+    {
+      int num = depth - 1;
+      bool flag;
+      if (single_reply)
+        flag = true;
+      else
+      {
+        bool flag2;
+        // Only captures with in_pv set and a SEE score above zero extend here. SEE runs only after
+        // the cheaper checks pass.
+        if (in_pv)
+          flag2 = mv.de != -1;
+        else
+          flag2 = false;
+        if (flag2)
+          flag = SEE.see_move(mv, psn) > 0;
+        else
+          flag = false;
+      }
+      bool flag3;
+      if (flag)
+        flag3 = true;
+      else
+      {
+        bool flag2;
+        if (in_pv)
+          flag2 = psn.ed[mv.db].cu == enmName.Pawn;
+        else
+          flag2 = false;
+        bool flag4;
+        if (flag2)
+        {
+          bool flag5;
+          // The pawn's destination must have a Ref.ri value of 7 when dw is set, or 2 otherwise.
+          // The side comes from psn.en rather than from the piece's cw.
+          if (psn.en.dw)
+            flag5 = Ref.ri[mv.dd] == 7;
+          else
+            flag5 = false;
+          if (flag5)
+            flag4 = true;
+          else
+          {
+            if (!psn.en.dw)
+              flag4 = Ref.ri[mv.dd] == 2;
+            else
+              flag4 = false;
+          }
+        }
+        else
+          flag4 = false;
+        // For this pawn case a SEE score of zero is enough, unlike the capture case above.
+        if (flag4)
+          flag3 = SEE.see_move(mv, psn) >= 0;
+        else
+          flag3 = false;
+      }
+      bool extend;
+      // The check test runs last, and only when no earlier reason applies.
+      if (flag3)
+        extend = true;
+      else
+        extend = Move_check.move_is_check(mv, psn);
+      int result;
+      if (extend)
+        result = num + 1;
+      else
+        result = num;
+      return result;
+    }
+  }
+}

@@ -1,0 +1,507 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+
+namespace FSharpChess {
+  public static partial class Funcs2 {
+    /// <summary>
+    /// Reads and writes the shared EngineState field, so every caller sees one process-wide switch.
+    /// </summary>
+    public static bool IsInAnalyseMode
+    {
+      get
+      {
+        return global::App.Support.EngineState.AnalyseMode;
+      }
+      set
+      {
+        global::App.Support.EngineState.AnalyseMode = value;
+      }
+    }
+
+    public static bool IsPondering
+    {
+      get
+      {
+        return global::App.Support.EngineState.Pondering;
+      }
+      set
+      {
+        global::App.Support.EngineState.Pondering = value;
+      }
+    }
+
+    /// <summary>
+    /// Here ed is indexed by piece id. A nonzero cy marks the piece as moved. A piece whose square
+    /// cv reads -1 also counts as moved.
+    /// </summary>
+    public static bool HasMoved(int pcid, Posn psn) {
+      if (psn.ed[pcid].cy != 0) {
+        return true;
+      }
+
+      int fst = psn.ed[pcid].cv;
+
+      return fst == -1;
+    }
+
+    /// <summary>
+    /// Always the single MoveComparer instance created in the EngineState static constructor.
+    /// </summary>
+    public static IComparer<Move> CompareMove {
+      get {
+        return global::App.Support.EngineState.MoveOrder;
+      }
+    }
+
+    [global::System.Serializable]
+    internal sealed class MoveComparer : IComparer<Move> {
+      int global::System.Collections.Generic.IComparer<global::FSharpChess.Move>.Compare(Move x, Move y) {
+        return Funcs2.nv(x, y);
+      }
+    }
+  }
+}
+
+namespace App.Support {
+  using System.Collections.Generic;
+
+  internal static class EngineState {
+    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    internal static bool AnalyseMode;
+    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    internal static bool Pondering;
+    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    internal readonly static IComparer<global::FSharpChess.Move> MoveOrder;
+    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    internal static int NodeCounter;
+    /// <summary>
+    /// Both switches start off. MoveOrder is readonly and is set only here.
+    /// </summary>
+    static EngineState() {
+      global::App.Support.EngineState.AnalyseMode = false;
+      global::App.Support.EngineState.Pondering = false;
+      global::App.Support.EngineState.MoveOrder = new global::FSharpChess.Funcs2.MoveComparer();
+    }
+  }
+}
+
+namespace FSharpChess {
+  public static partial class Move_check {
+    /// <summary>
+    /// Squares on ec hold -1 when empty. Kingside checks the two squares right of pcsqord;
+    /// queenside checks three squares to the left, because the queenside needs one more empty
+    /// square.
+    /// </summary>
+    internal static bool IsCastlePathBlocked(Posn psn, bool ks, int pcsqord, Unit unitVar0) {
+      if (ks) {
+        if (psn.ec[pcsqord + 1] != -1) {
+          return true;
+        }
+        else {
+          return psn.ec[pcsqord + 2] != -1;
+        }
+      }
+      if (psn.ec[pcsqord - 1] != -1 || psn.ec[pcsqord - 2] != -1)
+        return true;
+      return psn.ec[pcsqord - 3] != -1;
+    }
+
+    /// <summary>
+    /// The side is taken from the piece's colour, not from the side to move. Castling is refused if
+    /// oa fails, the path is occupied, oc holds for the opponent, or the king is in check now.
+    /// </summary>
+    public static bool CanCastle(int kingsq, bool ks, Posn psn) {
+      Piece pc = psn.ed[kingsq];
+      bool kisw = pc.cw;
+      int kingsq2 = pc.cv;
+      Player pl = kisw ? Attack.PlayerWhite : Attack.PlayerBlack;
+      Player opl = Attack.OtherPlayer(pl);
+
+      if (oa(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || oc(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
+        return false;
+      return true;
+    }
+
+    /// <summary>
+    /// An empty list returns false. Otherwise it is a linear scan that stops at the first match.
+    /// </summary>
+    internal static bool ListContainsSquare(int kingsq, FSharpList<int> ml) {
+      while (true) {
+        if (ml.TailOrNull == null) {
+          return false;
+        }
+
+        if (ml.Head == kingsq) {
+          return true;
+        }
+
+        int num = kingsq;
+        kingsq = num;
+        ml = ml.Tail;
+      }
+    }
+
+    /// <summary>
+    /// Each list in rl is one ray. A ray is walked until its first occupied square, which blocks it
+    /// and moves on to the next ray. Reaching kingsq first means the line to the king is open.
+    /// False once every ray is used up.
+    /// </summary>
+    internal static bool IsAttackedAlongLines(Posn psn, int kingsq, FSharpList<int> r, FSharpList<FSharpList<int>> rl) {
+      while (true) {
+        if (r.TailOrNull == null) {
+
+          if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
+            return false;
+          Posn psn2 = psn;
+          int kingsq2 = kingsq;
+          FSharpList<int> r2 = rl.Head;
+          rl = rl.Tail;
+          r = r2;
+          kingsq = kingsq2;
+          psn = psn2;
+        } else {
+          int head = r.Head;
+          if (head == kingsq) {
+            break;
+          }
+
+          if (psn.ec[head] == -1) {
+            Posn psn3 = psn;
+            int kingsq3 = kingsq;
+            FSharpList<int> r3 = r.Tail;
+            r = r3;
+            kingsq = kingsq3;
+            psn = psn3;
+          } else {
+            if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
+              return false;
+            Posn psn4 = psn;
+            int kingsq4 = kingsq;
+            FSharpList<int> r4 = rl.Head;
+            rl = rl.Tail;
+            r = r4;
+            kingsq = kingsq4;
+            psn = psn4;
+          }
+        }
+      }
+
+      return true;
+    }
+
+    /// <summary>
+    /// Direct check by a rook-style slider from the destination dd. inc is ±1 when on the same rank
+    /// and ±8 when on the same file, pointing from the king toward dd. Any other placement gives
+    /// false.
+    /// </summary>
+    internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+      int num = (int)mv.dd - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[(int)mv.dd]) {
+        Posn psn2 = psn;
+        int kingsq2 = kingsq;
+        int dd = (int)mv.dd;
+        int inc;
+        if (num > 0) {
+          inc = 1;
+        }
+        else {
+          inc = -1;
+        }
+        return Attack.line_is_empty(psn2, kingsq2, dd, inc);
+      }
+
+      if (Ref.fi[kingsq] == Ref.fi[(int)mv.dd]) {
+        Posn psn3 = psn;
+        int k = kingsq;
+        int dd = (int)mv.dd;
+        int inc;
+        if (num > 0) {
+          inc = 8;
+        }
+        else {
+          inc = -8;
+        }
+        return Attack.line_is_empty(psn3, k, dd, inc);
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// Tests whether the moved piece gives check from its destination. A white king is found in the
+    /// black pawn attack table of dd, and the reverse for black. A king never gives check.
+    /// </summary>
+    internal static bool IsAttackedByPiece(Move mv, Posn psn, Piece pc, bool kingisW, int kingsq, Unit unitVar0) {
+      switch (pc.cu) {
+        case enmName.Pawn:
+          int kingsq2 = kingsq;
+          FSharpList<int> ml;
+          if (kingisW) {
+            ml = Ref.attsPB[(int)mv.dd];
+          }
+          else {
+            ml = Ref.attsPW[(int)mv.dd];
+          }
+          return Move_check.ListContainsSquare(kingsq2, ml);
+        case enmName.Bishop:
+          return Move_check.of(mv, psn, kingsq, null);
+        case enmName.Knight:
+          return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.dd]);
+        case enmName.Rook:
+          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+        case enmName.Queen:
+          Move mv2 = mv;
+          Posn psn2 = psn;
+          int num = kingsq;
+          if (Move_check.of(mv2, psn2, num, null))
+            return true;
+          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+        case enmName.King:
+          return false;
+        default:
+          throw new InvalidName();
+      }
+    }
+
+    /// <summary>
+    /// Scans onward from sq by inc until an occupied square. Returns false if an empty square on
+    /// file 0 or 7 is reached first. A hit counts only for a rook or queen of the other colour than
+    /// the king.
+    /// </summary>
+    internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
+      while (psn.ec[sq] == -1) {
+        if (Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
+          return false;
+        }
+        Posn psn2 = psn;
+        bool kingisW2 = kingisW;
+        int num = inc;
+        sq = sq + inc;
+        inc = num;
+        kingisW = kingisW2;
+        psn = psn2;
+      }
+
+      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Rook) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+        return true;
+      return false;
+    }
+
+    /// <summary>
+    /// The same as the scan above, but the edge is tested on the rank, so it is used with the ±8
+    /// step.
+    /// </summary>
+    internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
+      while (psn.ec[sq] == -1) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7) {
+          return false;
+        }
+        Posn psn2 = psn;
+        bool kingisW2 = kingisW;
+        int num = inc;
+        sq = sq + inc;
+        inc = num;
+        kingisW = kingisW2;
+        psn = psn2;
+      }
+
+      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Rook) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+        return true;
+      return false;
+    }
+
+    /// <summary>
+    /// The edge test reads the file of mv.dc, not of sq, so only the rank of sq ends the walk.
+    /// </summary>
+    internal static bool BishopOrQueenAttacksDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
+      while (psn.ec[sq] == -1) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+          return false;
+        }
+        Move mv2 = mv;
+        Posn psn2 = psn;
+        bool kingisW2 = kingisW;
+        int num = inc;
+        sq = sq + inc;
+        inc = num;
+        kingisW = kingisW2;
+        psn = psn2;
+        mv = mv2;
+      }
+
+      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Bishop) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+        return true;
+      return false;
+    }
+
+    internal static bool BishopOrQueenAttacksOtherDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
+      while (psn.ec[sq] == -1) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+          return false;
+        }
+        Move mv2 = mv;
+        Posn psn2 = psn;
+        bool kingisW2 = kingisW;
+        int num = inc;
+        sq = sq + inc;
+        inc = num;
+        kingisW = kingisW2;
+        psn = psn2;
+        mv = mv2;
+      }
+
+      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Bishop) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+        return true;
+      return false;
+    }
+
+    /// <summary>
+    /// A difference divisible by 7 picks the ±7 diagonal, and divisible by 9 picks ±9. A
+    /// from-square on the board edge cannot have a line piece behind it, so the result is false.
+    /// </summary>
+    internal static bool IsAttackedOnDiagonal(Move mv, Posn psn, bool kingisW, int kingsq, int diff, Unit unitVar) {
+      if ((kingsq - (int)mv.dc) % 7 == 0) {
+        int inc;
+        if (diff > 0) {
+          inc = 7;
+        }
+        else {
+          inc = -7;
+        }
+        int diff2 = inc;
+        if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+          return false;
+        }
+        // The squares between the king and the vacated square must be empty before looking past it
+        // for a slider.
+        if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, diff2)) {
+          Move mv2 = mv;
+          Posn psn2 = psn;
+          bool kingisW2 = kingisW;
+          int diff3 = diff2;
+          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.dc + diff2);
+        }
+        return false;
+      }
+      else {
+        if ((kingsq - (int)mv.dc) % 9 == 0) {
+          int inc2;
+          if (diff > 0) {
+            inc2 = 9;
+          }
+          else {
+            inc2 = -9;
+          }
+          int diff4 = inc2;
+          if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+            return false;
+          }
+          if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, diff4)) {
+            Move mv3 = mv;
+            Posn psn3 = psn;
+            bool kingisW3 = kingisW;
+            int diff5 = diff4;
+            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.dc + diff4);
+          }
+          return false;
+        }
+        return false;
+      }
+    }
+
+    /// <summary>
+    /// Discovered check. It looks past the vacated square dc, away from the king, for a slider of
+    /// the moving side. Example: king on 4, dc on 6, so inc is +1 and the scan starts at square 7.
+    /// </summary>
+    internal static bool IsKingAttackedAlongLine(Move mv, Posn psn, bool kingisW, int kingsq, Unit unitVar0) {
+      int num = (int)mv.dc - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[(int)mv.dc]) {
+        int inc;
+        if (num > 0) {
+          inc = 1;
+        }
+        else {
+          inc = -1;
+        }
+        int inc2 = inc;
+        // A from-square on file 0 or 7 leaves nothing beyond it along the rank.
+        if (Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+          return false;
+        }
+        if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, inc2)) {
+          Posn psn2 = psn;
+          bool kingisW2 = kingisW;
+          int dc = (int)mv.dc;
+          int inc3 = inc2;
+          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.dc + inc2);
+        }
+        return false;
+      }
+      else
+      {
+        if (Ref.fi[kingsq] == Ref.fi[(int)mv.dc])
+        {
+          int inc4;
+          if (num > 0) {
+            inc4 = 8;
+          }
+          else {
+            inc4 = -8;
+          }
+          int inc5 = inc4;
+          if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7) {
+            return false;
+          }
+          if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, inc5)) {
+            Posn psn3 = psn;
+            bool kingisW3 = kingisW;
+            int dc2 = (int)mv.dc;
+            int inc6 = inc5;
+            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.dc + inc5);
+          }
+          return false;
+        }
+        return Move_check.IsAttackedOnDiagonal(mv, psn, kingisW, kingsq, num, null);
+      }
+    }
+
+    /// <summary>
+    /// Moves that are not Standard are played on psn, tested, and undone. Undo must run before
+    /// returning or psn stays changed. The DoMoveOK result is overwritten and not used.
+    /// </summary>
+    public static bool move_is_check(Move mv, Posn psn) {
+      oMoveName onMoveName = mv.df;
+      oMoveName a = oMoveName.Standard;
+      if (!onMoveName.Equals(a, LanguagePrimitives.GenericEqualityComparer)) {
+        bool defaultArg = Move_do.DoMoveOK(mv, psn);
+        defaultArg = Attack.is_in_check(psn.en, psn, false);
+        Move_do.Undo(mv, psn);
+        return defaultArg;
+      }
+      // For a standard move psn is still before the move. The king checked is that of the side not
+      // to move, with piece id 4 for white and 20 for black.
+      Piece pc = psn.ed[(int)mv.db];
+      bool kingisW = !psn.en.dw;
+      int kid;
+      if (kingisW) {
+        kid = 4;
+      }
+      else {
+        kid = 20;
+      }
+      Piece pc2 = psn.ed[kid];
+      int kingsq = pc2.cv;
+      int kingsq2 = kingsq;
+      Posn psn2 = psn;
+      int kingsq3 = kingsq;
+      // Direct check is tried first. The discovered line test runs only when the moved piece
+      // itself gives no check.
+      if (Move_check.IsAttackedByPiece(mv, psn, pc, kingisW, kingsq, null)) {
+        return true;
+      }
+      return Move_check.IsKingAttackedAlongLine(mv, psn, kingisW, kingsq, null);
+    }
+  }
+}

@@ -1,0 +1,453 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+
+namespace FSharpChess
+{
+    [CompilationMapping(SourceConstructFlags.Module)]
+    public static partial class Move_do
+    {
+        [Serializable, CompilationMapping(SourceConstructFlags.Exception)]
+        public class InconException : Exception, IStructuralEquatable
+        {
+            internal readonly string detail;
+            
+            public InconException(string data0)
+            {
+                this.detail = data0;
+            }
+            
+            public InconException()
+            {
+            }
+            
+            protected InconException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+            {
+            }
+            
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
+            public string Data0
+            {
+                get
+                {
+                    return this.detail;
+                }
+            }
+            
+            public int GetHashCode(IEqualityComparer comp)
+            {
+                if (this != null)
+                {
+                    int num = 0;
+                    return (-1640531527 + (((this.Data0 == null) ? 0 : this.Data0.GetHashCode()) + ((num << 6) + (num >> 2))));
+                }
+                return 0;
+            }
+            
+            public override int GetHashCode()
+            {
+                return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+            }
+            
+            public bool Equals(object obj, IEqualityComparer comp)
+            {
+                if (this != null)
+                {
+                    Exception exception = obj as Exception;
+                    return ((exception == null) ? false : (LanguagePrimitives.IntrinsicFunctions.TypeTestGeneric<InconException>(exception) && string.Equals(this.Data0, ((InconException) exception).Data0)));
+                }
+                return !(obj != null);
+            }
+            
+            public bool Equals(Exception obj)
+            {
+                if (this != null)
+                {
+                    return ((obj != null) && (LanguagePrimitives.IntrinsicFunctions.TypeTestGeneric<InconException>(obj) && string.Equals(this.Data0, ((InconException) obj).Data0)));
+                }
+                return !(obj != null);
+            }
+            
+            public override bool Equals(object obj)
+            {
+                Exception exception2 = obj as Exception;
+                return ((exception2 != null) && this.Equals(exception2));
+            }
+        }
+        
+        /// <summary>
+        /// Walks back through the move list two entries at a time, so only moves by the same side
+        /// are visited, starting from index i. It stops with false at the first pawn move or
+        /// capture, since no earlier position can recur across one. A move whose stored hash pair
+        /// matches the current position is counted, and true is returned once the count passes nm.
+        /// With rc starting at 0 and nm at 2, three matches are needed.
+        /// </summary>
+        internal static bool ScanMoveChain(Posn psn, int nm, int i, int rc)
+        {
+            while (i >= 0)
+            {
+                Move move = psn.el[i];
+                if ((psn.ed[move.db].cu == enmName.Pawn) || (move.de != -1))
+                {
+                    return false;
+                }
+                if ((move.di == psn.ee) && (move.dj == psn.ef))
+                {
+                    if (rc >= nm)
+                    {
+                        return true;
+                    }
+                    rc++;
+                }
+                i -= 2;
+            }
+            return false;
+        }
+        
+        public static ulong GetHashCodeA(int pieceid, int ordinal, Piece pc)
+        {
+            // The table index packs the piece id above the six bits of the square, so id 3 on
+            // square 10 gives 3*64+10 = 202. The table therefore needs 64 entries per piece id.
+            int num = (pieceid << 6) + ordinal;
+            // A piece whose cz flag is set gets a fixed offset by its current kind, so a promoted
+            // piece on a square hashes differently from the piece that started with that id.
+            if (pc.cz)
+            {
+                enmName empty = pc.cu;
+                return (Ref.HashCodesA[num] + ((empty == enmName.Queen) ? 830859827498573475UL : ((empty == enmName.Rook) ? 37500384876452947UL : ((empty == enmName.Bishop) ? 448573857309865743UL : ((empty == enmName.Knight) ? 294375032850265937UL : 0UL)))));
+            }
+            return Ref.HashCodesA[num];
+        }
+        
+        public static ulong GetHashCodeB(int pieceid, int ordinal, Piece pc)
+        {
+            // Same indexing and offset rule as GetHashCodeA, drawn from a second table and second
+            // set of constants so the two hashes vary independently.
+            int num = (pieceid << 6) + ordinal;
+            if (pc.cz)
+            {
+                enmName empty = pc.cu;
+                return (Ref.HashCodesB[num] + ((empty == enmName.Queen) ? 790423450762398573UL : ((empty == enmName.Rook) ? 394756026094872034UL : ((empty == enmName.Bishop) ? 629385632983478593UL : ((empty == enmName.Knight) ? 283469276067858673UL : 0UL)))));
+            }
+            return Ref.HashCodesB[num];
+        }
+        
+        /// <summary>
+        /// The captured piece keeps its record with square -1, and its side's count drops by one.
+        /// The square is cleared only when the piece was still on one, so a second call cannot
+        /// overwrite index -1.
+        /// </summary>
+        public static void Capture(int pcid, Posn psn)
+        {
+            Piece piece = psn.ed[pcid];
+            if (piece.cw)
+            {
+                psn.Wct = psn.ek - 1;
+            }
+            else
+            {
+                psn.Bct = psn.ej - 1;
+            }
+            if (piece.cv != -1)
+            {
+                psn.ec[piece.cv] = -1;
+            }
+            psn.ed[pcid] = new Piece(piece.cu, -1, piece.cw, piece.cx, piece.cy, piece.cz, piece.da);
+        }
+        
+        /// <summary>
+        /// Puts the piece back on sqid and raises its side's count. The square is written with no
+        /// check, so sqid must be empty or already free to take the piece.
+        /// </summary>
+        public static void Uncapture(int pcid, int sqid, Posn psn)
+        {
+            Piece piece = psn.ed[pcid];
+            if (piece.cw)
+            {
+                psn.Wct = psn.ek + 1;
+            }
+            else
+            {
+                psn.Bct = psn.ej + 1;
+            }
+            psn.ed[pcid] = new Piece(piece.cu, sqid, piece.cw, piece.cx, piece.cy, piece.cz, piece.da);
+            psn.ec[sqid] = pcid;
+        }
+        
+        /// <summary>
+        /// Checks both directions of the piece and square mapping across all 32 pieces and 64
+        /// squares. Throws InconException naming the first piece or square whose entry does not
+        /// point back.
+        /// </summary>
+        public static void CheckCon(Posn psn)
+        {
+            for (int i = 0; i < 0x20; i++)
+            {
+                int num2 = psn.ed[i].cv;
+                if ((num2 != -1) && (psn.ec[num2] != i))
+                {
+                    throw new InconException("Piece not on square " + i.ToString());
+                }
+            }
+            for (int j = 0; j < 0x40; j++)
+            {
+                int num4 = psn.ec[j];
+                if ((num4 != -1) && (psn.ed[num4].cv != j))
+                {
+                    throw new InconException("Square does not have right piece " + j.ToString());
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Updates the hash pair by XOR: the moving piece comes off its from square, any captured
+        /// piece comes off its square, the rook leaves and enters for castling, and the moving
+        /// piece goes onto the target in its new form. Because XOR is its own inverse, the order of
+        /// these steps does not change the result.
+        /// </summary>
+        internal static bool RecordMove(Posn psn, Move mv, Piece pc, Piece pccap, int pieceRookidOrd, int pieceRookid, int newpieceRookidOrd, Piece pieceRook, Piece newpieceRook, Piece newpc, Unit unitVar)
+        {
+            psn.Hca = psn.ee ^ GetHashCodeA(mv.db, mv.dc, pc);
+            psn.Hcb = psn.ef ^ GetHashCodeB(mv.db, mv.dc, pc);
+            if (mv.de != -1)
+            {
+                psn.Hca = psn.ee ^ GetHashCodeA(mv.de, pccap.cv, pccap);
+                psn.Hcb = psn.ef ^ GetHashCodeB(mv.de, pccap.cv, pccap);
+            }
+            // Turn, side to move and score are changed here, between the hash steps. The
+            // repetition test below runs on the finished hash, which is also what gets stored with
+            // the move.
+            psn.Trn = psn.eg + 1;
+            psn.PlayerToPlay = Attack.OtherPlayer(psn.en);
+            psn.Scr = -1;
+            if (mv.df.Equals(oMoveName.CastleKingSide) || mv.df.Equals(oMoveName.CastleQueenSide))
+            {
+                psn.Hca = psn.ee ^ GetHashCodeA(pieceRookid, pieceRookidOrd, pieceRook);
+                psn.Hcb = psn.ef ^ GetHashCodeB(pieceRookid, pieceRookidOrd, pieceRook);
+                psn.Hca = psn.ee ^ GetHashCodeA(pieceRookid, newpieceRookidOrd, newpieceRook);
+                psn.Hcb = psn.ef ^ GetHashCodeB(pieceRookid, newpieceRookidOrd, newpieceRook);
+                if (pc.cw)
+                {
+                    psn.Wcas = true;
+                }
+                else
+                {
+                    psn.Bcas = true;
+                }
+            }
+            psn.Hca = psn.ee ^ GetHashCodeA(mv.db, mv.dd, newpc);
+            psn.Hcb = psn.ef ^ GetHashCodeB(mv.db, mv.dd, newpc);
+            mv.pcLastMoveTurnNo = pc.cx;
+            // A position seen for the third time gets a further XOR with fixed values, so its hash
+            // differs from earlier copies of the same position. The stored move hash includes this
+            // mark.
+            if (CanClaimMoveRepetitionDraw(3, psn))
+            {
+                psn.Hca = psn.ee ^ 31UL;
+                psn.Hcb = psn.ef ^ 29UL;
+                mv.IsThreeMoveRepetition = true;
+            }
+            mv.HashCodeA = psn.ee;
+            mv.HashCodeB = psn.ef;
+            psn.el.Add(mv);
+            return true;
+        }
+        
+        /// <summary>
+        /// Plays mv if it does not leave the mover's king attacked, and returns true once the move
+        /// is recorded. When it does leave the king attacked, the board is put back as it was and
+        /// false is returned, with hashes and turn untouched.
+        /// </summary>
+        public static bool DoMoveOK(Move mv, Posn psn)
+        {
+            Piece piece = psn.ed[mv.db];
+            int num4;
+            Piece piece2 = (mv.de == -1) ? Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null) : psn.ed[mv.de];
+            // Castling moves the rook from its corner: 7 or 0 for white, 63 or 56 for black, king
+            // side first.
+            if (mv.df.Equals(oMoveName.CastleKingSide) && piece.cw)
+            {
+                num4 = 7;
+            }
+            else if (mv.df.Equals(oMoveName.CastleKingSide))
+            {
+                num4 = 0x3f;
+            }
+            else if (mv.df.Equals(oMoveName.CastleQueenSide) && piece.cw)
+            {
+                num4 = 0;
+            }
+            else if (mv.df.Equals(oMoveName.CastleQueenSide))
+            {
+                num4 = 0x38;
+            }
+            else
+            {
+                num4 = -1;
+            }
+            int num = num4;
+            int rph = (num != -1) ? psn.ec[num] : -1;
+            int num5;
+            if (mv.df.Equals(oMoveName.CastleKingSide))
+            {
+                // The rook's new square is on the king's target rank, file 5 for king side and
+                // file 3 for queen side. For a king ending on square 6, rank 0 gives 0<<3|5 = 5.
+                num5 = (Ref.ri[mv.dd] << 3) | 5;
+            }
+            else if (mv.df.Equals(oMoveName.CastleQueenSide))
+            {
+                num5 = (Ref.ri[mv.dd] << 3) | 3;
+            }
+            else
+            {
+                num5 = -1;
+            }
+            int rphnew = num5;
+            Piece piece3 = (rph != -1) ? psn.ed[rph] : Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null);
+            Piece newrphc = (rph != -1) ? new Piece(piece3.cu, rphnew, piece3.cw, piece3.cx, piece3.cy, piece3.cz, piece3.da) : Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null);
+            // The moved piece gets one more move count and the current turn as its last-move turn.
+            // Promotion swaps in the chosen kind and sets cz, so the hash functions give it the
+            // promoted offset.
+            Piece newpc = (mv.df.Equals(oMoveName.PawnPromotionQueen) ? new Piece(enmName.Queen, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionRook) ? new Piece(enmName.Rook, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionKnight) ? new Piece(enmName.Knight, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionBishop) ? new Piece(enmName.Bishop, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : new Piece(piece.cu, mv.dd, piece.cw, psn.eg, piece.cy + 1, piece.cz, piece.da)))));
+            if (mv.de != -1)
+            {
+                // The capture runs before the target square is written. For en passant the victim
+                // sits on another square, and Capture clears that one.
+                Capture(mv.de, psn);
+            }
+            psn.ec[mv.dc] = -1;
+            psn.ec[mv.dd] = mv.db;
+            psn.ed[mv.db] = newpc;
+            if (num != -1)
+            {
+                psn.ec[num] = -1;
+                psn.ec[rphnew] = rph;
+                psn.ed[rph] = newrphc;
+            }
+            // True is passed, so king adjacency also counts as check.
+            if (Attack.is_in_check(piece.cw ? Attack.PlayerWhite : Attack.PlayerBlack, psn, true))
+            {
+                psn.ec[mv.dc] = mv.db;
+                psn.ec[mv.dd] = -1;
+                if (mv.de != -1)
+                {
+                    // Uses the victim's square saved before the move, so en passant victims go
+                    // back to their own square.
+                    Uncapture(mv.de, piece2.cv, psn);
+                }
+                psn.ed[mv.db] = piece;
+                if (num != -1)
+                {
+                    psn.ec[num] = rph;
+                    psn.ec[rphnew] = -1;
+                    psn.ed[rph] = piece3;
+                }
+                return false;
+            }
+            return RecordMove(psn, mv, piece, piece2, num, rph, rphnew, piece3, newrphc, newpc, null);
+        }
+        
+        /// <summary>
+        /// Reverses a move made by DoMoveOK, taking the hash pair, last-move turn and score from
+        /// values stored in the move. It must be called on the last move in the list, since that
+        /// entry is removed at the end.
+        /// </summary>
+        public static void Undo(Move move, Posn psn)
+        {
+            psn.Hca = move.dk;
+            psn.Hcb = move.dl;
+            // This is the piece record as it stood after the move, so piece.cv is the destination
+            // square used below to find the castling rank.
+            Piece piece = psn.ed[move.db];
+            psn.ec[move.dc] = move.db;
+            psn.ed[move.db] = new Piece(piece.cu, move.dc, piece.cw, move.dg, piece.cy - 1, piece.cz, piece.da);
+            psn.ec[move.dd] = -1;
+            if (move.de != -1)
+            {
+                if (!move.df.Equals(oMoveName.EnPassent))
+                {
+                    Uncapture(move.de, move.dd, psn);
+                }
+                else
+                {
+                    int pcid = move.de;
+                    int sqid = move.dd;
+                    int num2;
+                    if (psn.ed[move.db].cw)
+                    {
+                        // An en passant victim stands one rank behind the target from the
+                        // capturer's side: 8 below for white and 8 above for black.
+                        num2 = 8;
+                    }
+                    else
+                    {
+                        num2 = -8;
+                    }
+                    Uncapture(pcid, sqid - num2, psn);
+                }
+            }
+            if (move.df.Equals(oMoveName.CastleKingSide))
+            {
+                int num3;
+                if (psn.ed[move.db].cw)
+                {
+                    num3 = psn.ec[5];
+                }
+                else
+                {
+                    num3 = psn.ec[0x3d];
+                }
+                int num4 = num3;
+                Piece piece2 = psn.ed[num4];
+                psn.ed[num4] = new Piece(piece2.cu, (Ref.ri[piece.cv] << 3) | 7, piece2.cw, piece2.cx, piece2.cy, piece2.cz, piece2.da);
+                psn.ec[(Ref.ri[piece.cv] << 3) | 7] = num4;
+                psn.ec[(Ref.ri[piece.cv] << 3) | 5] = -1;
+                if (piece.cw)
+                {
+                    psn.Wcas = false;
+                }
+                else
+                {
+                    psn.Bcas = false;
+                }
+            }
+            if (move.df.Equals(oMoveName.CastleQueenSide))
+            {
+                int index;
+                if (psn.ed[move.db].cw)
+                {
+                    index = psn.ec[3];
+                }
+                else
+                {
+                    index = psn.ec[0x3b];
+                }
+                int num6 = index;
+                Piece piece3 = psn.ed[num6];
+                psn.ed[num6] = new Piece(piece3.cu, Ref.ri[piece.cv] << 3, piece3.cw, piece3.cx, piece3.cy, piece3.cz, piece3.da);
+                psn.ec[Ref.ri[piece.cv] << 3] = num6;
+                psn.ec[(Ref.ri[piece.cv] << 3) | 3] = -1;
+                if (piece.cw)
+                {
+                    psn.Wcas = false;
+                }
+                else
+                {
+                    psn.Bcas = false;
+                }
+            }
+            if(move.df.Equals(oMoveName.PawnPromotionQueen) || move.df.Equals(oMoveName.PawnPromotionRook) || move.df.Equals(oMoveName.PawnPromotionBishop) || move.df.Equals(oMoveName.PawnPromotionKnight))
+            {
+                // Promotion is undone after the general restore, turning the piece back into a
+                // pawn with cz cleared so its hash matches the pre-move form.
+                psn.ed[move.db] = new Piece(enmName.Pawn, move.dc, piece.cw, move.dg, piece.cy - 1, false, piece.da);
+            }
+            psn.Trn = psn.eg - 1;
+            psn.PlayerToPlay = Attack.OtherPlayer(psn.en);
+            psn.Scr = move.dq;
+            psn.el.RemoveAt(psn.el.Count - 1);
+        }
+    }
+}

@@ -1,0 +1,314 @@
+namespace FSharpChess
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Diagnostics;
+
+	using Microsoft.FSharp.Collections;
+	using Microsoft.FSharp.Core;
+
+	[CompilationMapping(SourceConstructFlags.Module)]
+	public static partial class MoveEvaluator
+	{
+		[CompilationMapping(SourceConstructFlags.Value)]
+		public static Move Move_Blank
+		{
+			get
+			{
+				return ChessSupport.StaticMoves.BlankMove;
+			}
+		}
+
+		internal static FSharpFunc<int, Unit> CreateAttackCounter(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, int vl)
+		{
+			return new MoveEvaluator.PieceAttackRecorder(moveMade, psn, movesFriendly, movesEnemy, col, nm, vl);
+		}
+
+		internal static void ScanRay(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl, int vl)
+		{
+			while (true)
+			{
+				// An empty or single-element r is treated as finished, so a ray's last square is
+				// never examined.
+				if (r.TailOrNull == null)
+				{
+					if (rl.IsEmpty)
+					{
+						return;
+					}
+					r = rl.Head;
+					rl = rl.Tail;
+					continue;
+				}
+				int num = psn.dy[r.Head];
+				if (num == -1)
+				{
+					r = r.Tail;
+					continue;
+				}
+				// A queen on any ray also counts, and is recorded as 1000 whatever vl the ray kind
+				// carries.
+				bool attacker = psn.dz[num].cp == nm || psn.dz[num].cp == enmName.Queen;
+				if (attacker && psn.dz[num].cr == col)
+				{
+					// The moving piece is already on the target, so it is not counted again as a
+					// defender behind itself.
+					if (num != moveMade.cx)
+					{
+						// Each attacker adds its value, not a count, so the lists hold the piece
+						// values traded in turn.
+						movesFriendly.Add(psn.dz[num].cp == enmName.Queen ? 1000 : vl);
+					}
+					r = r.Tail;
+					continue;
+				}
+				if (attacker)
+				{
+					movesEnemy.Add(psn.dz[num].cp == enmName.Queen ? 1000 : vl);
+					r = r.Tail;
+					continue;
+				}
+				// Any other piece blocks the ray, so scanning moves on to the next ray; pieces
+				// lined up behind friendly or enemy attackers are still collected.
+				if (rl.IsEmpty)
+				{
+					break;
+				}
+				r = rl.Head;
+				rl = rl.Tail;
+			}
+		}
+
+		[CompilationArgumentCounts(new int[]
+		{
+			1,
+			1
+		})]
+		public static Tuple<List<int>, List<int>> get_lists(Move moveMade, Posn psn)
+		{
+			List<int> list = new List<int>();
+			list.Capacity = 16;
+			List<int> list2 = new List<int>();
+			list2.Capacity = 16;
+			// The colour of the moving piece defines friend and foe for every list.
+			bool cr = psn.dz[moveMade.cx].cr;
+			int cz = moveMade.cz;
+			ListModule.Iterate<int>(MoveEvaluator.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.Knight, 325), Ref.movsN[cz]);
+			ListModule.Iterate<int>(MoveEvaluator.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.King, 10000), Ref.movsK[cz]);
+			FSharpFunc<int, Unit> action = new MoveEvaluator.FriendlyPawnSupport(moveMade, psn, list, cr);
+			// Pawn attack tables are chosen by colour, so friendly pawns are read from their own
+			// side's table and enemy pawns from the other.
+			ListModule.Iterate<int>(action, cr ? Ref.attsPWto[cz] : Ref.attsPBto[cz]);
+			FSharpFunc<int, Unit> action2 = new MoveEvaluator.EnemyPawnThreat(psn, list2, cr);
+			ListModule.Iterate<int>(action2, cr ? Ref.attsPBto[cz] : Ref.attsPWto[cz]);
+			MoveEvaluator.ScanRay(moveMade, psn, list, list2, cr, enmName.Rook, Ref.raysR[cz].Head, Ref.raysR[cz].Tail, 500);
+			MoveEvaluator.ScanRay(moveMade, psn, list, list2, cr, enmName.Bishop, Ref.raysB[cz].Head, Ref.raysB[cz].Tail, 325);
+			// Ascending order puts the cheapest attacker first for the exchange sequence.
+			list.Sort();
+			// Sorting one or zero entries changes nothing, so it is skipped.
+			if (list2.Count > 1)
+			{
+				list2.Sort();
+			}
+			return new Tuple<List<int>, List<int>>(list, list2);
+		}
+
+		internal static int SpecialMoveValue(Move mv)
+		{
+			if (mv.db.IsPromote)
+			{
+				return 900;
+			}
+			if (mv.db.IsPromoteKnight)
+			{
+				return 400;
+			}
+			if (mv.db.IsPromoteRook)
+			{
+				return 225;
+			}
+			if (mv.db.IsPromoteBishop)
+			{
+				return 225;
+			}
+			return 0;
+		}
+
+		[CompilationArgumentCounts(new int[]
+		{
+			1,
+			1
+		})]
+		public static int see_move(Move moveMade, Posn psn)
+		{
+			Tuple<List<int>, List<int>> tuple = MoveEvaluator.get_lists(moveMade, psn);
+			List<int> item = tuple.Item1;
+			List<int> item2 = tuple.Item2;
+			int num;
+			// Pieces numbered below 16 moving to rank index 8, or higher-numbered pieces to rank
+			// 0, count as 1000 instead of the usual 100.
+			if (((moveMade.cx < 16 && Ref.ri[moveMade.cz] == 8) || (moveMade.cx > 15 && Ref.ri[moveMade.cz] == 0)))
+			{
+				num = 1000;
+			}
+			else
+			{
+				num = 100;
+			}
+			int num2 = num;
+			int num3;
+			// This mirrors the previous test with the sides swapped, so at most one of num2 and
+			// num4 is 1000 for a given target rank.
+			if (((moveMade.cx > 15 && Ref.ri[moveMade.cz] == 8) || (moveMade.cx < 16 && Ref.ri[moveMade.cz] == 0)))
+			{
+				num3 = 1000;
+			}
+			else
+			{
+				num3 = 100;
+			}
+			int num4 = num3;
+			int num5 = (moveMade.da == -1) ? 0 : Eval.Value(moveMade.da, psn);
+			int num6 = MoveEvaluator.SpecialMoveValue(moveMade);
+			int num7 = Eval.Value(moveMade.cx, psn) + num6;
+			// Negated because ln scores the exchange from the opponent's reply onward, with the
+			// moving piece plus any promotion gain as the first value at stake.
+			int num8 = -MoveEvaluator.ln(item, item2, num2, num4, 0, num7);
+			// Captured value plus promotion gain plus the exchange result; a non-capture (da ==
+			// -1) contributes 0 for the capture.
+			return num8 + num5 + num6;
+		}
+
+		[Serializable]
+		internal class PieceAttackRecorder : FSharpFunc<int, Unit>
+		{
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public Move moveMade;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public Posn psn;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public List<int> movesFriendly;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public List<int> movesEnemy;
+
+			[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+			public bool col;
+
+			public enmName nm;
+
+			public int vl;
+
+			internal PieceAttackRecorder(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, int vl)
+			{
+				this.moveMade = moveMade;
+				this.psn = psn;
+				this.movesFriendly = movesFriendly;
+				this.movesEnemy = movesEnemy;
+				this.col = col;
+				this.nm = nm;
+				this.vl = vl;
+			}
+
+			public override Unit Invoke(int ordx)
+			{
+				int num = this.psn.dy[ordx];
+				if (num != -1)
+				{
+					if (this.psn.dz[num].cr == this.col)
+					{
+						// Same-colour pieces of the wanted kind are recorded, except the piece
+						// making the move.
+						if (num != this.moveMade.cx && this.psn.dz[num].cp == this.nm)
+						{
+							this.movesFriendly.Add(this.vl);
+						}
+					}
+					else if (this.psn.dz[num].cp == this.nm)
+					{
+						this.movesEnemy.Add(this.vl);
+					}
+				}
+				// Unit is represented by null in F# interop.
+				return null;
+			}
+		}
+
+		[Serializable]
+		internal class FriendlyPawnSupport : FSharpFunc<int, Unit>
+		{
+			public Move moveMade;
+
+			public Posn psn;
+
+			public List<int> movesFriendly;
+
+			public bool col;
+
+			internal FriendlyPawnSupport(Move moveMade, Posn psn, List<int> movesFriendly, bool col)
+			{
+				this.moveMade = moveMade;
+				this.psn = psn;
+				this.movesFriendly = movesFriendly;
+				this.col = col;
+			}
+
+			public override Unit Invoke(int off)
+			{
+				int num = this.psn.dy[off];
+				if (num != -1 && this.psn.dz[num].cr == this.col && num != this.moveMade.cx && this.psn.dz[num].cp == enmName.Pawn)
+				{
+					this.movesFriendly.Add(100);
+				}
+				return null;
+			}
+		}
+
+		[Serializable]
+		internal class EnemyPawnThreat : FSharpFunc<int, Unit>
+		{
+			public Posn psn;
+
+			public List<int> movesEnemy;
+
+			public bool col;
+
+			internal EnemyPawnThreat(Posn psn, List<int> movesEnemy, bool col)
+			{
+				this.psn = psn;
+				this.movesEnemy = movesEnemy;
+				this.col = col;
+			}
+
+			public override Unit Invoke(int off)
+			{
+				int num = this.psn.dy[off];
+				if (num != -1 && this.psn.dz[num].cr != this.col && this.psn.dz[num].cp == enmName.Pawn)
+				{
+					this.movesEnemy.Add(100);
+				}
+				return null;
+			}
+		}
+	}
+}
+
+namespace ChessSupport
+{
+	using System;
+	using System.Diagnostics;
+
+	internal static class StaticMoves
+	{
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		internal static readonly FSharpChess.Move BlankMove;
+
+		static StaticMoves()
+		{
+			// All fields set to -1 or zero; the move name is only a placeholder.
+			StaticMoves.BlankMove = FSharpChess.Move.create(-1, -1, -1, -1, FSharpChess.oMoveName.CastleKingSide, -1, -1, 0UL, 0UL, 0UL, 0UL, new TimeSpan(0L), false, -1, -1);
+		}
+	}
+}
