@@ -24,6 +24,14 @@ namespace FSharpChess
                 return PlayerRegistry.WhitePlayer;
             }
         }
+
+        /// <summary>
+        /// The opponent of pr: one of the two shared players.
+        /// </summary>
+        public static Player OtherPlayer(Player pr)
+        {
+            return pr.prIsWhite ? PlayerBlack : PlayerWhite;
+        }
         
         /// <summary>
         /// Looks for a piece of side pr and kind nm on any of the squares in ml, and returns true
@@ -34,9 +42,9 @@ namespace FSharpChess
             while (ml.TailOrNull != null)
             {
                 int num = ml.Head;
-                if (psn.ec[num] != -1)
+                if (psn.Sqs[num] != -1)
                 {
-                    if ((psn.ed[psn.ec[num]].cw == pr.dw) && (psn.ed[psn.ec[num]].cu == nm))
+                    if ((psn.Pcs[psn.Sqs[num]].pcIsWhite == pr.prIsWhite) && (psn.Pcs[psn.Sqs[num]].Name == nm))
                     {
                         return true;
                     }
@@ -52,7 +60,7 @@ namespace FSharpChess
         /// </summary>
         internal static bool IsAttackedByPawn(Posn psn, Player pr, int ord, Unit unitVar0)
         {
-            return IsAttackedFromSquares(psn, pr, enmName.Pawn, pr.dw ? Ref.attsPWto[ord] : Ref.attsPBto[ord]);
+            return IsAttackedFromSquares(psn, pr, enmName.Pawn, pr.prIsWhite ? Ref.attsPWto[ord] : Ref.attsPBto[ord]);
         }
         
         /// <summary>
@@ -67,14 +75,14 @@ namespace FSharpChess
                 if (r.TailOrNull != null)
                 {
                     int num = r.Head;
-                    if (psn.ec[num] == -1)
+                    if (psn.Sqs[num] == -1)
                     {
                         r = r.Tail;
                     }
                     else
                     {
-                        Piece piece = psn.ed[psn.ec[num]];
-                        if ((piece.cw == pr.dw) && ((piece.cu == nm) || (piece.cu == enmName.Queen)))
+                        Piece piece = psn.Pcs[psn.Sqs[num]];
+                        if ((piece.pcIsWhite == pr.prIsWhite) && ((piece.Name == nm) || (piece.Name == enmName.Queen)))
                         {
                             return true;
                         }
@@ -125,7 +133,7 @@ namespace FSharpChess
         public static bool is_in_check(Player pr, Posn psn, bool testK)
         {
             int ordK;
-            if (pr.dw)
+            if (pr.prIsWhite)
             {
                 ordK = 4;
             }
@@ -134,7 +142,7 @@ namespace FSharpChess
                 ordK = 20;
             }
             int num = ordK;
-            return CanBeMovedToBy(psn.ed[num].cv, OtherPlayer(pr), psn, testK);
+            return CanBeMovedToBy(psn.Pcs[num].Sq, OtherPlayer(pr), psn, testK);
         }
         
         /// <summary>
@@ -146,7 +154,7 @@ namespace FSharpChess
         {
             while (sqfrom + inc != sqto)
             {
-                if (psn.ec[sqfrom + inc] != -1)
+                if (psn.Sqs[sqfrom + inc] != -1)
                 {
                     return false;
                 }

@@ -56,12 +56,12 @@ namespace FSharpChess {
         /// Give the value of a piece. A pawn on the first or last rank is valued at 85.
         /// </summary>
         public static int Value(int pcid, Posn psn) {
-            Piece pc = psn.ed[pcid];
-            enmName index = pc.cu;
+            Piece pc = psn.Pcs[pcid];
+            enmName index = pc.Name;
             int num = 0;
             switch (index) {
                 case enmName.Pawn:
-                    if ((pc.cv != -1) && ((Ref.ri[pc.cv] == 7) || (Ref.ri[pc.cv] == 0))) {
+                    if ((pc.Sq != -1) && ((Ref.ri[pc.Sq] == 7) || (Ref.ri[pc.Sq] == 0))) {
                         num = 85;
                     }
                     else {
@@ -95,8 +95,8 @@ namespace FSharpChess {
                 if (ordl.IsEmpty) {
                     return false;
                 }
-                int index = psn.ec[ordl.Head];
-                if (index != -1 && psn.ed[index].cw != pccol && psn.ed[index].cu == enmName.Pawn) {
+                int index = psn.Sqs[ordl.Head];
+                if (index != -1 && psn.Pcs[index].pcIsWhite != pccol && psn.Pcs[index].Name == enmName.Pawn) {
                     return true;
                 }
                 ordl = ordl.Tail;
@@ -134,15 +134,15 @@ namespace FSharpChess {
                 else {
                     int head = r.Head;
 
-                    if (psn.ec[head] == -1) {
+                    if (psn.Sqs[head] == -1) {
                         r = r.Tail;
                     }
                     else {
-                        if (psn.ed[psn.ec[head]].cw == pc.cw && psn.ed[psn.ec[head]].cu == nm) {
+                        if (psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite && psn.Pcs[psn.Sqs[head]].Name == nm) {
                             result = true;
                             break;
                         }
-                        if (psn.ed[psn.ec[head]].cw == pc.cw && psn.ed[psn.ec[head]].cu == enmName.Queen) {
+                        if (psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite && psn.Pcs[psn.Sqs[head]].Name == enmName.Queen) {
                             DefensedByQ.contents = true;
                             if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer)) {
                                 result = false;
@@ -173,11 +173,11 @@ namespace FSharpChess {
                     break;
                 }
                 int head = ml.Head;
-                if (psn.ec[head] == -1) {
+                if (psn.Sqs[head] == -1) {
                     ml = ml.Tail;
                 }
                 else {
-                    if (psn.ed[psn.ec[head]].cw == pc.cw && psn.ed[psn.ec[head]].cu == nm) {
+                    if (psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite && psn.Pcs[psn.Sqs[head]].Name == nm) {
                         result = true;
                         break;
                     }
@@ -189,23 +189,23 @@ namespace FSharpChess {
 
         internal static bool IsAttackedByPawnNear(Posn psn, Piece pc, Unit unitVar0) {
             FSharpList<int> list;
-            if (pc.cw) {
-                list = Ref.attsPWto[pc.cv];
+            if (pc.pcIsWhite) {
+                list = Ref.attsPWto[pc.Sq];
             }
             else {
-                list = Ref.attsPBto[pc.cv];
+                list = Ref.attsPBto[pc.Sq];
             }
             bool result = HasAttackerOfKind(psn, pc, enmName.Pawn, list);
             return result;
         }
 
         internal static bool IsAttackedByBishopRay(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0) {
-            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.cv].Head, Ref.raysB[pc.cv].Tail);
+            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
             return result;
         }
 
         internal static bool IsAttackedByRookRay(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0) {
-            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.cv].Head, Ref.raysR[pc.cv].Tail);
+            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
             return result;
         }
 
@@ -215,14 +215,14 @@ namespace FSharpChess {
         /// rook 3, queen or king 2, none 0.
         /// </summary>
         internal static int LowestAttackerValue(Posn psn, int pcid, Unit unitVar0) {
-            Piece pc = psn.ed[pcid];
+            Piece pc = psn.Pcs[pcid];
             FSharpRef<bool> DefensedByQ = new FSharpRef<bool>(false);
             int result;
             if (IsAttackedByPawnNear(psn, pc, null)) {
                 result = 6;
                 return result;
             }
-            if (HasAttackerOfKind(psn, pc, enmName.Knight, Ref.movsN[pc.cv])) {
+            if (HasAttackerOfKind(psn, pc, enmName.Knight, Ref.movsN[pc.Sq])) {
                 result = 5;
                 return result;
             }
@@ -240,7 +240,7 @@ namespace FSharpChess {
                 result = 2;
                 return result;
             }
-            if (HasAttackerOfKind(psn, pc, enmName.King, Ref.movsK[pc.cv])) {
+            if (HasAttackerOfKind(psn, pc, enmName.King, Ref.movsK[pc.Sq])) {
                 result = 2;
                 return result;
             }
@@ -253,16 +253,16 @@ namespace FSharpChess {
         /// and id 4 otherwise. A captured piece gives 0.
         /// </summary>
         internal static int DistanceToKing(Posn psn, int pcid, Unit unitVar0) {
-            int index = psn.ed[pcid].cv;
+            int index = psn.Pcs[pcid].Sq;
             int num;
             if (index != -1) {
                 if (pcid < 16) {
-                    num = Math.Abs(Ref.ri[index] - Ref.ri[psn.ed[20].cv]) + 
-                        Math.Abs(Ref.fi[index] - Ref.fi[psn.ed[20].cv]);
+                    num = Math.Abs(Ref.ri[index] - Ref.ri[psn.Pcs[20].Sq]) + 
+                        Math.Abs(Ref.fi[index] - Ref.fi[psn.Pcs[20].Sq]);
                 }
                 else {
-                    num = Math.Abs(Ref.ri[index] - Ref.ri[psn.ed[4].cv]) + 
-                        Math.Abs(Ref.fi[index] - Ref.fi[psn.ed[4].cv]);
+                    num = Math.Abs(Ref.ri[index] - Ref.ri[psn.Pcs[4].Sq]) + 
+                        Math.Abs(Ref.fi[index] - Ref.fi[psn.Pcs[4].Sq]);
                 }
             }
             else {
@@ -287,7 +287,7 @@ namespace FSharpChess {
                 }
                 else {
                     int head = r.Head;
-                    if (psn.ec[head] == -1) {
+                    if (psn.Sqs[head] == -1) {
                         sqrs[i] = head;
                         i = i + 1;
                         r = r.Tail;
@@ -296,7 +296,7 @@ namespace FSharpChess {
                         // On a capture the index is advanced only after the empty check. So when
                         // the last ray ends in a capture, i is not moved past that entry, but the
                         // entry is still stored.
-                        if (psn.ed[psn.ec[head]].cw != pccol && psn.ed[psn.ec[head]].cu != enmName.King) {
+                        if (psn.Pcs[psn.Sqs[head]].pcIsWhite != pccol && psn.Pcs[psn.Sqs[head]].Name != enmName.King) {
                             sqrs[i] = head;
                             if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer)) {
                                 return;
@@ -322,15 +322,15 @@ namespace FSharpChess {
             // When both attacked squares hold enemy pieces that are neither king nor pawn, this is
             // a fork, and it scores the value of the cheaper target, e.g. min(325, 500) = 325.
             // With only one such target it scores 3.
-            if (psn.ed[pieceid2].cw != pccol && psn.ed[pieceid2].cu != enmName.King && psn.ed[pieceid2].cu != enmName.Pawn && psn.ed[pieceid1].cw != pccol && psn.ed[pieceid1].cu != enmName.King && psn.ed[pieceid1].cu != enmName.Pawn) {
+            if (psn.Pcs[pieceid2].pcIsWhite != pccol && psn.Pcs[pieceid2].Name != enmName.King && psn.Pcs[pieceid2].Name != enmName.Pawn && psn.Pcs[pieceid1].pcIsWhite != pccol && psn.Pcs[pieceid1].Name != enmName.King && psn.Pcs[pieceid1].Name != enmName.Pawn) {
                 result = Math.Min(Eval.Value(pieceid1, psn), Eval.Value(pieceid2, psn));
                 return result;
             }
-            if (psn.ed[pieceid2].cw != pccol && psn.ed[pieceid2].cu != enmName.King && psn.ed[pieceid2].cu != enmName.Pawn) {
+            if (psn.Pcs[pieceid2].pcIsWhite != pccol && psn.Pcs[pieceid2].Name != enmName.King && psn.Pcs[pieceid2].Name != enmName.Pawn) {
                 result = 3;
                 return result;
             }
-            if (psn.ed[pieceid1].cw != pccol && psn.ed[pieceid1].cu != enmName.King && psn.ed[pieceid1].cu != enmName.Pawn) {
+            if (psn.Pcs[pieceid1].pcIsWhite != pccol && psn.Pcs[pieceid1].Name != enmName.King && psn.Pcs[pieceid1].Name != enmName.Pawn) {
                 result = 3;
                 return result;
             }
@@ -339,8 +339,8 @@ namespace FSharpChess {
         }
 
         internal static int CaptureValue(Posn psn, bool pccol, FSharpList<int> caps, Unit unitVar) {
-            int index = psn.ec[caps[0]];
-            int index2 = psn.ec[caps[1]];
+            int index = psn.Sqs[caps[0]];
+            int index2 = psn.Sqs[caps[1]];
             int result;
             if (index == -1 && index2 == -1) {
                 result = 0;
@@ -353,7 +353,7 @@ namespace FSharpChess {
                 }
                 // When only one attack square is occupied, an enemy piece there that is neither
                 // king nor pawn is worth 30.
-                if (psn.ed[index].cw != pccol && psn.ed[index].cu != enmName.King && psn.ed[index].cu != enmName.Pawn) {
+                if (psn.Pcs[index].pcIsWhite != pccol && psn.Pcs[index].Name != enmName.King && psn.Pcs[index].Name != enmName.Pawn) {
                     result = 30;
                     return result;
                 }
@@ -361,7 +361,7 @@ namespace FSharpChess {
                 return result;
             }
             else {
-                if (psn.ed[index2].cw != pccol && psn.ed[index2].cu != enmName.King && psn.ed[index2].cu != enmName.Pawn) {
+                if (psn.Pcs[index2].pcIsWhite != pccol && psn.Pcs[index2].Name != enmName.King && psn.Pcs[index2].Name != enmName.Pawn) {
                     result = 30;
                     return result;
                 }
@@ -406,9 +406,9 @@ namespace FSharpChess {
                 if (ordl.Equals(FSharpList<int>.Empty, LanguagePrimitives.GenericEqualityComparer)) {
                     return new Tuple<bool, bool>(hf, he);
                 }
-                int index = psn.ec[ordl.Head];
-                if (index != -1 && psn.ed[index].cu == enmName.Pawn) {
-                    if (psn.ed[index].cw == pccol) {
+                int index = psn.Sqs[ordl.Head];
+                if (index != -1 && psn.Pcs[index].Name == enmName.Pawn) {
+                    if (psn.Pcs[index].pcIsWhite == pccol) {
                         if (he) {
                             return new Tuple<bool, bool>(true, true);
                         }
@@ -460,9 +460,9 @@ namespace FSharpChess {
                 }
                 else {
                     int head = r.Head;
-                    int index = psn.ec[head];
-                    if (index != -1 && (psn.ed[index].cu == enmName.Pawn || psn.ed[index].cu == enmName.Rook) && 
-                        psn.ed[index].cw == pccol) {
+                    int index = psn.Sqs[head];
+                    if (index != -1 && (psn.Pcs[index].Name == enmName.Pawn || psn.Pcs[index].Name == enmName.Rook) && 
+                        psn.Pcs[index].pcIsWhite == pccol) {
                         if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer) || 
                             ip > 90) {
                             return ip;
@@ -494,8 +494,8 @@ namespace FSharpChess {
                 if (ordl.Equals(FSharpList<int>.Empty, LanguagePrimitives.GenericEqualityComparer)) {
                     return false;
                 }
-                int index = psn.ec[ordl.Head];
-                if (index != -1 && psn.ed[index].cu == enmName.Pawn && psn.ed[index].cw == pccol) {
+                int index = psn.Sqs[ordl.Head];
+                if (index != -1 && psn.Pcs[index].Name == enmName.Pawn && psn.Pcs[index].pcIsWhite == pccol) {
                     break;
                 }
                 ordl = ordl.Tail;
@@ -507,10 +507,10 @@ namespace FSharpChess {
         /// Points awarded for having pieces in good positions.
         /// </summary>
         public static int PositionalPoints(int pcid, Posn psn) {
-            Piece pc = psn.ed[pcid];
-            bool pccol = pc.cw;
-            int pcsqr = pc.cv;
-            enmName index = pc.cu;
+            Piece pc = psn.Pcs[pcid];
+            bool pccol = pc.pcIsWhite;
+            int pcsqr = pc.Sq;
+            enmName index = pc.Name;
             int num = 0;
             switch (index) {
                 case enmName.Pawn: {
@@ -560,8 +560,8 @@ namespace FSharpChess {
                         int index2 = Col1L;
                         do {
 
-                            Piece psn_edL = psn.ed[index2];
-                            int index3 = psn_edL.cv;
+                            Piece psn_edL = psn.Pcs[index2];
+                            int index3 = psn_edL.Sq;
 
                             if (index3 != -1) {
 
@@ -570,7 +570,7 @@ namespace FSharpChess {
                                 // This loop scans only this side's ids 8 to 15 or 24 to 31. It
                                 // treats them as the pawn ids and checks cu, because a promoted
                                 // pawn keeps its id.
-                                if (psn_edL.cu == enmName.Pawn && !psn_edL.Equals(pc, LanguagePrimitives.GenericEqualityComparer)) {
+                                if (psn_edL.Name == enmName.Pawn && !psn_edL.Equals(pc, LanguagePrimitives.GenericEqualityComparer)) {
                                     if (FiSqEdL == pcFi) {
                                         DoubP = true;
                                     }
@@ -619,15 +619,15 @@ namespace FSharpChess {
                         int num7 = Col1L;
                         do {
 
-                            Piece psn_edL = psn.ed[num7];
-                            int index3 = psn_edL.cv;
+                            Piece psn_edL = psn.Pcs[num7];
+                            int index3 = psn_edL.Sq;
 
                             if (index3 != -1) {
 
                                 int FiSqEdL = Ref.fi[index3];
                                 // The pawn stays passed only if no enemy pawn is further advanced
                                 // on its own file or an adjacent file.
-                                if (psn_edL.cu == enmName.Pawn && Eval.IsMoreAdvanced(pccol, pcRi, Ref.ri[index3]) && (FiSqEdL == pcFi || FiSqEdL == pcFi + 1 || FiSqEdL == pcFi - 1)) {
+                                if (psn_edL.Name == enmName.Pawn && Eval.IsMoreAdvanced(pccol, pcRi, Ref.ri[index3]) && (FiSqEdL == pcFi || FiSqEdL == pcFi + 1 || FiSqEdL == pcFi - 1)) {
                                     Passed = false;
                                 }
 
@@ -680,7 +680,7 @@ namespace FSharpChess {
                     }
                     // The pawn-advance bonus grows as material comes off the board. With ek + ej =
                     // 0 it is scaled by 2, and with ek + ej = 16 it is scaled by 1.
-                    index8 = index8 * ((32 - psn.ek - psn.ej) * 2) / 32;
+                    index8 = index8 * ((32 - psn.Wct - psn.Bct) * 2) / 32;
                     int score = num + index8 + PAttTotal + ri[pcFi];
                     return score;
                 }
@@ -815,10 +815,10 @@ namespace FSharpChess {
                         // The enemy queen is looked up by id: 3 for one side and 19 for the other.
                         // King safety is only scored while that queen is still on the board and
                         // the game is past the opening.
-                        enemyQueenPresent = psn.ed[3].cv != -1;
+                        enemyQueenPresent = psn.Pcs[3].Sq != -1;
                     }
                     else {
-                        enemyQueenPresent = psn.ed[19].cv != -1;
+                        enemyQueenPresent = psn.Pcs[19].Sq != -1;
                     }
 
                     if (!Funcs2.Stage(psn).Equals(oStage.Opening) && enemyQueenPresent) {
@@ -836,11 +836,11 @@ namespace FSharpChess {
                             pOnePc = -1;
                         }
                         else {
-                            pOnePc = psn.ec[pOneSq];
+                            pOnePc = psn.Sqs[pOneSq];
                         }
                         // There is a 7 point penalty when the square in front of the king lacks an
                         // own pawn, and a further 15 when the square beyond that also lacks one.
-                        if (pOnePc == -1 || psn.ed[pOnePc].cu != enmName.Pawn || psn.ed[pOnePc].cw != pccol) {
+                        if (pOnePc == -1 || psn.Pcs[pOnePc].Name != enmName.Pawn || psn.Pcs[pOnePc].pcIsWhite != pccol) {
                             num = num - 7;
                             int pTwoSq;
                             if (pOneSq == -1) {
@@ -857,22 +857,22 @@ namespace FSharpChess {
                                 pTwoPc = -1;
                             }
                             else {
-                                pTwoPc = psn.ec[pTwoSq];
+                                pTwoPc = psn.Sqs[pTwoSq];
                             }
-                            if (pTwoPc == -1 || psn.ed[pTwoPc].cu != enmName.Pawn || psn.ed[pTwoPc].cw != pccol) {
+                            if (pTwoPc == -1 || psn.Pcs[pTwoPc].Name != enmName.Pawn || psn.Pcs[pTwoPc].pcIsWhite != pccol) {
                                 num = num - 15;
                             }
                         }
 
-                        bool castled = (!pccol && psn.eh) || (pccol && psn.ei);
+                        bool castled = (!pccol && psn.Bcas) || (pccol && psn.Wcas);
                         if (castled) {
                             // A king that has castled may move once more without penalty. An
                             // uncastled king is penalized after its first move.
-                            if (pc.cy >= 2) {
+                            if (pc.NoOfMoves >= 2) {
                                 num = num - 20;
                             }
                         }
-                        else if (pc.cy >= 1) {
+                        else if (pc.NoOfMoves >= 1) {
                             num = num - 20;
                         }
 
@@ -951,7 +951,7 @@ namespace FSharpChess {
             Eval.Summer f2 = new Eval.Summer();
             int state = 0;
             FSharpList<int> list2;
-            if (pr.dw) {
+            if (pr.prIsWhite) {
                 // This uses the same id ranges as Points: 0 to 15 when dw is true, otherwise 16 to
                 // 31. PositionalScorer gives 0 for captured pieces.
                 list2 = Microsoft.FSharp.Collections.ListModule.Map<int, int>(f, Microsoft.FSharp.Collections.SeqModule.ToList<int>(Microsoft.FSharp.Core.Operators.CreateSequence<int>(Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(0, 1, 15))));
@@ -973,7 +973,7 @@ namespace FSharpChess {
         /// Total points for a player by adding up positional points and values of all pieces
         /// </summary>
         public static int Points(Player pr, Posn psn) {
-            bool pccol = pr.dw;
+            bool pccol = pr.prIsWhite;
             int num = 0;
             int bishops = 0;
             int rooks = 0;
@@ -993,14 +993,14 @@ namespace FSharpChess {
             if (num4 >= num3) {
                 int index2 = num3;
                 do {
-                    Piece pc = psn.ed[index2];
-                    if (pc.cv != -1) {
+                    Piece pc = psn.Pcs[index2];
+                    if (pc.Sq != -1) {
                         num = num + Eval.PointsTotal(index2, psn);
 
-                        if (pc.cu == enmName.Bishop) {
+                        if (pc.Name == enmName.Bishop) {
                             bishops = bishops + 1;
                         }
-                        if (pc.cu == enmName.Rook) {
+                        if (pc.Name == enmName.Rook) {
                             rooks = rooks + 1;
                         }
                     }
@@ -1019,8 +1019,8 @@ namespace FSharpChess {
             }
 
             bool lastMoveDouble;
-            if (psn.el.Count > 0) {
-                lastMoveDouble = psn.el[psn.el.Count - 1].dn;
+            if (psn.Mhst.Count > 0) {
+                lastMoveDouble = psn.Mhst[psn.Mhst.Count - 1].IsThreeMoveRepetition;
             }
             else {
                 lastMoveDouble = false;
@@ -1029,11 +1029,11 @@ namespace FSharpChess {
             if (lastMoveDouble) {
                 // When the last move is flagged dn, a human player gets a huge bonus of one
                 // billion and a computer player gets nothing.
-                int num10 = pr.ea.Equals(oIntellegence.Human) ? 1000000000 : 0;
+                int num10 = pr.Intellegence.Equals(oIntellegence.Human) ? 1000000000 : 0;
                 num = num + num10;
             }
 
-            bool castled = (!pccol && psn.eh) || (pccol && psn.ei);
+            bool castled = (!pccol && psn.Bcas) || (pccol && psn.Wcas);
             if (castled) {
                 num = num + 12;
             }
@@ -1054,26 +1054,26 @@ namespace FSharpChess {
                 else {
                     int num14;
                     if (pccol) {
-                        num14 = psn.ec[7];
+                        num14 = psn.Sqs[7];
                     }
                     else {
-                        num14 = psn.ec[63];
+                        num14 = psn.Sqs[63];
                     }
                     // Castling rights on this side are counted as lost when the corner square is
                     // empty, holds something other than an own rook, or holds a rook that has
                     // moved. Each lost side costs 11 points.
-                    if (num14 == -1 || psn.ed[num14].cu != enmName.Rook || psn.ed[num14].cw != pccol || Funcs2.HasMoved(num14, psn)) {
+                    if (num14 == -1 || psn.Pcs[num14].Name != enmName.Rook || psn.Pcs[num14].pcIsWhite != pccol || Funcs2.HasMoved(num14, psn)) {
                         num = num - 11;
                     }
 
                     int num15;
                     if (pccol) {
-                        num15 = psn.ec[0];
+                        num15 = psn.Sqs[0];
                     }
                     else {
-                        num15 = psn.ec[56];
+                        num15 = psn.Sqs[56];
                     }
-                    if (num15 == -1 || psn.ed[num15].cu != enmName.Rook || psn.ed[num15].cw != pccol || Funcs2.HasMoved(num15, psn)) {
+                    if (num15 == -1 || psn.Pcs[num15].Name != enmName.Rook || psn.Pcs[num15].pcIsWhite != pccol || Funcs2.HasMoved(num15, psn)) {
                         num = num - 11;
                     }
                 }
@@ -1086,10 +1086,10 @@ namespace FSharpChess {
         /// </summary>
         public static int Score(Player pr, Posn psn, bool testCM, FSharpList<FSharpList<int>> checks) {
 
-            if (psn.eo != -1) {
+            if (psn.Scr != -1) {
                 // The cached score eo is stored from the viewpoint of the side to move (en), so it
                 // is negated when scoring for the other player.
-                int score = pr.dw == psn.en.dw ? psn.eo : -psn.eo;
+                int score = pr.prIsWhite == psn.PlayerToPlay.prIsWhite ? psn.Scr : -psn.Scr;
                 return score;
             }
 
@@ -1097,7 +1097,7 @@ namespace FSharpChess {
             if (testCM && Move_gen.in_mate_quick(pr, psn, checks)) {
                 // A quick mate found for the side to move is scored as a near-maximum loss for
                 // that side, and as a near-maximum win when pr is the other player.
-                finalScore = pr.dw == psn.en.dw ? -999999999 : 999999999;
+                finalScore = pr.prIsWhite == psn.PlayerToPlay.prIsWhite ? -999999999 : 999999999;
             }
             else {
                 // The score is pr's total minus the opponent's total, so it is zero-sum and
@@ -1106,7 +1106,7 @@ namespace FSharpChess {
             }
 
             int score2;
-            if (pr.dw == psn.en.dw) {
+            if (pr.prIsWhite == psn.PlayerToPlay.prIsWhite) {
                 score2 = finalScore;
             }
             else {
@@ -1137,13 +1137,13 @@ namespace FSharpChess {
             /// king.
             /// </summary>
             public override Unit Invoke(int ord) {
-                int posn_psn = Position.ec[ord];
+                int posn_psn = Position.Sqs[ord];
                 bool arg_2A_0;
                 if (posn_psn == -1) {
                     arg_2A_0 = true;
                 }
                 else {
-                    arg_2A_0 = Position.ed[posn_psn].cw != pccol && Position.ed[posn_psn].cu != enmName.King;
+                    arg_2A_0 = Position.Pcs[posn_psn].pcIsWhite != pccol && Position.Pcs[posn_psn].Name != enmName.King;
                 }
                 if (arg_2A_0) {
                     Count.contents = Count.contents + 1;
@@ -1162,7 +1162,7 @@ namespace FSharpChess {
             }
 
             public override int Invoke(int i) {
-                return Position.ed[i].cv != -1 ? Eval.PositionalPoints(i, Position) : 0;
+                return Position.Pcs[i].Sq != -1 ? Eval.PositionalPoints(i, Position) : 0;
             }
         }
 

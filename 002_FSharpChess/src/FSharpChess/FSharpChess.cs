@@ -38,11 +38,11 @@ namespace FSharpChess {
     /// cv reads -1 also counts as moved.
     /// </summary>
     public static bool HasMoved(int pcid, Posn psn) {
-      if (psn.ed[pcid].cy != 0) {
+      if (psn.Pcs[pcid].NoOfMoves != 0) {
         return true;
       }
 
-      int fst = psn.ed[pcid].cv;
+      int fst = psn.Pcs[pcid].Sq;
 
       return fst == -1;
     }
@@ -54,6 +54,34 @@ namespace FSharpChess {
       get {
         return global::App.Support.EngineState.MoveOrder;
       }
+    }
+
+    /// <summary>
+    /// Orders moves by Score, highest first.
+    /// </summary>
+    internal static int nv(Move x, Move y) {
+      return y.Score.CompareTo(x.Score);
+    }
+
+    /// <summary>
+    /// End once each side has at most a rook's worth of pieces besides pawns and king; Opening
+    /// for the first 20 moves of the game; else Middle.
+    /// </summary>
+    public static oStage Stage(Posn psn) {
+      int white = 0;
+      int black = 0;
+      foreach (Piece pc in psn.Pcs) {
+        if (pc.Sq != -1 && pc.Name != enmName.Pawn && pc.Name != enmName.King) {
+          int v = pc.Name == enmName.Queen ? 9 : (pc.Name == enmName.Rook ? 5 : 3);
+          if (pc.pcIsWhite)
+            white += v;
+          else
+            black += v;
+        }
+      }
+      if (white <= 5 && black <= 5)
+        return oStage.End;
+      return psn.Mhst.Count < 20 ? oStage.Opening : oStage.Middle;
     }
 
     [global::System.Serializable]
@@ -97,16 +125,16 @@ namespace FSharpChess {
     /// </summary>
     internal static bool IsCastlePathBlocked(Posn psn, bool ks, int pcsqord, Unit unitVar0) {
       if (ks) {
-        if (psn.ec[pcsqord + 1] != -1) {
+        if (psn.Sqs[pcsqord + 1] != -1) {
           return true;
         }
         else {
-          return psn.ec[pcsqord + 2] != -1;
+          return psn.Sqs[pcsqord + 2] != -1;
         }
       }
-      if (psn.ec[pcsqord - 1] != -1 || psn.ec[pcsqord - 2] != -1)
+      if (psn.Sqs[pcsqord - 1] != -1 || psn.Sqs[pcsqord - 2] != -1)
         return true;
-      return psn.ec[pcsqord - 3] != -1;
+      return psn.Sqs[pcsqord - 3] != -1;
     }
 
     /// <summary>
@@ -114,15 +142,38 @@ namespace FSharpChess {
     /// oa fails, the path is occupied, oc holds for the opponent, or the king is in check now.
     /// </summary>
     public static bool CanCastle(int kingsq, bool ks, Posn psn) {
-      Piece pc = psn.ed[kingsq];
-      bool kisw = pc.cw;
-      int kingsq2 = pc.cv;
+      Piece pc = psn.Pcs[kingsq];
+      bool kisw = pc.pcIsWhite;
+      int kingsq2 = pc.Sq;
       Player pl = kisw ? Attack.PlayerWhite : Attack.PlayerBlack;
       Player opl = Attack.OtherPlayer(pl);
 
       if (oa(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || oc(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
         return false;
       return true;
+    }
+
+    /// <summary>
+    /// True when the side can no longer castle that way: it has castled, its king has moved or is
+    /// off its home square, or its rook is not unmoved in the corner.
+    /// </summary>
+    internal static bool oa(Posn psn, bool ks, bool kisw, Unit unitVar0) {
+      int kingid = kisw ? 4 : 20;
+      int home = kisw ? 4 : 60;
+      int corner = home + (ks ? 3 : -4);
+      if ((kisw ? psn.Wcas : psn.Bcas) || Funcs2.HasMoved(kingid, psn) || psn.Pcs[kingid].Sq != home) {
+        return true;
+      }
+      int rook = psn.Sqs[corner];
+      return rook == -1 || psn.Pcs[rook].Name != enmName.Rook || psn.Pcs[rook].pcIsWhite != kisw || Funcs2.HasMoved(rook, psn);
+    }
+
+    /// <summary>
+    /// True when the opponent attacks a square the king passes or lands on.
+    /// </summary>
+    internal static bool oc(Posn psn, bool ks, int kingsq, Player opl, Unit unitVar0) {
+      int inc = ks ? 1 : -1;
+      return Attack.CanBeMovedToBy(kingsq + inc, opl, psn, true) || Attack.CanBeMovedToBy(kingsq + 2 * inc, opl, psn, true);
     }
 
     /// <summary>
@@ -168,7 +219,7 @@ namespace FSharpChess {
             break;
           }
 
-          if (psn.ec[head] == -1) {
+          if (psn.Sqs[head] == -1) {
             Posn psn3 = psn;
             int kingsq3 = kingsq;
             FSharpList<int> r3 = r.Tail;
@@ -193,16 +244,30 @@ namespace FSharpChess {
     }
 
     /// <summary>
+    /// Direct check by a bishop-style slider from the destination: the king shares a diagonal with
+    /// it and the squares between are empty.
+    /// </summary>
+    internal static bool of(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+      int df = Ref.fi[kingsq] - Ref.fi[mv.To];
+      int dr = Ref.ri[kingsq] - Ref.ri[mv.To];
+      if (df == 0 || (df != dr && df != -dr)) {
+        return false;
+      }
+      int inc = (dr > 0 ? 8 : -8) + (df > 0 ? 1 : -1);
+      return Attack.line_is_empty(psn, kingsq, mv.To, -inc);
+    }
+
+    /// <summary>
     /// Direct check by a rook-style slider from the destination dd. inc is ±1 when on the same rank
     /// and ±8 when on the same file, pointing from the king toward dd. Any other placement gives
     /// false.
     /// </summary>
     internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
-      int num = (int)mv.dd - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.dd]) {
+      int num = (int)mv.To - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[(int)mv.To]) {
         Posn psn2 = psn;
         int kingsq2 = kingsq;
-        int dd = (int)mv.dd;
+        int dd = (int)mv.To;
         int inc;
         if (num > 0) {
           inc = 1;
@@ -213,10 +278,10 @@ namespace FSharpChess {
         return Attack.line_is_empty(psn2, kingsq2, dd, inc);
       }
 
-      if (Ref.fi[kingsq] == Ref.fi[(int)mv.dd]) {
+      if (Ref.fi[kingsq] == Ref.fi[(int)mv.To]) {
         Posn psn3 = psn;
         int k = kingsq;
-        int dd = (int)mv.dd;
+        int dd = (int)mv.To;
         int inc;
         if (num > 0) {
           inc = 8;
@@ -234,21 +299,21 @@ namespace FSharpChess {
     /// black pawn attack table of dd, and the reverse for black. A king never gives check.
     /// </summary>
     internal static bool IsAttackedByPiece(Move mv, Posn psn, Piece pc, bool kingisW, int kingsq, Unit unitVar0) {
-      switch (pc.cu) {
+      switch (pc.Name) {
         case enmName.Pawn:
           int kingsq2 = kingsq;
           FSharpList<int> ml;
           if (kingisW) {
-            ml = Ref.attsPB[(int)mv.dd];
+            ml = Ref.attsPB[(int)mv.To];
           }
           else {
-            ml = Ref.attsPW[(int)mv.dd];
+            ml = Ref.attsPW[(int)mv.To];
           }
           return Move_check.ListContainsSquare(kingsq2, ml);
         case enmName.Bishop:
           return Move_check.of(mv, psn, kingsq, null);
         case enmName.Knight:
-          return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.dd]);
+          return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.To]);
         case enmName.Rook:
           return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
         case enmName.Queen:
@@ -271,7 +336,7 @@ namespace FSharpChess {
     /// the king.
     /// </summary>
     internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
-      while (psn.ec[sq] == -1) {
+      while (psn.Sqs[sq] == -1) {
         if (Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
@@ -284,7 +349,7 @@ namespace FSharpChess {
         psn = psn2;
       }
 
-      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Rook) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+      if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
         return true;
       return false;
     }
@@ -294,7 +359,7 @@ namespace FSharpChess {
     /// step.
     /// </summary>
     internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
-      while (psn.ec[sq] == -1) {
+      while (psn.Sqs[sq] == -1) {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7) {
           return false;
         }
@@ -307,17 +372,17 @@ namespace FSharpChess {
         psn = psn2;
       }
 
-      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Rook) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+      if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
         return true;
       return false;
     }
 
     /// <summary>
-    /// The edge test reads the file of mv.dc, not of sq, so only the rank of sq ends the walk.
+    /// The edge test reads the file of mv.From, not of sq, so only the rank of sq ends the walk.
     /// </summary>
     internal static bool BishopOrQueenAttacksDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
-      while (psn.ec[sq] == -1) {
-        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+      while (psn.Sqs[sq] == -1) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
           return false;
         }
         Move mv2 = mv;
@@ -331,14 +396,14 @@ namespace FSharpChess {
         mv = mv2;
       }
 
-      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Bishop) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+      if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
         return true;
       return false;
     }
 
     internal static bool BishopOrQueenAttacksOtherDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
-      while (psn.ec[sq] == -1) {
-        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+      while (psn.Sqs[sq] == -1) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
           return false;
         }
         Move mv2 = mv;
@@ -352,7 +417,7 @@ namespace FSharpChess {
         mv = mv2;
       }
 
-      if (psn.ed[psn.ec[sq]].cw != kingisW && ((psn.ed[psn.ec[sq]].cu == enmName.Bishop) || psn.ed[psn.ec[sq]].cu == enmName.Queen))
+      if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
         return true;
       return false;
     }
@@ -362,7 +427,7 @@ namespace FSharpChess {
     /// from-square on the board edge cannot have a line piece behind it, so the result is false.
     /// </summary>
     internal static bool IsAttackedOnDiagonal(Move mv, Posn psn, bool kingisW, int kingsq, int diff, Unit unitVar) {
-      if ((kingsq - (int)mv.dc) % 7 == 0) {
+      if ((kingsq - (int)mv.From) % 7 == 0) {
         int inc;
         if (diff > 0) {
           inc = 7;
@@ -371,22 +436,22 @@ namespace FSharpChess {
           inc = -7;
         }
         int diff2 = inc;
-        if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+        if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
           return false;
         }
         // The squares between the king and the vacated square must be empty before looking past it
         // for a slider.
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, diff2)) {
+        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff2)) {
           Move mv2 = mv;
           Posn psn2 = psn;
           bool kingisW2 = kingisW;
           int diff3 = diff2;
-          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.dc + diff2);
+          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.From + diff2);
         }
         return false;
       }
       else {
-        if ((kingsq - (int)mv.dc) % 9 == 0) {
+        if ((kingsq - (int)mv.From) % 9 == 0) {
           int inc2;
           if (diff > 0) {
             inc2 = 9;
@@ -395,15 +460,15 @@ namespace FSharpChess {
             inc2 = -9;
           }
           int diff4 = inc2;
-          if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7 || Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, diff4)) {
+          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff4)) {
             Move mv3 = mv;
             Posn psn3 = psn;
             bool kingisW3 = kingisW;
             int diff5 = diff4;
-            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.dc + diff4);
+            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.From + diff4);
           }
           return false;
         }
@@ -416,8 +481,8 @@ namespace FSharpChess {
     /// the moving side. Example: king on 4, dc on 6, so inc is +1 and the scan starts at square 7.
     /// </summary>
     internal static bool IsKingAttackedAlongLine(Move mv, Posn psn, bool kingisW, int kingsq, Unit unitVar0) {
-      int num = (int)mv.dc - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.dc]) {
+      int num = (int)mv.From - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[(int)mv.From]) {
         int inc;
         if (num > 0) {
           inc = 1;
@@ -427,21 +492,21 @@ namespace FSharpChess {
         }
         int inc2 = inc;
         // A from-square on file 0 or 7 leaves nothing beyond it along the rank.
-        if (Ref.fi[(int)mv.dc] == 0 || Ref.fi[(int)mv.dc] == 7) {
+        if (Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
           return false;
         }
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, inc2)) {
+        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc2)) {
           Posn psn2 = psn;
           bool kingisW2 = kingisW;
-          int dc = (int)mv.dc;
+          int dc = (int)mv.From;
           int inc3 = inc2;
-          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.dc + inc2);
+          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.From + inc2);
         }
         return false;
       }
       else
       {
-        if (Ref.fi[kingsq] == Ref.fi[(int)mv.dc])
+        if (Ref.fi[kingsq] == Ref.fi[(int)mv.From])
         {
           int inc4;
           if (num > 0) {
@@ -451,15 +516,15 @@ namespace FSharpChess {
             inc4 = -8;
           }
           int inc5 = inc4;
-          if (Ref.ri[(int)mv.dc] == 0 || Ref.ri[(int)mv.dc] == 7) {
+          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.dc, inc5)) {
+          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc5)) {
             Posn psn3 = psn;
             bool kingisW3 = kingisW;
-            int dc2 = (int)mv.dc;
+            int dc2 = (int)mv.From;
             int inc6 = inc5;
-            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.dc + inc5);
+            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.From + inc5);
           }
           return false;
         }
@@ -472,18 +537,18 @@ namespace FSharpChess {
     /// returning or psn stays changed. The DoMoveOK result is overwritten and not used.
     /// </summary>
     public static bool move_is_check(Move mv, Posn psn) {
-      oMoveName onMoveName = mv.df;
+      oMoveName onMoveName = mv.mvName;
       oMoveName a = oMoveName.Standard;
       if (!onMoveName.Equals(a, LanguagePrimitives.GenericEqualityComparer)) {
         bool defaultArg = Move_do.DoMoveOK(mv, psn);
-        defaultArg = Attack.is_in_check(psn.en, psn, false);
+        defaultArg = Attack.is_in_check(psn.PlayerToPlay, psn, false);
         Move_do.Undo(mv, psn);
         return defaultArg;
       }
       // For a standard move psn is still before the move. The king checked is that of the side not
       // to move, with piece id 4 for white and 20 for black.
-      Piece pc = psn.ed[(int)mv.db];
-      bool kingisW = !psn.en.dw;
+      Piece pc = psn.Pcs[(int)mv.mvPiece];
+      bool kingisW = !psn.PlayerToPlay.prIsWhite;
       int kid;
       if (kingisW) {
         kid = 4;
@@ -491,8 +556,8 @@ namespace FSharpChess {
       else {
         kid = 20;
       }
-      Piece pc2 = psn.ed[kid];
-      int kingsq = pc2.cv;
+      Piece pc2 = psn.Pcs[kid];
+      int kingsq = pc2.Sq;
       int kingsq2 = kingsq;
       Posn psn2 = psn;
       int kingsq3 = kingsq;

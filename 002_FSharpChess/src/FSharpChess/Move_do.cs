@@ -88,12 +88,12 @@ namespace FSharpChess
         {
             while (i >= 0)
             {
-                Move move = psn.el[i];
-                if ((psn.ed[move.db].cu == enmName.Pawn) || (move.de != -1))
+                Move move = psn.Mhst[i];
+                if ((psn.Pcs[move.mvPiece].Name == enmName.Pawn) || (move.mvCapturedPiece != -1))
                 {
                     return false;
                 }
-                if ((move.di == psn.ee) && (move.dj == psn.ef))
+                if ((move.HashCodeA == psn.Hca) && (move.HashCodeB == psn.Hcb))
                 {
                     if (rc >= nm)
                     {
@@ -106,6 +106,16 @@ namespace FSharpChess
             return false;
         }
         
+        /// <summary>
+        /// True when the position just reached, hash pair already in psn and the move not yet in
+        /// Mhst, stands for the n-th time: earlier positions with the same side to move are the
+        /// hashes stored with every second move back from Mhst.Count - 2.
+        /// </summary>
+        public static bool CanClaimMoveRepetitionDraw(int n, Posn psn)
+        {
+            return ScanMoveChain(psn, n - 2, psn.Mhst.Count - 2, 0);
+        }
+
         public static ulong GetHashCodeA(int pieceid, int ordinal, Piece pc)
         {
             // The table index packs the piece id above the six bits of the square, so id 3 on
@@ -113,9 +123,9 @@ namespace FSharpChess
             int num = (pieceid << 6) + ordinal;
             // A piece whose cz flag is set gets a fixed offset by its current kind, so a promoted
             // piece on a square hashes differently from the piece that started with that id.
-            if (pc.cz)
+            if (pc.IsPromoted)
             {
-                enmName empty = pc.cu;
+                enmName empty = pc.Name;
                 return (Ref.HashCodesA[num] + ((empty == enmName.Queen) ? 830859827498573475UL : ((empty == enmName.Rook) ? 37500384876452947UL : ((empty == enmName.Bishop) ? 448573857309865743UL : ((empty == enmName.Knight) ? 294375032850265937UL : 0UL)))));
             }
             return Ref.HashCodesA[num];
@@ -126,9 +136,9 @@ namespace FSharpChess
             // Same indexing and offset rule as GetHashCodeA, drawn from a second table and second
             // set of constants so the two hashes vary independently.
             int num = (pieceid << 6) + ordinal;
-            if (pc.cz)
+            if (pc.IsPromoted)
             {
-                enmName empty = pc.cu;
+                enmName empty = pc.Name;
                 return (Ref.HashCodesB[num] + ((empty == enmName.Queen) ? 790423450762398573UL : ((empty == enmName.Rook) ? 394756026094872034UL : ((empty == enmName.Bishop) ? 629385632983478593UL : ((empty == enmName.Knight) ? 283469276067858673UL : 0UL)))));
             }
             return Ref.HashCodesB[num];
@@ -141,20 +151,20 @@ namespace FSharpChess
         /// </summary>
         public static void Capture(int pcid, Posn psn)
         {
-            Piece piece = psn.ed[pcid];
-            if (piece.cw)
+            Piece piece = psn.Pcs[pcid];
+            if (piece.pcIsWhite)
             {
-                psn.Wct = psn.ek - 1;
+                psn.Wct = psn.Wct - 1;
             }
             else
             {
-                psn.Bct = psn.ej - 1;
+                psn.Bct = psn.Bct - 1;
             }
-            if (piece.cv != -1)
+            if (piece.Sq != -1)
             {
-                psn.ec[piece.cv] = -1;
+                psn.Sqs[piece.Sq] = -1;
             }
-            psn.ed[pcid] = new Piece(piece.cu, -1, piece.cw, piece.cx, piece.cy, piece.cz, piece.da);
+            psn.Pcs[pcid] = new Piece(piece.Name, -1, piece.pcIsWhite, piece.LastMoveTurnNo, piece.NoOfMoves, piece.IsPromoted, piece.Id);
         }
         
         /// <summary>
@@ -163,17 +173,17 @@ namespace FSharpChess
         /// </summary>
         public static void Uncapture(int pcid, int sqid, Posn psn)
         {
-            Piece piece = psn.ed[pcid];
-            if (piece.cw)
+            Piece piece = psn.Pcs[pcid];
+            if (piece.pcIsWhite)
             {
-                psn.Wct = psn.ek + 1;
+                psn.Wct = psn.Wct + 1;
             }
             else
             {
-                psn.Bct = psn.ej + 1;
+                psn.Bct = psn.Bct + 1;
             }
-            psn.ed[pcid] = new Piece(piece.cu, sqid, piece.cw, piece.cx, piece.cy, piece.cz, piece.da);
-            psn.ec[sqid] = pcid;
+            psn.Pcs[pcid] = new Piece(piece.Name, sqid, piece.pcIsWhite, piece.LastMoveTurnNo, piece.NoOfMoves, piece.IsPromoted, piece.Id);
+            psn.Sqs[sqid] = pcid;
         }
         
         /// <summary>
@@ -185,16 +195,16 @@ namespace FSharpChess
         {
             for (int i = 0; i < 0x20; i++)
             {
-                int num2 = psn.ed[i].cv;
-                if ((num2 != -1) && (psn.ec[num2] != i))
+                int num2 = psn.Pcs[i].Sq;
+                if ((num2 != -1) && (psn.Sqs[num2] != i))
                 {
                     throw new InconException("Piece not on square " + i.ToString());
                 }
             }
             for (int j = 0; j < 0x40; j++)
             {
-                int num4 = psn.ec[j];
-                if ((num4 != -1) && (psn.ed[num4].cv != j))
+                int num4 = psn.Sqs[j];
+                if ((num4 != -1) && (psn.Pcs[num4].Sq != j))
                 {
                     throw new InconException("Square does not have right piece " + j.ToString());
                 }
@@ -209,26 +219,26 @@ namespace FSharpChess
         /// </summary>
         internal static bool RecordMove(Posn psn, Move mv, Piece pc, Piece pccap, int pieceRookidOrd, int pieceRookid, int newpieceRookidOrd, Piece pieceRook, Piece newpieceRook, Piece newpc, Unit unitVar)
         {
-            psn.Hca = psn.ee ^ GetHashCodeA(mv.db, mv.dc, pc);
-            psn.Hcb = psn.ef ^ GetHashCodeB(mv.db, mv.dc, pc);
-            if (mv.de != -1)
+            psn.Hca = psn.Hca ^ GetHashCodeA(mv.mvPiece, mv.From, pc);
+            psn.Hcb = psn.Hcb ^ GetHashCodeB(mv.mvPiece, mv.From, pc);
+            if (mv.mvCapturedPiece != -1)
             {
-                psn.Hca = psn.ee ^ GetHashCodeA(mv.de, pccap.cv, pccap);
-                psn.Hcb = psn.ef ^ GetHashCodeB(mv.de, pccap.cv, pccap);
+                psn.Hca = psn.Hca ^ GetHashCodeA(mv.mvCapturedPiece, pccap.Sq, pccap);
+                psn.Hcb = psn.Hcb ^ GetHashCodeB(mv.mvCapturedPiece, pccap.Sq, pccap);
             }
             // Turn, side to move and score are changed here, between the hash steps. The
             // repetition test below runs on the finished hash, which is also what gets stored with
             // the move.
-            psn.Trn = psn.eg + 1;
-            psn.PlayerToPlay = Attack.OtherPlayer(psn.en);
+            psn.Trn = psn.Trn + 1;
+            psn.PlayerToPlay = Attack.OtherPlayer(psn.PlayerToPlay);
             psn.Scr = -1;
-            if (mv.df.Equals(oMoveName.CastleKingSide) || mv.df.Equals(oMoveName.CastleQueenSide))
+            if (mv.mvName.Equals(oMoveName.CastleKingSide) || mv.mvName.Equals(oMoveName.CastleQueenSide))
             {
-                psn.Hca = psn.ee ^ GetHashCodeA(pieceRookid, pieceRookidOrd, pieceRook);
-                psn.Hcb = psn.ef ^ GetHashCodeB(pieceRookid, pieceRookidOrd, pieceRook);
-                psn.Hca = psn.ee ^ GetHashCodeA(pieceRookid, newpieceRookidOrd, newpieceRook);
-                psn.Hcb = psn.ef ^ GetHashCodeB(pieceRookid, newpieceRookidOrd, newpieceRook);
-                if (pc.cw)
+                psn.Hca = psn.Hca ^ GetHashCodeA(pieceRookid, pieceRookidOrd, pieceRook);
+                psn.Hcb = psn.Hcb ^ GetHashCodeB(pieceRookid, pieceRookidOrd, pieceRook);
+                psn.Hca = psn.Hca ^ GetHashCodeA(pieceRookid, newpieceRookidOrd, newpieceRook);
+                psn.Hcb = psn.Hcb ^ GetHashCodeB(pieceRookid, newpieceRookidOrd, newpieceRook);
+                if (pc.pcIsWhite)
                 {
                     psn.Wcas = true;
                 }
@@ -237,21 +247,21 @@ namespace FSharpChess
                     psn.Bcas = true;
                 }
             }
-            psn.Hca = psn.ee ^ GetHashCodeA(mv.db, mv.dd, newpc);
-            psn.Hcb = psn.ef ^ GetHashCodeB(mv.db, mv.dd, newpc);
-            mv.pcLastMoveTurnNo = pc.cx;
+            psn.Hca = psn.Hca ^ GetHashCodeA(mv.mvPiece, mv.To, newpc);
+            psn.Hcb = psn.Hcb ^ GetHashCodeB(mv.mvPiece, mv.To, newpc);
+            mv.pcLastMoveTurnNo = pc.LastMoveTurnNo;
             // A position seen for the third time gets a further XOR with fixed values, so its hash
             // differs from earlier copies of the same position. The stored move hash includes this
             // mark.
             if (CanClaimMoveRepetitionDraw(3, psn))
             {
-                psn.Hca = psn.ee ^ 31UL;
-                psn.Hcb = psn.ef ^ 29UL;
+                psn.Hca = psn.Hca ^ 31UL;
+                psn.Hcb = psn.Hcb ^ 29UL;
                 mv.IsThreeMoveRepetition = true;
             }
-            mv.HashCodeA = psn.ee;
-            mv.HashCodeB = psn.ef;
-            psn.el.Add(mv);
+            mv.HashCodeA = psn.Hca;
+            mv.HashCodeB = psn.Hcb;
+            psn.Mhst.Add(mv);
             return true;
         }
         
@@ -262,24 +272,24 @@ namespace FSharpChess
         /// </summary>
         public static bool DoMoveOK(Move mv, Posn psn)
         {
-            Piece piece = psn.ed[mv.db];
+            Piece piece = psn.Pcs[mv.mvPiece];
             int num4;
-            Piece piece2 = (mv.de == -1) ? Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null) : psn.ed[mv.de];
+            Piece piece2 = (mv.mvCapturedPiece == -1) ? Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null) : psn.Pcs[mv.mvCapturedPiece];
             // Castling moves the rook from its corner: 7 or 0 for white, 63 or 56 for black, king
             // side first.
-            if (mv.df.Equals(oMoveName.CastleKingSide) && piece.cw)
+            if (mv.mvName.Equals(oMoveName.CastleKingSide) && piece.pcIsWhite)
             {
                 num4 = 7;
             }
-            else if (mv.df.Equals(oMoveName.CastleKingSide))
+            else if (mv.mvName.Equals(oMoveName.CastleKingSide))
             {
                 num4 = 0x3f;
             }
-            else if (mv.df.Equals(oMoveName.CastleQueenSide) && piece.cw)
+            else if (mv.mvName.Equals(oMoveName.CastleQueenSide) && piece.pcIsWhite)
             {
                 num4 = 0;
             }
-            else if (mv.df.Equals(oMoveName.CastleQueenSide))
+            else if (mv.mvName.Equals(oMoveName.CastleQueenSide))
             {
                 num4 = 0x38;
             }
@@ -288,61 +298,61 @@ namespace FSharpChess
                 num4 = -1;
             }
             int num = num4;
-            int rph = (num != -1) ? psn.ec[num] : -1;
+            int rph = (num != -1) ? psn.Sqs[num] : -1;
             int num5;
-            if (mv.df.Equals(oMoveName.CastleKingSide))
+            if (mv.mvName.Equals(oMoveName.CastleKingSide))
             {
                 // The rook's new square is on the king's target rank, file 5 for king side and
                 // file 3 for queen side. For a king ending on square 6, rank 0 gives 0<<3|5 = 5.
-                num5 = (Ref.ri[mv.dd] << 3) | 5;
+                num5 = (Ref.ri[mv.To] << 3) | 5;
             }
-            else if (mv.df.Equals(oMoveName.CastleQueenSide))
+            else if (mv.mvName.Equals(oMoveName.CastleQueenSide))
             {
-                num5 = (Ref.ri[mv.dd] << 3) | 3;
+                num5 = (Ref.ri[mv.To] << 3) | 3;
             }
             else
             {
                 num5 = -1;
             }
             int rphnew = num5;
-            Piece piece3 = (rph != -1) ? psn.ed[rph] : Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null);
-            Piece newrphc = (rph != -1) ? new Piece(piece3.cu, rphnew, piece3.cw, piece3.cx, piece3.cy, piece3.cz, piece3.da) : Piece.create(enmName.Null, -1, false, -1, -1, false, OriginKind.Null);
+            Piece piece3 = (rph != -1) ? psn.Pcs[rph] : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
+            Piece newrphc = (rph != -1) ? new Piece(piece3.Name, rphnew, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id) : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
             // The moved piece gets one more move count and the current turn as its last-move turn.
             // Promotion swaps in the chosen kind and sets cz, so the hash functions give it the
             // promoted offset.
-            Piece newpc = (mv.df.Equals(oMoveName.PawnPromotionQueen) ? new Piece(enmName.Queen, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionRook) ? new Piece(enmName.Rook, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionKnight) ? new Piece(enmName.Knight, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : (mv.df.Equals(oMoveName.PawnPromotionBishop) ? new Piece(enmName.Bishop, mv.dd, piece.cw, psn.eg, piece.cy + 1, true, piece.da) : new Piece(piece.cu, mv.dd, piece.cw, psn.eg, piece.cy + 1, piece.cz, piece.da)))));
-            if (mv.de != -1)
+            Piece newpc = (mv.mvName.Equals(oMoveName.PawnPromotionQueen) ? new Piece(enmName.Queen, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionRook) ? new Piece(enmName.Rook, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionKnight) ? new Piece(enmName.Knight, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionBishop) ? new Piece(enmName.Bishop, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : new Piece(piece.Name, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, piece.IsPromoted, piece.Id)))));
+            if (mv.mvCapturedPiece != -1)
             {
                 // The capture runs before the target square is written. For en passant the victim
                 // sits on another square, and Capture clears that one.
-                Capture(mv.de, psn);
+                Capture(mv.mvCapturedPiece, psn);
             }
-            psn.ec[mv.dc] = -1;
-            psn.ec[mv.dd] = mv.db;
-            psn.ed[mv.db] = newpc;
+            psn.Sqs[mv.From] = -1;
+            psn.Sqs[mv.To] = mv.mvPiece;
+            psn.Pcs[mv.mvPiece] = newpc;
             if (num != -1)
             {
-                psn.ec[num] = -1;
-                psn.ec[rphnew] = rph;
-                psn.ed[rph] = newrphc;
+                psn.Sqs[num] = -1;
+                psn.Sqs[rphnew] = rph;
+                psn.Pcs[rph] = newrphc;
             }
             // True is passed, so king adjacency also counts as check.
-            if (Attack.is_in_check(piece.cw ? Attack.PlayerWhite : Attack.PlayerBlack, psn, true))
+            if (Attack.is_in_check(piece.pcIsWhite ? Attack.PlayerWhite : Attack.PlayerBlack, psn, true))
             {
-                psn.ec[mv.dc] = mv.db;
-                psn.ec[mv.dd] = -1;
-                if (mv.de != -1)
+                psn.Sqs[mv.From] = mv.mvPiece;
+                psn.Sqs[mv.To] = -1;
+                if (mv.mvCapturedPiece != -1)
                 {
                     // Uses the victim's square saved before the move, so en passant victims go
                     // back to their own square.
-                    Uncapture(mv.de, piece2.cv, psn);
+                    Uncapture(mv.mvCapturedPiece, piece2.Sq, psn);
                 }
-                psn.ed[mv.db] = piece;
+                psn.Pcs[mv.mvPiece] = piece;
                 if (num != -1)
                 {
-                    psn.ec[num] = rph;
-                    psn.ec[rphnew] = -1;
-                    psn.ed[rph] = piece3;
+                    psn.Sqs[num] = rph;
+                    psn.Sqs[rphnew] = -1;
+                    psn.Pcs[rph] = piece3;
                 }
                 return false;
             }
@@ -356,26 +366,26 @@ namespace FSharpChess
         /// </summary>
         public static void Undo(Move move, Posn psn)
         {
-            psn.Hca = move.dk;
-            psn.Hcb = move.dl;
-            // This is the piece record as it stood after the move, so piece.cv is the destination
+            psn.Hca = move.HashCodeC;
+            psn.Hcb = move.HashCodeD;
+            // This is the piece record as it stood after the move, so piece.Sq is the destination
             // square used below to find the castling rank.
-            Piece piece = psn.ed[move.db];
-            psn.ec[move.dc] = move.db;
-            psn.ed[move.db] = new Piece(piece.cu, move.dc, piece.cw, move.dg, piece.cy - 1, piece.cz, piece.da);
-            psn.ec[move.dd] = -1;
-            if (move.de != -1)
+            Piece piece = psn.Pcs[move.mvPiece];
+            psn.Sqs[move.From] = move.mvPiece;
+            psn.Pcs[move.mvPiece] = new Piece(piece.Name, move.From, piece.pcIsWhite, move.pcLastMoveTurnNo, piece.NoOfMoves - 1, piece.IsPromoted, piece.Id);
+            psn.Sqs[move.To] = -1;
+            if (move.mvCapturedPiece != -1)
             {
-                if (!move.df.Equals(oMoveName.EnPassent))
+                if (!move.mvName.Equals(oMoveName.EnPassent))
                 {
-                    Uncapture(move.de, move.dd, psn);
+                    Uncapture(move.mvCapturedPiece, move.To, psn);
                 }
                 else
                 {
-                    int pcid = move.de;
-                    int sqid = move.dd;
+                    int pcid = move.mvCapturedPiece;
+                    int sqid = move.To;
                     int num2;
-                    if (psn.ed[move.db].cw)
+                    if (psn.Pcs[move.mvPiece].pcIsWhite)
                     {
                         // An en passant victim stands one rank behind the target from the
                         // capturer's side: 8 below for white and 8 above for black.
@@ -388,23 +398,23 @@ namespace FSharpChess
                     Uncapture(pcid, sqid - num2, psn);
                 }
             }
-            if (move.df.Equals(oMoveName.CastleKingSide))
+            if (move.mvName.Equals(oMoveName.CastleKingSide))
             {
                 int num3;
-                if (psn.ed[move.db].cw)
+                if (psn.Pcs[move.mvPiece].pcIsWhite)
                 {
-                    num3 = psn.ec[5];
+                    num3 = psn.Sqs[5];
                 }
                 else
                 {
-                    num3 = psn.ec[0x3d];
+                    num3 = psn.Sqs[0x3d];
                 }
                 int num4 = num3;
-                Piece piece2 = psn.ed[num4];
-                psn.ed[num4] = new Piece(piece2.cu, (Ref.ri[piece.cv] << 3) | 7, piece2.cw, piece2.cx, piece2.cy, piece2.cz, piece2.da);
-                psn.ec[(Ref.ri[piece.cv] << 3) | 7] = num4;
-                psn.ec[(Ref.ri[piece.cv] << 3) | 5] = -1;
-                if (piece.cw)
+                Piece piece2 = psn.Pcs[num4];
+                psn.Pcs[num4] = new Piece(piece2.Name, (Ref.ri[piece.Sq] << 3) | 7, piece2.pcIsWhite, piece2.LastMoveTurnNo, piece2.NoOfMoves, piece2.IsPromoted, piece2.Id);
+                psn.Sqs[(Ref.ri[piece.Sq] << 3) | 7] = num4;
+                psn.Sqs[(Ref.ri[piece.Sq] << 3) | 5] = -1;
+                if (piece.pcIsWhite)
                 {
                     psn.Wcas = false;
                 }
@@ -413,23 +423,23 @@ namespace FSharpChess
                     psn.Bcas = false;
                 }
             }
-            if (move.df.Equals(oMoveName.CastleQueenSide))
+            if (move.mvName.Equals(oMoveName.CastleQueenSide))
             {
                 int index;
-                if (psn.ed[move.db].cw)
+                if (psn.Pcs[move.mvPiece].pcIsWhite)
                 {
-                    index = psn.ec[3];
+                    index = psn.Sqs[3];
                 }
                 else
                 {
-                    index = psn.ec[0x3b];
+                    index = psn.Sqs[0x3b];
                 }
                 int num6 = index;
-                Piece piece3 = psn.ed[num6];
-                psn.ed[num6] = new Piece(piece3.cu, Ref.ri[piece.cv] << 3, piece3.cw, piece3.cx, piece3.cy, piece3.cz, piece3.da);
-                psn.ec[Ref.ri[piece.cv] << 3] = num6;
-                psn.ec[(Ref.ri[piece.cv] << 3) | 3] = -1;
-                if (piece.cw)
+                Piece piece3 = psn.Pcs[num6];
+                psn.Pcs[num6] = new Piece(piece3.Name, Ref.ri[piece.Sq] << 3, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id);
+                psn.Sqs[Ref.ri[piece.Sq] << 3] = num6;
+                psn.Sqs[(Ref.ri[piece.Sq] << 3) | 3] = -1;
+                if (piece.pcIsWhite)
                 {
                     psn.Wcas = false;
                 }
@@ -438,16 +448,16 @@ namespace FSharpChess
                     psn.Bcas = false;
                 }
             }
-            if(move.df.Equals(oMoveName.PawnPromotionQueen) || move.df.Equals(oMoveName.PawnPromotionRook) || move.df.Equals(oMoveName.PawnPromotionBishop) || move.df.Equals(oMoveName.PawnPromotionKnight))
+            if(move.mvName.Equals(oMoveName.PawnPromotionQueen) || move.mvName.Equals(oMoveName.PawnPromotionRook) || move.mvName.Equals(oMoveName.PawnPromotionBishop) || move.mvName.Equals(oMoveName.PawnPromotionKnight))
             {
                 // Promotion is undone after the general restore, turning the piece back into a
                 // pawn with cz cleared so its hash matches the pre-move form.
-                psn.ed[move.db] = new Piece(enmName.Pawn, move.dc, piece.cw, move.dg, piece.cy - 1, false, piece.da);
+                psn.Pcs[move.mvPiece] = new Piece(enmName.Pawn, move.From, piece.pcIsWhite, move.pcLastMoveTurnNo, piece.NoOfMoves - 1, false, piece.Id);
             }
-            psn.Trn = psn.eg - 1;
-            psn.PlayerToPlay = Attack.OtherPlayer(psn.en);
-            psn.Scr = move.dq;
-            psn.el.RemoveAt(psn.el.Count - 1);
+            psn.Trn = psn.Trn - 1;
+            psn.PlayerToPlay = Attack.OtherPlayer(psn.PlayerToPlay);
+            psn.Scr = move.OppPly;
+            psn.Mhst.RemoveAt(psn.Mhst.Count - 1);
         }
     }
 }

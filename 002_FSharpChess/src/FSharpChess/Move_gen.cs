@@ -29,16 +29,16 @@ namespace FSharpChess
                 }
                 int ord = r.Head;
                 // Empty square: keep sliding along the same ray.
-                if (psn.ec[ord] == -1)
+                if (psn.Sqs[ord] == -1)
                 {
                     r = r.Tail;
                     continue;
                 }
                 // The ray is blocked here. Add the capture only if the blocker is the other colour
                 // and not a king, then move to the next ray whatever the result.
-                if (psn.ed[psn.ec[ord]].cw != pccol && psn.ed[psn.ec[ord]].cu != enmName.King)
+                if (psn.Pcs[psn.Sqs[ord]].pcIsWhite != pccol && psn.Pcs[psn.Sqs[ord]].Name != enmName.King)
                 {
-                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.cv, ord, psn.ec[ord], 0));
+                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.Sq, ord, psn.Sqs[ord], 0));
                 }
                 // Returns as soon as the last ray is blocked. The remaining squares of that ray
                 // are behind the blocker and must not be scanned.
@@ -57,8 +57,8 @@ namespace FSharpChess
         /// </summary>
         internal static void AddCaptureAt(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord, int ord, oMoveName typ)
         {
-            int target = psn.ec[ord];
-            if (target != -1 && psn.ed[target].cw != pccol && psn.ed[target].cu != enmName.King)
+            int target = psn.Sqs[ord];
+            if (target != -1 && psn.Pcs[target].pcIsWhite != pccol && psn.Pcs[target].Name != enmName.King)
             {
                 ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, target, 0));
             }
@@ -77,10 +77,10 @@ namespace FSharpChess
                 // The en passant victim stands beside the pawn, but the capturing move lands on
                 // the square it skipped (skipord). The victim id is passed separately, because the
                 // landing square is empty.
-                int victim = psn.ec[Ref.epPlpc[pcsqord]];
-                // The victim must be an enemy pawn whose cy is 1 and whose cx equals psn.eg. A
+                int victim = psn.Sqs[Ref.epPlpc[pcsqord]];
+                // The victim must be an enemy pawn whose cy is 1 and whose cx equals psn.Trn. A
                 // neighbouring pawn failing any of these cannot be taken en passant.
-                if (victim != -1 && psn.ed[victim].cy == 1 && psn.ed[victim].cx == psn.eg && psn.ed[victim].cu == enmName.Pawn && psn.ed[victim].cw != pc.cw)
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWlto[pcsqord] : Ref.epPBlto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pcsqord, skipord, victim, 0));
@@ -88,17 +88,17 @@ namespace FSharpChess
             }
             if ((Ref.epPWr[pcsqord] && pccol) || (Ref.epPBr[pcsqord] && !pccol))
             {
-                int victim = psn.ec[Ref.epPrpc[pcsqord]];
-                if (victim != -1 && psn.ed[victim].cy == 1 && psn.ed[victim].cx == psn.eg && psn.ed[victim].cu == enmName.Pawn && psn.ed[victim].cw != pc.cw)
+                int victim = psn.Sqs[Ref.epPrpc[pcsqord]];
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWrto[pcsqord] : Ref.epPBrto[pcsqord];
-                    ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.cv, skipord, victim, 0));
+                    ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.Sq, skipord, victim, 0));
                 }
             }
         }
 
         /// <summary>
-        /// Piece ids first..first+15 belong to one side: 0-15 when pr.dw is true, otherwise 16-31.
+        /// Piece ids first..first+15 belong to one side: 0-15 when pr.prIsWhite is true, otherwise 16-31.
         /// Ids whose cv is -1 are skipped. The capacity of 80 is only a presize, so more moves
         /// still fit.
         /// </summary>
@@ -106,10 +106,10 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 80;
-            int first = pr.dw ? 0 : 16;
+            int first = pr.prIsWhite ? 0 : 16;
             for (int pcid = first; pcid < first + 16; pcid++)
             {
-                if (psn.ed[pcid].cv != -1)
+                if (psn.Pcs[pcid].Sq != -1)
                 {
                     list.AddRange(gen_captures(pcid, psn));
                 }
@@ -137,15 +137,15 @@ namespace FSharpChess
                     continue;
                 }
                 int ord = r.Head;
-                if (psn.ec[ord] == -1)
+                if (psn.Sqs[ord] == -1)
                 {
-                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.cv, ord, -1, 0));
+                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.Sq, ord, -1, 0));
                     r = r.Tail;
                     continue;
                 }
-                if (psn.ed[psn.ec[ord]].cw != pccol && psn.ed[psn.ec[ord]].cu != enmName.King)
+                if (psn.Pcs[psn.Sqs[ord]].pcIsWhite != pccol && psn.Pcs[psn.Sqs[ord]].Name != enmName.King)
                 {
-                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.cv, ord, psn.ec[ord], 0));
+                    ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pc.Sq, ord, psn.Sqs[ord], 0));
                 }
                 if (rl.IsEmpty)
                 {
@@ -158,8 +158,8 @@ namespace FSharpChess
 
         internal static void AddTypedCapture(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord, int ord, oMoveName typ)
         {
-            int target = psn.ec[ord];
-            if (target != -1 && psn.ed[target].cw != pccol && psn.ed[target].cu != enmName.King)
+            int target = psn.Sqs[ord];
+            if (target != -1 && psn.Pcs[target].pcIsWhite != pccol && psn.Pcs[target].Name != enmName.King)
             {
                 ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, target, 0));
             }
@@ -170,7 +170,7 @@ namespace FSharpChess
         /// </summary>
         internal static void AddQuietMove(int pcid, Posn psn, List<Move> ans, int pcsqord, int ord, oMoveName typ)
         {
-            int target = psn.ec[ord];
+            int target = psn.Sqs[ord];
             if (target == -1)
             {
                 ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, target, 0));
@@ -186,14 +186,14 @@ namespace FSharpChess
             int ord2 = pccol ? Ref.movPW2[pcsqord] : Ref.movPB2[pcsqord];
             // The double step also needs the single-step square to be empty, so a pawn cannot jump
             // a blocker. AddQuietMove then checks that the landing square is empty too.
-            if (ord2 != -1 && psn.ec[ord] == -1)
+            if (ord2 != -1 && psn.Sqs[ord] == -1)
             {
                 AddQuietMove(pcid, psn, ans, pcsqord, ord2, oMoveName.Standard);
             }
             if ((Ref.epPWl[pcsqord] && pccol) || (Ref.epPBl[pcsqord] && !pccol))
             {
-                int victim = psn.ec[Ref.epPlpc[pcsqord]];
-                if (victim != -1 && psn.ed[victim].cy == 1 && psn.ed[victim].cx == psn.eg && psn.ed[victim].cu == enmName.Pawn && psn.ed[victim].cw != pc.cw)
+                int victim = psn.Sqs[Ref.epPlpc[pcsqord]];
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWlto[pcsqord] : Ref.epPBlto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pcsqord, skipord, victim, 0));
@@ -201,11 +201,11 @@ namespace FSharpChess
             }
             if ((Ref.epPWr[pcsqord] && pccol) || (Ref.epPBr[pcsqord] && !pccol))
             {
-                int victim = psn.ec[Ref.epPrpc[pcsqord]];
-                if (victim != -1 && psn.ed[victim].cy == 1 && psn.ed[victim].cx == psn.eg && psn.ed[victim].cu == enmName.Pawn && psn.ed[victim].cw != pc.cw)
+                int victim = psn.Sqs[Ref.epPrpc[pcsqord]];
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWrto[pcsqord] : Ref.epPBrto[pcsqord];
-                    ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.cv, skipord, victim, 0));
+                    ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.Sq, skipord, victim, 0));
                 }
             }
         }
@@ -245,9 +245,9 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 30;
-            Piece piece = psn.ed[pcid];
-            bool cw = piece.cw;
-            int cv = piece.cv;
+            Piece piece = psn.Pcs[pcid];
+            bool cw = piece.pcIsWhite;
+            int cv = piece.Sq;
             // Knights use KnightMoveAdder: one table square per move, a move to an empty square or
             // a capture of an enemy non-king.
             FSharpFunc<int, Unit> moveOK = new KnightMoveAdder(pcid, psn, list, cw, cv);
@@ -255,7 +255,7 @@ namespace FSharpChess
             FSharpFunc<int, Unit> capOK = new CaptureAdder(pcid, psn, list, cw, cv);
             FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK = new QuietMoveAdder(pcid, psn, list, cv);
             // A piece type outside the six handled below throws InvalidName.
-            switch (piece.cu)
+            switch (piece.Name)
             {
                 case enmName.Pawn:
                     return nb(pcid, psn, list, piece, cw, cv, typedCapOK, capOK, quietMoveOK, null);
@@ -284,10 +284,10 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 80;
-            int first = pr.dw ? 0 : 16;
+            int first = pr.prIsWhite ? 0 : 16;
             for (int pcid = first; pcid < first + 16; pcid++)
             {
-                if (psn.ed[pcid].cv != -1)
+                if (psn.Pcs[pcid].Sq != -1)
                 {
                     list.AddRange(gen_lazy_moves(pcid, psn));
                 }
@@ -321,11 +321,11 @@ namespace FSharpChess
         public static List<Move> GenerateLegalMovesPr(Posn psn)
         {
             List<Move> list = new List<Move>();
-            // The side to move is taken from psn.en, not from a Player argument.
-            int first = psn.en.dw ? 0 : 16;
+            // The side to move is taken from psn.PlayerToPlay, not from a Player argument.
+            int first = psn.PlayerToPlay.prIsWhite ? 0 : 16;
             for (int pcid = first; pcid < first + 16; pcid++)
             {
-                if (psn.ed[pcid].cv != -1)
+                if (psn.Pcs[pcid].Sq != -1)
                 {
                     list.AddRange(GenerateLegalMoves(pcid, psn));
                 }
@@ -359,7 +359,7 @@ namespace FSharpChess
         {
             for (; i <= top; i++)
             {
-                if (psn.ed[i].cv != -1 && nf(psn, i))
+                if (psn.Pcs[i].Sq != -1 && nf(psn, i))
                 {
                     return false;
                 }
@@ -376,8 +376,8 @@ namespace FSharpChess
             for (; !ml.IsEmpty; ml = ml.Tail)
             {
                 int ord = ml.Head;
-                int pcid = psn.ec[ord];
-                if (pcid != -1 && psn.ed[pcid].cw != kingisW && psn.ed[pcid].cu == nm)
+                int pcid = psn.Sqs[ord];
+                if (pcid != -1 && psn.Pcs[pcid].pcIsWhite != kingisW && psn.Pcs[pcid].Name == nm)
                 {
                     attl = FSharpList<FSharpList<int>>.Cons(FSharpList<int>.Cons(ord, FSharpList<int>.Empty), attl);
                 }
@@ -405,14 +405,14 @@ namespace FSharpChess
                     continue;
                 }
                 int ord = r.Head;
-                int pcid = psn.ec[ord];
+                int pcid = psn.Sqs[ord];
                 if (pcid == -1)
                 {
                     r2 = FSharpList<int>.Cons(ord, r2);
                     r = r.Tail;
                     continue;
                 }
-                if (psn.ed[pcid].cw != kingisW && (psn.ed[pcid].cu == nm || psn.ed[pcid].cu == enmName.Queen))
+                if (psn.Pcs[pcid].pcIsWhite != kingisW && (psn.Pcs[pcid].Name == nm || psn.Pcs[pcid].Name == enmName.Queen))
                 {
                     // r2 was built by prepending, so adding the attacker and reversing gives the
                     // path in order from the king outward, with the attacker last. Example: empty
@@ -430,15 +430,15 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Returns one list per piece giving check to the king of the side in psn.en. King ids are
+        /// Returns one list per piece giving check to the king of the side in psn.PlayerToPlay. King ids are
         /// 4 and 20. Pawn and knight entries hold just the attacker's square; slider entries also
         /// hold the squares between. The order is pawns, knights, bishops, rooks.
         /// </summary>
         public static FSharpList<FSharpList<int>> do_checks(Posn psn)
         {
-            bool kingisW = psn.en.dw;
+            bool kingisW = psn.PlayerToPlay.prIsWhite;
             int kingid = kingisW ? 4 : 20;
-            int kingord = psn.ed[kingid].cv;
+            int kingord = psn.Pcs[kingid].Sq;
             // For a white king the squares come from attsPBto, the squares from which a black pawn
             // would attack kingord. The reverse table is used for a black king.
             FSharpList<FSharpList<int>> pawnChecks = CollectAttackers(psn, kingisW, enmName.Pawn, kingisW ? Ref.attsPBto[kingord] : Ref.attsPWto[kingord], FSharpList<FSharpList<int>>.Empty);
@@ -469,9 +469,9 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 8;
-            bool kingcol = pr.dw;
+            bool kingcol = pr.prIsWhite;
             int kingid = kingcol ? 4 : 20;
-            int kingord = psn.ed[kingid].cv;
+            int kingord = psn.Pcs[kingid].Sq;
             FSharpFunc<int, Unit> moveOK = new KingEvasionAdder(psn, checks, list, kingcol, kingid, kingord);
             ListModule.Iterate<int>(moveOK, Ref.movsK[kingord]);
             return list;
@@ -481,7 +481,7 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 8;
-            bool kingcol = pr.dw;
+            bool kingcol = pr.prIsWhite;
             // checks[0] must exist, so the non-king evasion generators need at least one check.
             no(psn, list, kingcol, checks[0]);
             return list;
@@ -491,7 +491,7 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 8;
-            bool kingcol = pr.dw;
+            bool kingcol = pr.prIsWhite;
             np(psn, list, kingcol, checks[0]);
             return list;
         }
@@ -503,7 +503,7 @@ namespace FSharpChess
         /// </summary>
         internal static void AddBishopInterpose(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> ordl, FSharpList<int> il)
         {
-            int pcid = psn.ec[il.Head];
+            int pcid = psn.Sqs[il.Head];
             while (pcid == -1)
             {
                 if (il.Tail.IsEmpty)
@@ -511,11 +511,11 @@ namespace FSharpChess
                     return;
                 }
                 il = il.Tail;
-                pcid = psn.ec[il.Head];
+                pcid = psn.Sqs[il.Head];
             }
-            if (psn.ed[pcid].cw == kingcol && (psn.ed[pcid].cu == enmName.Bishop || psn.ed[pcid].cu == enmName.Queen))
+            if (psn.Pcs[pcid].pcIsWhite == kingcol && (psn.Pcs[pcid].Name == enmName.Bishop || psn.Pcs[pcid].Name == enmName.Queen))
             {
-                ans.Add(psn.CreateMove(oMoveName.Standard, pcid, il.Head, ordl.Head, psn.ec[ordl.Head], 0));
+                ans.Add(psn.CreateMove(oMoveName.Standard, pcid, il.Head, ordl.Head, psn.Sqs[ordl.Head], 0));
             }
         }
 
@@ -523,7 +523,7 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 8;
-            bool kingcol = pr.dw;
+            bool kingcol = pr.prIsWhite;
             nr(psn, list, kingcol, checks[0]);
             return list;
         }
@@ -533,7 +533,7 @@ namespace FSharpChess
         /// </summary>
         internal static void AddRookInterpose(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> ordl, FSharpList<int> il)
         {
-            int pcid = psn.ec[il.Head];
+            int pcid = psn.Sqs[il.Head];
             while (pcid == -1)
             {
                 if (il.Tail.IsEmpty)
@@ -541,11 +541,11 @@ namespace FSharpChess
                     return;
                 }
                 il = il.Tail;
-                pcid = psn.ec[il.Head];
+                pcid = psn.Sqs[il.Head];
             }
-            if (psn.ed[pcid].cw == kingcol && (psn.ed[pcid].cu == enmName.Rook || psn.ed[pcid].cu == enmName.Queen))
+            if (psn.Pcs[pcid].pcIsWhite == kingcol && (psn.Pcs[pcid].Name == enmName.Rook || psn.Pcs[pcid].Name == enmName.Queen))
             {
-                ans.Add(psn.CreateMove(oMoveName.Standard, pcid, il.Head, ordl.Head, psn.ec[ordl.Head], 0));
+                ans.Add(psn.CreateMove(oMoveName.Standard, pcid, il.Head, ordl.Head, psn.Sqs[ordl.Head], 0));
             }
         }
 
@@ -553,7 +553,7 @@ namespace FSharpChess
         {
             List<Move> list = new List<Move>();
             list.Capacity = 8;
-            bool kingcol = pr.dw;
+            bool kingcol = pr.prIsWhite;
             nt(psn, list, kingcol, checks[0]);
             return list;
         }
@@ -640,8 +640,8 @@ namespace FSharpChess
             /// </summary>
             public override Unit Invoke(int ord)
             {
-                int target = this.psn.ec[ord];
-                if (target == -1 || (this.psn.ed[target].cw != this.pccol && this.psn.ed[target].cu != enmName.King))
+                int target = this.psn.Sqs[ord];
+                if (target == -1 || (this.psn.Pcs[target].pcIsWhite != this.pccol && this.psn.Pcs[target].Name != enmName.King))
                 {
                     this.ans.Add(this.psn.CreateMove(oMoveName.Standard, this.pcid, this.pcsqord, ord, target, 0));
                 }
@@ -738,14 +738,288 @@ namespace FSharpChess
             {
                 if (Move_gen.nk(this.checks, ord))
                 {
-                    int target = this.psn.ec[ord];
-                    if (target == -1 || (this.psn.ed[target].cw != this.kingcol && this.psn.ed[target].cu != enmName.King))
+                    int target = this.psn.Sqs[ord];
+                    if (target == -1 || (this.psn.Pcs[target].pcIsWhite != this.kingcol && this.psn.Pcs[target].Name != enmName.King))
                     {
                         this.ans.Add(this.psn.CreateMove(oMoveName.Standard, this.kingid, this.kingord, ord, target, 0));
                     }
                 }
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Capture moves only of piece pcid. Knights and kings use CaptureMoveAdder over their step
+        /// tables (a king never castles here), sliders stop at the first blocker. A pawn on its 7th
+        /// rank gives its capture promotions of all four kinds and the quiet push to a queen; any
+        /// other pawn gives its diagonal captures and en passant. Kings are never targets.
+        /// </summary>
+        public static List<Move> gen_captures(int pcid, Posn psn)
+        {
+            List<Move> list = new List<Move>();
+            list.Capacity = 10;
+            Piece piece = psn.Pcs[pcid];
+            bool cw = piece.pcIsWhite;
+            int cv = piece.Sq;
+            FSharpFunc<int, Unit> capOK = new CaptureMoveAdder(pcid, psn, list, cw, cv);
+            switch (piece.Name)
+            {
+                case enmName.Pawn:
+                    if ((cw && Ref.ri[cv] == 6) || (!cw && Ref.ri[cv] == 1))
+                    {
+                        FSharpList<int> atts = cw ? Ref.attsPW[cv] : Ref.attsPB[cv];
+                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionQueen);
+                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionRook);
+                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionBishop);
+                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionKnight);
+                        AddQuietMove(pcid, psn, list, cv, cw ? Ref.movPW[cv] : Ref.movPB[cv], oMoveName.PawnPromotionQueen);
+                    }
+                    else
+                    {
+                        AddPawnCaptures(pcid, psn, list, piece, cw, cv, capOK, null);
+                    }
+                    return list;
+                case enmName.Bishop:
+                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysB[cv].Head, Ref.raysB[cv].Tail);
+                    return list;
+                case enmName.Knight:
+                    ListModule.Iterate<int>(capOK, Ref.movsN[cv]);
+                    return list;
+                case enmName.Rook:
+                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysR[cv].Head, Ref.raysR[cv].Tail);
+                    return list;
+                case enmName.Queen:
+                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysQ[cv].Head, Ref.raysQ[cv].Tail);
+                    return list;
+                case enmName.King:
+                    ListModule.Iterate<int>(capOK, Ref.movsK[cv]);
+                    return list;
+                default:
+                    throw new InvalidName();
+            }
+        }
+
+        /// <summary>
+        /// One promotion kind over the pawn's attack squares; AddTypedCapture skips empty squares,
+        /// own pieces and kings.
+        /// </summary>
+        internal static void AddPromotionCaptures(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord, FSharpList<int> atts, oMoveName typ)
+        {
+            for (; !atts.IsEmpty; atts = atts.Tail)
+            {
+                AddTypedCapture(pcid, psn, ans, pccol, pcsqord, atts.Head, typ);
+            }
+        }
+
+        /// <summary>
+        /// Pawn moves for gen_lazy_moves. On the 7th rank (white ri 6, black ri 1) every move
+        /// promotes: per kind Queen, Rook, Bishop, Knight, the captures through typedCapOK and the
+        /// push through quietMoveOK. Elsewhere AddPawnMoves gives captures, pushes and en passant.
+        /// </summary>
+        internal static List<Move> nb(int pcid, Posn psn, List<Move> ans, Piece pc, bool pccol, int pcsqord, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> typedCapOK, FSharpFunc<int, Unit> capOK, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK, Unit unitVar)
+        {
+            if ((pccol && Ref.ri[pcsqord] == 6) || (!pccol && Ref.ri[pcsqord] == 1))
+            {
+                FSharpList<int> atts = pccol ? Ref.attsPW[pcsqord] : Ref.attsPB[pcsqord];
+                int ord = pccol ? Ref.movPW[pcsqord] : Ref.movPB[pcsqord];
+                FSharpList<oMoveName> kinds = FSharpList<oMoveName>.Cons(oMoveName.PawnPromotionQueen, FSharpList<oMoveName>.Cons(oMoveName.PawnPromotionRook, FSharpList<oMoveName>.Cons(oMoveName.PawnPromotionBishop, FSharpList<oMoveName>.Cons(oMoveName.PawnPromotionKnight, FSharpList<oMoveName>.Empty))));
+                for (; !kinds.IsEmpty; kinds = kinds.Tail)
+                {
+                    oMoveName typ = kinds.Head;
+                    for (FSharpList<int> l = atts; !l.IsEmpty; l = l.Tail)
+                    {
+                        FSharpFunc<int, oMoveName>.InvokeFast<Unit>(typedCapOK, l.Head, typ);
+                    }
+                    FSharpFunc<int, oMoveName>.InvokeFast<Unit>(quietMoveOK, ord, typ);
+                }
+                return ans;
+            }
+            AddPawnMoves(pcid, psn, ans, pc, pccol, pcsqord, capOK, null);
+            return ans;
+        }
+
+        /// <summary>
+        /// True when piece pcid is on the board and has at least one legal move.
+        /// </summary>
+        internal static bool nf(Posn psn, int pcid)
+        {
+            if (psn.Pcs[pcid].Sq == -1)
+            {
+                return false;
+            }
+            return AnyLegalMove(psn, gen_lazy_moves(pcid, psn), 0);
+        }
+
+        /// <summary>
+        /// King-evasion filter: ord is refused when it heads a check path of two or more squares
+        /// (the king would stay on the checking line); an adjacent checker may be taken.
+        /// </summary>
+        internal static bool nk(FSharpList<FSharpList<int>> checks, int ord)
+        {
+            return AllEntriesEqual<int>(ord, checks);
+        }
+
+        /// <summary>
+        /// Adds a pawn move to ord, as the four promotion kinds when ord is on the last rank
+        /// (rank 7 for white, rank 0 for black), otherwise as a Standard move.
+        /// </summary>
+        internal static void AddPawnEvasion(Posn psn, List<Move> ans, bool kingcol, int pcid, int from, int ord, int capt)
+        {
+            if ((kingcol && Ref.ri[ord] == 7) || (!kingcol && Ref.ri[ord] == 0))
+            {
+                ans.Add(psn.CreateMove(oMoveName.PawnPromotionQueen, pcid, from, ord, capt, 0));
+                ans.Add(psn.CreateMove(oMoveName.PawnPromotionRook, pcid, from, ord, capt, 0));
+                ans.Add(psn.CreateMove(oMoveName.PawnPromotionBishop, pcid, from, ord, capt, 0));
+                ans.Add(psn.CreateMove(oMoveName.PawnPromotionKnight, pcid, from, ord, capt, 0));
+            }
+            else
+            {
+                ans.Add(psn.CreateMove(oMoveName.Standard, pcid, from, ord, capt, 0));
+            }
+        }
+
+        /// <summary>
+        /// True when square ord holds a pawn of colour kingcol.
+        /// </summary>
+        internal static bool IsOwnPawnAt(Posn psn, bool kingcol, int ord)
+        {
+            int pcid = psn.Sqs[ord];
+            return pcid != -1 && psn.Pcs[pcid].pcIsWhite == kingcol && psn.Pcs[pcid].Name == enmName.Pawn;
+        }
+
+        /// <summary>
+        /// Pawn evasions against one check. check is the path from the king outward with the
+        /// attacker last. Own pawns capture the attacker (promotion kinds on the last rank, en
+        /// passant when the attacker is a pawn that has just made its double step) and push onto
+        /// the empty path squares: one step, or two from the start rank over an empty square.
+        /// Legality is left to DoMoveOK.
+        /// </summary>
+        internal static void no(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        {
+            int att = ListModule.Last<int>(check);
+            int victim = psn.Sqs[att];
+            // Captures of the attacker: a white pawn attacks att from attsPWto[att], a black one
+            // from attsPBto[att].
+            for (FSharpList<int> l = kingcol ? Ref.attsPWto[att] : Ref.attsPBto[att]; !l.IsEmpty; l = l.Tail)
+            {
+                if (victim != -1 && IsOwnPawnAt(psn, kingcol, l.Head))
+                {
+                    AddPawnEvasion(psn, ans, kingcol, psn.Sqs[l.Head], l.Head, att, victim);
+                }
+            }
+            // En passant: the attacker is an enemy pawn that has just made its double step, with
+            // the same test as AddPawnCaptures. The capturing pawn lands on the skipped square.
+            if (victim != -1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != kingcol && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && ((kingcol && Ref.ri[att] == 4) || (!kingcol && Ref.ri[att] == 3)))
+            {
+                int skipord = kingcol ? att + 8 : att - 8;
+                if (psn.Sqs[skipord] == -1)
+                {
+                    if (Ref.fi[att] > 0 && IsOwnPawnAt(psn, kingcol, att - 1))
+                    {
+                        ans.Add(psn.CreateMove(oMoveName.EnPassent, psn.Sqs[att - 1], att - 1, skipord, victim, 0));
+                    }
+                    if (Ref.fi[att] < 7 && IsOwnPawnAt(psn, kingcol, att + 1))
+                    {
+                        ans.Add(psn.CreateMove(oMoveName.EnPassent, psn.Sqs[att + 1], att + 1, skipord, victim, 0));
+                    }
+                }
+            }
+            // Pushes onto the empty squares of the path.
+            for (FSharpList<int> l = check; !l.IsEmpty; l = l.Tail)
+            {
+                int ord = l.Head;
+                if (psn.Sqs[ord] != -1)
+                {
+                    continue;
+                }
+                int from = kingcol ? ord - 8 : ord + 8;
+                if (from >= 0 && from < 64)
+                {
+                    if (IsOwnPawnAt(psn, kingcol, from))
+                    {
+                        AddPawnEvasion(psn, ans, kingcol, psn.Sqs[from], from, ord, -1);
+                    }
+                    // Double step: white lands on rank 3 from rank 1, black on rank 4 from rank 6.
+                    else if (psn.Sqs[from] == -1 && ((kingcol && Ref.ri[ord] == 3) || (!kingcol && Ref.ri[ord] == 4)))
+                    {
+                        int from2 = kingcol ? ord - 16 : ord + 16;
+                        if (IsOwnPawnAt(psn, kingcol, from2))
+                        {
+                            ans.Add(psn.CreateMove(oMoveName.Standard, psn.Sqs[from2], from2, ord, -1, 0));
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Knight evasions: for each square t of the check path, every own knight a knight's move
+        /// away goes to t, capturing the piece there if any (only the attacker's square is occupied).
+        /// </summary>
+        internal static void np(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        {
+            for (; !check.IsEmpty; check = check.Tail)
+            {
+                int t = check.Head;
+                for (FSharpList<int> l = Ref.movsN[t]; !l.IsEmpty; l = l.Tail)
+                {
+                    int pcid = psn.Sqs[l.Head];
+                    if (pcid != -1 && psn.Pcs[pcid].pcIsWhite == kingcol && psn.Pcs[pcid].Name == enmName.Knight)
+                    {
+                        ans.Add(psn.CreateMove(oMoveName.Standard, pcid, l.Head, t, psn.Sqs[t], 0));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Bishop and queen evasions: for each square of the check path, each diagonal ray from it
+        /// is searched by AddBishopInterpose for an own bishop or queen.
+        /// </summary>
+        internal static void nr(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        {
+            for (; !check.IsEmpty; check = check.Tail)
+            {
+                for (FSharpList<FSharpList<int>> rl = Ref.raysB[check.Head]; !rl.IsEmpty; rl = rl.Tail)
+                {
+                    AddBishopInterpose(psn, ans, kingcol, check, rl.Head);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rook and queen evasions: as nr, over the rank and file rays with AddRookInterpose.
+        /// </summary>
+        internal static void nt(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        {
+            for (; !check.IsEmpty; check = check.Tail)
+            {
+                for (FSharpList<FSharpList<int>> rl = Ref.raysR[check.Head]; !rl.IsEmpty; rl = rl.Tail)
+                {
+                    AddRookInterpose(psn, ans, kingcol, check, rl.Head);
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when player pr, in check from checks (non-empty), has no legal evasion.
+        /// </summary>
+        public static bool in_mate_quick(Player pr, Posn psn, FSharpList<FSharpList<int>> checks)
+        {
+            return NoLegalMove(psn, gen_evasions_pr(pr, psn, checks), 0);
+        }
+
+        /// <summary>
+        /// True when the side to move (psn.PlayerToPlay) is in check and has no legal evasion.
+        /// </summary>
+        public static bool IsInCheckMate(Posn psn)
+        {
+            FSharpList<FSharpList<int>> checks = do_checks(psn);
+            if (checks.IsEmpty)
+            {
+                return false;
+            }
+            return in_mate_quick(psn.PlayerToPlay, psn, checks);
         }
     }
 }

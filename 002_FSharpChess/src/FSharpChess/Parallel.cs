@@ -83,6 +83,11 @@ namespace FSharpChess
                 this.Function = f;
                 this.Argument = x;
             }
+
+            public override FSharpAsync<TResult> Invoke(Unit unitVar)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(this.Function.Invoke(this.Argument));
+            }
         }
     }
 }

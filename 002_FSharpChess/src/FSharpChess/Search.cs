@@ -102,32 +102,32 @@ namespace FSharpChess
 
         /// <summary>
         /// Returns the depth extension for a reply. It is 1 when the reply's destination has the
-        /// same Eval.Value as the previous move's destination and the same IndP. It is also 1 when
+        /// same Eval.Value as the previous move's destination and the same To. It is also 1 when
         /// a pawn moves to rank index 6 for white or index 1 for black. Otherwise it is 0.
         /// </summary>
         internal static int ScoreRefutation(Move moveAnalysed, Anal an, Move mpr, Unit unitVar)
         {
             int result;
-            if ((moveAnalysed.From != -1 && moveAnalysed.To != -1)
-                && mpr.To != -1 && Eval.Value(moveAnalysed.To, an.CurrentPosn)
-                == Eval.Value(mpr.To, an.CurrentPosn) && moveAnalysed.IndP
-                == mpr.IndP)
+            if ((moveAnalysed.From != -1 && moveAnalysed.mvCapturedPiece != -1)
+                && mpr.mvCapturedPiece != -1 && Eval.Value(moveAnalysed.mvCapturedPiece, an.CurrentPosn)
+                == Eval.Value(mpr.mvCapturedPiece, an.CurrentPosn) && moveAnalysed.To
+                == mpr.To)
             {
                 result = 1;
             }
             else
             {
                 bool b;
-                if (an.CurrentPosn.Squares[mpr.Piece].Name == oPieceName.Pawn)
+                if (an.CurrentPosn.Pcs[mpr.mvPiece].Name == enmName.Pawn)
                 {
-                    if (an.CurrentPosn.Squares[mpr.Piece].IsWhite && Ref.Index[mpr.IndP] == 6)
+                    if (an.CurrentPosn.Pcs[mpr.mvPiece].pcIsWhite && Ref.Index[mpr.To] == 6)
                     {
                         b = true;
                     }
                     else
                     {
-                        b = !an.CurrentPosn.Squares[mpr.Piece].IsWhite
-                             && Ref.Index[mpr.IndP] == 1;
+                        b = !an.CurrentPosn.Pcs[mpr.mvPiece].pcIsWhite
+                             && Ref.Index[mpr.To] == 1;
                     }
                 }
                 else
@@ -182,8 +182,8 @@ namespace FSharpChess
                 Move[] array = MoveTable.arrB;
                 int num = ply + 32;
                 int num2 = mb.Score;
-                array[num] = new Move(move.Piece, move.From, move.IndP, move.To, move.Type, move.Number, num2,
-                    move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.CheckG,
+                array[num] = new Move(move.mvPiece, move.From, move.To, move.mvCapturedPiece, move.mvName, move.pcLastMoveTurnNo, num2,
+                    move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.IsThreeMoveRepetition,
                     move.MateScore, move.OppPly);
             }
             else if (mb.Score > move.Score)
@@ -208,7 +208,7 @@ namespace FSharpChess
         internal static void StoreKiller(int ply, Move moveAnalysed, Move mb)
         {
             bool flag;
-            if (mb.To == -1)
+            if (mb.mvCapturedPiece == -1)
             {
                 if (moveAnalysed.From == -1)
                 {
@@ -216,7 +216,7 @@ namespace FSharpChess
                 }
                 else
                 {
-                    oMoveName type = moveAnalysed.Type;
+                    oMoveName type = moveAnalysed.mvName;
                     oMoveName nullMove = oMoveName.NullMove;
                     flag = !type.Equals(nullMove, LanguagePrimitives.GenericEqualityComparer);
                 }
@@ -237,8 +237,8 @@ namespace FSharpChess
                     Move[] array = MoveTable.arrA;
                     int num = ply + 32;
                     int num2 = mb.Score;
-                    array[num] = new Move(move.Piece, move.From, move.IndP, move.To, move.Type, move.Number, num2,
-                        move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.CheckG,
+                    array[num] = new Move(move.mvPiece, move.From, move.To, move.mvCapturedPiece, move.mvName, move.pcLastMoveTurnNo, num2,
+                        move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.IsThreeMoveRepetition,
                         move.MateScore, move.OppPly);
                 }
                 else
@@ -285,7 +285,7 @@ namespace FSharpChess
                     result = new Tuple<List<Move>, int>(mpv, num);
                     break;
                 }
-                Move move = movesPossible.Array[i];
+                Move move = movesPossible.Mvs[i];
                 if (!Move_do.DoMoveOK(move, an.CurrentPosn))
                 {
                     // The move could not be made here, so it is skipped without being counted.
@@ -362,11 +362,11 @@ namespace FSharpChess
                     }
                     int num5 = num4;
                     // The searched score is written back into the candidate list.
-                    movesPossible.Array[i] = new Move(move.Piece, move.From, move.IndP, move.To, move.Type,
-                        move.Number, num5, move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD,
-                        move.MoveTime, move.CheckG, move.MateScore, move.OppPly);
-                    Move mbf = new Move(move.Piece, move.From, move.IndP, move.To, move.Type, move.Number, num5,
-                        move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.CheckG,
+                    movesPossible.Mvs[i] = new Move(move.mvPiece, move.From, move.To, move.mvCapturedPiece, move.mvName,
+                        move.pcLastMoveTurnNo, num5, move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD,
+                        move.MoveTime, move.IsThreeMoveRepetition, move.MateScore, move.OppPly);
+                    Move mbf = new Move(move.mvPiece, move.From, move.To, move.mvCapturedPiece, move.mvName, move.pcLastMoveTurnNo, num5,
+                        move.HashCodeA, move.HashCodeB, move.HashCodeC, move.HashCodeD, move.MoveTime, move.IsThreeMoveRepetition,
                         move.MateScore, move.OppPly);
                     // Undo must follow every successful DoMoveOK before this node tries the next
                     // move or returns.
@@ -459,9 +459,9 @@ namespace FSharpChess
         public static Tuple<List<Move>, int> AlphaBeta(Player player, int ply, int depth, int alpha, int beta,
             Move moveAnalysed, List<Move> movesPV_Parent, int intTotalExtensions, Anal an)
         {
-            // When the stop flag is set, or the move that led here has CheckG, the node returns
+            // When the stop flag is set, or the move that led here has IsThreeMoveRepetition, the node returns
             // beta without searching.
-            if (gmanals.getimm() || (moveAnalysed.From != -1 && moveAnalysed.CheckG))
+            if (gmanals.getimm() || (moveAnalysed.From != -1 && moveAnalysed.IsThreeMoveRepetition))
             {
                 return new Tuple<List<Move>, int>(movesPV_Parent, beta);
             }
@@ -516,11 +516,11 @@ namespace FSharpChess
             bool flag2;
             if (depth <= 0)
             {
-                oMoveName type = moveAnalysed.Type;
+                oMoveName type = moveAnalysed.mvName;
                 oMoveName pawnPromotionQueen = oMoveName.PawnPromotionQueen;
                 // At the leaf, a node reached by a move whose To is -1 returns the static score,
                 // unless that move is a queen promotion.
-                flag2 = moveAnalysed.To == -1
+                flag2 = moveAnalysed.mvCapturedPiece == -1
                     && !type.Equals(pawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer);
             }
             else
@@ -538,7 +538,7 @@ namespace FSharpChess
             bool flag4;
             if (depth > num6 + 1 && moveAnalysed.From != -1)
             {
-                oMoveName type2 = moveAnalysed.Type;
+                oMoveName type2 = moveAnalysed.mvName;
                 oMoveName nullMove = oMoveName.NullMove;
                 flag4 = !type2.Equals(nullMove, LanguagePrimitives.GenericEqualityComparer)
                     && !Funcs2.Stage(an.CurrentPosn).Equals(oStage.End, LanguagePrimitives.GenericEqualityComparer)

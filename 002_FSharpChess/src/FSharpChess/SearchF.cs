@@ -5,11 +5,11 @@ namespace FSharpChess {
     public static class SearchF {
 
         /// <summary>
-        /// Every read forwards to SearchStartup.BlankMove; this getter builds nothing itself.
+        /// Every read forwards to App.Support.SearchGlobals.BlankMove; this getter builds nothing itself.
         /// </summary>
         public static FSharpChess.Move Move_Blank {
             get {
-                return SearchStartup.BlankMove;
+                return App.Support.SearchGlobals.BlankMove;
             }
         }
     }

@@ -8,7 +8,7 @@ namespace FSharpChess
 	using Microsoft.FSharp.Core;
 
 	[CompilationMapping(SourceConstructFlags.Module)]
-	public static partial class MoveEvaluator
+	public static partial class SEE
 	{
 		[CompilationMapping(SourceConstructFlags.Value)]
 		public static Move Move_Blank
@@ -21,7 +21,7 @@ namespace FSharpChess
 
 		internal static FSharpFunc<int, Unit> CreateAttackCounter(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, int vl)
 		{
-			return new MoveEvaluator.PieceAttackRecorder(moveMade, psn, movesFriendly, movesEnemy, col, nm, vl);
+			return new SEE.PieceAttackRecorder(moveMade, psn, movesFriendly, movesEnemy, col, nm, vl);
 		}
 
 		internal static void ScanRay(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl, int vl)
@@ -40,7 +40,7 @@ namespace FSharpChess
 					rl = rl.Tail;
 					continue;
 				}
-				int num = psn.dy[r.Head];
+				int num = psn.Sqs[r.Head];
 				if (num == -1)
 				{
 					r = r.Tail;
@@ -48,23 +48,23 @@ namespace FSharpChess
 				}
 				// A queen on any ray also counts, and is recorded as 1000 whatever vl the ray kind
 				// carries.
-				bool attacker = psn.dz[num].cp == nm || psn.dz[num].cp == enmName.Queen;
-				if (attacker && psn.dz[num].cr == col)
+				bool attacker = psn.Pcs[num].Name == nm || psn.Pcs[num].Name == enmName.Queen;
+				if (attacker && psn.Pcs[num].pcIsWhite == col)
 				{
 					// The moving piece is already on the target, so it is not counted again as a
 					// defender behind itself.
-					if (num != moveMade.cx)
+					if (num != moveMade.mvPiece)
 					{
 						// Each attacker adds its value, not a count, so the lists hold the piece
 						// values traded in turn.
-						movesFriendly.Add(psn.dz[num].cp == enmName.Queen ? 1000 : vl);
+						movesFriendly.Add(psn.Pcs[num].Name == enmName.Queen ? 1000 : vl);
 					}
 					r = r.Tail;
 					continue;
 				}
 				if (attacker)
 				{
-					movesEnemy.Add(psn.dz[num].cp == enmName.Queen ? 1000 : vl);
+					movesEnemy.Add(psn.Pcs[num].Name == enmName.Queen ? 1000 : vl);
 					r = r.Tail;
 					continue;
 				}
@@ -91,18 +91,18 @@ namespace FSharpChess
 			List<int> list2 = new List<int>();
 			list2.Capacity = 16;
 			// The colour of the moving piece defines friend and foe for every list.
-			bool cr = psn.dz[moveMade.cx].cr;
-			int cz = moveMade.cz;
-			ListModule.Iterate<int>(MoveEvaluator.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.Knight, 325), Ref.movsN[cz]);
-			ListModule.Iterate<int>(MoveEvaluator.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.King, 10000), Ref.movsK[cz]);
-			FSharpFunc<int, Unit> action = new MoveEvaluator.FriendlyPawnSupport(moveMade, psn, list, cr);
+			bool cr = psn.Pcs[moveMade.mvPiece].pcIsWhite;
+			int cz = moveMade.To;
+			ListModule.Iterate<int>(SEE.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.Knight, 325), Ref.movsN[cz]);
+			ListModule.Iterate<int>(SEE.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.King, 10000), Ref.movsK[cz]);
+			FSharpFunc<int, Unit> action = new SEE.FriendlyPawnSupport(moveMade, psn, list, cr);
 			// Pawn attack tables are chosen by colour, so friendly pawns are read from their own
 			// side's table and enemy pawns from the other.
 			ListModule.Iterate<int>(action, cr ? Ref.attsPWto[cz] : Ref.attsPBto[cz]);
-			FSharpFunc<int, Unit> action2 = new MoveEvaluator.EnemyPawnThreat(psn, list2, cr);
+			FSharpFunc<int, Unit> action2 = new SEE.EnemyPawnThreat(psn, list2, cr);
 			ListModule.Iterate<int>(action2, cr ? Ref.attsPBto[cz] : Ref.attsPWto[cz]);
-			MoveEvaluator.ScanRay(moveMade, psn, list, list2, cr, enmName.Rook, Ref.raysR[cz].Head, Ref.raysR[cz].Tail, 500);
-			MoveEvaluator.ScanRay(moveMade, psn, list, list2, cr, enmName.Bishop, Ref.raysB[cz].Head, Ref.raysB[cz].Tail, 325);
+			SEE.ScanRay(moveMade, psn, list, list2, cr, enmName.Rook, Ref.raysR[cz].Head, Ref.raysR[cz].Tail, 500);
+			SEE.ScanRay(moveMade, psn, list, list2, cr, enmName.Bishop, Ref.raysB[cz].Head, Ref.raysB[cz].Tail, 325);
 			// Ascending order puts the cheapest attacker first for the exchange sequence.
 			list.Sort();
 			// Sorting one or zero entries changes nothing, so it is skipped.
@@ -113,21 +113,52 @@ namespace FSharpChess
 			return new Tuple<List<int>, List<int>>(list, list2);
 		}
 
+		/// <summary>
+		/// The enemy's best net gain on the target square, where v is the value of the piece now
+		/// standing there and E[i] its cheapest attacker left; either side may stop capturing. A
+		/// pawn (100) recapturing is worth pvE (pvF for a friendly one) once there: 1000 where it
+		/// promotes.
+		/// </summary>
+		internal static int ln(List<int> F, List<int> E, int pvF, int pvE, int i, int v)
+		{
+			if (i >= E.Count)
+			{
+				return 0;
+			}
+			int attacker = E[i];
+			int bonus = attacker == 100 ? pvE - 100 : 0;
+			return Math.Max(0, v + bonus - SEE.FriendlyGain(F, E, pvF, pvE, i, attacker == 100 ? pvE : attacker));
+		}
+
+		/// <summary>
+		/// The friendly side's best net gain when it may recapture with F[i]; the mirror of ln.
+		/// </summary>
+		internal static int FriendlyGain(List<int> F, List<int> E, int pvF, int pvE, int i, int v)
+		{
+			if (i >= F.Count)
+			{
+				return 0;
+			}
+			int attacker = F[i];
+			int bonus = attacker == 100 ? pvF - 100 : 0;
+			return Math.Max(0, v + bonus - SEE.ln(F, E, pvF, pvE, i + 1, attacker == 100 ? pvF : attacker));
+		}
+
 		internal static int SpecialMoveValue(Move mv)
 		{
-			if (mv.db.IsPromote)
+			if (mv.mvName.IsPawnPromotionQueen)
 			{
 				return 900;
 			}
-			if (mv.db.IsPromoteKnight)
+			if (mv.mvName.IsPawnPromotionRook)
 			{
 				return 400;
 			}
-			if (mv.db.IsPromoteRook)
+			if (mv.mvName.IsPawnPromotionKnight)
 			{
 				return 225;
 			}
-			if (mv.db.IsPromoteBishop)
+			if (mv.mvName.IsPawnPromotionBishop)
 			{
 				return 225;
 			}
@@ -141,13 +172,13 @@ namespace FSharpChess
 		})]
 		public static int see_move(Move moveMade, Posn psn)
 		{
-			Tuple<List<int>, List<int>> tuple = MoveEvaluator.get_lists(moveMade, psn);
+			Tuple<List<int>, List<int>> tuple = SEE.get_lists(moveMade, psn);
 			List<int> item = tuple.Item1;
 			List<int> item2 = tuple.Item2;
 			int num;
-			// Pieces numbered below 16 moving to rank index 8, or higher-numbered pieces to rank
+			// Pieces numbered below 16 moving to rank index 7, or higher-numbered pieces to rank
 			// 0, count as 1000 instead of the usual 100.
-			if (((moveMade.cx < 16 && Ref.ri[moveMade.cz] == 8) || (moveMade.cx > 15 && Ref.ri[moveMade.cz] == 0)))
+			if (((moveMade.mvPiece < 16 && Ref.ri[moveMade.To] == 7) || (moveMade.mvPiece > 15 && Ref.ri[moveMade.To] == 0)))
 			{
 				num = 1000;
 			}
@@ -159,7 +190,7 @@ namespace FSharpChess
 			int num3;
 			// This mirrors the previous test with the sides swapped, so at most one of num2 and
 			// num4 is 1000 for a given target rank.
-			if (((moveMade.cx > 15 && Ref.ri[moveMade.cz] == 8) || (moveMade.cx < 16 && Ref.ri[moveMade.cz] == 0)))
+			if (((moveMade.mvPiece > 15 && Ref.ri[moveMade.To] == 7) || (moveMade.mvPiece < 16 && Ref.ri[moveMade.To] == 0)))
 			{
 				num3 = 1000;
 			}
@@ -168,12 +199,12 @@ namespace FSharpChess
 				num3 = 100;
 			}
 			int num4 = num3;
-			int num5 = (moveMade.da == -1) ? 0 : Eval.Value(moveMade.da, psn);
-			int num6 = MoveEvaluator.SpecialMoveValue(moveMade);
-			int num7 = Eval.Value(moveMade.cx, psn) + num6;
+			int num5 = (moveMade.mvCapturedPiece == -1) ? 0 : Eval.Value(moveMade.mvCapturedPiece, psn);
+			int num6 = SEE.SpecialMoveValue(moveMade);
+			int num7 = Eval.Value(moveMade.mvPiece, psn) + num6;
 			// Negated because ln scores the exchange from the opponent's reply onward, with the
 			// moving piece plus any promotion gain as the first value at stake.
-			int num8 = -MoveEvaluator.ln(item, item2, num2, num4, 0, num7);
+			int num8 = -SEE.ln(item, item2, num2, num4, 0, num7);
 			// Captured value plus promotion gain plus the exchange result; a non-capture (da ==
 			// -1) contributes 0 for the capture.
 			return num8 + num5 + num6;
@@ -214,19 +245,19 @@ namespace FSharpChess
 
 			public override Unit Invoke(int ordx)
 			{
-				int num = this.psn.dy[ordx];
+				int num = this.psn.Sqs[ordx];
 				if (num != -1)
 				{
-					if (this.psn.dz[num].cr == this.col)
+					if (this.psn.Pcs[num].pcIsWhite == this.col)
 					{
 						// Same-colour pieces of the wanted kind are recorded, except the piece
 						// making the move.
-						if (num != this.moveMade.cx && this.psn.dz[num].cp == this.nm)
+						if (num != this.moveMade.mvPiece && this.psn.Pcs[num].Name == this.nm)
 						{
 							this.movesFriendly.Add(this.vl);
 						}
 					}
-					else if (this.psn.dz[num].cp == this.nm)
+					else if (this.psn.Pcs[num].Name == this.nm)
 					{
 						this.movesEnemy.Add(this.vl);
 					}
@@ -257,8 +288,8 @@ namespace FSharpChess
 
 			public override Unit Invoke(int off)
 			{
-				int num = this.psn.dy[off];
-				if (num != -1 && this.psn.dz[num].cr == this.col && num != this.moveMade.cx && this.psn.dz[num].cp == enmName.Pawn)
+				int num = this.psn.Sqs[off];
+				if (num != -1 && this.psn.Pcs[num].pcIsWhite == this.col && num != this.moveMade.mvPiece && this.psn.Pcs[num].Name == enmName.Pawn)
 				{
 					this.movesFriendly.Add(100);
 				}
@@ -284,8 +315,8 @@ namespace FSharpChess
 
 			public override Unit Invoke(int off)
 			{
-				int num = this.psn.dy[off];
-				if (num != -1 && this.psn.dz[num].cr != this.col && this.psn.dz[num].cp == enmName.Pawn)
+				int num = this.psn.Sqs[off];
+				if (num != -1 && this.psn.Pcs[num].pcIsWhite != this.col && this.psn.Pcs[num].Name == enmName.Pawn)
 				{
 					this.movesEnemy.Add(100);
 				}

@@ -18,8 +18,8 @@ namespace App.Support
         internal static int ComparePiecesByCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
         {
             int result = 0;
-            int leftX = @this.cx;
-            int rightX = obj.cx;
+            int leftX = @this.LastMoveTurnNo;
+            int rightX = obj.LastMoveTurnNo;
             // Explicit less and greater tests instead of subtraction, so extreme ints cannot
             // overflow into a wrong sign.
             if (leftX < rightX)
@@ -36,8 +36,8 @@ namespace App.Support
             }
             if (result == 0)
             {
-                int leftY = @this.cy;
-                int rightY = obj.cy;
+                int leftY = @this.NoOfMoves;
+                int rightY = obj.NoOfMoves;
                 int yResult;
                 if (leftY < rightY)
                 {
@@ -53,8 +53,8 @@ namespace App.Support
                 }
                 if (yResult == 0)
                 {
-                    bool leftFlag = @this.cz;
-                    bool rightFlag = obj.cz;
+                    bool leftFlag = @this.IsPromoted;
+                    bool rightFlag = obj.IsPromoted;
                     int flagResult;
                     // Booleans are mapped to 0 and 1, so false sorts before true.
                     if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
@@ -73,8 +73,8 @@ namespace App.Support
                     {
                         // da is the last tie breaker; enum values compare by their underlying
                         // numbers, not by declaration names.
-                        global::FSharpChess.enmID leftId = @this.da;
-                        global::FSharpChess.enmID rightId = obj.da;
+                        global::FSharpChess.enmID leftId = @this.Id;
+                        global::FSharpChess.enmID rightId = obj.Id;
                         if (leftId < rightId)
                         {
                             return -1;
@@ -100,8 +100,8 @@ namespace App.Support
         internal static int ComparePiecesByNameThenCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
         {
             int result = 0;
-            global::FSharpChess.enmName leftName = @this.cu;
-            global::FSharpChess.enmName rightName = obj.cu;
+            global::FSharpChess.enmName leftName = @this.Name;
+            global::FSharpChess.enmName rightName = obj.Name;
             if (leftName < rightName)
             {
                 result = -1;
@@ -116,8 +116,8 @@ namespace App.Support
             }
             if (result == 0)
             {
-                int leftValue = @this.cv;
-                int rightValue = obj.cv;
+                int leftValue = @this.Sq;
+                int rightValue = obj.Sq;
                 int valueResult;
                 if (leftValue < rightValue)
                 {
@@ -133,8 +133,8 @@ namespace App.Support
                 }
                 if (valueResult == 0)
                 {
-                    bool leftFlag = @this.cw;
-                    bool rightFlag = obj.cw;
+                    bool leftFlag = @this.pcIsWhite;
+                    bool rightFlag = obj.pcIsWhite;
                     int flagResult;
                     if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                     {
@@ -168,8 +168,8 @@ namespace App.Support
         internal static int ComparePiecesByCoordinatesAndId(global::FSharpChess.Piece @this, global::FSharpChess.Piece objTemp, Unit unitVar)
         {
             int result = 0;
-            int leftX = @this.cx;
-            int rightX = objTemp.cx;
+            int leftX = @this.LastMoveTurnNo;
+            int rightX = objTemp.LastMoveTurnNo;
             if (leftX < rightX)
             {
                 result = -1;
@@ -184,8 +184,8 @@ namespace App.Support
             }
             if (result == 0)
             {
-                int leftY = @this.cy;
-                int rightY = objTemp.cy;
+                int leftY = @this.NoOfMoves;
+                int rightY = objTemp.NoOfMoves;
                 int yResult;
                 if (leftY < rightY)
                 {
@@ -201,8 +201,8 @@ namespace App.Support
                 }
                 if (yResult == 0)
                 {
-                    bool leftFlag = @this.cz;
-                    bool rightFlag = objTemp.cz;
+                    bool leftFlag = @this.IsPromoted;
+                    bool rightFlag = objTemp.IsPromoted;
                     int flagResult;
                     if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                     {
@@ -218,8 +218,8 @@ namespace App.Support
                     }
                     if (flagResult == 0)
                     {
-                        global::FSharpChess.enmID leftId = @this.da;
-                        global::FSharpChess.enmID rightId = objTemp.da;
+                        global::FSharpChess.enmID leftId = @this.Id;
+                        global::FSharpChess.enmID rightId = objTemp.Id;
                         if (leftId < rightId)
                         {
                             return -1;
@@ -247,8 +247,8 @@ namespace App.Support
             if (obj != null)
             {
                 int result = 0;
-                global::FSharpChess.enmName leftName = @this.cu;
-                global::FSharpChess.enmName rightName = objTemp.cu;
+                global::FSharpChess.enmName leftName = @this.Name;
+                global::FSharpChess.enmName rightName = objTemp.Name;
                 if (leftName < rightName)
                 {
                     result = -1;
@@ -263,8 +263,8 @@ namespace App.Support
                 }
                 if (result == 0)
                 {
-                    int leftValue = @this.cv;
-                    int rightValue = objTemp.cv;
+                    int leftValue = @this.Sq;
+                    int rightValue = objTemp.Sq;
                     int valueResult;
                     if (leftValue < rightValue)
                     {
@@ -280,8 +280,8 @@ namespace App.Support
                     }
                     if (valueResult == 0)
                     {
-                        bool leftFlag = @this.cw;
-                        bool rightFlag = objTemp.cw;
+                        bool leftFlag = @this.pcIsWhite;
+                        bool rightFlag = objTemp.pcIsWhite;
                         int flagResult;
                         if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                         {
@@ -315,13 +315,13 @@ namespace App.Support
         /// </summary>
         internal static int CompareMovesByTimeAndFlags(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
         {
-            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.dm, obj.dm);
+            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.MoveTime, obj.MoveTime);
             if (timeResult != 0)
             {
                 return timeResult;
             }
-            bool leftFlag = @this.dn;
-            bool rightFlag = obj.dn;
+            bool leftFlag = @this.IsThreeMoveRepetition;
+            bool rightFlag = obj.IsThreeMoveRepetition;
             int flagResult;
             if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
             {
@@ -339,8 +339,8 @@ namespace App.Support
             {
                 return flagResult;
             }
-            int leftValue = @this.dp;
-            int rightValue = obj.dp;
+            int leftValue = @this.MateScore;
+            int rightValue = obj.MateScore;
             int valueResult;
             if (leftValue < rightValue)
             {
@@ -358,8 +358,8 @@ namespace App.Support
             {
                 return valueResult;
             }
-            leftValue = @this.dq;
-            rightValue = obj.dq;
+            leftValue = @this.OppPly;
+            rightValue = obj.OppPly;
             if (leftValue < rightValue)
             {
                 return -1;
@@ -378,8 +378,8 @@ namespace App.Support
         /// </summary>
         internal static int CompareMovesByBitboards(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
         {
-            ulong leftBits = @this.dj;
-            ulong rightBits = obj.dj;
+            ulong leftBits = @this.HashCodeB;
+            ulong rightBits = obj.HashCodeB;
             int firstResult;
             if (leftBits < rightBits)
             {
@@ -395,8 +395,8 @@ namespace App.Support
             }
             if (firstResult == 0)
             {
-                leftBits = @this.dk;
-                rightBits = obj.dk;
+                leftBits = @this.HashCodeC;
+                rightBits = obj.HashCodeC;
                 int secondResult;
                 if (leftBits < rightBits)
                 {
@@ -412,8 +412,8 @@ namespace App.Support
                 }
                 if (secondResult == 0)
                 {
-                    leftBits = @this.dl;
-                    rightBits = obj.dl;
+                    leftBits = @this.HashCodeD;
+                    rightBits = obj.HashCodeD;
                     int thirdResult;
                     if (leftBits < rightBits)
                     {
@@ -445,8 +445,8 @@ namespace App.Support
         /// </summary>
         internal static int CompareMovesByFromTo(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
         {
-            int leftFrom = @this.dg;
-            int rightFrom = obj.dg;
+            int leftFrom = @this.pcLastMoveTurnNo;
+            int rightFrom = obj.pcLastMoveTurnNo;
             int fromResult;
             if (leftFrom < rightFrom)
             {
@@ -462,8 +462,8 @@ namespace App.Support
             }
             if (fromResult == 0)
             {
-                int leftTo = @this.dh;
-                int rightTo = obj.dh;
+                int leftTo = @this.Score;
+                int rightTo = obj.Score;
                 int toResult;
                 if (leftTo < rightTo)
                 {
@@ -479,8 +479,8 @@ namespace App.Support
                 }
                 if (toResult == 0)
                 {
-                    ulong leftBits = @this.di;
-                    ulong rightBits = obj.di;
+                    ulong leftBits = @this.HashCodeA;
+                    ulong rightBits = obj.HashCodeA;
                     int bitsResult;
                     if (leftBits < rightBits)
                     {
@@ -511,13 +511,13 @@ namespace App.Support
         /// </summary>
         internal static int CompareMovesWithComparer(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, Unit unitVar)
         {
-            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.dm, objTemp.dm);
+            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, objTemp.MoveTime);
             if (timeResult != 0)
             {
                 return timeResult;
             }
-            bool leftFlag = @this.dn;
-            bool rightFlag = objTemp.dn;
+            bool leftFlag = @this.IsThreeMoveRepetition;
+            bool rightFlag = objTemp.IsThreeMoveRepetition;
             int flagResult;
             if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
             {
@@ -535,8 +535,8 @@ namespace App.Support
             {
                 return flagResult;
             }
-            int leftValue = @this.dp;
-            int rightValue = objTemp.dp;
+            int leftValue = @this.MateScore;
+            int rightValue = objTemp.MateScore;
             int valueResult;
             if (leftValue < rightValue)
             {
@@ -554,8 +554,8 @@ namespace App.Support
             {
                 return valueResult;
             }
-            leftValue = @this.dq;
-            rightValue = objTemp.dq;
+            leftValue = @this.OppPly;
+            rightValue = objTemp.OppPly;
             if (leftValue < rightValue)
             {
                 return -1;
@@ -578,8 +578,8 @@ namespace App.Support
             {
                 return n;
             }
-            ulong leftBits = @this.dj;
-            ulong rightBits = objTemp.dj;
+            ulong leftBits = @this.HashCodeB;
+            ulong rightBits = objTemp.HashCodeB;
             int firstResult;
             if (leftBits < rightBits)
             {
@@ -597,8 +597,8 @@ namespace App.Support
             {
                 return firstResult;
             }
-            leftBits = @this.dk;
-            rightBits = objTemp.dk;
+            leftBits = @this.HashCodeC;
+            rightBits = objTemp.HashCodeC;
             int secondResult;
             if (leftBits < rightBits)
             {
@@ -616,8 +616,8 @@ namespace App.Support
             {
                 return secondResult;
             }
-            leftBits = @this.dl;
-            rightBits = objTemp.dl;
+            leftBits = @this.HashCodeD;
+            rightBits = objTemp.HashCodeD;
             int thirdResult;
             if (leftBits < rightBits)
             {
@@ -644,35 +644,35 @@ namespace App.Support
         /// </summary>
         internal static bool MovesEqualWithComparer(global::FSharpChess.Move @this, global::FSharpChess.Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
         {
-            if ((@this.dh == that.dh) && (@this.di == that.di))
+            if ((@this.Score == that.Score) && (@this.HashCodeA == that.HashCodeA))
             {
-                if (@this.dj != that.dj)
+                if (@this.HashCodeB != that.HashCodeB)
                 {
                     return false;
                 }
-                if (@this.dk != that.dk)
+                if (@this.HashCodeC != that.HashCodeC)
                 {
                     return false;
                 }
-                if (@this.dl != that.dl)
+                if (@this.HashCodeD != that.HashCodeD)
                 {
                     return false;
                 }
                 // TimeSpan equality goes through the supplied equality comparer; the other fields
                 // use plain value equality.
-                if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TimeSpan>(comp, @this.dm, that.dm))
+                if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, that.MoveTime))
                 {
                     return false;
                 }
-                if (@this.dn != that.dn)
+                if (@this.IsThreeMoveRepetition != that.IsThreeMoveRepetition)
                 {
                     return false;
                 }
-                if (@this.dp != that.dp)
+                if (@this.MateScore != that.MateScore)
                 {
                     return false;
                 }
-                if (@this.dq != that.dq)
+                if (@this.OppPly != that.OppPly)
                 {
                     return false;
                 }
@@ -687,39 +687,39 @@ namespace App.Support
         /// </summary>
         internal static bool MovesEqual(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
         {
-            if ((@this.dg != obj.dg) || (@this.dh != obj.dh))
+            if ((@this.pcLastMoveTurnNo != obj.pcLastMoveTurnNo) || (@this.Score != obj.Score))
             {
                 return false;
             }
-            if (@this.di != obj.di)
+            if (@this.HashCodeA != obj.HashCodeA)
             {
                 return false;
             }
-            if (@this.dj != obj.dj)
+            if (@this.HashCodeB != obj.HashCodeB)
             {
                 return false;
             }
-            if (@this.dk != obj.dk)
+            if (@this.HashCodeC != obj.HashCodeC)
             {
                 return false;
             }
-            if (@this.dl != obj.dl)
+            if (@this.HashCodeD != obj.HashCodeD)
             {
                 return false;
             }
-            if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<TimeSpan>(@this.dm, obj.dm))
+            if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<TimeSpan>(@this.MoveTime, obj.MoveTime))
             {
                 return false;
             }
-            if (@this.dn != obj.dn)
+            if (@this.IsThreeMoveRepetition != obj.IsThreeMoveRepetition)
             {
                 return false;
             }
-            if (@this.dp != obj.dp)
+            if (@this.MateScore != obj.MateScore)
             {
                 return false;
             }
-            if (@this.dq != obj.dq)
+            if (@this.OppPly != obj.OppPly)
             {
                 return false;
             }
@@ -734,18 +734,18 @@ namespace App.Support
         {
             if (obj != null)
             {
-                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.dr, obj.dr);
+                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.TimeElapsed, obj.TimeElapsed);
                 if (timeResult != 0)
                 {
                     return timeResult;
                 }
-                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.ds, obj.ds);
+                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.StartTime, obj.StartTime);
                 if (dateResult != 0)
                 {
                     return dateResult;
                 }
-                bool leftFlag = @this.dt;
-                bool rightFlag = obj.dt;
+                bool leftFlag = @this.Flag3;
+                bool rightFlag = obj.Flag3;
                 int flagResult;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {
@@ -763,8 +763,8 @@ namespace App.Support
                 {
                     return flagResult;
                 }
-                leftFlag = @this.du;
-                rightFlag = obj.du;
+                leftFlag = @this.Flag4;
+                rightFlag = obj.Flag4;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {
                     return -1;
@@ -787,18 +787,18 @@ namespace App.Support
         {
             if (obj != null)
             {
-                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.dr, objTemp.dr);
+                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.TimeElapsed, objTemp.TimeElapsed);
                 if (timeResult != 0)
                 {
                     return timeResult;
                 }
-                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, @this.ds, objTemp.ds);
+                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, @this.StartTime, objTemp.StartTime);
                 if (dateResult != 0)
                 {
                     return dateResult;
                 }
-                bool leftFlag = @this.dt;
-                bool rightFlag = objTemp.dt;
+                bool leftFlag = @this.Flag3;
+                bool rightFlag = objTemp.Flag3;
                 int flagResult;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {
@@ -816,8 +816,8 @@ namespace App.Support
                 {
                     return flagResult;
                 }
-                leftFlag = @this.du;
-                rightFlag = objTemp.du;
+                leftFlag = @this.Flag4;
+                rightFlag = objTemp.Flag4;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {
                     return -1;
@@ -837,9 +837,9 @@ namespace App.Support
         /// </summary>
         internal static void UpdateAnalsFlag(global::FSharpChess.Anals anals, bool value, Unit unitVar0)
         {
-            if (anals.et.Count > 0)
+            if (anals.BestLine.Count > 0)
             {
-                anals.ew.contents = value;
+                anals.imm.contents = value;
             }
         }
 
@@ -870,8 +870,8 @@ namespace App.Support
                 global::FSharpChess.Piece piece = global::FSharpChess.Piece.create(name, square, flag, -1, 0, false, id);
                 // ec maps square to piece id and ed maps id to piece; both are written so the two
                 // tables stay consistent. An id or square outside the array bounds throws.
-                this.position.ec[square] = (int) id;
-                this.position.ed[(int) id] = piece;
+                this.position.Sqs[square] = (int) id;
+                this.position.Pcs[(int) id] = piece;
                 return null;
             }
         }

@@ -14,7 +14,7 @@ namespace App.Support
     internal static readonly WbMut WbState;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly Posn StartPosition;
+    internal static Posn StartPosition;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly ListView LogListView;
@@ -145,13 +145,29 @@ namespace FSharpChess
     }
 
     /// <summary>
+    /// True when the side has nothing left but its king.
+    /// </summary>
+    internal static bool kg(Posn psn, bool isWhite, Unit unitVar0)
+    {
+      return (isWhite ? psn.Wct : psn.Bct) == 1;
+    }
+
+    /// <summary>
+    /// True for a corner square, where a bare king has the fewest squares to go to.
+    /// </summary>
+    internal static bool kh(int kingsq, Unit unitVar0)
+    {
+      return kingsq == 0 || kingsq == 7 || kingsq == 56 || kingsq == 63;
+    }
+
+    /// <summary>
     /// True only when kg and kh both hold and the opponent reaches every square listed for the
     /// square read below. Each test runs only if the ones before it passed.
     /// </summary>
     public static bool simple_stalemate(Posn psn)
     {
-      Player player = psn.en;
-      bool dw = player.dw;
+      Player player = psn.PlayerToPlay;
+      bool dw = player.prIsWhite;
       int index;
       // Which entry is read depends on the side to move: 4 when dw is set, 20 otherwise.
       if (dw)
@@ -159,7 +175,7 @@ namespace FSharpChess
       else
         index = 20;
       int index2 = index;
-      int num = psn.ed[index2].cv;
+      int num = psn.Pcs[index2].Sq;
       bool flag;
       if (kg(psn, dw, null))
         flag = kh(num, null);
@@ -180,11 +196,11 @@ namespace FSharpChess
     internal static bool IsPawnAdvanceDangerous(Move mv, Piece pc, bool col, Unit unitVar0)
     {
       bool result;
-      if (pc.cu == enmName.Pawn)
+      if (pc.Name == enmName.Pawn)
       {
         bool flag;
         if (col)
-          flag = Ref.ri[mv.dd] > 5;
+          flag = Ref.ri[mv.To] > 5;
         else
           flag = false;
         bool flag2;
@@ -193,7 +209,7 @@ namespace FSharpChess
         else
         {
           if (!col)
-            flag2 = Ref.ri[mv.dd] < 2;
+            flag2 = Ref.ri[mv.To] < 2;
           else
             flag2 = false;
           result = flag2;
@@ -207,10 +223,10 @@ namespace FSharpChess
     internal static bool CapturesQueen(Move mv, Posn psn, Unit unitVar0)
     {
       bool cu;
-      // A de of -1 is never used as an index into psn.ed, and such moves count as not taking a
+      // A de of -1 is never used as an index into psn.Pcs, and such moves count as not taking a
       // queen.
-      if (mv.de != -1)
-        cu = psn.ed[mv.de].cu == enmName.Queen;
+      if (mv.mvCapturedPiece != -1)
+        cu = psn.Pcs[mv.mvCapturedPiece].Name == enmName.Queen;
       else
         cu = false;
       return cu;
@@ -223,8 +239,8 @@ namespace FSharpChess
     internal static bool IsPawnCaptureDangerous(Move mv, Posn psn, bool col, Unit unitVar0)
     {
       bool capturesPawn;
-      if (mv.de != -1)
-        capturesPawn = psn.ed[mv.de].cu == enmName.Pawn;
+      if (mv.mvCapturedPiece != -1)
+        capturesPawn = psn.Pcs[mv.mvCapturedPiece].Name == enmName.Pawn;
       else
         capturesPawn = false;
       bool result;
@@ -232,7 +248,7 @@ namespace FSharpChess
       {
         bool flag;
         if (col)
-          flag = Ref.ri[mv.dd] < 2;
+          flag = Ref.ri[mv.To] < 2;
         else
           flag = false;
         bool flag2;
@@ -241,7 +257,7 @@ namespace FSharpChess
         else
         {
           if (!col)
-            flag2 = Ref.ri[mv.dd] > 5;
+            flag2 = Ref.ri[mv.To] > 5;
           else
             flag2 = false;
           result = flag2;
@@ -255,9 +271,9 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool capture_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.db;
-      Piece piece = psn.ed[db];
-      bool cw = piece.cw;
+      int db = mv.mvPiece;
+      Piece piece = psn.Pcs[db];
+      bool cw = piece.pcIsWhite;
       bool flag;
       // The tests run as pawn advance, then queen capture, then pawn capture, and they stop at the
       // first true one.
@@ -279,15 +295,15 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool move_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.db;
-      Piece piece = psn.ed[db];
-      bool cw = piece.cw;
+      int db = mv.mvPiece;
+      Piece piece = psn.Pcs[db];
+      bool cw = piece.pcIsWhite;
       bool result;
-      if (piece.cu == enmName.Pawn)
+      if (piece.Name == enmName.Pawn)
       {
         bool flag;
         if (cw)
-          flag = Ref.ri[mv.dd] > 5;
+          flag = Ref.ri[mv.To] > 5;
         else
           flag = false;
         bool flag2;
@@ -296,7 +312,7 @@ namespace FSharpChess
         else
         {
           if (!cw)
-            flag2 = Ref.ri[mv.dd] < 2;
+            flag2 = Ref.ri[mv.To] < 2;
           else
             flag2 = false;
           result = flag2;
@@ -325,7 +341,7 @@ namespace FSharpChess
         // Only captures with in_pv set and a SEE score above zero extend here. SEE runs only after
         // the cheaper checks pass.
         if (in_pv)
-          flag2 = mv.de != -1;
+          flag2 = mv.mvCapturedPiece != -1;
         else
           flag2 = false;
         if (flag2)
@@ -340,7 +356,7 @@ namespace FSharpChess
       {
         bool flag2;
         if (in_pv)
-          flag2 = psn.ed[mv.db].cu == enmName.Pawn;
+          flag2 = psn.Pcs[mv.mvPiece].Name == enmName.Pawn;
         else
           flag2 = false;
         bool flag4;
@@ -348,17 +364,17 @@ namespace FSharpChess
         {
           bool flag5;
           // The pawn's destination must have a Ref.ri value of 7 when dw is set, or 2 otherwise.
-          // The side comes from psn.en rather than from the piece's cw.
-          if (psn.en.dw)
-            flag5 = Ref.ri[mv.dd] == 7;
+          // The side comes from psn.PlayerToPlay rather than from the piece's cw.
+          if (psn.PlayerToPlay.prIsWhite)
+            flag5 = Ref.ri[mv.To] == 7;
           else
             flag5 = false;
           if (flag5)
             flag4 = true;
           else
           {
-            if (!psn.en.dw)
-              flag4 = Ref.ri[mv.dd] == 2;
+            if (!psn.PlayerToPlay.prIsWhite)
+              flag4 = Ref.ri[mv.To] == 2;
             else
               flag4 = false;
           }

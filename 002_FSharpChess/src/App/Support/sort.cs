@@ -72,21 +72,21 @@ namespace FSharpChess
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static bool MovesMatch(Move moveA, Move moveB)
         {
-            if (moveA.dc == -1 ? true : moveB.dc == -1)
+            if (moveA.From == -1 ? true : moveB.From == -1)
             {
                 return false;
             }
-            if (((moveA.db == moveB.db) && (moveA.dc == moveB.dc)) && (moveA.dd == moveB.dd) && moveA.df.Equals((object)moveB.df, LanguagePrimitives.GenericEqualityComparer))
+            if (((moveA.mvPiece == moveB.mvPiece) && (moveA.From == moveB.From)) && (moveA.To == moveB.To) && moveA.mvName.Equals((object)moveB.mvName, LanguagePrimitives.GenericEqualityComparer))
             {
                 // The de fields match only when both are -1 or both hold the same value. A -1 on
                 // one side and a value on the other is a mismatch.
-                if (moveA.de == -1 && moveB.de == -1)
+                if (moveA.mvCapturedPiece == -1 && moveB.mvCapturedPiece == -1)
                 {
                     return true;
                 }
-                if (moveA.de != -1 && moveB.de != -1)
+                if (moveA.mvCapturedPiece != -1 && moveB.mvCapturedPiece != -1)
                 {
-                    return moveA.de == moveB.de;
+                    return moveA.mvCapturedPiece == moveB.mvCapturedPiece;
                 }
                 return false;
             }
@@ -102,12 +102,12 @@ namespace FSharpChess
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static int history_index(Move mv, Posn psn)
         {
-            Piece pc = psn.ed[psn.ec[mv.dc]];
-            if (pc.cw)
+            Piece pc = psn.Pcs[psn.Sqs[mv.From]];
+            if (pc.pcIsWhite)
             {
-                return (((int)pc.cu) * 0x40) + mv.dd;
+                return (((int)pc.Name) * 0x40) + mv.To;
             }
-            return ((6 + (int)pc.cu) * 0x40) + mv.dd;
+            return ((6 + (int)pc.Name) * 0x40) + mv.To;
         }
 
         /// <summary>
@@ -120,19 +120,19 @@ namespace FSharpChess
         {
             // En passant is given the fixed value 5, the same as a victim and attacker of equal cu
             // 0.
-            if (mv.df.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
+            if (mv.mvName.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
             {
                 return 5;
             }
-            if (mv.de != -1)
+            if (mv.mvCapturedPiece != -1)
             {
-                Piece pc1 = psn.ed[psn.ec[mv.dc]];
-                Piece pc2 = psn.ed[mv.de];
-                return (((((int)pc2.cu) * 6) - ((int)pc1.cu)) + 5);
+                Piece pc1 = psn.Pcs[psn.Sqs[mv.From]];
+                Piece pc2 = psn.Pcs[mv.mvCapturedPiece];
+                return (((((int)pc2.Name) * 6) - ((int)pc1.Name)) + 5);
             }
             // Promotions without a capture get small negative scores, so they sort after every
             // capture.
-            oMoveName local1 = mv.df;
+            oMoveName local1 = mv.mvName;
             if (local1.Equals((object)oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer))
             {
                 return -1;
@@ -162,19 +162,19 @@ namespace FSharpChess
         /// </summary>
         internal static bool IsNonLosingCapture(Move mv, Posn psn, Unit unitVar)
         {
-            if ((mv.df.Equals((object)oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer) ? true : mv.df.Equals((object)oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer)) ? true : mv.df.Equals((object)oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
+            if ((mv.mvName.Equals((object)oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer) ? true : mv.mvName.Equals((object)oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer)) ? true : mv.mvName.Equals((object)oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
             {
                 return false;
             }
-            if (mv.de != -1)
+            if (mv.mvCapturedPiece != -1)
             {
-                if (mv.df.Equals((object)oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
+                if (mv.mvName.Equals((object)oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
                 {
                     return true;
                 }
-                Piece pc3 = psn.ed[psn.ec[mv.dc]];
-                Piece pc4 = psn.ed[mv.de];
-                if (pc4.cu >= pc3.cu)
+                Piece pc3 = psn.Pcs[psn.Sqs[mv.From]];
+                Piece pc4 = psn.Pcs[mv.mvCapturedPiece];
+                if (pc4.Name >= pc3.Name)
                 {
                     return true;
                 }
@@ -187,7 +187,7 @@ namespace FSharpChess
         public static bool capture_is_good(Move mv, Posn psn)
         {
             // En passant is accepted without calling SEE.
-            if (mv.df.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
+            if (mv.mvName.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
             {
                 return true;
             }
@@ -203,6 +203,52 @@ namespace FSharpChess
         {
             int num = history_index(mv, psn);
             return ((HistHit[num] * 0x4000) / HistTot[num]);
+        }
+
+        /// <summary>
+        /// Good captures rank above the killers (mvv_lva + 4000), bad ones below them but above
+        /// quiet moves (mvv_lva - 4000).
+        /// </summary>
+        [CompilationArgumentCounts(new int[] { 1, 1 })]
+        public static int capture_value(Move mv, Posn psn)
+        {
+            return capture_is_good(mv, psn) ? mvv_lva(mv, psn) + 4000 : mvv_lva(mv, psn) - 4000;
+        }
+
+        /// <summary>
+        /// Evasion ordering: tactical moves by mvv_lva, quiet ones by history.
+        /// </summary>
+        [CompilationArgumentCounts(new int[] { 1, 1 })]
+        public static int move_value_simple(Move mv, Posn psn)
+        {
+            return mv.isTactical() ? mvv_lva(mv, psn) : quiet_move_value(mv, psn);
+        }
+
+        /// <summary>
+        /// A new picker for the node, at the stage after the hash move: in a full-width node the
+        /// transposition table's move, when this piece can make it here, goes first.
+        /// </summary>
+        [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
+        public static MvsPoss mvsPossF(Player player, Posn psn, MpGenType gentyp, int height, FSharpList<FSharpList<int>> checks)
+        {
+            MvsPoss mvsp = MvsPoss.newtyp(gentyp);
+            if (gentyp.IsGenAll)
+            {
+                Move hashMove = TranspositionTable.ProbeHash<int>(int.MinValue, int.MinValue, int.MaxValue, player.CurrentPositionHash, Ref.FiftyMoveDrawBase, psn).Item2;
+                if (hashMove.From != -1 && psn.Pcs[hashMove.mvPiece].pcIsWhite == player.prIsWhite)
+                {
+                    foreach (Move move in Move_gen.gen_lazy_moves(hashMove.mvPiece, psn))
+                    {
+                        if (MovesMatch(move, hashMove))
+                        {
+                            mvsp.Mvs.Add(move);
+                            break;
+                        }
+                    }
+                }
+            }
+            mvsp.State = MpState.DoneHash;
+            return mvsp;
         }
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
@@ -259,7 +305,7 @@ namespace FSharpChess
                     do
                     {
                         Move mv = mvl[index];
-                        mvl[index] = new Move(mv.db, mv.dc, mv.dd, mv.de, mv.df, mv.dg, mvv_lva(mv, psn), mv.di, mv.dj, mv.dk, mv.dl, mv.dm, mv.dn, mv.dp, mv.dq);
+                        mvl[index] = new Move(mv.mvPiece, mv.From, mv.To, mv.mvCapturedPiece, mv.mvName, mv.pcLastMoveTurnNo, mvv_lva(mv, psn), mv.HashCodeA, mv.HashCodeB, mv.HashCodeC, mv.HashCodeD, mv.MoveTime, mv.IsThreeMoveRepetition, mv.MateScore, mv.OppPly);
                         index = index + 1;
                     }
                     while (index != upperBound + 1);
@@ -278,7 +324,7 @@ namespace FSharpChess
                     do
                     {
                         Move mv = mvl[index];
-                        mvl[index] = new Move(mv.db, mv.dc, mv.dd, mv.de, mv.df, mv.dg, move_value_simple(mv, psn), mv.di, mv.dj, mv.dk, mv.dl, mv.dm, mv.dn, mv.dp, mv.dq);
+                        mvl[index] = new Move(mv.mvPiece, mv.From, mv.To, mv.mvCapturedPiece, mv.mvName, mv.pcLastMoveTurnNo, move_value_simple(mv, psn), mv.HashCodeA, mv.HashCodeB, mv.HashCodeC, mv.HashCodeD, mv.MoveTime, mv.IsThreeMoveRepetition, mv.MateScore, mv.OppPly);
                         index = index + 1;
                     }
                     while (index != upperBound + 1);
@@ -297,7 +343,7 @@ namespace FSharpChess
                     do
                     {
                         Move mv = mvl[index];
-                        mvl[index] = new Move(mv.db, mv.dc, mv.dd, mv.de, mv.df, mv.dg, -24000 + History[history_index(mv, psn)], mv.di, mv.dj, mv.dk, mv.dl, mv.dm, mv.dn, mv.dp, mv.dq);
+                        mvl[index] = new Move(mv.mvPiece, mv.From, mv.To, mv.mvCapturedPiece, mv.mvName, mv.pcLastMoveTurnNo, -24000 + History[history_index(mv, psn)], mv.HashCodeA, mv.HashCodeB, mv.HashCodeC, mv.HashCodeD, mv.MoveTime, mv.IsThreeMoveRepetition, mv.MateScore, mv.OppPly);
                         index = index + 1;
                     }
                     while (index != upperBound + 1);
@@ -316,7 +362,7 @@ namespace FSharpChess
                     do
                     {
                         Move mv = mvl[index];
-                        mvl[index] = new Move(mv.db, mv.dc, mv.dd, mv.de, mv.df, mv.dg, capture_value(mv, psn), mv.di, mv.dj, mv.dk, mv.dl, mv.dm, mv.dn, mv.dp, mv.dq);
+                        mvl[index] = new Move(mv.mvPiece, mv.From, mv.To, mv.mvCapturedPiece, mv.mvName, mv.pcLastMoveTurnNo, capture_value(mv, psn), mv.HashCodeA, mv.HashCodeB, mv.HashCodeC, mv.HashCodeD, mv.MoveTime, mv.IsThreeMoveRepetition, mv.MateScore, mv.OppPly);
                         index = index + 1;
                     }
                     while (index != upperBound + 1);
@@ -335,7 +381,7 @@ namespace FSharpChess
                     do
                     {
                         Move mv = mvl[index];
-                        mvl[index] = new Move(mv.db, mv.dc, mv.dd, mv.de, mv.df, mv.dg, move_value(mv, psn, height, trans_killer), mv.di, mv.dj, mv.dk, mv.dl, mv.dm, mv.dn, mv.dp, mv.dq);
+                        mvl[index] = new Move(mv.mvPiece, mv.From, mv.To, mv.mvCapturedPiece, mv.mvName, mv.pcLastMoveTurnNo, move_value(mv, psn, height, trans_killer), mv.HashCodeA, mv.HashCodeB, mv.HashCodeC, mv.HashCodeD, mv.MoveTime, mv.IsThreeMoveRepetition, mv.MateScore, mv.OppPly);
                         index = index + 1;
                     }
                     while (index != upperBound + 1);
@@ -419,7 +465,7 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Staged move picker for full-width nodes. It fills mvsp.ez until index i exists. It
+        /// Staged move picker for full-width nodes. It fills mvsp.Mvs until index i exists. It
         /// returns false when ez[i] is ready and true once every stage is exhausted. Each pass
         /// through the loop moves ahead one stage: good captures, then bad captures, then killer A,
         /// then killer B, then quiet moves.
@@ -429,13 +475,13 @@ namespace FSharpChess
         {
             while (true)
             {
-                if (i >= mvsp.ez.Count)
+                if (i >= mvsp.Mvs.Count)
                 {
-                    if (mvsp.ey.IsDoneAll)
+                    if (mvsp.State.IsDoneAll)
                     {
                         return true;
                     }
-                    else if (mvsp.ey.IsStart)
+                    else if (mvsp.State.IsDoneHash)
                     {
                         IEnumerator<Move> enumerator = Move_gen.gen_lazy_moves_pr(player, psn).GetEnumerator();
                         try
@@ -445,7 +491,7 @@ namespace FSharpChess
                                 Move move = enumerator.Current;
                                 // If ez already holds a first move, that move is skipped so it is
                                 // not searched twice.
-                                if ((mvsp.ez.Count != 0) ? MovesMatch(move, mvsp.ez[0]) : false)
+                                if ((mvsp.Mvs.Count != 0) ? MovesMatch(move, mvsp.Mvs[0]) : false)
                                 {
                                     continue;
                                 }
@@ -453,15 +499,15 @@ namespace FSharpChess
                                 // in the killer tables is never also given a killer slot. A killer
                                 // is only queued when the generator actually produced it in this
                                 // position.
-                                if (move.de != -1)
+                                if (move.mvCapturedPiece != -1)
                                 {
                                     if (capture_is_good(move, psn))
                                     {
-                                        mvsp.fa.Add(move);
+                                        mvsp.GoodCaps.Add(move);
                                     }
                                     else
                                     {
-                                        mvsp.fb.Add(move);
+                                        mvsp.BadCaps.Add(move);
                                     }
                                 }
                                 else if (MovesMatch(move, MoveTable.arrA[height + 0x20]))
@@ -474,7 +520,7 @@ namespace FSharpChess
                                 }
                                 else
                                 {
-                                    mvsp.fe.Add(move);
+                                    mvsp.Quiets.Add(move);
                                 }
                             }
                         }
@@ -484,49 +530,49 @@ namespace FSharpChess
                         }
                         // Good captures are ordered by mvv_lva alone. History and killers play no
                         // part in ordering them.
-                        note_mvv_lva(mvsp.fa, psn);
-                        mvsp.fa.Sort(Funcs2.CompareMove);
-                        mvsp.ez.AddRange(mvsp.fa);
+                        note_mvv_lva(mvsp.GoodCaps, psn);
+                        mvsp.GoodCaps.Sort(Funcs2.CompareMove);
+                        mvsp.Mvs.AddRange(mvsp.GoodCaps);
                         mvsp.State = MpState.DoneGoodCaptures;
                         continue;
                     }
-                    else if (mvsp.ey.IsDoneGoodCaptures)
+                    else if (mvsp.State.IsDoneGoodCaptures)
                     {
-                        note_mvv_lva(mvsp.fb, psn);
-                        mvsp.fb.Sort(Funcs2.CompareMove);
-                        mvsp.ez.AddRange(mvsp.fb);
+                        note_mvv_lva(mvsp.BadCaps, psn);
+                        mvsp.BadCaps.Sort(Funcs2.CompareMove);
+                        mvsp.Mvs.AddRange(mvsp.BadCaps);
                         mvsp.State = MpState.DoneBadCaptures;
                         continue;
                     }
-                    else if (mvsp.ey.IsDoneBadCaptures)
+                    else if (mvsp.State.IsDoneBadCaptures)
                     {
                         // A killer slot whose dc is -1 means no matching move was generated, so it
                         // is left out.
-                        Move killA = mvsp.fc;
-                        if (killA.dc != -1)
+                        Move killA = mvsp.KillA;
+                        if (killA.From != -1)
                         {
-                            mvsp.ez.Add(mvsp.fc);
+                            mvsp.Mvs.Add(mvsp.KillA);
                         }
                         mvsp.State = MpState.DoneKillA;
                         continue;
                     }
-                    else if (mvsp.ey.IsDoneKillA)
+                    else if (mvsp.State.IsDoneKillA)
                     {
-                        Move killB = mvsp.fd;
-                        if (killB.dc != -1)
+                        Move killB = mvsp.KillB;
+                        if (killB.From != -1)
                         {
-                            mvsp.ez.Add(mvsp.fd);
+                            mvsp.Mvs.Add(mvsp.KillB);
                         }
                         mvsp.State = MpState.DoneKillB;
                         continue;
                     }
-                    else if (mvsp.ey.IsDoneKillB)
+                    else if (mvsp.State.IsDoneKillB)
                     {
                         // Quiet moves are scored only when this stage is reached. A cutoff in an
                         // earlier stage therefore skips this work.
-                        note_quiet_moves(mvsp.fe, psn);
-                        mvsp.fe.Sort(Funcs2.CompareMove);
-                        mvsp.ez.AddRange(mvsp.fe);
+                        note_quiet_moves(mvsp.Quiets, psn);
+                        mvsp.Quiets.Sort(Funcs2.CompareMove);
+                        mvsp.Mvs.AddRange(mvsp.Quiets);
                         mvsp.State = MpState.DoneAll;
                         continue;
                     }
@@ -545,16 +591,16 @@ namespace FSharpChess
         {
             while (true)
             {
-                if (i >= mvsp.ez.Count)
+                if (i >= mvsp.Mvs.Count)
                 {
-                    if (mvsp.ey.IsDoneAll)
+                    if (mvsp.State.IsDoneAll)
                     {
                         return true;
                     }
-                    else if (mvsp.ey.IsStart)
+                    else if (mvsp.State.IsDoneHash)
                     {
                         IEnumerator<Move> enumerator;
-                        if (mvsp.ez.Count == 0)
+                        if (mvsp.Mvs.Count == 0)
                         {
                             enumerator = Move_gen.gen_captures_pr(player, psn).GetEnumerator();
                             try
@@ -564,7 +610,7 @@ namespace FSharpChess
                                     Move move = enumerator.Current;
                                     if (capture_is_good(move, psn))
                                     {
-                                        mvsp.fa.Add(move);
+                                        mvsp.GoodCaps.Add(move);
                                     }
                                 }
                             }
@@ -575,7 +621,7 @@ namespace FSharpChess
                         }
                         else
                         {
-                            Move killA = mvsp.ez[0];
+                            Move killA = mvsp.Mvs[0];
                             enumerator = Move_gen.gen_captures_pr(player, psn).GetEnumerator();
                             try
                             {
@@ -586,7 +632,7 @@ namespace FSharpChess
                                     // added again.
                                     if ((!MovesMatch(move, killA) ? capture_is_good(move, psn) : false))
                                     {
-                                        mvsp.fa.Add(move);
+                                        mvsp.GoodCaps.Add(move);
                                     }
                                 }
                             }
@@ -595,9 +641,9 @@ namespace FSharpChess
                                 enumerator.Dispose();
                             }
                         }
-                        note_mvv_lva(mvsp.fa, psn);
-                        mvsp.fa.Sort(Funcs2.CompareMove);
-                        mvsp.ez.AddRange(mvsp.fa);
+                        note_mvv_lva(mvsp.GoodCaps, psn);
+                        mvsp.GoodCaps.Sort(Funcs2.CompareMove);
+                        mvsp.Mvs.AddRange(mvsp.GoodCaps);
                         mvsp.State = MpState.DoneAll;
                         continue;
                     }
@@ -616,22 +662,22 @@ namespace FSharpChess
         {
             while (true)
             {
-                if (i >= mvsp.ez.Count)
+                if (i >= mvsp.Mvs.Count)
                 {
-                    if (mvsp.ey.IsDoneAll)
+                    if (mvsp.State.IsDoneAll)
                     {
                         return true;
                     }
-                    else if (mvsp.ey.IsStart)
+                    else if (mvsp.State.IsDoneHash)
                     {
                         List<Move> evasions = Move_gen.gen_evasions_pr(player, psn, checks);
-                        if (mvsp.ez.Count == 0)
+                        if (mvsp.Mvs.Count == 0)
                         {
-                            mvsp.ff.AddRange(evasions);
+                            mvsp.Evasions.AddRange(evasions);
                         }
                         else
                         {
-                            Move killa = mvsp.ez[0];
+                            Move killa = mvsp.Mvs[0];
                             IEnumerator<Move> enumerator = evasions.GetEnumerator();
                             try
                             {
@@ -640,7 +686,7 @@ namespace FSharpChess
                                     Move move = enumerator.Current;
                                     if (!MovesMatch(move, killa))
                                     {
-                                        mvsp.ff.Add(move);
+                                        mvsp.Evasions.Add(move);
                                     }
                                 }
                             }
@@ -649,9 +695,9 @@ namespace FSharpChess
                                 enumerator.Dispose();
                             }
                         }
-                        note_moves_simple(mvsp.ff, psn);
-                        mvsp.ff.Sort(Funcs2.CompareMove);
-                        mvsp.ez.AddRange(mvsp.ff);
+                        note_moves_simple(mvsp.Evasions, psn);
+                        mvsp.Evasions.Sort(Funcs2.CompareMove);
+                        mvsp.Mvs.AddRange(mvsp.Evasions);
                         mvsp.State = MpState.DoneAll;
                         continue;
                     }
@@ -662,17 +708,17 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Chooses the picker from mvsp.ex. Evasions take priority over captures-only, and any
+        /// Chooses the picker from mvsp.GenTyp. Evasions take priority over captures-only, and any
         /// other kind uses the full staged order.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1 })]
         public static bool mvspFin(Player player, Posn psn, FSharpList<FSharpList<int>> checks, int height, MvsPoss mvsp, int i)
         {
-            if (mvsp.ex.IsEvasions)
+            if (mvsp.GenTyp.IsGenEvasions)
             {
                 return mvspFinEvas(player, psn, checks, mvsp, i);
             }
-            else if (mvsp.ex.IsCapturesOnly)
+            else if (mvsp.GenTyp.IsGenCaptures)
             {
                 return mvspFinCaps(player, psn, mvsp, i);
             }
