@@ -78,9 +78,9 @@ namespace FSharpChess
                 // the square it skipped (skipord). The victim id is passed separately, because the
                 // landing square is empty.
                 int victim = psn.Sqs[Ref.epPlpc[pcsqord]];
-                // The victim must be an enemy pawn whose cy is 1 and whose cx equals psn.Trn. A
+                // The victim must be an enemy pawn that has moved once, on the turn before this one. A
                 // neighbouring pawn failing any of these cannot be taken en passant.
-                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn - 1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWlto[pcsqord] : Ref.epPBlto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pcsqord, skipord, victim, 0));
@@ -89,7 +89,7 @@ namespace FSharpChess
             if ((Ref.epPWr[pcsqord] && pccol) || (Ref.epPBr[pcsqord] && !pccol))
             {
                 int victim = psn.Sqs[Ref.epPrpc[pcsqord]];
-                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn - 1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWrto[pcsqord] : Ref.epPBrto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.Sq, skipord, victim, 0));
@@ -193,7 +193,7 @@ namespace FSharpChess
             if ((Ref.epPWl[pcsqord] && pccol) || (Ref.epPBl[pcsqord] && !pccol))
             {
                 int victim = psn.Sqs[Ref.epPlpc[pcsqord]];
-                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn - 1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWlto[pcsqord] : Ref.epPBlto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pcsqord, skipord, victim, 0));
@@ -202,7 +202,7 @@ namespace FSharpChess
             if ((Ref.epPWr[pcsqord] && pccol) || (Ref.epPBr[pcsqord] && !pccol))
             {
                 int victim = psn.Sqs[Ref.epPrpc[pcsqord]];
-                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
+                if (victim != -1 && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn - 1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != pc.pcIsWhite)
                 {
                     int skipord = pccol ? Ref.epPWrto[pcsqord] : Ref.epPBrto[pcsqord];
                     ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, pc.Sq, skipord, victim, 0));
@@ -909,7 +909,7 @@ namespace FSharpChess
             }
             // En passant: the attacker is an enemy pawn that has just made its double step, with
             // the same test as AddPawnCaptures. The capturing pawn lands on the skipped square.
-            if (victim != -1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != kingcol && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn && ((kingcol && Ref.ri[att] == 4) || (!kingcol && Ref.ri[att] == 3)))
+            if (victim != -1 && psn.Pcs[victim].Name == enmName.Pawn && psn.Pcs[victim].pcIsWhite != kingcol && psn.Pcs[victim].NoOfMoves == 1 && psn.Pcs[victim].LastMoveTurnNo == psn.Trn - 1 && ((kingcol && Ref.ri[att] == 4) || (!kingcol && Ref.ri[att] == 3)))
             {
                 int skipord = kingcol ? att + 8 : att - 8;
                 if (psn.Sqs[skipord] == -1)

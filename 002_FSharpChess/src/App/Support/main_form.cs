@@ -60,6 +60,26 @@ namespace App.Support
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static int PendingCount;
+
+    /// <summary>
+    /// The game's other values: the FEN it started from, the moves undone (the last undone at the
+    /// end), the file the game is saved to at exit, the thinking thread and its token (a search
+    /// whose token is no longer current plays nothing), whether play is paused, and the lock
+    /// held while the game's position changes.
+    /// </summary>
+    internal static string GameStartFEN = "";
+
+    internal static readonly System.Collections.Generic.List<string> RedoList = new System.Collections.Generic.List<string>();
+
+    internal static string SavedGameFile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "FSharpChess", "LastGame.txt");
+
+    internal static System.Threading.Thread ThinkingThread;
+
+    internal static int ThinkToken;
+
+    internal static bool Paused;
+
+    internal static readonly object GameLock = new object();
     /// <summary>
     /// All fields are set in one pass on first use of the type. If any step throws, the type cannot
     /// be used afterwards.
