@@ -553,9 +553,16 @@ namespace FSharpChess
             {
                 Move move = an.CurrentPosn.CreateMove(oMoveName.NullMove, -1, -1, -1, -1, 0);
                 // The side to move passes. A result of at least beta from the (-beta, -beta + 1)
-                // window at depth - R - 1 lets this node cut.
+                // window at depth - R - 1 lets this node cut. The other side is to move in the
+                // subtree and the score cache, kept for the side to move, is cleared; both are
+                // restored afterwards.
+                int scr = an.CurrentPosn.Scr;
+                an.CurrentPosn.PlayerToPlay = Attack.OtherPlayer(player);
+                an.CurrentPosn.Scr = -1;
                 tuple2 = AlphaBeta(Attack.OtherPlayer(player), ply - 1, depth - num6 - 1, -beta, -beta + 1,
                     move, new List<Move>(), intTotalExtensions, an);
+                an.CurrentPosn.PlayerToPlay = player;
+                an.CurrentPosn.Scr = scr;
             }
             else
             {

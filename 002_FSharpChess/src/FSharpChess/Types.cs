@@ -518,11 +518,11 @@ namespace FSharpChess
     }
 
     /// <summary>
-    /// A move in this position; it carries what Undo needs: the hash pair, the score cache and the
-    /// piece's last move turn as they are now.
+    /// A move in this position; it carries what Undo needs: the hash pair and the score cache as
+    /// they are now (the piece's last move turn is filled in when the move is made).
     /// </summary>
     public Move CreateMove(oMoveName name, int pieceId, int from, int to, int capturedId, int score) =>
-      Move.create(pieceId, from, to, capturedId, name, this.Pcs[pieceId].LastMoveTurnNo, score, 0UL, 0UL, this.Hca,
+      Move.create(pieceId, from, to, capturedId, name, -1, score, 0UL, 0UL, this.Hca,
         this.Hcb, TimeSpan.Zero, false, 0, this.Scr);
   }
 
