@@ -45,13 +45,13 @@ namespace FSharpChess
     }
 
     // Piece image indices.
-    public static int imageIndex(oColour c, oName o)
+    public static int imageIndex(bool c, enmName o)
     {
-      // Any tag other than 1 uses the odd image indices; tag 1 uses the even index one below for
-      // the same piece, e.g. tag 0 gives 9 or 8.
-      if (c.tag != 1)
+      // Black uses the odd image indices; white uses the even index one below for the same
+      // piece, e.g. a pawn gives 9 or 8.
+      if (!c)
       {
-        switch (o.tag)
+        switch ((int) o)
         {
           case 0:
             return 9;
@@ -66,14 +66,14 @@ namespace FSharpChess
           case 5:
             return 5;
           case 6:
-          // Tag 6 has no image and throws.
+          // Null (6) has no image and throws.
           default:
-            throw new InvalidNameException();
+            throw new InvalidName();
         }
       }
       else
       {
-        switch (o.tag)
+        switch ((int) o)
         {
           case 0:
             return 8;
@@ -89,7 +89,7 @@ namespace FSharpChess
             return 4;
           case 6:
           default:
-            throw new InvalidNameException();
+            throw new InvalidName();
         }
       }
     }

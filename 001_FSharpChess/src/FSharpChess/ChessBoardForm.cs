@@ -8,7 +8,7 @@ using Microsoft.FSharp.Core;
 
 namespace FSharpChess
 {
-    public static partial class ChessBoardForm
+    public static partial class main
     {
         /// <summary>
         /// These properties forward to Frontend.Startup, so the board state lives there and is
@@ -75,20 +75,20 @@ namespace FSharpChess
             string[] columns;
             if (Funcs.gm.Pcs[move.mvPiece].pcIsWhite)
             {
-                columns = new string[] { (items.Count + 1).ToString(), Funcs.gm.MhstStr[Funcs.gm.MhstStr.Count - 1], "" };
+                columns = new string[] { (items.Count + 1).ToString(), Funcs.gm.MhstStr[MovesInListView], "" };
                 items.Add(new ListViewItem(columns));
             }
             else
             {
-                // With a single history entry, black moved first, so the row gets an empty white
-                // column instead of pairing with an earlier move.
-                if (Funcs.gm.MhstStr.Count > 1)
+                // As the first entry, black moved first, so the row gets an empty white column
+                // instead of pairing with an earlier move.
+                if (MovesInListView > 0)
                 {
-                    columns = new string[] { items.Count.ToString(), Funcs.gm.MhstStr[Funcs.gm.MhstStr.Count - 2], Funcs.gm.MhstStr[Funcs.gm.MhstStr.Count - 1] };
+                    columns = new string[] { items.Count.ToString(), Funcs.gm.MhstStr[MovesInListView - 1], Funcs.gm.MhstStr[MovesInListView] };
                 }
                 else
                 {
-                    columns = new string[] { (items.Count + 1).ToString(), "", Funcs.gm.MhstStr[Funcs.gm.MhstStr.Count - 1] };
+                    columns = new string[] { (items.Count + 1).ToString(), "", Funcs.gm.MhstStr[MovesInListView] };
                 }
                 if (items.Count > 0)
                 {
@@ -232,7 +232,7 @@ namespace FSharpChess
             }
             while (Funcs.gm.Mhst.Count > MovesInListView)
             {
-                AddMoveHistoryItem(Funcs.gm.Mhst[Funcs.gm.Mhst.Count - 1]);
+                AddMoveHistoryItem(Funcs.gm.Mhst[MovesInListView]);
             }
             if (Opn.inOpening && Funcs.gm.MhstStr.Count > 0)
             {
@@ -397,7 +397,7 @@ namespace FSharpChess
             PictureBox picture = (PictureBox)s;
             int square = Convert.ToInt32(picture.Tag);
             int pieceIndex = Funcs.gm.Sqs[square];
-            Piece piece = Funcs.gm.Pcs[pieceIndex];
+            Piece piece = pieceIndex != -1 ? Funcs.gm.Pcs[pieceIndex] : null;
             bool canMove = pieceIndex != -1 && piece.pcIsWhite == Funcs.gm.PlayerToPlay.prIsWhite;
             if (canMove)
             {

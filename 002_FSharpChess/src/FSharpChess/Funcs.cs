@@ -189,6 +189,17 @@ namespace FSharpChess
             }
         }
 
+        /// <summary>
+        /// The game started from the initial position, so the opening book applies to it.
+        /// </summary>
+        public static bool StartedFromInitialPosition
+        {
+            get
+            {
+                return WinBoardLog.GameStartFEN == "";
+            }
+        }
+
         public static bool CanRedo
         {
             get
@@ -756,7 +767,11 @@ namespace FSharpChess
             eventTh.Trigger(null);
             Move best = null;
             int score = 0;
-            for (int depth = Search.MinimumSearchDepth; depth <= Search.MaximumSearchDepth; depth++)
+            // While the game is in the book, its preferred reply is played without a search.
+            string bookMove = StartedFromInitialPosition ? Opn.BookMove(psn.MhstStr) : null;
+            if (bookMove != null)
+                best = FindMove(bookMove, psn);
+            for (int depth = best != null ? int.MaxValue : Search.MinimumSearchDepth; depth <= Search.MaximumSearchDepth; depth++)
             {
                 Search.gmanals.CurrentAnal = new Anal(psn, depth, 0);
                 Tuple<List<Move>, int> result = Search.Aspirate<int, int>(player, depth, score);
