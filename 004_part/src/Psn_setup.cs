@@ -30,39 +30,39 @@ public static partial class Psn_tests {
   }
 
   /// <summary>7k/8/8/4p3/8/8/8/2K1R3 w</summary>
-  public static void setup_pos1() =>
+  internal static void setup_pos1() =>
     setup(Attack.PlayerWhite, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 4, enmID.WRookA),
       pc(enmName.King, 63, enmID.BKing), pc(enmName.Pawn, 36, enmID.BPawnE));
 
   /// <summary>4r2k/8/2np4/4p3/8/2BN4/8/2K1R3 w</summary>
-  public static void setup_pos2() =>
+  internal static void setup_pos2() =>
     setup(Attack.PlayerWhite, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 4, enmID.WRookA),
       pc(enmName.Knight, 19, enmID.WKnightB), pc(enmName.Bishop, 18, enmID.WBishopC),
       pc(enmName.King, 63, enmID.BKing), pc(enmName.Pawn, 36, enmID.BPawnE), pc(enmName.Pawn, 43, enmID.BPawnD),
       pc(enmName.Knight, 42, enmID.BKnightB), pc(enmName.Rook, 60, enmID.BRookA));
 
   /// <summary>7k/8/8/8/8/K7/5B1p/6r1 w</summary>
-  public static void setup_pos3() =>
+  internal static void setup_pos3() =>
     setup(Attack.PlayerWhite, pc(enmName.King, 16, enmID.WKing), pc(enmName.Bishop, 13, enmID.WBishopC),
       pc(enmName.King, 63, enmID.BKing), pc(enmName.Rook, 6, enmID.BRookA), pc(enmName.Pawn, 15, enmID.BPawnH));
 
   /// <summary>R6k/8/6N1/8/8/8/8/B1K5 b</summary>
-  public static void setup_pos4() =>
+  internal static void setup_pos4() =>
     setup(Attack.PlayerBlack, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 56, enmID.WRookA),
       pc(enmName.Bishop, 0, enmID.WBishopC), pc(enmName.Knight, 46, enmID.WKnightG), pc(enmName.King, 63, enmID.BKing));
 
   /// <summary>R6k/8/8/8/8/8/8/2K5 b</summary>
-  public static void setup_pos5() =>
+  internal static void setup_pos5() =>
     setup(Attack.PlayerBlack, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 56, enmID.WRookA),
       pc(enmName.King, 63, enmID.BKing));
 
   /// <summary>R6k/8/b7/8/8/8/8/2K5 b</summary>
-  public static void setup_pos6() =>
+  internal static void setup_pos6() =>
     setup(Attack.PlayerBlack, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 56, enmID.WRookA),
       pc(enmName.King, 63, enmID.BKing), pc(enmName.Bishop, 40, enmID.BBishopC));
 
   /// <summary>R6k/2n5/8/8/8/8/8/2K5 b</summary>
-  public static void setup_pos7() =>
+  internal static void setup_pos7() =>
     setup(Attack.PlayerBlack, pc(enmName.King, 2, enmID.WKing), pc(enmName.Rook, 56, enmID.WRookA),
       pc(enmName.King, 63, enmID.BKing), pc(enmName.Knight, 50, enmID.BKnightB));
 }

@@ -22,6 +22,9 @@ public static class computer_tests {
     Assert.True(gm.Mhst.Count >= count, "moves played: " + gm.Mhst.Count);
   }
 
+  // The initial position given as a FEN: the opening book does not apply, so the computer searches.
+  const string StartFEN = "rnbqkbnr/pppppppp/8/8/8/8/PPPPPPPP/RNBQKBNR w KQkq - 0 1";
+
   static void reset()
   {
     SuspendPondering();
@@ -36,7 +39,7 @@ public static class computer_tests {
   public static void test_think_plays_a_legal_move()
   {
     reset();
-    New_Internal("");
+    New_Internal(StartFEN);
     SetDifficulty(120, 1, 3);
     Think();
     waitForMoves(1, 30);
@@ -76,7 +79,7 @@ public static class computer_tests {
   public static void test_move_now_ends_a_long_think()
   {
     reset();
-    New_Internal("");
+    New_Internal(StartFEN);
     SetDifficulty(1, 60, 20);
     Think();
     Thread.Sleep(1000);
@@ -121,7 +124,7 @@ public static class computer_tests {
   public static void test_depth_restriction()
   {
     reset();
-    New_Internal("");
+    New_Internal(StartFEN);
     SetDifficulty(1, 60, 2);
     var depths = new List<string>();
     var handler = new FSharpHandler<string>((sender, msg) => { lock (depths) depths.Add(msg); });

@@ -71,8 +71,14 @@ namespace FSharpChess
             }
         }
 
+        /// <summary>
+        /// Runs the action on the window's thread; once the window is closed there is nothing to
+        /// update.
+        /// </summary>
         internal static void OnUIThread(Action action)
         {
+            if (MainWindow.IsDisposed)
+                return;
             if (MainWindow.InvokeRequired)
                 MainWindow.BeginInvoke(action);
             else
