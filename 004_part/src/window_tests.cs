@@ -301,4 +301,106 @@ public class window_tests : IClassFixture<WindowFixture> {
     });
     ui(() => Assert.Equal("1 e4 e5", moveList()));
   }
+
+  /// <summary>
+  /// Puts this book in a file of its own and shows it, as the window does at the start.
+  /// </summary>
+  string useBook(string book)
+  {
+    string file = Path.Combine(Path.GetTempPath(), "fsharpchess-book-" + Guid.NewGuid().ToString("N") + ".txt");
+    File.WriteAllText(file, book);
+    ui(() => { Opn.BookFile = file; main.kq(null); });
+    return file;
+  }
+
+  static string tree(TreeNodeCollection nodes) =>
+    string.Join(" ", nodes.Cast<TreeNode>().Select(n => n.Nodes.Count == 0 ? n.Text : n.Text + "(" + tree(n.Nodes) + ")"));
+
+  [Fact]
+  public void test_book_loads_into_the_tree_and_shows_or_hides()
+  {
+    File.Delete(useBook("e4 e5 Nf3\ne4 c5\nd4 d5\n"));
+    ui(() =>
+    {
+      Assert.Equal("e4(e5(Nf3) c5) d4(d5)", tree(w.opntreeView.Nodes));
+      w.mnuShowOpenings.PerformClick();
+      Assert.False(w.opntreeView.Visible || w.addbutton.Visible || w.bestbutton.Visible);
+      w.mnuShowOpenings.PerformClick();
+      Assert.True(w.opntreeView.Visible && w.delbutton.Visible && w.savbutton.Visible);
+    });
+  }
+
+  [Fact]
+  public void test_clicked_line_replays_with_both_sides_human()
+  {
+    File.Delete(useBook("e4 e5 Nf3 Nc6\nd4 d5\n"));
+    play("c4");
+    ui(() =>
+    {
+      Attack.PlayerBlack.Intellegence = oIntellegence.Computer;
+      w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[0].Nodes[0];
+      new main.ho().Invoke(EventArgs.Empty);
+    });
+    ui(() =>
+    {
+      Assert.Equal("e4 e5 Nf3", string.Join(" ", Funcs.gm.MhstStr));
+      Assert.Equal("1 e4 e5 / 2 Nf3 ", moveList());
+      Assert.True(Attack.PlayerWhite.Intellegence.IsHuman && Attack.PlayerBlack.Intellegence.IsHuman);
+      Assert.True(Opn.inOpening);
+    });
+  }
+
+  [Fact]
+  public void test_add_then_save_then_a_fresh_load()
+  {
+    string file = useBook("e4 e5\n");
+    play("d4");
+    play("Nf6");
+    ui(() => { w.addbutton.PerformClick(); w.savbutton.PerformClick(); });
+    Assert.Equal(new[] { "e4 e5", "d4 Nf6" }, File.ReadAllLines(file));
+    ui(() => main.kq(null));
+    ui(() => Assert.Equal("e4(e5) d4(Nf6)", tree(w.opntreeView.Nodes)));
+    File.Delete(file);
+  }
+
+  [Fact]
+  public void test_delete_removes_the_move_and_what_follows()
+  {
+    File.Delete(useBook("e4 e5 Nf3 Nc6\ne4 e5 Bc4\ne4 c5\n"));
+    ui(() =>
+    {
+      w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[0];
+      w.delbutton.PerformClick();
+    });
+    ui(() => Assert.Equal("e4(c5)", tree(w.opntreeView.Nodes)));
+    ui(() =>
+    {
+      w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[0];
+      w.delbutton.PerformClick();
+    });
+    ui(() => Assert.Equal("e4", tree(w.opntreeView.Nodes)));
+  }
+
+  [Fact]
+  public void test_best_changes_the_computers_book_reply()
+  {
+    File.Delete(useBook("e4 e5 Nf3\ne4 c5\ne4 e6\n"));
+    play("e4");
+    Assert.Equal("e5", Opn.BookMove(Funcs.gm.MhstStr));
+    ui(() =>
+    {
+      w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[1];
+      w.bestbutton.PerformClick();
+    });
+    ui(() =>
+    {
+      Assert.Equal("e4(c5 e5(Nf3) e6)", tree(w.opntreeView.Nodes));
+      w.cboIntellegenceBlack.SelectedIndex = 1;
+    });
+    var until = DateTime.Now.AddSeconds(20);
+    while (Funcs.gm.Mhst.Count < 2 && DateTime.Now < until)
+      Thread.Sleep(50);
+    ui(() => w.cboIntellegenceBlack.SelectedIndex = 0);
+    Assert.Equal("e4 c5", string.Join(" ", Funcs.gm.MhstStr));
+  }
 }
