@@ -241,6 +241,18 @@ namespace FSharpChess
         }
 
         /// <summary>
+        /// A click on the openings tree selects the line clicked, which the tree may not have done
+        /// yet when its Click event comes.
+        /// </summary>
+        internal static void SelectClickedNode(EventArgs e)
+        {
+            MouseEventArgs click = e as MouseEventArgs;
+            TreeNode node = click == null ? null : MainWindow.opntreeView.GetNodeAt(click.X, click.Y);
+            if (node != null)
+                MainWindow.opntreeView.SelectedNode = node;
+        }
+
+        /// <summary>
         /// Delete or Best on the selected line of the openings tree, then the tree redrawn.
         /// </summary>
         internal static void ChangeBook(Action<IList<string>> change)

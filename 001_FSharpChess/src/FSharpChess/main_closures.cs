@@ -185,7 +185,7 @@ namespace FSharpChess
         internal sealed class hk : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.opntreeView.Click += h; return null; } }
         internal sealed class hl : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.opntreeView.Click -= h; return null; } }
         internal sealed class hn : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class ho : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { PostMoveAction.Invoke(null); RestartAsHumanGame(null); return null; } }
+        internal sealed class ho : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { SelectClickedNode(e); PostMoveAction.Invoke(null); RestartAsHumanGame(null); return null; } }
 
         internal sealed class hp : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.addbutton.Click += h; return null; } }
         internal sealed class hq : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.addbutton.Click -= h; return null; } }
