@@ -1,10 +1,8 @@
-// README: the piece images in pieces/piece00.png .. piece11.png are plain placeholders (a flat rounded square with the piece's letter).
+// The piece images in pieces/piece00.png .. piece11.png are plain placeholders (a flat rounded square with the piece's letter).
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace SharpChess
@@ -188,55 +186,15 @@ namespace SharpChess
         }
 
         /// <summary>
-        /// Fills m_acurPieceCursors with one cursor per piece image (hot spot at the centre). On
-        /// .NET the cursor comes from Bitmap.GetHicon. Mono's Cursor(IntPtr) expects an X cursor
-        /// id, so there the full-colour cursor is made with libXcursor on Mono's X display; if
-        /// that fails, a two-colour cursor is built from an in-memory .cur file.
+        /// Fills m_acurPieceCursors with one cursor per piece image (hot spot at the centre), each
+        /// made from an in-memory .cur file.
         /// </summary>
         public void LoadCursors()
         {
             m_acurPieceCursors = new Cursor[imgPieces.Images.Count];
-            bool mono = Type.GetType("Mono.Runtime") != null;
             for (int i = 0; i < m_acurPieceCursors.Length; i++)
                 using (Bitmap bmp = new Bitmap(imgPieces.Images[i]))
-                {
-                    IntPtr x11 = mono ? XcursorFromBitmap(bmp) : IntPtr.Zero;
-                    m_acurPieceCursors[i] = !mono ? new Cursor(bmp.GetHicon()) : x11 != IntPtr.Zero ? new Cursor(x11) : new Cursor(new MemoryStream(CurFromBitmap(bmp)));
-                }
-        }
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct XcursorImage { public uint version, size, width, height, xhot, yhot, delay; public IntPtr pixels; }
-        [DllImport("libXcursor.so.1")] private static extern IntPtr XcursorImageCreate(int width, int height);
-        [DllImport("libXcursor.so.1")] private static extern IntPtr XcursorImageLoadCursor(IntPtr display, IntPtr image);
-        [DllImport("libXcursor.so.1")] private static extern void XcursorImageDestroy(IntPtr image);
-
-        /// <summary>An ARGB X cursor for the bitmap, on the display Mono's X11 driver uses; zero if unavailable.</summary>
-        private static IntPtr XcursorFromBitmap(Bitmap bmp)
-        {
-            try
-            {
-                FieldInfo f = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11")?.GetField("DisplayHandle", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
-                IntPtr display = f == null ? IntPtr.Zero : (IntPtr)f.GetValue(null);
-                if (display == IntPtr.Zero) return IntPtr.Zero;
-                IntPtr image = XcursorImageCreate(bmp.Width, bmp.Height);
-                XcursorImage xi = (XcursorImage)Marshal.PtrToStructure(image, typeof(XcursorImage));
-                xi.xhot = (uint)bmp.Width / 2;
-                xi.yhot = (uint)bmp.Height / 2;
-                Marshal.StructureToPtr(xi, image, false);
-                int[] px = new int[bmp.Width * bmp.Height];
-                for (int y = 0; y < bmp.Height; y++)
-                    for (int x = 0; x < bmp.Width; x++)
-                    {
-                        Color c = bmp.GetPixel(x, y);  // Xcursor wants premultiplied ARGB
-                        px[y * bmp.Width + x] = (c.A << 24) | (c.R * c.A / 255 << 16) | (c.G * c.A / 255 << 8) | (c.B * c.A / 255);
-                    }
-                Marshal.Copy(px, 0, xi.pixels, px.Length);
-                IntPtr cursor = XcursorImageLoadCursor(display, image);
-                XcursorImageDestroy(image);
-                return cursor;
-            }
-            catch (Exception) { return IntPtr.Zero; }  // no libXcursor, or not the X11 driver
+                    m_acurPieceCursors[i] = new Cursor(new MemoryStream(CurFromBitmap(bmp)));
         }
 
         /// <summary>A 32-bit .cur file for the bitmap; Mono draws it in two colours (light pixels white, others black).</summary>

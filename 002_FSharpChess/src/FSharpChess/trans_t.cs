@@ -10,7 +10,7 @@ namespace FSharpChess
 {
     /// <summary>
     /// Cache record. Ordering and equality check the entries array first, then slotCount, and for
-    /// ordering indexMask too. The remaining fields go to ChessState.EntryTransComparers, so
+    /// ordering indexMask too. The remaining fields go to App.Support.EntryTransComparers, so
     /// changes to the field set must be matched there.
     /// </summary>
     [Serializable]
@@ -166,7 +166,7 @@ namespace FSharpChess
                     if (num2 == 0)
                     {
                         int num3 = this.indexMask < obj.indexMask ? -1 : (this.indexMask > obj.indexMask ? 1 : 0);
-                        return num3 == 0 ? ChessState.EntryTransComparers.CompareTransFull(this, obj, null) : num3;
+                        return num3 == 0 ? App.Support.EntryTransComparers.CompareTransFull(this, obj, null) : num3;
                     }
                     return num2;
                 }
@@ -199,7 +199,7 @@ namespace FSharpChess
                     if (num2 == 0)
                     {
                         int num3 = this.indexMask < x.indexMask ? -1 : (this.indexMask > x.indexMask ? 1 : 0);
-                        return num3 == 0 ? ChessState.EntryTransComparers.CompareTransWithComparer(comp, this, x, null) : num3;
+                        return num3 == 0 ? App.Support.EntryTransComparers.CompareTransWithComparer(comp, this, x, null) : num3;
                     }
                     return num2;
                 }
@@ -212,7 +212,7 @@ namespace FSharpChess
         /// Hashing is delegated, so it must stay consistent with both Equals overloads. Records
         /// that compare equal must hash equal.
         /// </summary>
-        public int GetHashCode(IEqualityComparer comp) => this != null ? ChessState.EntryTransComparers.HashTransition(comp, this, null) : 0;
+        public int GetHashCode(IEqualityComparer comp) => this != null ? App.Support.EntryTransComparers.HashTransition(comp, this, null) : 0;
 
         public sealed override int GetHashCode() => this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
@@ -223,7 +223,7 @@ namespace FSharpChess
                 trans_t transType = obj as trans_t;
                 // slotCount is checked here directly. The remaining fields go to
                 // TransitionEqualsWithComparer.
-                return transType != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.entries, transType.entries) && this.slotCount == transType.slotCount && ChessState.EntryTransComparers.TransitionEqualsWithComparer(this, transType, comp, null);
+                return transType != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.entries, transType.entries) && this.slotCount == transType.slotCount && App.Support.EntryTransComparers.TransitionEqualsWithComparer(this, transType, comp, null);
             }
             return obj == null;
         }
@@ -236,7 +236,7 @@ namespace FSharpChess
                     return false;
                 // The entries arrays are compared element-wise. Two separate arrays with equal
                 // entries count as equal.
-                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<entry_t[]>(this.entries, obj.entries) && ChessState.EntryTransComparers.TransitionEquals(this, obj, null);
+                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<entry_t[]>(this.entries, obj.entries) && App.Support.EntryTransComparers.TransitionEquals(this, obj, null);
             }
             return obj == null;
         }

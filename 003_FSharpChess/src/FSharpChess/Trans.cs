@@ -8,31 +8,31 @@ namespace FSharpChess {
     [CompilationMapping(SourceConstructFlags.Value)]
     public static entry_t clear_entry {
       get {
-        return ChessSupport.br.qh;
+        return App.Support.EntryTransComparers.EmptyEntry;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     public static trans_t trans {
       get {
-        return ChessSupport.br.qi;
+        return App.Support.EntryTransComparers.EmptyTransition;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int SizeBits {
       get {
-        return ChessSupport.br.qj;
+        return App.Support.EntryTransComparers.SeedA;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int AgeMask {
       get {
-        return ChessSupport.br.qk;
+        return App.Support.EntryTransComparers.SeedB;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int AgeLimit {
       get {
-        return ChessSupport.br.ql;
+        return App.Support.EntryTransComparers.SeedC;
       }
     }
     public static void trans_stats() {
