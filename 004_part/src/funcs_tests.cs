@@ -95,10 +95,17 @@ public static class funcs_tests {
     SaveGame(file);
     New_Internal("");
     LoadGame(file);
-    File.Delete(file);
     Assert.Equal(fen, GetFEN(gm));
     Assert.Equal("e4 Kd7 e5", string.Join(" ", gm.MhstStr));
     UndoAllMoves();
     Assert.Equal("4k3/8/8/8/8/8/4P3/4K3 w - - 0 1", GetFEN(gm));
+    Assert.False(StartedFromInitialPosition);
+    // A game from the initial position opens as one, so the opening book applies to it.
+    New_Internal("");
+    play("d4");
+    SaveGame(file);
+    LoadGame(file);
+    File.Delete(file);
+    Assert.True(StartedFromInitialPosition);
   }
 }

@@ -632,7 +632,9 @@ namespace FSharpChess
         public static void LoadGame(string fileName)
         {
             string[] lines = File.ReadAllLines(fileName);
-            New_Internal(lines.Length > 0 ? lines[0] : "");
+            // A game saved from the initial position starts from it again, with the opening book.
+            string start = lines.Length > 0 ? lines[0] : "";
+            New_Internal(start == GetFEN(Posn.start) ? "" : start);
             string moves = lines.Length > 1 ? lines[1] : "";
             lock (WinBoardLog.GameLock)
             {
