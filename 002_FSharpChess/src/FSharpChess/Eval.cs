@@ -568,7 +568,7 @@ namespace FSharpChess {
                                 int FiSqEdL = Ref.fi[index3];
 
                                 // This loop scans only this side's ids 8 to 15 or 24 to 31. It
-                                // treats them as the pawn ids and checks cu, because a promoted
+                                // treats them as the pawn ids and checks Name, because a promoted
                                 // pawn keeps its id.
                                 if (psn_edL.Name == enmName.Pawn && !psn_edL.Equals(pc, LanguagePrimitives.GenericEqualityComparer)) {
                                     if (FiSqEdL == pcFi) {
@@ -585,7 +585,7 @@ namespace FSharpChess {
                                     }
                                     // FirstP is cleared when another own pawn stands directly
                                     // beside this one, or on an adjacent file behind it (a lower
-                                    // square index for dw true, a higher one for dw false).
+                                    // square index for prIsWhite true, a higher one for prIsWhite false).
                                     if (index3 == pcsqr + 1 || index3 == pcsqr - 1 || ((FiSqEdL == pcFi - 1 || FiSqEdL == pcFi + 1) && ((pccol && index3 < pcsqr) || (!pccol && index3 > pcsqr)))) {
                                         FirstP = false;
                                     }
@@ -669,7 +669,7 @@ namespace FSharpChess {
                     }
                     else {
                         // colorSq is indexed by rank counted from the pawn's own side, so a pawn
-                        // with dw false on rank 1 uses entry 6.
+                        // with prIsWhite false on rank 1 uses entry 6.
                         index8 = colorSq[7 - pcRi];
                     }
                     if (Passed) {
@@ -678,8 +678,8 @@ namespace FSharpChess {
                         // fifth. For example, 240 becomes 480 / 10 = 48.
                         index8 = (index8 << 1) / 10;
                     }
-                    // The pawn-advance bonus grows as material comes off the board. With ek + ej =
-                    // 0 it is scaled by 2, and with ek + ej = 16 it is scaled by 1.
+                    // The pawn-advance bonus grows as material comes off the board. With Wct + Bct =
+                    // 0 it is scaled by 2, and with Wct + Bct = 16 it is scaled by 1.
                     index8 = index8 * ((32 - psn.Wct - psn.Bct) * 2) / 32;
                     int score = num + index8 + PAttTotal + ri[pcFi];
                     return score;
@@ -952,7 +952,7 @@ namespace FSharpChess {
             int state = 0;
             FSharpList<int> list2;
             if (pr.prIsWhite) {
-                // This uses the same id ranges as Points: 0 to 15 when dw is true, otherwise 16 to
+                // This uses the same id ranges as Points: 0 to 15 when prIsWhite is true, otherwise 16 to
                 // 31. PositionalScorer gives 0 for captured pieces.
                 list2 = Microsoft.FSharp.Collections.ListModule.Map<int, int>(f, Microsoft.FSharp.Collections.SeqModule.ToList<int>(Microsoft.FSharp.Core.Operators.CreateSequence<int>(Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(0, 1, 15))));
             }
@@ -980,8 +980,8 @@ namespace FSharpChess {
 
             Tuple<int, int> tuple;
             if (pccol) {
-                // Piece ids 0 to 15 belong to the side whose dw is true and ids 16 to 31 to the
-                // other side. Captured pieces have cv equal to -1 and are skipped.
+                // Piece ids 0 to 15 belong to the side whose prIsWhite is true and ids 16 to 31 to the
+                // other side. Captured pieces have Sq equal to -1 and are skipped.
                 tuple = new Tuple<int, int>(0, 15);
             }
             else {
@@ -1027,7 +1027,7 @@ namespace FSharpChess {
             }
 
             if (lastMoveDouble) {
-                // When the last move is flagged dn, a human player gets a huge bonus of one
+                // When the last move is flagged IsThreeMoveRepetition, a human player gets a huge bonus of one
                 // billion and a computer player gets nothing.
                 int num10 = pr.Intellegence.Equals(oIntellegence.Human) ? 1000000000 : 0;
                 num = num + num10;
@@ -1087,7 +1087,7 @@ namespace FSharpChess {
         public static int Score(Player pr, Posn psn, bool testCM, FSharpList<FSharpList<int>> checks) {
 
             if (psn.Scr != -1) {
-                // The cached score eo is stored from the viewpoint of the side to move (en), so it
+                // The cached score Scr is stored from the viewpoint of the side to move (PlayerToPlay), so it
                 // is negated when scoring for the other player.
                 int score = pr.prIsWhite == psn.PlayerToPlay.prIsWhite ? psn.Scr : -psn.Scr;
                 return score;

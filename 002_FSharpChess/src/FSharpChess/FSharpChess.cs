@@ -34,8 +34,8 @@ namespace FSharpChess {
     }
 
     /// <summary>
-    /// Here ed is indexed by piece id. A nonzero cy marks the piece as moved. A piece whose square
-    /// cv reads -1 also counts as moved.
+    /// Here Pcs is indexed by piece id. A nonzero NoOfMoves marks the piece as moved. A piece whose square
+    /// Sq reads -1 also counts as moved.
     /// </summary>
     public static bool HasMoved(int pcid, Posn psn) {
       if (psn.Pcs[pcid].NoOfMoves != 0) {
@@ -119,7 +119,7 @@ namespace App.Support {
 namespace FSharpChess {
   public static partial class Move_check {
     /// <summary>
-    /// Squares on ec hold -1 when empty. Kingside checks the two squares right of pcsqord;
+    /// Squares on Sqs hold -1 when empty. Kingside checks the two squares right of pcsqord;
     /// queenside checks three squares to the left, because the queenside needs one more empty
     /// square.
     /// </summary>
@@ -258,8 +258,8 @@ namespace FSharpChess {
     }
 
     /// <summary>
-    /// Direct check by a rook-style slider from the destination dd. inc is ±1 when on the same rank
-    /// and ±8 when on the same file, pointing from the king toward dd. Any other placement gives
+    /// Direct check by a rook-style slider from the destination To. inc is ±1 when on the same rank
+    /// and ±8 when on the same file, pointing from the king toward To. Any other placement gives
     /// false.
     /// </summary>
     internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
@@ -296,7 +296,7 @@ namespace FSharpChess {
 
     /// <summary>
     /// Tests whether the moved piece gives check from its destination. A white king is found in the
-    /// black pawn attack table of dd, and the reverse for black. A king never gives check.
+    /// black pawn attack table of To, and the reverse for black. A king never gives check.
     /// </summary>
     internal static bool IsAttackedByPiece(Move mv, Posn psn, Piece pc, bool kingisW, int kingsq, Unit unitVar0) {
       switch (pc.Name) {
@@ -477,8 +477,8 @@ namespace FSharpChess {
     }
 
     /// <summary>
-    /// Discovered check. It looks past the vacated square dc, away from the king, for a slider of
-    /// the moving side. Example: king on 4, dc on 6, so inc is +1 and the scan starts at square 7.
+    /// Discovered check. It looks past the vacated square From, away from the king, for a slider of
+    /// the moving side. Example: king on 4, From on 6, so inc is +1 and the scan starts at square 7.
     /// </summary>
     internal static bool IsKingAttackedAlongLine(Move mv, Posn psn, bool kingisW, int kingsq, Unit unitVar0) {
       int num = (int)mv.From - kingsq;

@@ -121,7 +121,7 @@ namespace FSharpChess
             // The table index packs the piece id above the six bits of the square, so id 3 on
             // square 10 gives 3*64+10 = 202. The table therefore needs 64 entries per piece id.
             int num = (pieceid << 6) + ordinal;
-            // A piece whose cz flag is set gets a fixed offset by its current kind, so a promoted
+            // A piece whose IsPromoted flag is set gets a fixed offset by its current kind, so a promoted
             // piece on a square hashes differently from the piece that started with that id.
             if (pc.IsPromoted)
             {
@@ -318,7 +318,7 @@ namespace FSharpChess
             Piece piece3 = (rph != -1) ? psn.Pcs[rph] : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
             Piece newrphc = (rph != -1) ? new Piece(piece3.Name, rphnew, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id) : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
             // The moved piece gets one more move count and the current turn as its last-move turn.
-            // Promotion swaps in the chosen kind and sets cz, so the hash functions give it the
+            // Promotion swaps in the chosen kind and sets IsPromoted, so the hash functions give it the
             // promoted offset.
             Piece newpc = (mv.mvName.Equals(oMoveName.PawnPromotionQueen) ? new Piece(enmName.Queen, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionRook) ? new Piece(enmName.Rook, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionKnight) ? new Piece(enmName.Knight, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : (mv.mvName.Equals(oMoveName.PawnPromotionBishop) ? new Piece(enmName.Bishop, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, true, piece.Id) : new Piece(piece.Name, mv.To, piece.pcIsWhite, psn.Trn, piece.NoOfMoves + 1, piece.IsPromoted, piece.Id)))));
             if (mv.mvCapturedPiece != -1)
@@ -451,7 +451,7 @@ namespace FSharpChess
             if(move.mvName.Equals(oMoveName.PawnPromotionQueen) || move.mvName.Equals(oMoveName.PawnPromotionRook) || move.mvName.Equals(oMoveName.PawnPromotionBishop) || move.mvName.Equals(oMoveName.PawnPromotionKnight))
             {
                 // Promotion is undone after the general restore, turning the piece back into a
-                // pawn with cz cleared so its hash matches the pre-move form.
+                // pawn with IsPromoted cleared so its hash matches the pre-move form.
                 psn.Pcs[move.mvPiece] = new Piece(enmName.Pawn, move.From, piece.pcIsWhite, move.pcLastMoveTurnNo, piece.NoOfMoves - 1, false, piece.Id);
             }
             psn.Trn = psn.Trn - 1;

@@ -99,7 +99,7 @@ namespace FSharpChess
 
         /// <summary>
         /// Piece ids first..first+15 belong to one side: 0-15 when pr.prIsWhite is true, otherwise 16-31.
-        /// Ids whose cv is -1 are skipped. The capacity of 80 is only a presize, so more moves
+        /// Ids whose Sq is -1 are skipped. The capacity of 80 is only a presize, so more moves
         /// still fit.
         /// </summary>
         public static List<Move> gen_captures_pr(Player pr, Posn psn)
@@ -352,7 +352,7 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Checks piece ids i..top inclusive and skips ids whose cv is -1. Returns false at the
+        /// Checks piece ids i..top inclusive and skips ids whose Sq is -1. Returns false at the
         /// first one for which nf holds.
         /// </summary>
         internal static bool AreSquaresSafe(Posn psn, int top, int i)

@@ -12,7 +12,7 @@ namespace App.Support
     internal static class ComparisonHelpers
     {
         /// <summary>
-        /// Orders pieces by cx, then cy, then cz, then da. Two pieces compare equal only when all
+        /// Orders pieces by LastMoveTurnNo, then NoOfMoves, then IsPromoted, then Id. Two pieces compare equal only when all
         /// four fields match, so sorting with this keeps no other field stable.
         /// </summary>
         internal static int ComparePiecesByCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
@@ -71,7 +71,7 @@ namespace App.Support
                     }
                     if (flagResult == 0)
                     {
-                        // da is the last tie breaker; enum values compare by their underlying
+                        // Id is the last tie breaker; enum values compare by their underlying
                         // numbers, not by declaration names.
                         global::FSharpChess.enmID leftId = @this.Id;
                         global::FSharpChess.enmID rightId = obj.Id;
@@ -93,8 +93,8 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Orders pieces by cu, then cv, then cw, and only on a full tie falls back to the
-        /// coordinate ordering above. Example: two pieces with equal cu and cv but cw false and
+        /// Orders pieces by Name, then Sq, then pcIsWhite, and only on a full tie falls back to the
+        /// coordinate ordering above. Example: two pieces with equal Name and Sq but pcIsWhite false and
         /// true give -1 without reading the coordinates.
         /// </summary>
         internal static int ComparePiecesByNameThenCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
@@ -162,7 +162,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Same field order as ComparePiecesByCoordinates (cx, cy, cz, da); kept as a separate
+        /// Same field order as ComparePiecesByCoordinates (LastMoveTurnNo, NoOfMoves, IsPromoted, Id); kept as a separate
         /// routine for the comparer-based path below.
         /// </summary>
         internal static int ComparePiecesByCoordinatesAndId(global::FSharpChess.Piece @this, global::FSharpChess.Piece objTemp, Unit unitVar)
@@ -297,7 +297,7 @@ namespace App.Support
                         }
                         if (flagResult == 0)
                         {
-                            // Ties on cu, cv and cw are broken by cx, cy, cz and da.
+                            // Ties on Name, Sq and pcIsWhite are broken by LastMoveTurnNo, NoOfMoves, IsPromoted and Id.
                             return ComparePiecesByCoordinatesAndId(@this, objTemp, null);
                         }
                         return flagResult;
@@ -310,7 +310,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Orders moves by dm, then dn, then dp, then dq. The TimeSpan comparison goes through the
+        /// Orders moves by MoveTime, then IsThreeMoveRepetition, then MateScore, then OppPly. The TimeSpan comparison goes through the
         /// F# generic comparer rather than a direct compare.
         /// </summary>
         internal static int CompareMovesByTimeAndFlags(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
@@ -372,7 +372,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Orders moves by dj, dk and dl as unsigned 64-bit values, then by the time and flag
+        /// Orders moves by HashCodeB, HashCodeC and HashCodeD as unsigned 64-bit values, then by the time and flag
         /// fields. Unsigned comparison matters: a value with the top bit set sorts after every
         /// smaller one instead of as negative.
         /// </summary>
@@ -439,7 +439,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Full move ordering: dg, dh, di, then the three ulong fields, then dm, dn, dp and dq.
+        /// Full move ordering: pcLastMoveTurnNo, Score, HashCodeA, then the three ulong fields, then MoveTime, IsThreeMoveRepetition, MateScore and OppPly.
         /// Every field of the move takes part, so two moves compare 0 only when MovesEqual would
         /// also hold.
         /// </summary>
@@ -507,7 +507,7 @@ namespace App.Support
 
         /// <summary>
         /// Same tail ordering as CompareMovesByTimeAndFlags, but the TimeSpan step uses the
-        /// supplied comparer, so a custom comparer can change only how dm is ordered.
+        /// supplied comparer, so a custom comparer can change only how MoveTime is ordered.
         /// </summary>
         internal static int CompareMovesWithComparer(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, Unit unitVar)
         {
@@ -569,7 +569,7 @@ namespace App.Support
 
         /// <summary>
         /// A positive n is returned unchanged and skips every field; zero or a negative n continues
-        /// with dj, dk, dl and then the comparer-based tail. A negative n is not returned, so only
+        /// with HashCodeB, HashCodeC, HashCodeD and then the comparer-based tail. A negative n is not returned, so only
         /// a positive earlier result short-circuits.
         /// </summary>
         internal static int CompareMovesWithComparerOffset(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, int n, Unit unitVar)
@@ -639,8 +639,8 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Checks dh and di first, then every remaining field except dg, so two moves differing
-        /// only in dg are equal here but not in MovesEqual.
+        /// Checks Score and HashCodeA first, then every remaining field except pcLastMoveTurnNo, so two moves differing
+        /// only in pcLastMoveTurnNo are equal here but not in MovesEqual.
         /// </summary>
         internal static bool MovesEqualWithComparer(global::FSharpChess.Move @this, global::FSharpChess.Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
         {
@@ -682,7 +682,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Equality over every move field, dg through dq. Cheap integer checks run before the
+        /// Equality over every move field, pcLastMoveTurnNo through OppPly. Cheap integer checks run before the
         /// generic TimeSpan check.
         /// </summary>
         internal static bool MovesEqual(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
@@ -727,7 +727,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Orders clocks by dr, then ds, then dt, then du. A null obj makes this clock sort after
+        /// Orders clocks by TimeElapsed, then StartTime, then Flag3, then Flag4. A null obj makes this clock sort after
         /// it and returns 1; this itself must not be null.
         /// </summary>
         internal static int ComparePlayerClocks(global::FSharpChess.PlayerClock @this, global::FSharpChess.PlayerClock obj, Unit unitVar)
@@ -832,7 +832,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Writes the flag only while et holds at least one entry; with an empty et the current ew
+        /// Writes the flag only while BestLine holds at least one entry; with an empty BestLine the current imm
         /// value stays as it is.
         /// </summary>
         internal static void UpdateAnalsFlag(global::FSharpChess.Anals anals, bool value, Unit unitVar0)
@@ -868,7 +868,7 @@ namespace App.Support
                 // the OR does not collide with row bits. Example: column 4, row 1 gives square 12.
                 int square = (row << 3) | column;
                 global::FSharpChess.Piece piece = global::FSharpChess.Piece.create(name, square, flag, -1, 0, false, id);
-                // ec maps square to piece id and ed maps id to piece; both are written so the two
+                // Sqs maps square to piece id and Pcs maps id to piece; both are written so the two
                 // tables stay consistent. An id or square outside the array bounds throws.
                 this.position.Sqs[square] = (int) id;
                 this.position.Pcs[(int) id] = piece;

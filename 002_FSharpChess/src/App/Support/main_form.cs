@@ -189,7 +189,7 @@ namespace FSharpChess
       Player player = psn.PlayerToPlay;
       bool dw = player.prIsWhite;
       int index;
-      // Which entry is read depends on the side to move: 4 when dw is set, 20 otherwise.
+      // Which entry is read depends on the side to move: 4 when prIsWhite is set, 20 otherwise.
       if (dw)
         index = 4;
       else
@@ -243,7 +243,7 @@ namespace FSharpChess
     internal static bool CapturesQueen(Move mv, Posn psn, Unit unitVar0)
     {
       bool cu;
-      // A de of -1 is never used as an index into psn.Pcs, and such moves count as not taking a
+      // A mvCapturedPiece of -1 is never used as an index into psn.Pcs, and such moves count as not taking a
       // queen.
       if (mv.mvCapturedPiece != -1)
         cu = psn.Pcs[mv.mvCapturedPiece].Name == enmName.Queen;
@@ -254,7 +254,7 @@ namespace FSharpChess
 
     /// <summary>
     /// The rank test is the mirror of IsPawnAdvanceDangerous. With col set, Ref.ri values 0 or 1
-    /// count. Without it, 6 or 7 count. col is the moving piece's cw, not the captured pawn's.
+    /// count. Without it, 6 or 7 count. col is the moving piece's pcIsWhite, not the captured pawn's.
     /// </summary>
     internal static bool IsPawnCaptureDangerous(Move mv, Posn psn, bool col, Unit unitVar0)
     {
@@ -383,8 +383,8 @@ namespace FSharpChess
         if (flag2)
         {
           bool flag5;
-          // The pawn's destination must have a Ref.ri value of 7 when dw is set, or 2 otherwise.
-          // The side comes from psn.PlayerToPlay rather than from the piece's cw.
+          // The pawn's destination must have a Ref.ri value of 7 when prIsWhite is set, or 2 otherwise.
+          // The side comes from psn.PlayerToPlay rather than from the piece's pcIsWhite.
           if (psn.PlayerToPlay.prIsWhite)
             flag5 = Ref.ri[mv.To] == 7;
           else

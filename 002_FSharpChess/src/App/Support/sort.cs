@@ -66,7 +66,7 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Move equality used for hash-move, killer and duplicate checks. A move whose dc is -1
+        /// Move equality used for hash-move, killer and duplicate checks. A move whose From is -1
         /// counts as empty and never matches anything, not even another empty move.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1 })]
@@ -78,7 +78,7 @@ namespace FSharpChess
             }
             if (((moveA.mvPiece == moveB.mvPiece) && (moveA.From == moveB.From)) && (moveA.To == moveB.To) && moveA.mvName.Equals((object)moveB.mvName, LanguagePrimitives.GenericEqualityComparer))
             {
-                // The de fields match only when both are -1 or both hold the same value. A -1 on
+                // The mvCapturedPiece fields match only when both are -1 or both hold the same value. A -1 on
                 // one side and a value on the other is a mismatch.
                 if (moveA.mvCapturedPiece == -1 && moveB.mvCapturedPiece == -1)
                 {
@@ -94,10 +94,10 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Maps a move to a slot in the 768-entry tables. The slot comes from the moving piece's cu
-        /// and whether cw is set, together with the destination dd. For example, cu 3 with dd 10
-        /// gives 3*64+10 = 202 when cw is set, and (6+3)*64+10 = 586 when it is not. For the slot
-        /// to stay in range, cu must be 0..5 and dd 0..63.
+        /// Maps a move to a slot in the 768-entry tables. The slot comes from the moving piece's Name
+        /// and whether pcIsWhite is set, together with the destination To. For example, Name 3 with To 10
+        /// gives 3*64+10 = 202 when pcIsWhite is set, and (6+3)*64+10 = 586 when it is not. For the slot
+        /// to stay in range, Name must be 0..5 and To 0..63.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static int history_index(Move mv, Posn psn)
@@ -111,14 +111,14 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Capture ordering key, worth victim*6 - attacker + 5. A victim cu of 4 taken by an
-        /// attacker cu of 1 gives 24-1+5 = 28. A more valuable victim always outranks any attacker
+        /// Capture ordering key, worth victim*6 - attacker + 5. A victim Name of 4 taken by an
+        /// attacker Name of 1 gives 24-1+5 = 28. A more valuable victim always outranks any attacker
         /// difference.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static int mvv_lva(Move mv, Posn psn)
         {
-            // En passant is given the fixed value 5, the same as a victim and attacker of equal cu
+            // En passant is given the fixed value 5, the same as a victim and attacker of equal Name
             // 0.
             if (mv.mvName.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
             {
@@ -156,7 +156,7 @@ namespace FSharpChess
 
         /// <summary>
         /// Rook, bishop and knight promotions are never treated as non-losing captures. A capturing
-        /// queen promotion always is, and so is any capture of an equal or higher victim cu. Every
+        /// queen promotion always is, and so is any capture of an equal or higher victim Name. Every
         /// other case, including a non-capturing queen promotion, falls back to SEE.see_move with a
         /// threshold of 0.
         /// </summary>
@@ -466,7 +466,7 @@ namespace FSharpChess
 
         /// <summary>
         /// Staged move picker for full-width nodes. It fills mvsp.Mvs until index i exists. It
-        /// returns false when ez[i] is ready and true once every stage is exhausted. Each pass
+        /// returns false when Mvs[i] is ready and true once every stage is exhausted. Each pass
         /// through the loop moves ahead one stage: good captures, then bad captures, then killer A,
         /// then killer B, then quiet moves.
         /// </summary>
@@ -489,7 +489,7 @@ namespace FSharpChess
                             while (enumerator.MoveNext())
                             {
                                 Move move = enumerator.Current;
-                                // If ez already holds a first move, that move is skipped so it is
+                                // If Mvs already holds a first move, that move is skipped so it is
                                 // not searched twice.
                                 if ((mvsp.Mvs.Count != 0) ? MovesMatch(move, mvsp.Mvs[0]) : false)
                                 {
@@ -546,7 +546,7 @@ namespace FSharpChess
                     }
                     else if (mvsp.State.IsDoneBadCaptures)
                     {
-                        // A killer slot whose dc is -1 means no matching move was generated, so it
+                        // A killer slot whose From is -1 means no matching move was generated, so it
                         // is left out.
                         Move killA = mvsp.KillA;
                         if (killA.From != -1)
@@ -628,7 +628,7 @@ namespace FSharpChess
                                 while (enumerator.MoveNext())
                                 {
                                     Move move = enumerator.Current;
-                                    // A move equal to ez[0] is left out, so the first move is not
+                                    // A move equal to Mvs[0] is left out, so the first move is not
                                     // added again.
                                     if ((!MovesMatch(move, killA) ? capture_is_good(move, psn) : false))
                                     {
@@ -655,7 +655,7 @@ namespace FSharpChess
 
         /// <summary>
         /// Picker for positions in check. All evasions are produced at once and ordered by
-        /// move_value_simple. A move equal to ez[0] is left out.
+        /// move_value_simple. A move equal to Mvs[0] is left out.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
         public static bool mvspFinEvas(Player player, Posn psn, FSharpList<FSharpList<int>> checks, MvsPoss mvsp, int i)
