@@ -11,8 +11,6 @@ using static FSharpChess.Funcs;
 /// follow the program's rule (the white piece's home square, 16 + file for black).
 /// </summary>
 public static partial class Psn_tests {
-  static readonly enmName[] homeKinds = { enmName.Rook, enmName.Knight, enmName.Bishop, enmName.Queen, enmName.King, enmName.Bishop, enmName.Knight, enmName.Rook };
-
   static Tuple<enmName, bool, int, int, enmID> pc(enmName name, int sq, enmID id) =>
     Tuple.Create(name, (int) id < 16, sq & 7, sq >> 3, id);
 
@@ -21,7 +19,7 @@ public static partial class Psn_tests {
     var psn = Posn.create(ArrayModule.Create<int>(64, -1), new Piece[32], 0UL, 0UL, 0, false, false, 16, 16,
       new List<Move>(), new List<string>(), toPlay, -1);
     for (int id = 0; id < 32; id++)
-      psn.Pcs[id] = Piece.create((id & 15) < 8 ? homeKinds[id & 7] : enmName.Pawn, -1, id < 16, -1, 0, false, (enmID) id);
+      psn.Pcs[id] = Piece.create(Posn.HomeKind(id), -1, id < 16, -1, 0, false, (enmID) id);
     var placer = new ComparisonHelpers.PiecePlacer(psn);
     foreach (var piece in pieces)
       placer.Invoke(piece);

@@ -13,7 +13,7 @@ using static FSharpChess.Funcs;
 /// the depth limit. Each test leaves both sides Human and play running.
 /// </summary>
 public static class computer_tests {
-  static void waitForMoves(int count, int seconds)
+  internal static void waitForMoves(int count, int seconds)
   {
     var until = DateTime.Now.AddSeconds(seconds);
     while (gm.Mhst.Count < count && DateTime.Now < until)

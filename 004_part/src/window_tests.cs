@@ -201,9 +201,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     ui(() => Funcs.SetDifficulty(120, 1, 3));
     play("a3");
     ui(() => w.cboIntellegenceBlack.SelectedIndex = 1);
-    var until = DateTime.Now.AddSeconds(30);
-    while (Funcs.gm.Mhst.Count < 2 && DateTime.Now < until)
-      Thread.Sleep(50);
+    computer_tests.waitForMoves(2, 30);
     ui(() => w.cboIntellegenceBlack.SelectedIndex = 0);
     Assert.Equal(2, Funcs.gm.Mhst.Count);
     Assert.True(Attack.PlayerBlack.Intellegence.IsHuman);
@@ -222,9 +220,7 @@ public class window_tests : IClassFixture<WindowFixture> {
       Assert.True(w.mnuMoveNow.Enabled);
       w.mnuMoveNow.PerformClick();
     });
-    var until = DateTime.Now.AddSeconds(20);
-    while (Funcs.gm.Mhst.Count < 1 && DateTime.Now < until)
-      Thread.Sleep(50);
+    computer_tests.waitForMoves(1, 20);
     Assert.Single(Funcs.gm.Mhst);
     ui(() => w.mnuPausePlay.PerformClick());
     ui(() => Assert.True(w.lblGamePaused.Visible && w.mnuResumePlay.Enabled));
@@ -397,9 +393,7 @@ public class window_tests : IClassFixture<WindowFixture> {
       Assert.Equal("e4(c5 e5(Nf3) e6)", tree(w.opntreeView.Nodes));
       w.cboIntellegenceBlack.SelectedIndex = 1;
     });
-    var until = DateTime.Now.AddSeconds(20);
-    while (Funcs.gm.Mhst.Count < 2 && DateTime.Now < until)
-      Thread.Sleep(50);
+    computer_tests.waitForMoves(2, 20);
     ui(() => w.cboIntellegenceBlack.SelectedIndex = 0);
     Assert.Equal("e4 c5", string.Join(" ", Funcs.gm.MhstStr));
   }

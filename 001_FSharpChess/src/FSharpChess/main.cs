@@ -153,8 +153,7 @@ namespace FSharpChess
             MainWindow.mnuResumePlay.Enabled = Funcs.IsPaused;
             foreach (ToolBarButton button in MainWindow.tbr.Buttons)
                 button.Enabled = MenuItemFor((string) button.Tag).Enabled;
-            MainWindow.cboIntellegenceWhite.SelectedIndex = Attack.PlayerWhite.Intellegence.IsComputer ? 1 : 0;
-            MainWindow.cboIntellegenceBlack.SelectedIndex = Attack.PlayerBlack.Intellegence.IsComputer ? 1 : 0;
+            ko(null);
             string over = Funcs.GameOver();
             MainWindow.Text = over == null ? "F#Chess" : "F#Chess - " + over;
         }

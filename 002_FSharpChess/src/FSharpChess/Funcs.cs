@@ -316,7 +316,7 @@ namespace FSharpChess
             for (int id = 0; id < 32; id++)
             {
                 if (psn.Pcs[id] == null)
-                    psn.Pcs[id] = Piece.create((id & 15) < 8 ? HomeKind(id) : enmName.Pawn, -1, id < 16, -1, 0, false, (enmID) id);
+                    psn.Pcs[id] = Piece.create(Posn.HomeKind(id), -1, id < 16, -1, 0, false, (enmID) id);
             }
             if (psn.Pcs[4].Sq == -1 || psn.Pcs[20].Sq == -1 || psn.Pcs[4].Name != enmName.King || psn.Pcs[20].Name != enmName.King)
                 throw new FENValidationExceptionException("Each side must have one king");
@@ -351,12 +351,6 @@ namespace FSharpChess
             psn.SetHash();
             psn.SetMaterialCount();
             return psn;
-        }
-
-        static enmName HomeKind(int id)
-        {
-            enmName[] homeKinds = { enmName.Rook, enmName.Knight, enmName.Bishop, enmName.Queen, enmName.King, enmName.Bishop, enmName.Knight, enmName.Rook };
-            return homeKinds[id & 7];
         }
 
         /// <summary>
@@ -472,7 +466,7 @@ namespace FSharpChess
             for (int i = psn.Mhst.Count - 1; i >= 0; i--)
             {
                 Move mv = psn.Mhst[i];
-                if (mv.mvCapturedPiece != -1 || psn.Pcs[mv.mvPiece].Name == enmName.Pawn || psn.Pcs[mv.mvPiece].IsPromoted && mv.mvName.Tag >= 4)
+                if (mv.isTactical() || psn.Pcs[mv.mvPiece].Name == enmName.Pawn)
                     break;
                 n++;
             }
@@ -597,12 +591,23 @@ namespace FSharpChess
                 if (redo.Count == 0)
                     return;
                 string text = redo[redo.Count - 1];
-                Move mv = FindMove(text, gm);
                 redo.RemoveAt(redo.Count - 1);
-                if (mv != null && Move_do.DoMoveOK(mv, gm))
-                    gm.MhstStr.Add(text);
+                PlayText(text);
                 StartClock();
             }
+        }
+
+        /// <summary>
+        /// Plays on gm the legal move with this text, with the text in MhstStr; false when there
+        /// is none.
+        /// </summary>
+        static bool PlayText(string text)
+        {
+            Move mv = FindMove(text, gm);
+            if (mv == null || !Move_do.DoMoveOK(mv, gm))
+                return false;
+            gm.MhstStr.Add(text);
+            return true;
         }
 
         public static void UndoAllMoves()
@@ -640,10 +645,8 @@ namespace FSharpChess
             {
                 foreach (string text in moves.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    Move mv = FindMove(text, gm);
-                    if (mv == null || !Move_do.DoMoveOK(mv, gm))
+                    if (!PlayText(text))
                         throw new FENValidationExceptionException("Illegal move '" + text + "' in " + fileName);
-                    gm.MhstStr.Add(text);
                 }
                 StartClock();
             }

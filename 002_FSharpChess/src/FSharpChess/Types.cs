@@ -36,13 +36,35 @@ namespace FSharpChess
   }
 
   /// <summary>
-  /// The kind of a move. Cases are shared instances compared by tag.
+  /// A union whose cases carry no fields: each case is a shared instance, and equality, hashing
+  /// and ordering look only at the tag (the case's position in the declaration) and the type.
+  /// </summary>
+  [Serializable]
+  public abstract class TagUnion<T> : IEquatable<T>, IStructuralEquatable, IComparable<T>, IComparable, IStructuralComparable
+    where T : TagUnion<T>
+  {
+    internal readonly int _tag;
+
+    internal TagUnion(int _tag) => this._tag = _tag;
+
+    public int Tag => this._tag;
+    public int CompareTo(T obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
+    public int CompareTo(object obj) => this.CompareTo((T) obj);
+    public int CompareTo(object obj, IComparer comp) => this.CompareTo((T) obj);
+    public int GetHashCode(IEqualityComparer comp) => this._tag;
+    public sealed override int GetHashCode() => this._tag;
+    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as T);
+    public bool Equals(T obj) => obj != null && this._tag == obj._tag;
+    public sealed override bool Equals(object obj) => this.Equals(obj as T);
+  }
+
+  /// <summary>
+  /// The kind of a move.
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class oMoveName : IEquatable<oMoveName>, IStructuralEquatable, IComparable<oMoveName>, IComparable, IStructuralComparable
+  public sealed class oMoveName : TagUnion<oMoveName>
   {
-    internal readonly int _tag;
     internal static readonly oMoveName _unique_Standard = new oMoveName(0);
     internal static readonly oMoveName _unique_CastleKingSide = new oMoveName(1);
     internal static readonly oMoveName _unique_CastleQueenSide = new oMoveName(2);
@@ -53,7 +75,7 @@ namespace FSharpChess
     internal static readonly oMoveName _unique_PawnPromotionKnight = new oMoveName(7);
     internal static readonly oMoveName _unique_NullMove = new oMoveName(8);
 
-    internal oMoveName(int _tag) => this._tag = _tag;
+    internal oMoveName(int _tag) : base(_tag) { }
 
     public static oMoveName Standard { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_Standard; }
     public bool IsStandard => this.Tag == 0;
@@ -73,16 +95,7 @@ namespace FSharpChess
     public bool IsPawnPromotionKnight => this.Tag == 7;
     public static oMoveName NullMove { [CompilationMapping(SourceConstructFlags.UnionCase, 8)] get => _unique_NullMove; }
     public bool IsNullMove => this.Tag == 8;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "Standard", "CastleKingSide", "CastleQueenSide", "EnPassent", "PawnPromotionQueen", "PawnPromotionRook", "PawnPromotionBishop", "PawnPromotionKnight", "NullMove" }[this._tag];
-    public int CompareTo(oMoveName obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((oMoveName) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((oMoveName) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as oMoveName);
-    public bool Equals(oMoveName obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as oMoveName);
   }
 
   /// <summary>
@@ -90,14 +103,13 @@ namespace FSharpChess
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class MpGenType : IEquatable<MpGenType>, IStructuralEquatable, IComparable<MpGenType>, IComparable, IStructuralComparable
+  public sealed class MpGenType : TagUnion<MpGenType>
   {
-    internal readonly int _tag;
     internal static readonly MpGenType _unique_GenAll = new MpGenType(0);
     internal static readonly MpGenType _unique_GenCaptures = new MpGenType(1);
     internal static readonly MpGenType _unique_GenEvasions = new MpGenType(2);
 
-    internal MpGenType(int _tag) => this._tag = _tag;
+    internal MpGenType(int _tag) : base(_tag) { }
 
     public static MpGenType GenAll { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_GenAll; }
     public bool IsGenAll => this.Tag == 0;
@@ -105,16 +117,7 @@ namespace FSharpChess
     public bool IsGenCaptures => this.Tag == 1;
     public static MpGenType GenEvasions { [CompilationMapping(SourceConstructFlags.UnionCase, 2)] get => _unique_GenEvasions; }
     public bool IsGenEvasions => this.Tag == 2;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "GenAll", "GenCaptures", "GenEvasions" }[this._tag];
-    public int CompareTo(MpGenType obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((MpGenType) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((MpGenType) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as MpGenType);
-    public bool Equals(MpGenType obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as MpGenType);
   }
 
   /// <summary>
@@ -122,9 +125,8 @@ namespace FSharpChess
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class MpState : IEquatable<MpState>, IStructuralEquatable, IComparable<MpState>, IComparable, IStructuralComparable
+  public sealed class MpState : TagUnion<MpState>
   {
-    internal readonly int _tag;
     internal static readonly MpState _unique_Start = new MpState(0);
     internal static readonly MpState _unique_DoneHash = new MpState(1);
     internal static readonly MpState _unique_DoneGoodCaptures = new MpState(2);
@@ -133,7 +135,7 @@ namespace FSharpChess
     internal static readonly MpState _unique_DoneKillB = new MpState(5);
     internal static readonly MpState _unique_DoneAll = new MpState(6);
 
-    internal MpState(int _tag) => this._tag = _tag;
+    internal MpState(int _tag) : base(_tag) { }
 
     public static MpState Start { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_Start; }
     public bool IsStart => this.Tag == 0;
@@ -149,16 +151,7 @@ namespace FSharpChess
     public bool IsDoneKillB => this.Tag == 5;
     public static MpState DoneAll { [CompilationMapping(SourceConstructFlags.UnionCase, 6)] get => _unique_DoneAll; }
     public bool IsDoneAll => this.Tag == 6;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "Start", "DoneHash", "DoneGoodCaptures", "DoneBadCaptures", "DoneKillA", "DoneKillB", "DoneAll" }[this._tag];
-    public int CompareTo(MpState obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((MpState) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((MpState) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as MpState);
-    public bool Equals(MpState obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as MpState);
   }
 
   /// <summary>
@@ -166,14 +159,13 @@ namespace FSharpChess
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class oStage : IEquatable<oStage>, IStructuralEquatable, IComparable<oStage>, IComparable, IStructuralComparable
+  public sealed class oStage : TagUnion<oStage>
   {
-    internal readonly int _tag;
     internal static readonly oStage _unique_Opening = new oStage(0);
     internal static readonly oStage _unique_Middle = new oStage(1);
     internal static readonly oStage _unique_End = new oStage(2);
 
-    internal oStage(int _tag) => this._tag = _tag;
+    internal oStage(int _tag) : base(_tag) { }
 
     public static oStage Opening { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_Opening; }
     public bool IsOpening => this.Tag == 0;
@@ -181,16 +173,7 @@ namespace FSharpChess
     public bool IsMiddle => this.Tag == 1;
     public static oStage End { [CompilationMapping(SourceConstructFlags.UnionCase, 2)] get => _unique_End; }
     public bool IsEnd => this.Tag == 2;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "Opening", "Middle", "End" }[this._tag];
-    public int CompareTo(oStage obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((oStage) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((oStage) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as oStage);
-    public bool Equals(oStage obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as oStage);
   }
 
   /// <summary>
@@ -198,28 +181,18 @@ namespace FSharpChess
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class oIntellegence : IEquatable<oIntellegence>, IStructuralEquatable, IComparable<oIntellegence>, IComparable, IStructuralComparable
+  public sealed class oIntellegence : TagUnion<oIntellegence>
   {
-    internal readonly int _tag;
     internal static readonly oIntellegence _unique_Human = new oIntellegence(0);
     internal static readonly oIntellegence _unique_Computer = new oIntellegence(1);
 
-    internal oIntellegence(int _tag) => this._tag = _tag;
+    internal oIntellegence(int _tag) : base(_tag) { }
 
     public static oIntellegence Human { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_Human; }
     public bool IsHuman => this.Tag == 0;
     public static oIntellegence Computer { [CompilationMapping(SourceConstructFlags.UnionCase, 1)] get => _unique_Computer; }
     public bool IsComputer => this.Tag == 1;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "Human", "Computer" }[this._tag];
-    public int CompareTo(oIntellegence obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((oIntellegence) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((oIntellegence) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as oIntellegence);
-    public bool Equals(oIntellegence obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as oIntellegence);
   }
 
   /// <summary>
@@ -227,30 +200,19 @@ namespace FSharpChess
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public class oOrientation : IEquatable<oOrientation>, IStructuralEquatable, IComparable<oOrientation>, IComparable, IStructuralComparable
+  public sealed class oOrientation : TagUnion<oOrientation>
   {
-    internal readonly int _tag;
     internal static readonly oOrientation _unique_OriWhite = new oOrientation(0);
     internal static readonly oOrientation _unique_OriBlack = new oOrientation(1);
 
-    internal oOrientation(int _tag) => this._tag = _tag;
+    internal oOrientation(int _tag) : base(_tag) { }
 
     public static oOrientation OriWhite { [CompilationMapping(SourceConstructFlags.UnionCase, 0)] get => _unique_OriWhite; }
     public bool IsOriWhite => this.Tag == 0;
     public static oOrientation OriBlack { [CompilationMapping(SourceConstructFlags.UnionCase, 1)] get => _unique_OriBlack; }
     public bool IsOriBlack => this.Tag == 1;
-    public int Tag => this._tag;
     public override string ToString() => new[] { "OriWhite", "OriBlack" }[this._tag];
-    public int CompareTo(oOrientation obj) => obj == null ? 1 : this._tag.CompareTo(obj._tag);
-    public int CompareTo(object obj) => this.CompareTo((oOrientation) obj);
-    public int CompareTo(object obj, IComparer comp) => this.CompareTo((oOrientation) obj);
-    public int GetHashCode(IEqualityComparer comp) => this._tag;
-    public sealed override int GetHashCode() => this._tag;
-    public bool Equals(object obj, IEqualityComparer comp) => this.Equals(obj as oOrientation);
-    public bool Equals(oOrientation obj) => obj != null && this._tag == obj._tag;
-    public sealed override bool Equals(object obj) => this.Equals(obj as oOrientation);
   }
-
   /// <summary>
   /// A piece: its kind, its square (-1 once captured), colour, the turn of its last move, how many
   /// moves it has made, whether it is a promoted pawn, and its id. Never changed: replaced.
@@ -467,19 +429,25 @@ namespace FSharpChess
       {
         Posn psn = Posn.create(ArrayModule.Create<int>(64, -1), new Piece[32], 0UL, 0UL, 0, false, false, 16, 16,
           new List<Move>(), new List<string>(), Attack.PlayerWhite, -1);
-        enmName[] backRank = { enmName.Rook, enmName.Knight, enmName.Bishop, enmName.Queen, enmName.King, enmName.Bishop, enmName.Knight, enmName.Rook };
         var placer = new ComparisonHelpers.PiecePlacer(psn);
         for (int file = 0; file < 8; file++)
         {
-          placer.Invoke(Tuple.Create(backRank[file], true, file, 0, (enmID) file));
+          placer.Invoke(Tuple.Create(HomeKind(file), true, file, 0, (enmID) file));
           placer.Invoke(Tuple.Create(enmName.Pawn, true, file, 1, (enmID) (8 + file)));
           placer.Invoke(Tuple.Create(enmName.Pawn, false, file, 6, (enmID) (24 + file)));
-          placer.Invoke(Tuple.Create(backRank[file], false, file, 7, (enmID) (16 + file)));
+          placer.Invoke(Tuple.Create(HomeKind(file), false, file, 7, (enmID) (16 + file)));
         }
         psn.SetHash();
         return psn;
       }
     }
+
+    static readonly enmName[] homeKinds = { enmName.Rook, enmName.Knight, enmName.Bishop, enmName.Queen, enmName.King, enmName.Bishop, enmName.Knight, enmName.Rook, enmName.Pawn };
+
+    /// <summary>
+    /// The kind of the piece with this id in the initial position.
+    /// </summary>
+    internal static enmName HomeKind(int id) => homeKinds[(id & 15) < 8 ? id & 7 : 8];
 
     /// <summary>
     /// The hash pair of the pieces on the board, as RecordMove keeps it up to date.
