@@ -90,6 +90,20 @@ public static class computer_tests {
   }
 
   [Fact]
+  public static void test_a_stopped_search_stores_no_score()
+  {
+    // Once the search is being stopped its scores are cut short, and none is kept for later.
+    New_Internal("4k3/8/8/8/8/8/3P4/4K3 w - - 0 1");
+    Move mv = FindMove("d4", gm);
+    Search.gmanals.imm.contents = true;
+    TranspositionTable.RecordHash(3, 2000000, oHashType.Exact, mv, 0UL, gm);
+    Search.gmanals.imm.contents = false;
+    Assert.Equal(int.MinValue, TranspositionTable.ProbeHash(1, -10, 10, 0UL, 0, gm).Item1);
+    TranspositionTable.RecordHash(3, 50, oHashType.Exact, mv, 0UL, gm);
+    Assert.Equal(50, TranspositionTable.ProbeHash(1, -10, 10, 0UL, 0, gm).Item1);
+  }
+
+  [Fact]
   public static void test_pause_and_resume_clock()
   {
     reset();

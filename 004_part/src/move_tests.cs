@@ -72,4 +72,15 @@ public static class move_tests {
     // different count.
     Assert.True(evs.Count == 4,"should be 4 evasions, have " + evs.Count.ToString());
   }
+
+  [Fact]
+  public static void test_discovered_check_stops_at_the_board_edge()
+  {
+    // Each knight leaves the white king's diagonal, which ends on file h or a beyond it; the black
+    // bishop stands where the walk would go on if it wrapped round the board.
+    New_Internal("b3k3/8/8/8/8/8/3n4/2K5 b - - 0 1");
+    Assert.False(Move_check.move_is_check(FindMove("Nf1", gm), gm));
+    New_Internal("4k3/8/7b/8/8/8/4n3/5K2 b - - 0 1");
+    Assert.False(Move_check.move_is_check(FindMove("Nc1", gm), gm));
+  }
 }

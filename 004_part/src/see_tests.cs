@@ -72,4 +72,13 @@ public static class see_tests {
     // A single defender and no supporting attacker drive this capture to -725.
     Assert.True(see == -725,see.ToString());
   }
+
+  [Fact]
+  public static void test_see_underpromotion()
+  {
+    // Unguarded, a promotion gains the new piece less the pawn: a rook 400, a knight 225.
+    New_Internal("k7/4P3/8/8/8/8/8/4K3 w - - 0 1");
+    Assert.Equal(400, SEE.see_move(FindMove("e8=R", gm), gm));
+    Assert.Equal(225, SEE.see_move(FindMove("e8=N", gm), gm));
+  }
 }

@@ -130,6 +130,20 @@ public class window_tests : IClassFixture<WindowFixture> {
       Assert.NotNull(w.m_picSquares[4, 6].Image);
       Assert.Equal(-1, main.m_squareFrom);
     });
+    // The computer to move, stopped as the piece is picked up, thinks on after such a drop.
+    ui(() =>
+    {
+      main.ChangeGame(() => Funcs.New_Internal("rnbqkbnr/pppppppp/8/8/4P3/8/PPPP1PPP/RNBQKBNR b KQkq e3 0 1"), true);
+      Funcs.SetDifficulty(1, 60, 31);
+      w.cboIntellegenceBlack.SelectedIndex = 1;
+      Funcs.SuspendPondering();
+    });
+    drag(52, 28);
+    ui(() =>
+    {
+      Assert.True(Funcs.IsThinking);
+      w.cboIntellegenceBlack.SelectedIndex = 0;
+    });
   }
 
   [Fact]
@@ -275,12 +289,22 @@ public class window_tests : IClassFixture<WindowFixture> {
       Assert.Equal("", moveList());
       Clipboard.SetDataObject("not a position", true);
     });
-    bool shown = false;
-    var closer = whenShown<Form>(f => { shown = true; f.Close(); });
-    ui(() => w.mnuPasteFEN.PerformClick());
+    // The game stays as it was, and the computer to move thinks on.
+    string shown = null;
+    var closer = whenShown<Form>(f => { shown = Funcs.GetFEN(Funcs.gm); f.Close(); });
+    ui(() =>
+    {
+      Funcs.SetDifficulty(1, 60, 31);
+      w.cboIntellegenceWhite.SelectedIndex = 1;
+      w.mnuPasteFEN.PerformClick();
+    });
     closer.Join();
-    Assert.True(shown);
-    Assert.Equal(fen, Funcs.GetFEN(Funcs.gm));
+    Assert.Equal(fen, shown);
+    ui(() =>
+    {
+      Assert.True(Funcs.IsThinking);
+      w.cboIntellegenceWhite.SelectedIndex = 0;
+    });
   }
 
   [Fact]

@@ -19,8 +19,6 @@ namespace FSharpChess
           Funcs.SuspendPondering();
           Funcs.New_Internal(tFEN);
           Funcs.triggerBoardPositionChanged.Invoke(null);
-          // Pondering is resumed only on success; if loading throws, control jumps to the catch
-          // and pondering stays suspended.
           Funcs.ResumePondering();
         }
         catch (Exception ex)
@@ -36,6 +34,8 @@ namespace FSharpChess
           {
             MessageBox.Show(ex.Message);
           }
+          // The game is unchanged, so the thinking stopped above goes on.
+          Funcs.ResumePondering();
         }
       }
       else

@@ -380,12 +380,13 @@ namespace FSharpChess
             }
             if (!moved)
             {
-                // With no move made, the piece is drawn back on its origin square and the
-                // selection is dropped.
+                // With no move made, the piece is drawn back on its origin square, the
+                // selection is dropped and the thinking stopped at mouse-down goes on.
                 MainWindow.m_picSquares[Ref.fi[m_squareFrom], Ref.ri[m_squareFrom]].Image = MainWindow.imgPieces.Images[UI.imageIndex(Funcs.gm.Pcs[Funcs.gm.Sqs[m_squareFrom]].pcIsWhite, Funcs.gm.Pcs[Funcs.gm.Sqs[m_squareFrom]].Name)];
                 m_squareFrom = -1;
                 m_movesPossible = null;
                 ColourSquares(null);
+                Funcs.ResumePondering();
             }
         }
 

@@ -185,6 +185,7 @@ namespace FSharpChess
             {
                 Funcs.eventBPC.Trigger(null);
                 MessageBox.Show(ex.Message);
+                Funcs.ResumePondering();
             }
         }
 

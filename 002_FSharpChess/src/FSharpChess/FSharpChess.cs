@@ -378,11 +378,12 @@ namespace FSharpChess {
     }
 
     /// <summary>
-    /// The edge test reads the file of mv.From, not of sq, so only the rank of sq ends the walk.
+    /// Scans onward from sq by inc until an occupied square. Returns false if an empty square on the
+    /// board's edge is reached first, so the walk does not wrap to the far side.
     /// </summary>
     internal static bool BishopOrQueenAttacksDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
-        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
         Move mv2 = mv;
@@ -403,7 +404,7 @@ namespace FSharpChess {
 
     internal static bool BishopOrQueenAttacksOtherDiagonal(Move mv, Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
-        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
         Move mv2 = mv;

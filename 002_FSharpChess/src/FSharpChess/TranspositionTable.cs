@@ -28,8 +28,14 @@ namespace FSharpChess
     [CompilationMapping(SourceConstructFlags.Module)]
     public static class TranspositionTable
     {
+        /// <summary>
+        /// Nothing is stored once the search is being stopped: the scores it then returns are
+        /// cut short.
+        /// </summary>
         public static void RecordHash(int ply, int score, oHashType ht, Move mv, ulong sideKey, Posn psn)
         {
+            if (Search.gmanals.getimm())
+                return;
             ulong keyA = psn.Hca ^ sideKey;
             ulong keyB = psn.Hcb ^ sideKey;
             int slot = (int) (keyA & 0xFFFFFUL);

@@ -568,13 +568,12 @@ namespace App.Support
         }
 
         /// <summary>
-        /// A positive n is returned unchanged and skips every field; zero or a negative n continues
-        /// with HashCodeB, HashCodeC, HashCodeD and then the comparer-based tail. A negative n is not returned, so only
-        /// a positive earlier result short-circuits.
+        /// A non-zero n, the result of the earlier fields, is returned unchanged and skips every
+        /// field; zero continues with HashCodeB, HashCodeC, HashCodeD and then the comparer-based tail.
         /// </summary>
         internal static int CompareMovesWithComparerOffset(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, int n, Unit unitVar)
         {
-            if (n > 0)
+            if (n != 0)
             {
                 return n;
             }
@@ -639,12 +638,12 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Checks Score and HashCodeA first, then every remaining field except pcLastMoveTurnNo, so two moves differing
-        /// only in pcLastMoveTurnNo are equal here but not in MovesEqual.
+        /// Checks pcLastMoveTurnNo, Score and HashCodeA first, then every remaining field, as
+        /// MovesEqual does.
         /// </summary>
         internal static bool MovesEqualWithComparer(global::FSharpChess.Move @this, global::FSharpChess.Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
         {
-            if ((@this.Score == that.Score) && (@this.HashCodeA == that.HashCodeA))
+            if ((@this.pcLastMoveTurnNo == that.pcLastMoveTurnNo) && (@this.Score == that.Score) && (@this.HashCodeA == that.HashCodeA))
             {
                 if (@this.HashCodeB != that.HashCodeB)
                 {

@@ -235,7 +235,7 @@ namespace App.Support
         /// <returns>-1, 0, 1</returns>
         internal static int CompareEntryTail(entry_t entry_t, entry_t entry_tTemp, int n, Unit unitVar0)
         {
-            if (n > 0)
+            if (n != 0)
             {
                 return n;
             }
