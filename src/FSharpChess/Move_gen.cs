@@ -246,35 +246,35 @@ namespace FSharpChess
             List<Move> list = new List<Move>();
             list.Capacity = 30;
             Piece piece = psn.Pcs[pcid];
-            bool cw = piece.pcIsWhite;
-            int cv = piece.Sq;
-            // Knights use KnightMoveAdder: one table square per move, a move to an empty square or
-            // a capture of an enemy non-king.
-            FSharpFunc<int, Unit> moveOK = new KnightMoveAdder(pcid, psn, list, cw, cv);
-            FSharpFunc<int, FSharpFunc<oMoveName, Unit>> typedCapOK = new TypedCaptureAdder(pcid, psn, list, cw, cv);
-            FSharpFunc<int, Unit> capOK = new CaptureAdder(pcid, psn, list, cw, cv);
-            FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK = new QuietMoveAdder(pcid, psn, list, cv);
+            bool pccol = piece.pcIsWhite;
+            int pcsqord = piece.Sq;
+            // Knights and kings use StepMoveAdder: one table square per move, a move to an empty
+            // square or a capture of an enemy non-king.
+            FSharpFunc<int, Unit> moveOK = new StepMoveAdder(pcid, psn, list, pccol, pcsqord);
+            FSharpFunc<int, FSharpFunc<oMoveName, Unit>> typedCapOK = new TypedCaptureAdder(pcid, psn, list, pccol, pcsqord);
+            FSharpFunc<int, Unit> capOK = new CaptureAdder(pcid, psn, list, pccol, pcsqord);
+            FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK = new QuietMoveAdder(pcid, psn, list, pcsqord);
             // A piece type outside the six handled below throws InvalidName.
             switch (piece.Name)
             {
                 case enmName.Pawn:
-                    return nb(pcid, psn, list, piece, cw, cv, typedCapOK, capOK, quietMoveOK, null);
+                    return AddPawnOrPromotionMoves(pcid, psn, list, piece, pccol, pcsqord, typedCapOK, capOK, quietMoveOK, null);
                 case enmName.Bishop:
-                    AddRayMoves(pcid, psn, list, piece, cw, Ref.raysB[cv].Head, Ref.raysB[cv].Tail);
+                    AddRayMoves(pcid, psn, list, piece, pccol, Ref.raysB[pcsqord].Head, Ref.raysB[pcsqord].Tail);
                     return list;
                 case enmName.Knight:
-                    ListModule.Iterate<int>(moveOK, Ref.movsN[cv]);
+                    ListModule.Iterate<int>(moveOK, Ref.movsN[pcsqord]);
                     return list;
                 case enmName.Rook:
-                    AddRayMoves(pcid, psn, list, piece, cw, Ref.raysR[cv].Head, Ref.raysR[cv].Tail);
+                    AddRayMoves(pcid, psn, list, piece, pccol, Ref.raysR[pcsqord].Head, Ref.raysR[pcsqord].Tail);
                     return list;
                 case enmName.Queen:
-                    AddRayMoves(pcid, psn, list, piece, cw, Ref.raysQ[cv].Head, Ref.raysQ[cv].Tail);
+                    AddRayMoves(pcid, psn, list, piece, pccol, Ref.raysQ[pcsqord].Head, Ref.raysQ[pcsqord].Tail);
                     return list;
                 case enmName.King:
                     // The king's list comes back from AddCastlingMoves, which fills the same list
                     // object.
-                    return AddCastlingMoves(pcid, psn, list, cw, cv, moveOK, null);
+                    return AddCastlingMoves(pcid, psn, list, pccol, pcsqord, moveOK, null);
                 default:
                     throw new InvalidName();
             }
@@ -353,13 +353,13 @@ namespace FSharpChess
 
         /// <summary>
         /// Checks piece ids i..top inclusive and skips ids whose Sq is -1. Returns false at the
-        /// first one for which nf holds.
+        /// first one for which HasLegalMove holds.
         /// </summary>
-        internal static bool AreSquaresSafe(Posn psn, int top, int i)
+        internal static bool NoPieceCanMove(Posn psn, int top, int i)
         {
             for (; i <= top; i++)
             {
-                if (psn.Pcs[i].Sq != -1 && nf(psn, i))
+                if (psn.Pcs[i].Sq != -1 && HasLegalMove(psn, i))
                 {
                     return false;
                 }
@@ -449,7 +449,7 @@ namespace FSharpChess
             return Operators.op_Append(pawnChecks, Operators.op_Append(knightChecks, Operators.op_Append(bishopChecks, rookChecks)));
         }
 
-        internal static bool AllEntriesEqual<T>(T ord, FSharpList<FSharpList<T>> il)
+        internal static bool NoCheckLineStartsAt<T>(T ord, FSharpList<FSharpList<T>> il)
         {
             for (; !il.IsEmpty; il = il.Tail)
             {
@@ -462,8 +462,8 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// King moves to squares that nk accepts against the current checks, as filtered in
-        /// KingEvasionAdder.
+        /// King moves to squares that KingMayEvadeTo accepts against the current checks, as
+        /// filtered in KingEvasionAdder.
         /// </summary>
         public static List<Move> gen_evasions_K(Player pr, Posn psn, FSharpList<FSharpList<int>> checks)
         {
@@ -483,7 +483,7 @@ namespace FSharpChess
             list.Capacity = 8;
             bool kingcol = pr.prIsWhite;
             // checks[0] must exist, so the non-king evasion generators need at least one check.
-            no(psn, list, kingcol, checks[0]);
+            AddPawnEvasions(psn, list, kingcol, checks[0]);
             return list;
         }
 
@@ -492,7 +492,7 @@ namespace FSharpChess
             List<Move> list = new List<Move>();
             list.Capacity = 8;
             bool kingcol = pr.prIsWhite;
-            np(psn, list, kingcol, checks[0]);
+            AddKnightEvasions(psn, list, kingcol, checks[0]);
             return list;
         }
 
@@ -524,7 +524,7 @@ namespace FSharpChess
             List<Move> list = new List<Move>();
             list.Capacity = 8;
             bool kingcol = pr.prIsWhite;
-            nr(psn, list, kingcol, checks[0]);
+            AddBishopEvasions(psn, list, kingcol, checks[0]);
             return list;
         }
 
@@ -554,7 +554,7 @@ namespace FSharpChess
             List<Move> list = new List<Move>();
             list.Capacity = 8;
             bool kingcol = pr.prIsWhite;
-            nt(psn, list, kingcol, checks[0]);
+            AddRookEvasions(psn, list, kingcol, checks[0]);
             return list;
         }
 
@@ -619,14 +619,14 @@ namespace FSharpChess
             }
         }
         [Serializable]
-        internal class KnightMoveAdder : FSharpFunc<int, Unit>
+        internal class StepMoveAdder : FSharpFunc<int, Unit>
         {
             public int pcid;
             public Posn psn;
             public List<Move> ans;
             public bool pccol;
             public int pcsqord;
-            internal KnightMoveAdder(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord)
+            internal StepMoveAdder(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord)
             {
                 this.pcid = pcid;
                 this.psn = psn;
@@ -731,12 +731,12 @@ namespace FSharpChess
                 this.kingord = kingord;
             }
             /// <summary>
-            /// nk must accept the square before occupancy is considered. The king may step to an
-            /// empty square or capture an enemy non-king.
+            /// KingMayEvadeTo must accept the square before occupancy is considered. The king may
+            /// step to an empty square or capture an enemy non-king.
             /// </summary>
             public override Unit Invoke(int ord)
             {
-                if (Move_gen.nk(this.checks, ord))
+                if (Move_gen.KingMayEvadeTo(this.checks, ord))
                 {
                     int target = this.psn.Sqs[ord];
                     if (target == -1 || (this.psn.Pcs[target].pcIsWhite != this.kingcol && this.psn.Pcs[target].Name != enmName.King))
@@ -759,40 +759,40 @@ namespace FSharpChess
             List<Move> list = new List<Move>();
             list.Capacity = 10;
             Piece piece = psn.Pcs[pcid];
-            bool cw = piece.pcIsWhite;
-            int cv = piece.Sq;
-            FSharpFunc<int, Unit> capOK = new CaptureMoveAdder(pcid, psn, list, cw, cv);
+            bool pccol = piece.pcIsWhite;
+            int pcsqord = piece.Sq;
+            FSharpFunc<int, Unit> capOK = new CaptureMoveAdder(pcid, psn, list, pccol, pcsqord);
             switch (piece.Name)
             {
                 case enmName.Pawn:
-                    if ((cw && Ref.ri[cv] == 6) || (!cw && Ref.ri[cv] == 1))
+                    if ((pccol && Ref.ri[pcsqord] == 6) || (!pccol && Ref.ri[pcsqord] == 1))
                     {
-                        FSharpList<int> atts = cw ? Ref.attsPW[cv] : Ref.attsPB[cv];
-                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionQueen);
-                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionRook);
-                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionBishop);
-                        AddPromotionCaptures(pcid, psn, list, cw, cv, atts, oMoveName.PawnPromotionKnight);
-                        AddQuietMove(pcid, psn, list, cv, cw ? Ref.movPW[cv] : Ref.movPB[cv], oMoveName.PawnPromotionQueen);
+                        FSharpList<int> atts = pccol ? Ref.attsPW[pcsqord] : Ref.attsPB[pcsqord];
+                        AddPromotionCaptures(pcid, psn, list, pccol, pcsqord, atts, oMoveName.PawnPromotionQueen);
+                        AddPromotionCaptures(pcid, psn, list, pccol, pcsqord, atts, oMoveName.PawnPromotionRook);
+                        AddPromotionCaptures(pcid, psn, list, pccol, pcsqord, atts, oMoveName.PawnPromotionBishop);
+                        AddPromotionCaptures(pcid, psn, list, pccol, pcsqord, atts, oMoveName.PawnPromotionKnight);
+                        AddQuietMove(pcid, psn, list, pcsqord, pccol ? Ref.movPW[pcsqord] : Ref.movPB[pcsqord], oMoveName.PawnPromotionQueen);
                     }
                     else
                     {
-                        AddPawnCaptures(pcid, psn, list, piece, cw, cv, capOK, null);
+                        AddPawnCaptures(pcid, psn, list, piece, pccol, pcsqord, capOK, null);
                     }
                     return list;
                 case enmName.Bishop:
-                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysB[cv].Head, Ref.raysB[cv].Tail);
+                    AddRayCaptures(pcid, psn, list, piece, pccol, Ref.raysB[pcsqord].Head, Ref.raysB[pcsqord].Tail);
                     return list;
                 case enmName.Knight:
-                    ListModule.Iterate<int>(capOK, Ref.movsN[cv]);
+                    ListModule.Iterate<int>(capOK, Ref.movsN[pcsqord]);
                     return list;
                 case enmName.Rook:
-                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysR[cv].Head, Ref.raysR[cv].Tail);
+                    AddRayCaptures(pcid, psn, list, piece, pccol, Ref.raysR[pcsqord].Head, Ref.raysR[pcsqord].Tail);
                     return list;
                 case enmName.Queen:
-                    AddRayCaptures(pcid, psn, list, piece, cw, Ref.raysQ[cv].Head, Ref.raysQ[cv].Tail);
+                    AddRayCaptures(pcid, psn, list, piece, pccol, Ref.raysQ[pcsqord].Head, Ref.raysQ[pcsqord].Tail);
                     return list;
                 case enmName.King:
-                    ListModule.Iterate<int>(capOK, Ref.movsK[cv]);
+                    ListModule.Iterate<int>(capOK, Ref.movsK[pcsqord]);
                     return list;
                 default:
                     throw new InvalidName();
@@ -816,7 +816,7 @@ namespace FSharpChess
         /// promotes: per kind Queen, Rook, Bishop, Knight, the captures through typedCapOK and the
         /// push through quietMoveOK. Elsewhere AddPawnMoves gives captures, pushes and en passant.
         /// </summary>
-        internal static List<Move> nb(int pcid, Posn psn, List<Move> ans, Piece pc, bool pccol, int pcsqord, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> typedCapOK, FSharpFunc<int, Unit> capOK, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK, Unit unitVar)
+        internal static List<Move> AddPawnOrPromotionMoves(int pcid, Posn psn, List<Move> ans, Piece pc, bool pccol, int pcsqord, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> typedCapOK, FSharpFunc<int, Unit> capOK, FSharpFunc<int, FSharpFunc<oMoveName, Unit>> quietMoveOK, Unit unitVar)
         {
             if ((pccol && Ref.ri[pcsqord] == 6) || (!pccol && Ref.ri[pcsqord] == 1))
             {
@@ -841,7 +841,7 @@ namespace FSharpChess
         /// <summary>
         /// True when piece pcid is on the board and has at least one legal move.
         /// </summary>
-        internal static bool nf(Posn psn, int pcid)
+        internal static bool HasLegalMove(Posn psn, int pcid)
         {
             if (psn.Pcs[pcid].Sq == -1)
             {
@@ -854,9 +854,9 @@ namespace FSharpChess
         /// King-evasion filter: ord is refused when it heads a check path of two or more squares
         /// (the king would stay on the checking line); an adjacent checker may be taken.
         /// </summary>
-        internal static bool nk(FSharpList<FSharpList<int>> checks, int ord)
+        internal static bool KingMayEvadeTo(FSharpList<FSharpList<int>> checks, int ord)
         {
-            return AllEntriesEqual<int>(ord, checks);
+            return NoCheckLineStartsAt<int>(ord, checks);
         }
 
         /// <summary>
@@ -894,7 +894,7 @@ namespace FSharpChess
         /// the empty path squares: one step, or two from the start rank over an empty square.
         /// Legality is left to DoMoveOK.
         /// </summary>
-        internal static void no(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        internal static void AddPawnEvasions(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
         {
             int att = ListModule.Last<int>(check);
             int victim = psn.Sqs[att];
@@ -956,7 +956,7 @@ namespace FSharpChess
         /// Knight evasions: for each square t of the check path, every own knight a knight's move
         /// away goes to t, capturing the piece there if any (only the attacker's square is occupied).
         /// </summary>
-        internal static void np(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        internal static void AddKnightEvasions(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
         {
             for (; !check.IsEmpty; check = check.Tail)
             {
@@ -976,7 +976,7 @@ namespace FSharpChess
         /// Bishop and queen evasions: for each square of the check path, each diagonal ray from it
         /// is searched by AddBishopInterpose for an own bishop or queen.
         /// </summary>
-        internal static void nr(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        internal static void AddBishopEvasions(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
         {
             for (; !check.IsEmpty; check = check.Tail)
             {
@@ -988,9 +988,9 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Rook and queen evasions: as nr, over the rank and file rays with AddRookInterpose.
+        /// Rook and queen evasions: as AddBishopEvasions, over the rank and file rays with AddRookInterpose.
         /// </summary>
-        internal static void nt(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
+        internal static void AddRookEvasions(Posn psn, List<Move> ans, bool kingcol, FSharpList<int> check)
         {
             for (; !check.IsEmpty; check = check.Tail)
             {
