@@ -65,29 +65,28 @@ namespace FSharpChess {
                         num = 85;
                     }
                     else {
-                        num = 100;
+                        num = ValuePawn;
                     }
                     break;
                 case enmName.Bishop:
-                    num = 325;
+                    num = ValueBishop;
                     break;
                 case enmName.Knight:
-                    num = 325;
+                    num = ValueKnight;
                     break;
                 case enmName.Rook:
-                    num = 500;
+                    num = ValueRook;
                     break;
                 case enmName.Queen:
-                    num = 1000;
+                    num = ValueQueen;
                     break;
                 case enmName.King:
-                    num = 10000;
+                    num = ValueKing;
                     break;
                 default:
                     throw new InvalidName();
             }
-            int score = num;
-            return score;
+            return num;
         }
 
         internal static bool HasEnemyPawnAlongOrder(Posn psn, bool pccol, FSharpList<int> ordl) {
@@ -118,10 +117,10 @@ namespace FSharpChess {
         /// <summary>
         /// Walks each ray outward and stops that ray at the first occupied square. Returns true
         /// only if the first blocker on some ray is an own piece of kind nm. An own queen found
-        /// there sets DefensedByQ instead.
+        /// there sets DefendedByQ instead.
         /// </summary>
-        internal static bool IsAttackedAlongRays(
-            Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl) {
+        internal static bool IsDefendedAlongRays(
+            Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl) {
             bool result;
             for (; ; ) {
                 if (r.IsEmpty) {
@@ -143,7 +142,7 @@ namespace FSharpChess {
                             break;
                         }
                         if (psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite && psn.Pcs[psn.Sqs[head]].Name == enmName.Queen) {
-                            DefensedByQ.contents = true;
+                            DefendedByQ.contents = true;
                             if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer)) {
                                 result = false;
                                 break;
@@ -165,7 +164,7 @@ namespace FSharpChess {
             return result;
         }
 
-        internal static bool HasAttackerOfKind(Posn psn, Piece pc, enmName nm, FSharpList<int> ml) {
+        internal static bool HasDefenderOfKind(Posn psn, Piece pc, enmName nm, FSharpList<int> ml) {
             bool result;
             for (; ; ) {
                 if (ml.IsEmpty) {
@@ -187,7 +186,7 @@ namespace FSharpChess {
             return result;
         }
 
-        internal static bool IsAttackedByPawnNear(Posn psn, Piece pc, Unit unitVar0) {
+        internal static bool IsDefendedByPawn(Posn psn, Piece pc, Unit unitVar0) {
             FSharpList<int> list;
             if (pc.pcIsWhite) {
                 list = Ref.attsPWto[pc.Sq];
@@ -195,17 +194,17 @@ namespace FSharpChess {
             else {
                 list = Ref.attsPBto[pc.Sq];
             }
-            bool result = HasAttackerOfKind(psn, pc, enmName.Pawn, list);
+            bool result = HasDefenderOfKind(psn, pc, enmName.Pawn, list);
             return result;
         }
 
-        internal static bool IsAttackedByBishopRay(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0) {
-            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
+        internal static bool IsDefendedOnDiagonals(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0) {
+            bool result = IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
             return result;
         }
 
-        internal static bool IsAttackedByRookRay(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0) {
-            bool result = IsAttackedAlongRays(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
+        internal static bool IsDefendedOnLines(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0) {
+            bool result = IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
             return result;
         }
 
@@ -214,33 +213,33 @@ namespace FSharpChess {
         /// cheapest to dearest and the first one that matches returns: pawn 6, knight or bishop 5,
         /// rook 3, queen or king 2, none 0.
         /// </summary>
-        internal static int LowestAttackerValue(Posn psn, int pcid, Unit unitVar0) {
+        internal static int DefenderBonus(Posn psn, int pcid, Unit unitVar0) {
             Piece pc = psn.Pcs[pcid];
-            FSharpRef<bool> DefensedByQ = new FSharpRef<bool>(false);
+            FSharpRef<bool> DefendedByQ = new FSharpRef<bool>(false);
             int result;
-            if (IsAttackedByPawnNear(psn, pc, null)) {
+            if (IsDefendedByPawn(psn, pc, null)) {
                 result = 6;
                 return result;
             }
-            if (HasAttackerOfKind(psn, pc, enmName.Knight, Ref.movsN[pc.Sq])) {
+            if (HasDefenderOfKind(psn, pc, enmName.Knight, Ref.movsN[pc.Sq])) {
                 result = 5;
                 return result;
             }
-            if (IsAttackedByBishopRay(psn, pc, DefensedByQ, null)) {
+            if (IsDefendedOnDiagonals(psn, pc, DefendedByQ, null)) {
                 result = 5;
                 return result;
             }
-            if (IsAttackedByRookRay(psn, pc, DefensedByQ, null)) {
+            if (IsDefendedOnLines(psn, pc, DefendedByQ, null)) {
                 result = 3;
                 return result;
             }
-            // DefensedByQ is set when the bishop or rook ray scan meets an own queen first on some
+            // DefendedByQ is set when the bishop or rook ray scan meets an own queen first on some
             // ray. That is why the queen is only checked after both ray scans have run.
-            if (DefensedByQ.contents) {
+            if (DefendedByQ.contents) {
                 result = 2;
                 return result;
             }
-            if (HasAttackerOfKind(psn, pc, enmName.King, Ref.movsK[pc.Sq])) {
+            if (HasDefenderOfKind(psn, pc, enmName.King, Ref.movsK[pc.Sq])) {
                 result = 2;
                 return result;
             }
@@ -712,7 +711,7 @@ namespace FSharpChess {
                     int bishopSquVal = Eval.SumBishopSquares(sqrBishopA, free, sqrBishopA[pcsqr], 0);
                     // The mobility total is divided by 40 with integer truncation, e.g. 200 >> 2 =
                     // 50, and 50 / 10 = 5.
-                    int score = num + Eval.LowestAttackerValue(psn, pcid, null) + (bishopSquVal >> 2) / 10;
+                    int score = num + Eval.DefenderBonus(psn, pcid, null) + (bishopSquVal >> 2) / 10;
                     return score;
                 }
 
@@ -740,7 +739,7 @@ namespace FSharpChess {
                         num = num - 3;
                     }
 
-                    int score = num + Eval.LowestAttackerValue(psn, pcid, null);
+                    int score = num + Eval.DefenderBonus(psn, pcid, null);
                     return score;
                 }
 
@@ -784,7 +783,7 @@ namespace FSharpChess {
                     Eval.CollectRayMoves(psn, pccol, free2, 0, Ref.raysR[pcsqr].Head, Ref.raysR[pcsqr].Tail);
 
                     int rookSquVal = Eval.SumRookSquares(sqrRookA, free2, sqrRookA[pcsqr], 0);
-                    int score = num + Eval.LowestAttackerValue(psn, pcid, null) + (rookSquVal >> 2) / 10;
+                    int score = num + Eval.DefenderBonus(psn, pcid, null) + (rookSquVal >> 2) / 10;
                     return score;
                 }
 
@@ -803,7 +802,7 @@ namespace FSharpChess {
                     else {
                         num = num - Eval.DistanceToKing(psn, pcid, null);
                     }
-                    int score = num + Eval.LowestAttackerValue(psn, pcid, null);
+                    int score = num + Eval.DefenderBonus(psn, pcid, null);
                     return score;
                 }
 
@@ -932,7 +931,7 @@ namespace FSharpChess {
                         FSharpRef<int> count = new FSharpRef<int>(0);
                         FSharpFunc<int, Unit> piecesToClose = new Eval.OpenSquareCounter(psn, pccol, count);
                         FSharpList<int> frElim = Ref.movsK[pcsqr];
-                        Microsoft.FSharp.Collections.ListModule.Iterate<int>(piecesToClose, frElim);
+                        ListModule.Iterate<int>(piecesToClose, frElim);
                         num = num + count.contents;
                         num = num + sqrKingA[pcsqr] / 10;
                     }
@@ -954,19 +953,18 @@ namespace FSharpChess {
             if (pr.prIsWhite) {
                 // This uses the same id ranges as Points: 0 to 15 when prIsWhite is true, otherwise 16 to
                 // 31. PositionalScorer gives 0 for captured pieces.
-                list2 = Microsoft.FSharp.Collections.ListModule.Map<int, int>(f, Microsoft.FSharp.Collections.SeqModule.ToList<int>(Microsoft.FSharp.Core.Operators.CreateSequence<int>(Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(0, 1, 15))));
+                list2 = ListModule.Map<int, int>(f, SeqModule.ToList<int>(Operators.CreateSequence<int>(Operators.OperatorIntrinsics.RangeInt32(0, 1, 15))));
             }
             else {
-                list2 = Microsoft.FSharp.Collections.ListModule.Map<int, int>(f, Microsoft.FSharp.Collections.SeqModule.ToList<int>(Microsoft.FSharp.Core.Operators.CreateSequence<int>(Microsoft.FSharp.Core.Operators.OperatorIntrinsics.RangeInt32(16, 1, 31))));
+                list2 = ListModule.Map<int, int>(f, SeqModule.ToList<int>(Operators.CreateSequence<int>(Operators.OperatorIntrinsics.RangeInt32(16, 1, 31))));
             }
-            return Microsoft.FSharp.Collections.ListModule.Fold<int, int>(f2, state, list2);
+            return ListModule.Fold<int, int>(f2, state, list2);
         }
 
         public static int PointsTotal(int pcid, Posn psn) {
             int num = Eval.Value(pcid, psn);
             int num2 = Eval.PositionalPoints(pcid, psn);
-            int num3 = num + num2;
-            return num3;
+            return num + num2;
         }
 
         /// <summary>
@@ -1137,15 +1135,15 @@ namespace FSharpChess {
             /// king.
             /// </summary>
             public override Unit Invoke(int ord) {
-                int posn_psn = Position.Sqs[ord];
-                bool arg_2A_0;
-                if (posn_psn == -1) {
-                    arg_2A_0 = true;
+                int pcid = Position.Sqs[ord];
+                bool counts;
+                if (pcid == -1) {
+                    counts = true;
                 }
                 else {
-                    arg_2A_0 = Position.Pcs[posn_psn].pcIsWhite != pccol && Position.Pcs[posn_psn].Name != enmName.King;
+                    counts = Position.Pcs[pcid].pcIsWhite != pccol && Position.Pcs[pcid].Name != enmName.King;
                 }
-                if (arg_2A_0) {
+                if (counts) {
                     Count.contents = Count.contents + 1;
                     return null;
                 }
@@ -1167,7 +1165,7 @@ namespace FSharpChess {
         }
 
         [Serializable]
-        internal class Summer : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<int, int, int> {
+        internal class Summer : OptimizedClosures.FSharpFunc<int, int, int> {
             internal Summer() {
             }
 
