@@ -19,7 +19,7 @@ namespace FSharpChess
 			}
 		}
 
-		internal static FSharpFunc<int, Unit> CreateAttackCounter(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, int vl)
+		internal static FSharpFunc<int, Unit> CreateAttackRecorder(Move moveMade, Posn psn, List<int> movesFriendly, List<int> movesEnemy, bool col, enmName nm, int vl)
 		{
 			return new SEE.PieceAttackRecorder(moveMade, psn, movesFriendly, movesEnemy, col, nm, vl);
 		}
@@ -57,14 +57,14 @@ namespace FSharpChess
 					{
 						// Each attacker adds its value, not a count, so the lists hold the piece
 						// values traded in turn.
-						movesFriendly.Add(psn.Pcs[num].Name == enmName.Queen ? 1000 : vl);
+						movesFriendly.Add(psn.Pcs[num].Name == enmName.Queen ? Eval.ValueQueen : vl);
 					}
 					r = r.Tail;
 					continue;
 				}
 				if (attacker)
 				{
-					movesEnemy.Add(psn.Pcs[num].Name == enmName.Queen ? 1000 : vl);
+					movesEnemy.Add(psn.Pcs[num].Name == enmName.Queen ? Eval.ValueQueen : vl);
 					r = r.Tail;
 					continue;
 				}
@@ -91,18 +91,18 @@ namespace FSharpChess
 			List<int> list2 = new List<int>();
 			list2.Capacity = 16;
 			// The colour of the moving piece defines friend and foe for every list.
-			bool cr = psn.Pcs[moveMade.mvPiece].pcIsWhite;
-			int cz = moveMade.To;
-			ListModule.Iterate<int>(SEE.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.Knight, 325), Ref.movsN[cz]);
-			ListModule.Iterate<int>(SEE.CreateAttackCounter(moveMade, psn, list, list2, cr, enmName.King, 10000), Ref.movsK[cz]);
-			FSharpFunc<int, Unit> action = new SEE.FriendlyPawnSupport(moveMade, psn, list, cr);
+			bool col = psn.Pcs[moveMade.mvPiece].pcIsWhite;
+			int target = moveMade.To;
+			ListModule.Iterate<int>(SEE.CreateAttackRecorder(moveMade, psn, list, list2, col, enmName.Knight, Eval.ValueKnight), Ref.movsN[target]);
+			ListModule.Iterate<int>(SEE.CreateAttackRecorder(moveMade, psn, list, list2, col, enmName.King, Eval.ValueKing), Ref.movsK[target]);
+			FSharpFunc<int, Unit> action = new SEE.FriendlyPawnSupport(moveMade, psn, list, col);
 			// Pawn attack tables are chosen by colour, so friendly pawns are read from their own
 			// side's table and enemy pawns from the other.
-			ListModule.Iterate<int>(action, cr ? Ref.attsPWto[cz] : Ref.attsPBto[cz]);
-			FSharpFunc<int, Unit> action2 = new SEE.EnemyPawnThreat(psn, list2, cr);
-			ListModule.Iterate<int>(action2, cr ? Ref.attsPBto[cz] : Ref.attsPWto[cz]);
-			SEE.ScanRay(moveMade, psn, list, list2, cr, enmName.Rook, Ref.raysR[cz].Head, Ref.raysR[cz].Tail, 500);
-			SEE.ScanRay(moveMade, psn, list, list2, cr, enmName.Bishop, Ref.raysB[cz].Head, Ref.raysB[cz].Tail, 325);
+			ListModule.Iterate<int>(action, col ? Ref.attsPWto[target] : Ref.attsPBto[target]);
+			FSharpFunc<int, Unit> action2 = new SEE.EnemyPawnThreat(psn, list2, col);
+			ListModule.Iterate<int>(action2, col ? Ref.attsPBto[target] : Ref.attsPWto[target]);
+			SEE.ScanRay(moveMade, psn, list, list2, col, enmName.Rook, Ref.raysR[target].Head, Ref.raysR[target].Tail, Eval.ValueRook);
+			SEE.ScanRay(moveMade, psn, list, list2, col, enmName.Bishop, Ref.raysB[target].Head, Ref.raysB[target].Tail, Eval.ValueBishop);
 			// Ascending order puts the cheapest attacker first for the exchange sequence.
 			list.Sort();
 			// Sorting one or zero entries changes nothing, so it is skipped.
@@ -119,7 +119,7 @@ namespace FSharpChess
 		/// pawn (100) recapturing is worth pvE (pvF for a friendly one) once there: 1000 where it
 		/// promotes.
 		/// </summary>
-		internal static int ln(List<int> F, List<int> E, int pvF, int pvE, int i, int v)
+		internal static int EnemyGain(List<int> F, List<int> E, int pvF, int pvE, int i, int v)
 		{
 			if (i >= E.Count)
 			{
@@ -131,7 +131,7 @@ namespace FSharpChess
 		}
 
 		/// <summary>
-		/// The friendly side's best net gain when it may recapture with F[i]; the mirror of ln.
+		/// The friendly side's best net gain when it may recapture with F[i]; the mirror of EnemyGain.
 		/// </summary>
 		internal static int FriendlyGain(List<int> F, List<int> E, int pvF, int pvE, int i, int v)
 		{
@@ -141,7 +141,7 @@ namespace FSharpChess
 			}
 			int attacker = F[i];
 			int bonus = attacker == 100 ? pvF - 100 : 0;
-			return Math.Max(0, v + bonus - SEE.ln(F, E, pvF, pvE, i + 1, attacker == 100 ? pvF : attacker));
+			return Math.Max(0, v + bonus - SEE.EnemyGain(F, E, pvF, pvE, i + 1, attacker == 100 ? pvF : attacker));
 		}
 
 		internal static int SpecialMoveValue(Move mv)
@@ -175,38 +175,36 @@ namespace FSharpChess
 			Tuple<List<int>, List<int>> tuple = SEE.get_lists(moveMade, psn);
 			List<int> item = tuple.Item1;
 			List<int> item2 = tuple.Item2;
-			int num;
+			int num2;
 			// Pieces numbered below 16 moving to rank index 7, or higher-numbered pieces to rank
 			// 0, count as 1000 instead of the usual 100.
 			if (((moveMade.mvPiece < 16 && Ref.ri[moveMade.To] == 7) || (moveMade.mvPiece > 15 && Ref.ri[moveMade.To] == 0)))
 			{
-				num = 1000;
+				num2 = 1000;
 			}
 			else
 			{
-				num = 100;
+				num2 = 100;
 			}
-			int num2 = num;
-			int num3;
+			int num4;
 			// This mirrors the previous test with the sides swapped, so at most one of num2 and
 			// num4 is 1000 for a given target rank.
 			if (((moveMade.mvPiece > 15 && Ref.ri[moveMade.To] == 7) || (moveMade.mvPiece < 16 && Ref.ri[moveMade.To] == 0)))
 			{
-				num3 = 1000;
+				num4 = 1000;
 			}
 			else
 			{
-				num3 = 100;
+				num4 = 100;
 			}
-			int num4 = num3;
 			int num5 = (moveMade.mvCapturedPiece == -1) ? 0 : Eval.Value(moveMade.mvCapturedPiece, psn);
 			int num6 = SEE.SpecialMoveValue(moveMade);
 			int num7 = Eval.Value(moveMade.mvPiece, psn) + num6;
-			// Negated because ln scores the exchange from the opponent's reply onward, with the
-			// moving piece plus any promotion gain as the first value at stake.
-			int num8 = -SEE.ln(item, item2, num2, num4, 0, num7);
-			// Captured value plus promotion gain plus the exchange result; a non-capture (da ==
-			// -1) contributes 0 for the capture.
+			// Negated because EnemyGain scores the exchange from the opponent's reply onward, with
+			// the moving piece plus any promotion gain as the first value at stake.
+			int num8 = -SEE.EnemyGain(item, item2, num2, num4, 0, num7);
+			// Captured value plus promotion gain plus the exchange result; a non-capture
+			// (mvCapturedPiece == -1) contributes 0 for the capture.
 			return num8 + num5 + num6;
 		}
 
@@ -291,7 +289,7 @@ namespace FSharpChess
 				int num = this.psn.Sqs[off];
 				if (num != -1 && this.psn.Pcs[num].pcIsWhite == this.col && num != this.moveMade.mvPiece && this.psn.Pcs[num].Name == enmName.Pawn)
 				{
-					this.movesFriendly.Add(100);
+					this.movesFriendly.Add(Eval.ValuePawn);
 				}
 				return null;
 			}
@@ -318,7 +316,7 @@ namespace FSharpChess
 				int num = this.psn.Sqs[off];
 				if (num != -1 && this.psn.Pcs[num].pcIsWhite != this.col && this.psn.Pcs[num].Name == enmName.Pawn)
 				{
-					this.movesEnemy.Add(100);
+					this.movesEnemy.Add(Eval.ValuePawn);
 				}
 				return null;
 			}
