@@ -141,8 +141,7 @@ namespace FSharpChess
             {
                 ordK = 20;
             }
-            int num = ordK;
-            return CanBeMovedToBy(psn.Pcs[num].Sq, OtherPlayer(pr), psn, testK);
+            return CanBeMovedToBy(psn.Pcs[ordK].Sq, OtherPlayer(pr), psn, testK);
         }
         
         /// <summary>

@@ -125,8 +125,8 @@ namespace FSharpChess
             // piece on a square hashes differently from the piece that started with that id.
             if (pc.IsPromoted)
             {
-                enmName empty = pc.Name;
-                return (Ref.HashCodesA[num] + ((empty == enmName.Queen) ? 830859827498573475UL : ((empty == enmName.Rook) ? 37500384876452947UL : ((empty == enmName.Bishop) ? 448573857309865743UL : ((empty == enmName.Knight) ? 294375032850265937UL : 0UL)))));
+                enmName kind = pc.Name;
+                return (Ref.HashCodesA[num] + ((kind == enmName.Queen) ? 830859827498573475UL : ((kind == enmName.Rook) ? 37500384876452947UL : ((kind == enmName.Bishop) ? 448573857309865743UL : ((kind == enmName.Knight) ? 294375032850265937UL : 0UL)))));
             }
             return Ref.HashCodesA[num];
         }
@@ -138,8 +138,8 @@ namespace FSharpChess
             int num = (pieceid << 6) + ordinal;
             if (pc.IsPromoted)
             {
-                enmName empty = pc.Name;
-                return (Ref.HashCodesB[num] + ((empty == enmName.Queen) ? 790423450762398573UL : ((empty == enmName.Rook) ? 394756026094872034UL : ((empty == enmName.Bishop) ? 629385632983478593UL : ((empty == enmName.Knight) ? 283469276067858673UL : 0UL)))));
+                enmName kind = pc.Name;
+                return (Ref.HashCodesB[num] + ((kind == enmName.Queen) ? 790423450762398573UL : ((kind == enmName.Rook) ? 394756026094872034UL : ((kind == enmName.Bishop) ? 629385632983478593UL : ((kind == enmName.Knight) ? 283469276067858673UL : 0UL)))));
             }
             return Ref.HashCodesB[num];
         }
@@ -193,7 +193,7 @@ namespace FSharpChess
         /// </summary>
         public static void CheckCon(Posn psn)
         {
-            for (int i = 0; i < 0x20; i++)
+            for (int i = 0; i < 32; i++)
             {
                 int num2 = psn.Pcs[i].Sq;
                 if ((num2 != -1) && (psn.Sqs[num2] != i))
@@ -201,7 +201,7 @@ namespace FSharpChess
                     throw new InconException("Piece not on square " + i.ToString());
                 }
             }
-            for (int j = 0; j < 0x40; j++)
+            for (int j = 0; j < 64; j++)
             {
                 int num4 = psn.Sqs[j];
                 if ((num4 != -1) && (psn.Pcs[num4].Sq != j))
@@ -273,48 +273,46 @@ namespace FSharpChess
         public static bool DoMoveOK(Move mv, Posn psn)
         {
             Piece piece = psn.Pcs[mv.mvPiece];
-            int num4;
+            int rookFrom;
             Piece piece2 = (mv.mvCapturedPiece == -1) ? Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null) : psn.Pcs[mv.mvCapturedPiece];
             // Castling moves the rook from its corner: 7 or 0 for white, 63 or 56 for black, king
             // side first.
             if (mv.mvName.Equals(oMoveName.CastleKingSide) && piece.pcIsWhite)
             {
-                num4 = 7;
+                rookFrom = 7;
             }
             else if (mv.mvName.Equals(oMoveName.CastleKingSide))
             {
-                num4 = 0x3f;
+                rookFrom = 63;
             }
             else if (mv.mvName.Equals(oMoveName.CastleQueenSide) && piece.pcIsWhite)
             {
-                num4 = 0;
+                rookFrom = 0;
             }
             else if (mv.mvName.Equals(oMoveName.CastleQueenSide))
             {
-                num4 = 0x38;
+                rookFrom = 56;
             }
             else
             {
-                num4 = -1;
+                rookFrom = -1;
             }
-            int num = num4;
-            int rph = (num != -1) ? psn.Sqs[num] : -1;
-            int num5;
+            int rph = (rookFrom != -1) ? psn.Sqs[rookFrom] : -1;
+            int rphnew;
             if (mv.mvName.Equals(oMoveName.CastleKingSide))
             {
                 // The rook's new square is on the king's target rank, file 5 for king side and
                 // file 3 for queen side. For a king ending on square 6, rank 0 gives 0<<3|5 = 5.
-                num5 = (Ref.ri[mv.To] << 3) | 5;
+                rphnew = (Ref.ri[mv.To] << 3) | 5;
             }
             else if (mv.mvName.Equals(oMoveName.CastleQueenSide))
             {
-                num5 = (Ref.ri[mv.To] << 3) | 3;
+                rphnew = (Ref.ri[mv.To] << 3) | 3;
             }
             else
             {
-                num5 = -1;
+                rphnew = -1;
             }
-            int rphnew = num5;
             Piece piece3 = (rph != -1) ? psn.Pcs[rph] : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
             Piece newrphc = (rph != -1) ? new Piece(piece3.Name, rphnew, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id) : Piece.create(enmName.Null, -1, false, -1, -1, false, enmID.Null);
             // The moved piece gets one more move count and the current turn as its last-move turn.
@@ -330,9 +328,9 @@ namespace FSharpChess
             psn.Sqs[mv.From] = -1;
             psn.Sqs[mv.To] = mv.mvPiece;
             psn.Pcs[mv.mvPiece] = newpc;
-            if (num != -1)
+            if (rookFrom != -1)
             {
-                psn.Sqs[num] = -1;
+                psn.Sqs[rookFrom] = -1;
                 psn.Sqs[rphnew] = rph;
                 psn.Pcs[rph] = newrphc;
             }
@@ -348,15 +346,15 @@ namespace FSharpChess
                     Uncapture(mv.mvCapturedPiece, piece2.Sq, psn);
                 }
                 psn.Pcs[mv.mvPiece] = piece;
-                if (num != -1)
+                if (rookFrom != -1)
                 {
-                    psn.Sqs[num] = rph;
+                    psn.Sqs[rookFrom] = rph;
                     psn.Sqs[rphnew] = -1;
                     psn.Pcs[rph] = piece3;
                 }
                 return false;
             }
-            return RecordMove(psn, mv, piece, piece2, num, rph, rphnew, piece3, newrphc, newpc, null);
+            return RecordMove(psn, mv, piece, piece2, rookFrom, rph, rphnew, piece3, newrphc, newpc, null);
         }
         
         /// <summary>
@@ -400,19 +398,18 @@ namespace FSharpChess
             }
             if (move.mvName.Equals(oMoveName.CastleKingSide))
             {
-                int num3;
+                int rookId;
                 if (psn.Pcs[move.mvPiece].pcIsWhite)
                 {
-                    num3 = psn.Sqs[5];
+                    rookId = psn.Sqs[5];
                 }
                 else
                 {
-                    num3 = psn.Sqs[0x3d];
+                    rookId = psn.Sqs[61];
                 }
-                int num4 = num3;
-                Piece piece2 = psn.Pcs[num4];
-                psn.Pcs[num4] = new Piece(piece2.Name, (Ref.ri[piece.Sq] << 3) | 7, piece2.pcIsWhite, piece2.LastMoveTurnNo, piece2.NoOfMoves, piece2.IsPromoted, piece2.Id);
-                psn.Sqs[(Ref.ri[piece.Sq] << 3) | 7] = num4;
+                Piece piece2 = psn.Pcs[rookId];
+                psn.Pcs[rookId] = new Piece(piece2.Name, (Ref.ri[piece.Sq] << 3) | 7, piece2.pcIsWhite, piece2.LastMoveTurnNo, piece2.NoOfMoves, piece2.IsPromoted, piece2.Id);
+                psn.Sqs[(Ref.ri[piece.Sq] << 3) | 7] = rookId;
                 psn.Sqs[(Ref.ri[piece.Sq] << 3) | 5] = -1;
                 if (piece.pcIsWhite)
                 {
@@ -425,19 +422,18 @@ namespace FSharpChess
             }
             if (move.mvName.Equals(oMoveName.CastleQueenSide))
             {
-                int index;
+                int rookId;
                 if (psn.Pcs[move.mvPiece].pcIsWhite)
                 {
-                    index = psn.Sqs[3];
+                    rookId = psn.Sqs[3];
                 }
                 else
                 {
-                    index = psn.Sqs[0x3b];
+                    rookId = psn.Sqs[59];
                 }
-                int num6 = index;
-                Piece piece3 = psn.Pcs[num6];
-                psn.Pcs[num6] = new Piece(piece3.Name, Ref.ri[piece.Sq] << 3, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id);
-                psn.Sqs[Ref.ri[piece.Sq] << 3] = num6;
+                Piece piece3 = psn.Pcs[rookId];
+                psn.Pcs[rookId] = new Piece(piece3.Name, Ref.ri[piece.Sq] << 3, piece3.pcIsWhite, piece3.LastMoveTurnNo, piece3.NoOfMoves, piece3.IsPromoted, piece3.Id);
+                psn.Sqs[Ref.ri[piece.Sq] << 3] = rookId;
                 psn.Sqs[(Ref.ri[piece.Sq] << 3) | 3] = -1;
                 if (piece.pcIsWhite)
                 {
