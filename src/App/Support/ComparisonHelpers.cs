@@ -1,6 +1,7 @@
 namespace App.Support
 {
     using Microsoft.FSharp.Core;
+    using FSharpChess;
     using System;
 
     /// <summary>
@@ -15,7 +16,7 @@ namespace App.Support
         /// Orders pieces by LastMoveTurnNo, then NoOfMoves, then IsPromoted, then Id. Two pieces compare equal only when all
         /// four fields match, so sorting with this keeps no other field stable.
         /// </summary>
-        internal static int ComparePiecesByCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
+        internal static int ComparePiecesByCoordinates(Piece @this, Piece obj, Unit unitVar)
         {
             int result = 0;
             int leftX = @this.LastMoveTurnNo;
@@ -73,8 +74,8 @@ namespace App.Support
                     {
                         // Id is the last tie breaker; enum values compare by their underlying
                         // numbers, not by declaration names.
-                        global::FSharpChess.enmID leftId = @this.Id;
-                        global::FSharpChess.enmID rightId = obj.Id;
+                        enmID leftId = @this.Id;
+                        enmID rightId = obj.Id;
                         if (leftId < rightId)
                         {
                             return -1;
@@ -97,11 +98,11 @@ namespace App.Support
         /// coordinate ordering above. Example: two pieces with equal Name and Sq but pcIsWhite false and
         /// true give -1 without reading the coordinates.
         /// </summary>
-        internal static int ComparePiecesByNameThenCoordinates(global::FSharpChess.Piece @this, global::FSharpChess.Piece obj, Unit unitVar)
+        internal static int ComparePiecesByNameThenCoordinates(Piece @this, Piece obj, Unit unitVar)
         {
             int result = 0;
-            global::FSharpChess.enmName leftName = @this.Name;
-            global::FSharpChess.enmName rightName = obj.Name;
+            enmName leftName = @this.Name;
+            enmName rightName = obj.Name;
             if (leftName < rightName)
             {
                 result = -1;
@@ -165,7 +166,7 @@ namespace App.Support
         /// Same field order as ComparePiecesByCoordinates (LastMoveTurnNo, NoOfMoves, IsPromoted, Id); kept as a separate
         /// routine for the comparer-based path below.
         /// </summary>
-        internal static int ComparePiecesByCoordinatesAndId(global::FSharpChess.Piece @this, global::FSharpChess.Piece objTemp, Unit unitVar)
+        internal static int ComparePiecesByCoordinatesAndId(Piece @this, Piece objTemp, Unit unitVar)
         {
             int result = 0;
             int leftX = @this.LastMoveTurnNo;
@@ -218,8 +219,8 @@ namespace App.Support
                     }
                     if (flagResult == 0)
                     {
-                        global::FSharpChess.enmID leftId = @this.Id;
-                        global::FSharpChess.enmID rightId = objTemp.Id;
+                        enmID leftId = @this.Id;
+                        enmID rightId = objTemp.Id;
                         if (leftId < rightId)
                         {
                             return -1;
@@ -242,13 +243,13 @@ namespace App.Support
         /// same piece as both, typed and untyped. A null obj sorts this piece after it and returns
         /// 1.
         /// </summary>
-        internal static int CompareNullablePiece(global::FSharpChess.Piece @this, object obj, global::FSharpChess.Piece objTemp, Unit unitVar)
+        internal static int CompareNullablePiece(Piece @this, object obj, Piece objTemp, Unit unitVar)
         {
             if (obj != null)
             {
                 int result = 0;
-                global::FSharpChess.enmName leftName = @this.Name;
-                global::FSharpChess.enmName rightName = objTemp.Name;
+                enmName leftName = @this.Name;
+                enmName rightName = objTemp.Name;
                 if (leftName < rightName)
                 {
                     result = -1;
@@ -313,9 +314,9 @@ namespace App.Support
         /// Orders moves by MoveTime, then IsThreeMoveRepetition, then MateScore, then OppPly. The TimeSpan comparison goes through the
         /// F# generic comparer rather than a direct compare.
         /// </summary>
-        internal static int CompareMovesByTimeAndFlags(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        internal static int CompareMovesByTimeAndFlags(Move @this, Move obj, Unit unitVar)
         {
-            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.MoveTime, obj.MoveTime);
+            int timeResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(LanguagePrimitives.GenericComparer, @this.MoveTime, obj.MoveTime);
             if (timeResult != 0)
             {
                 return timeResult;
@@ -376,7 +377,7 @@ namespace App.Support
         /// fields. Unsigned comparison matters: a value with the top bit set sorts after every
         /// smaller one instead of as negative.
         /// </summary>
-        internal static int CompareMovesByBitboards(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        internal static int CompareMovesByBitboards(Move @this, Move obj, Unit unitVar)
         {
             ulong leftBits = @this.HashCodeB;
             ulong rightBits = obj.HashCodeB;
@@ -443,7 +444,7 @@ namespace App.Support
         /// Every field of the move takes part, so two moves compare 0 only when MovesEqual would
         /// also hold.
         /// </summary>
-        internal static int CompareMovesByFromTo(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        internal static int CompareMovesByFromTo(Move @this, Move obj, Unit unitVar)
         {
             int leftFrom = @this.pcLastMoveTurnNo;
             int rightFrom = obj.pcLastMoveTurnNo;
@@ -509,9 +510,9 @@ namespace App.Support
         /// Same tail ordering as CompareMovesByTimeAndFlags, but the TimeSpan step uses the
         /// supplied comparer, so a custom comparer can change only how MoveTime is ordered.
         /// </summary>
-        internal static int CompareMovesWithComparer(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, Unit unitVar)
+        internal static int CompareMovesWithComparer(System.Collections.IComparer comp, Move @this, Move objTemp, Unit unitVar)
         {
-            int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, objTemp.MoveTime);
+            int timeResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, objTemp.MoveTime);
             if (timeResult != 0)
             {
                 return timeResult;
@@ -571,7 +572,7 @@ namespace App.Support
         /// A non-zero n, the result of the earlier fields, is returned unchanged and skips every
         /// field; zero continues with HashCodeB, HashCodeC, HashCodeD and then the comparer-based tail.
         /// </summary>
-        internal static int CompareMovesWithComparerOffset(System.Collections.IComparer comp, global::FSharpChess.Move @this, global::FSharpChess.Move objTemp, int n, Unit unitVar)
+        internal static int CompareMovesWithComparerOffset(System.Collections.IComparer comp, Move @this, Move objTemp, int n, Unit unitVar)
         {
             if (n != 0)
             {
@@ -641,7 +642,7 @@ namespace App.Support
         /// Checks pcLastMoveTurnNo, Score and HashCodeA first, then every remaining field, as
         /// MovesEqual does.
         /// </summary>
-        internal static bool MovesEqualWithComparer(global::FSharpChess.Move @this, global::FSharpChess.Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
+        internal static bool MovesEqualWithComparer(Move @this, Move that, System.Collections.IEqualityComparer comp, Unit unitVar)
         {
             if ((@this.pcLastMoveTurnNo == that.pcLastMoveTurnNo) && (@this.Score == that.Score) && (@this.HashCodeA == that.HashCodeA))
             {
@@ -659,7 +660,7 @@ namespace App.Support
                 }
                 // TimeSpan equality goes through the supplied equality comparer; the other fields
                 // use plain value equality.
-                if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, that.MoveTime))
+                if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TimeSpan>(comp, @this.MoveTime, that.MoveTime))
                 {
                     return false;
                 }
@@ -684,7 +685,7 @@ namespace App.Support
         /// Equality over every move field, pcLastMoveTurnNo through OppPly. Cheap integer checks run before the
         /// generic TimeSpan check.
         /// </summary>
-        internal static bool MovesEqual(global::FSharpChess.Move @this, global::FSharpChess.Move obj, Unit unitVar)
+        internal static bool MovesEqual(Move @this, Move obj, Unit unitVar)
         {
             if ((@this.pcLastMoveTurnNo != obj.pcLastMoveTurnNo) || (@this.Score != obj.Score))
             {
@@ -706,7 +707,7 @@ namespace App.Support
             {
                 return false;
             }
-            if (!global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<TimeSpan>(@this.MoveTime, obj.MoveTime))
+            if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<TimeSpan>(@this.MoveTime, obj.MoveTime))
             {
                 return false;
             }
@@ -729,16 +730,16 @@ namespace App.Support
         /// Orders clocks by TimeElapsed, then StartTime, then Flag3, then Flag4. A null obj makes this clock sort after
         /// it and returns 1; this itself must not be null.
         /// </summary>
-        internal static int ComparePlayerClocks(global::FSharpChess.PlayerClock @this, global::FSharpChess.PlayerClock obj, Unit unitVar)
+        internal static int ComparePlayerClocks(PlayerClock @this, PlayerClock obj, Unit unitVar)
         {
             if (obj != null)
             {
-                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.TimeElapsed, obj.TimeElapsed);
+                int timeResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(LanguagePrimitives.GenericComparer, @this.TimeElapsed, obj.TimeElapsed);
                 if (timeResult != 0)
                 {
                     return timeResult;
                 }
-                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(global::Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer, @this.StartTime, obj.StartTime);
+                int dateResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(LanguagePrimitives.GenericComparer, @this.StartTime, obj.StartTime);
                 if (dateResult != 0)
                 {
                     return dateResult;
@@ -782,16 +783,16 @@ namespace App.Support
         /// steps. The null test is on obj while fields are read from objTemp, so both must refer to
         /// the same clock.
         /// </summary>
-        internal static int ComparePlayerClocksWithComparer(System.Collections.IComparer comp, global::FSharpChess.PlayerClock @this, object obj, global::FSharpChess.PlayerClock objTemp, Unit unitVar)
+        internal static int ComparePlayerClocksWithComparer(System.Collections.IComparer comp, PlayerClock @this, object obj, PlayerClock objTemp, Unit unitVar)
         {
             if (obj != null)
             {
-                int timeResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.TimeElapsed, objTemp.TimeElapsed);
+                int timeResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<TimeSpan>(comp, @this.TimeElapsed, objTemp.TimeElapsed);
                 if (timeResult != 0)
                 {
                     return timeResult;
                 }
-                int dateResult = global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, @this.StartTime, objTemp.StartTime);
+                int dateResult = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, @this.StartTime, objTemp.StartTime);
                 if (dateResult != 0)
                 {
                     return dateResult;
@@ -834,7 +835,7 @@ namespace App.Support
         /// Writes the flag only while BestLine holds at least one entry; with an empty BestLine the current imm
         /// value stays as it is.
         /// </summary>
-        internal static void UpdateAnalsFlag(global::FSharpChess.Anals anals, bool value, Unit unitVar0)
+        internal static void UpdateAnalsFlag(Anals anals, bool value, Unit unitVar0)
         {
             if (anals.BestLine.Count > 0)
             {
@@ -843,30 +844,30 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Function object that places one piece on a board position; the tuple is name, flag,
+        /// Function object that places one piece on a board position; the tuple is name, isWhite,
         /// column, row, id.
         /// </summary>
         [Serializable]
-        internal class PiecePlacer : FSharpFunc<Tuple<global::FSharpChess.enmName, bool, int, int, global::FSharpChess.enmID>, Unit>
+        internal class PiecePlacer : FSharpFunc<Tuple<enmName, bool, int, int, enmID>, Unit>
         {
-            public global::FSharpChess.Posn position;
+            public Posn position;
 
-            internal PiecePlacer(global::FSharpChess.Posn position)
+            internal PiecePlacer(Posn position)
             {
                 this.position = position;
             }
 
-            public override Unit Invoke(Tuple<global::FSharpChess.enmName, bool, int, int, global::FSharpChess.enmID> tupledArg)
+            public override Unit Invoke(Tuple<enmName, bool, int, int, enmID> tupledArg)
             {
-                global::FSharpChess.enmName name = tupledArg.Item1;
-                bool flag = tupledArg.Item2;
+                enmName name = tupledArg.Item1;
+                bool isWhite = tupledArg.Item2;
                 int column = tupledArg.Item3;
                 int row = tupledArg.Item4;
-                global::FSharpChess.enmID id = tupledArg.Item5;
+                enmID id = tupledArg.Item5;
                 // Squares are numbered row times 8 plus column, assuming column stays in 0..7 so
                 // the OR does not collide with row bits. Example: column 4, row 1 gives square 12.
                 int square = (row << 3) | column;
-                global::FSharpChess.Piece piece = global::FSharpChess.Piece.create(name, square, flag, -1, 0, false, id);
+                Piece piece = Piece.create(name, square, isWhite, -1, 0, false, id);
                 // Sqs maps square to piece id and Pcs maps id to piece; both are written so the two
                 // tables stay consistent. An id or square outside the array bounds throws.
                 this.position.Sqs[square] = (int) id;
@@ -876,15 +877,15 @@ namespace App.Support
         }
 
         [Serializable]
-        internal class MoveCopier : FSharpFunc<global::FSharpChess.Move, global::FSharpChess.Move>
+        internal class MoveCopier : FSharpFunc<Move, Move>
         {
             internal MoveCopier()
             {
             }
 
-            public override global::FSharpChess.Move Invoke(global::FSharpChess.Move arg00)
+            public override Move Invoke(Move mv)
             {
-                return global::FSharpChess.Move.copy(arg00);
+                return Move.copy(mv);
             }
         }
 
@@ -895,11 +896,11 @@ namespace App.Support
             {
             }
 
-            public override string Invoke(string arg00)
+            public override string Invoke(string text)
             {
                 // string.Copy returns a new string instance rather than the same reference; a null
                 // argument throws.
-                return string.Copy(arg00);
+                return string.Copy(text);
             }
         }
     }
