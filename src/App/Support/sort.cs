@@ -28,9 +28,9 @@ namespace App.Support
         static HistoryTables()
         {
             {
-                History = Microsoft.FSharp.Collections.ArrayModule.Create<int>(768, 0);
-                HistHits = Microsoft.FSharp.Collections.ArrayModule.Create<int>(768, 0);
-                HistTotals = Microsoft.FSharp.Collections.ArrayModule.Create<int>(768, 0);
+                History = ArrayModule.Create<int>(768, 0);
+                HistHits = ArrayModule.Create<int>(768, 0);
+                HistTotals = ArrayModule.Create<int>(768, 0);
             }
         }
     }
@@ -76,7 +76,7 @@ namespace FSharpChess
             {
                 return false;
             }
-            if (((moveA.mvPiece == moveB.mvPiece) && (moveA.From == moveB.From)) && (moveA.To == moveB.To) && moveA.mvName.Equals((object)moveB.mvName, LanguagePrimitives.GenericEqualityComparer))
+            if (((moveA.mvPiece == moveB.mvPiece) && (moveA.From == moveB.From)) && (moveA.To == moveB.To) && moveA.mvName.Equals(moveB.mvName, LanguagePrimitives.GenericEqualityComparer))
             {
                 // The mvCapturedPiece fields match only when both are -1 or both hold the same value. A -1 on
                 // one side and a value on the other is a mismatch.
@@ -120,7 +120,7 @@ namespace FSharpChess
         {
             // En passant is given the fixed value 5, the same as a victim and attacker of equal Name
             // 0.
-            if (mv.mvName.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
+            if (mv.mvName.Equals(oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
             {
                 return 5;
             }
@@ -132,20 +132,20 @@ namespace FSharpChess
             }
             // Promotions without a capture get small negative scores, so they sort after every
             // capture.
-            oMoveName local1 = mv.mvName;
-            if (local1.Equals((object)oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer))
+            oMoveName name = mv.mvName;
+            if (name.Equals(oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer))
             {
                 return -1;
             }
-            if (local1.Equals((object)oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer))
+            if (name.Equals(oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer))
             {
                 return -2;
             }
-            if (local1.Equals((object)oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
+            if (name.Equals(oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
             {
                 return -4;
             }
-            if (local1.Equals((object)oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
+            if (name.Equals(oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
             {
                 return -3;
             }
@@ -162,13 +162,13 @@ namespace FSharpChess
         /// </summary>
         internal static bool IsNonLosingCapture(Move mv, Posn psn, Unit unitVar)
         {
-            if ((mv.mvName.Equals((object)oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer) ? true : mv.mvName.Equals((object)oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer)) ? true : mv.mvName.Equals((object)oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
+            if ((mv.mvName.Equals(oMoveName.PawnPromotionRook, LanguagePrimitives.GenericEqualityComparer) ? true : mv.mvName.Equals(oMoveName.PawnPromotionBishop, LanguagePrimitives.GenericEqualityComparer)) ? true : mv.mvName.Equals(oMoveName.PawnPromotionKnight, LanguagePrimitives.GenericEqualityComparer))
             {
                 return false;
             }
             if (mv.mvCapturedPiece != -1)
             {
-                if (mv.mvName.Equals((object)oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
+                if (mv.mvName.Equals(oMoveName.PawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer))
                 {
                     return true;
                 }
@@ -187,7 +187,7 @@ namespace FSharpChess
         public static bool capture_is_good(Move mv, Posn psn)
         {
             // En passant is accepted without calling SEE.
-            if (mv.mvName.Equals((object)oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
+            if (mv.mvName.Equals(oMoveName.EnPassent, LanguagePrimitives.GenericEqualityComparer))
             {
                 return true;
             }
@@ -621,7 +621,7 @@ namespace FSharpChess
                         }
                         else
                         {
-                            Move killA = mvsp.Mvs[0];
+                            Move hashMove = mvsp.Mvs[0];
                             enumerator = Move_gen.gen_captures_pr(player, psn).GetEnumerator();
                             try
                             {
@@ -630,7 +630,7 @@ namespace FSharpChess
                                     Move move = enumerator.Current;
                                     // A move equal to Mvs[0] is left out, so the first move is not
                                     // added again.
-                                    if ((!MovesMatch(move, killA) ? capture_is_good(move, psn) : false))
+                                    if ((!MovesMatch(move, hashMove) ? capture_is_good(move, psn) : false))
                                     {
                                         mvsp.GoodCaps.Add(move);
                                     }
@@ -677,14 +677,14 @@ namespace FSharpChess
                         }
                         else
                         {
-                            Move killa = mvsp.Mvs[0];
+                            Move hashMove = mvsp.Mvs[0];
                             IEnumerator<Move> enumerator = evasions.GetEnumerator();
                             try
                             {
                                 while (enumerator.MoveNext())
                                 {
                                     Move move = enumerator.Current;
-                                    if (!MovesMatch(move, killa))
+                                    if (!MovesMatch(move, hashMove))
                                     {
                                         mvsp.Evasions.Add(move);
                                     }
