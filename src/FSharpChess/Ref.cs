@@ -24,7 +24,7 @@ namespace FSharpChess
         public static readonly int[] ri = new int[64];
 
         /// <summary>Rank of each square (same contents as ri).</summary>
-        public static readonly int[] Index = new int[64];
+        public static readonly int[] Rank = new int[64];
 
         /// <summary>King neighbour squares.</summary>
         public static readonly FSharpList<int>[] movsK = new FSharpList<int>[64];
@@ -156,7 +156,7 @@ namespace FSharpChess
                 f[sq] = ((char)('a' + fl)).ToString() + (rk + 1).ToString();
                 fi[sq] = fl;
                 ri[sq] = rk;
-                Index[sq] = rk;
+                Rank[sq] = rk;
                 movsK[sq] = Steps(fl, rk, kd);
                 movsN[sq] = Steps(fl, rk, nd);
                 raysB[sq] = Rays(fl, rk, bd);

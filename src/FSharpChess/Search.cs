@@ -120,14 +120,14 @@ namespace FSharpChess
                 bool b;
                 if (an.CurrentPosn.Pcs[mpr.mvPiece].Name == enmName.Pawn)
                 {
-                    if (an.CurrentPosn.Pcs[mpr.mvPiece].pcIsWhite && Ref.Index[mpr.To] == 6)
+                    if (an.CurrentPosn.Pcs[mpr.mvPiece].pcIsWhite && Ref.Rank[mpr.To] == 6)
                     {
                         b = true;
                     }
                     else
                     {
                         b = !an.CurrentPosn.Pcs[mpr.mvPiece].pcIsWhite
-                             && Ref.Index[mpr.To] == 1;
+                             && Ref.Rank[mpr.To] == 1;
                     }
                 }
                 else
