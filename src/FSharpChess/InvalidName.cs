@@ -24,7 +24,7 @@ namespace FSharpChess
         /// fields to hash.
         /// </summary>
         public int GetHashCode(System.Collections.IEqualityComparer comp) {
-            if (((object) this) == null) {
+            if (this == null) {
                 return 0;
             } else {
                 return 0;
@@ -37,7 +37,7 @@ namespace FSharpChess
         }
 
         public Boolean Equals(Object obj, System.Collections.IEqualityComparer comp) {
-            if (((object) this) == null) {
+            if (this == null) {
                 return (obj == null);
             } else {
                 var comparand = obj as Exception;
@@ -56,7 +56,7 @@ namespace FSharpChess
         }
 
         public Boolean Equals(Exception obj) {
-            if (((object) this) == null) {
+            if (this == null) {
                 return obj == null;
             } else {
                 if (obj != null) {

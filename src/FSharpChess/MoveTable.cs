@@ -48,15 +48,15 @@ namespace FSharpChess
         {
             Move[] arr = ArrayModule.Create(64, MoveTable.Move_Blank);
             Move[] arrs = arrA;
-            for (int num3 = 0; num3 < arrs.Length; num3++)
+            for (int i = 0; i < arrs.Length; i++)
             {
-                arrs[num3] = arr[num3];
+                arrs[i] = arr[i];
             }
             arr = ArrayModule.Create(64, MoveTable.Move_Blank);
             Move[] arrs1 = arrB;
-            for (int num6 = 0; num6 < arrs1.Length; num6++)
+            for (int i = 0; i < arrs1.Length; i++)
             {
-                arrs1[num6] = arr[num6];
+                arrs1[i] = arr[i];
             }
         }
 

@@ -89,7 +89,7 @@ namespace FSharpChess
     /// </summary>
     [SpecialName]
     [DebuggerNonUserCode]
-    internal object __DebugDisplay() => (object) ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<oHashType, string>>(new PrintfFormat<FSharpFunc<oHashType, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+    internal object __DebugDisplay() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<oHashType, string>>(new PrintfFormat<FSharpFunc<oHashType, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
 
     public int CompareTo(oHashType obj)
     {
@@ -113,13 +113,13 @@ namespace FSharpChess
       oHashType oHashType = (oHashType) obj;
       if (this != null)
       {
-        if ((oHashType) obj == null)
+        if (oHashType == null)
           return 1;
         int tag = this._tag;
         int num1 = oHashType._tag;
         return tag != num1 ? (tag >= num1 ? 1 : -1) : 0;
       }
-      return (oHashType) obj == null ? 0 : -1;
+      return oHashType == null ? 0 : -1;
     }
 
     public int GetHashCode(IEqualityComparer comp)
