@@ -180,7 +180,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     ui(() => w.mnuUndoMove.PerformClick());
     ui(() => Assert.Equal("1 e4 e5", moveList()));
     // The toolbar's Undo button does what the menu item does.
-    ui(() => new main.fl().Invoke(new ToolBarButtonClickEventArgs(w.tbr.Buttons.Cast<ToolBarButton>().First(b => (string) b.Tag == "Undo"))));
+    ui(() => new main.ToolBarButtonClick().Invoke(new ToolBarButtonClickEventArgs(w.tbr.Buttons.Cast<ToolBarButton>().First(b => (string) b.Tag == "Undo"))));
     ui(() => Assert.Equal("1 e4 ", moveList()));
     ui(() => w.mnuRedoAllMoves.PerformClick());
     ui(() => Assert.Equal("1 e4 e5 / 2 Nf3 ", moveList()));
@@ -312,7 +312,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   {
     play("e4");
     play("e5");
-    ui(() => new main.gz().Invoke(new CancelEventArgs()));
+    ui(() => new main.MainWindowClosing().Invoke(new CancelEventArgs()));
     Assert.Equal("e4 e5", File.ReadAllLines(fixture.SavedGame)[1]);
     ui(() =>
     {
@@ -359,7 +359,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     {
       Attack.PlayerBlack.Intellegence = oIntellegence.Computer;
       w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[0].Nodes[0];
-      new main.ho().Invoke(EventArgs.Empty);
+      new main.OpeningsTreeClick().Invoke(EventArgs.Empty);
     });
     ui(() =>
     {

@@ -21,8 +21,8 @@ namespace FSharpChess
         /// <summary>
         /// Handlers of eventTh (thinking started or ended) and eventBPC (board position changed).
         /// </summary>
-        public static readonly FSharpFunc<Unit, Unit> nw = new ThinkingChanged();
-        public static readonly FSharpFunc<Unit, Unit> ob = new BoardPositionChanged();
+        public static readonly FSharpFunc<Unit, Unit> ThinkingChangedHandler = new ThinkingChanged();
+        public static readonly FSharpFunc<Unit, Unit> BoardPositionChangedHandler = new BoardPositionChanged();
 
         /// <summary>
         /// Redraws the board on the window's thread, whichever thread changed the game.
