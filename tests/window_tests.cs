@@ -329,7 +329,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   {
     string file = Path.Combine(Path.GetTempPath(), "fsharpchess-book-" + Guid.NewGuid().ToString("N") + ".txt");
     File.WriteAllText(file, book);
-    ui(() => { Opn.BookFile = file; main.kq(null); });
+    ui(() => { Opn.BookFile = file; main.LoadOpenings(null); });
     return file;
   }
 
@@ -378,7 +378,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     play("Nf6");
     ui(() => { w.addbutton.PerformClick(); w.savbutton.PerformClick(); });
     Assert.Equal(new[] { "e4 e5", "d4 Nf6" }, File.ReadAllLines(file));
-    ui(() => main.kq(null));
+    ui(() => main.LoadOpenings(null));
     ui(() => Assert.Equal("e4(e5) d4(Nf6)", tree(w.opntreeView.Nodes)));
     File.Delete(file);
   }

@@ -153,7 +153,7 @@ namespace FSharpChess
             MainWindow.mnuResumePlay.Enabled = Funcs.IsPaused;
             foreach (ToolBarButton button in MainWindow.tbr.Buttons)
                 button.Enabled = MenuItemFor((string) button.Tag).Enabled;
-            ko(null);
+            ShowIntellegence(null);
             string over = Funcs.GameOver();
             MainWindow.Text = over == null ? "F#Chess" : "F#Chess - " + over;
         }
@@ -166,7 +166,7 @@ namespace FSharpChess
         {
             Funcs.SuspendPondering();
             if (replacesGame)
-                PostMoveAction.Invoke(null);
+                MoveListResetAction.Invoke(null);
             change();
             Funcs.eventBPC.Trigger(null);
             Funcs.ResumePondering();
@@ -201,7 +201,7 @@ namespace FSharpChess
             Funcs.wbmuts.Orientation = Funcs.wbmuts.Orientation.IsOriWhite ? oOrientation.OriBlack : oOrientation.OriWhite;
             MainWindow.mnuFlipBoard.Checked = Funcs.wbmuts.Orientation.IsOriBlack;
             LayoutBoardLabels(null);
-            RefreshAction2.Invoke(null);
+            BoardRefreshAction.Invoke(null);
         }
 
         internal static void SetIntellegence(Player player, ComboBox combo)
@@ -268,7 +268,7 @@ namespace FSharpChess
         /// The squares take part in drag and drop: pressing one picks its piece up, dropping on
         /// one names the target; then the board is laid out.
         /// </summary>
-        public static void js(Unit unitVar0)
+        public static void SetUpSquares(Unit unitVar0)
         {
             foreach (PictureBox picture in MainWindow.m_picSquares)
             {
@@ -290,7 +290,7 @@ namespace FSharpChess
         /// <summary>
         /// The combo boxes show who plays each side.
         /// </summary>
-        public static void ko(Unit unitVar0)
+        public static void ShowIntellegence(Unit unitVar0)
         {
             MainWindow.cboIntellegenceWhite.SelectedIndex = Attack.PlayerWhite.Intellegence.IsComputer ? 1 : 0;
             MainWindow.cboIntellegenceBlack.SelectedIndex = Attack.PlayerBlack.Intellegence.IsComputer ? 1 : 0;
@@ -299,7 +299,7 @@ namespace FSharpChess
         /// <summary>
         /// The clocks tick.
         /// </summary>
-        public static void kp(Unit unitVar0)
+        public static void StartClocks(Unit unitVar0)
         {
             MainWindow.timer.Start();
         }
@@ -307,7 +307,7 @@ namespace FSharpChess
         /// <summary>
         /// The openings tree shows the book.
         /// </summary>
-        public static void kq(Unit unitVar0)
+        public static void LoadOpenings(Unit unitVar0)
         {
             Opn.LoadBook();
             Opn.FillTree(MainWindow.opntreeView);
@@ -317,9 +317,9 @@ namespace FSharpChess
         /// <summary>
         /// Once the window shows: the first refresh, and the computer's first move if it is to move.
         /// </summary>
-        public static void jn(Unit unitVar0)
+        public static void StartPlay(Unit unitVar0)
         {
-            RefreshAction2.Invoke(null);
+            BoardRefreshAction.Invoke(null);
             Funcs.ResumePondering();
         }
     }

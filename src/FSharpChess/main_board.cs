@@ -53,7 +53,7 @@ namespace FSharpChess
             }
         }
 
-        internal static FSharpFunc<Unit, Unit> RefreshAction2 { get { return Frontend.Startup.BoardRefreshAction; } }
+        internal static FSharpFunc<Unit, Unit> BoardRefreshAction { get { return Frontend.Startup.BoardRefreshAction; } }
         internal static Color WhiteSquareColour { get { return Frontend.Startup.LightSquareColor; } }
         internal static Color BlackSquareColour { get { return Frontend.Startup.DarkSquareColor; } }
         internal static Color SelectedColour { get { return Frontend.Startup.HighlightLightColor; } }
@@ -273,7 +273,7 @@ namespace FSharpChess
             ListModule.Iterate<string>(new ReplayOpeningMove(), path);
         }
 
-        internal static FSharpFunc<Unit, Unit> PostMoveAction { get { return Frontend.Startup.ResetAction; } }
+        internal static FSharpFunc<Unit, Unit> MoveListResetAction { get { return Frontend.Startup.ResetAction; } }
 
         internal static void UpdateClockDisplay(Unit unitVar0)
         {

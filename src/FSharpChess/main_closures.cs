@@ -180,12 +180,12 @@ namespace FSharpChess
         internal sealed class PasteFenClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuPasteFEN.Click += h; return null; } }
         internal sealed class PasteFenClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuPasteFEN.Click -= h; return null; } }
         internal sealed class PasteFenClickDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class PasteFenClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { PostMoveAction.Invoke(null); UI.mnuPasteFEN_Click(); RefreshAction2.Invoke(null); return null; } }
+        internal sealed class PasteFenClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { MoveListResetAction.Invoke(null); UI.mnuPasteFEN_Click(); BoardRefreshAction.Invoke(null); return null; } }
 
         internal sealed class OpeningsTreeClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.opntreeView.Click += h; return null; } }
         internal sealed class OpeningsTreeClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.opntreeView.Click -= h; return null; } }
         internal sealed class OpeningsTreeClickDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class OpeningsTreeClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { SelectClickedNode(e); PostMoveAction.Invoke(null); RestartAsHumanGame(null); return null; } }
+        internal sealed class OpeningsTreeClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { SelectClickedNode(e); MoveListResetAction.Invoke(null); RestartAsHumanGame(null); return null; } }
 
         internal sealed class BookAddClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.addbutton.Click += h; return null; } }
         internal sealed class BookAddClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.addbutton.Click -= h; return null; } }
@@ -211,6 +211,6 @@ namespace FSharpChess
         internal sealed class GamePaused : FSharpFunc<Unit, Unit> { public override Unit Invoke(Unit u) { OnUIThread(() => { MainWindow.lblGamePaused.Visible = true; RefreshStatus(null); }); return null; } }
         internal sealed class GameResumed : FSharpFunc<Unit, Unit> { public override Unit Invoke(Unit u) { OnUIThread(() => { MainWindow.lblGamePaused.Visible = false; RefreshStatus(null); }); return null; } }
         internal sealed class ThinkingChanged : FSharpFunc<Unit, Unit> { public override Unit Invoke(Unit u) { OnUIThread(() => RefreshStatus(null)); return null; } }
-        internal sealed class BoardPositionChanged : FSharpFunc<Unit, Unit> { public override Unit Invoke(Unit u) { RefreshAction2.Invoke(null); return null; } }
+        internal sealed class BoardPositionChanged : FSharpFunc<Unit, Unit> { public override Unit Invoke(Unit u) { BoardRefreshAction.Invoke(null); return null; } }
     }
 }

@@ -282,15 +282,15 @@ namespace Frontend
       // Cursors are loaded before the window is shown, so the first paint and mouse move have them
       // available.
       global::FSharpChess.main.MainWindowModule.LoadCursors();
-      global::FSharpChess.main.js(null);
+      global::FSharpChess.main.SetUpSquares(null);
       // The title is set before Show so the window never appears with its designer default title.
       global::FSharpChess.main.MainWindowModule.Text = "F#Chess";
-      global::FSharpChess.main.ko(null);
-      global::FSharpChess.main.kp(null);
-      global::FSharpChess.main.kq(null);
+      global::FSharpChess.main.ShowIntellegence(null);
+      global::FSharpChess.main.StartClocks(null);
+      global::FSharpChess.main.LoadOpenings(null);
       // The later setup call and the ActiveMainForm assignment run after the window is visible.
       global::FSharpChess.main.MainWindowModule.Show();
-      global::FSharpChess.main.jn(null);
+      global::FSharpChess.main.StartPlay(null);
       Startup.ActiveMainForm = global::FSharpChess.main.MainWindowModule;
       // This blocks until the main form closes. Nothing placed after this call runs while the game
       // is open.
