@@ -24,7 +24,7 @@ public sealed class WindowFixture : IDisposable {
     thread.IsBackground = true;
     thread.Start();
     var until = DateTime.Now.AddSeconds(30);
-    while ((Startup.ActiveMainForm == null || !Startup.ActiveMainForm.IsHandleCreated) && DateTime.Now < until)
+    while ((Startup.ShownMainWindow == null || !Startup.ShownMainWindow.IsHandleCreated) && DateTime.Now < until)
       Thread.Sleep(50);
     window_tests.ui(() => { });
   }

@@ -14,13 +14,13 @@ namespace FSharpChess
         /// These properties forward to Frontend.Startup, so the board state lives there and is
         /// shared with its other users.
         /// </summary>
-        public static int m_squareFrom { get { return Frontend.Startup.SelectedMoveIndex; } set { Frontend.Startup.SelectedMoveIndex = value; } }
-        public static List<Move> m_movesPossible { get { return Frontend.Startup.MoveHistory; } set { Frontend.Startup.MoveHistory = value; } }
-        public static bool m_blnInMouseDown { get { return Frontend.Startup.IsBusy; } set { Frontend.Startup.IsBusy = value; } }
-        public static Cursor m_curPieceCursor { get { return Frontend.Startup.SavedCursor; } set { Frontend.Startup.SavedCursor = value; } }
-        public static int m_squareTo { get { return Frontend.Startup.PendingSquare; } set { Frontend.Startup.PendingSquare = value; } }
-        public static int MovesInListView { get { return Frontend.Startup.MoveCount; } set { Frontend.Startup.MoveCount = value; } }
-        public static SharpChess.frmMain MainForm { get { return Frontend.Startup.ActiveMainForm; } }
+        public static int m_squareFrom { get { return Frontend.Startup.SquareFrom; } set { Frontend.Startup.SquareFrom = value; } }
+        public static List<Move> m_movesPossible { get { return Frontend.Startup.MovesPossible; } set { Frontend.Startup.MovesPossible = value; } }
+        public static bool m_blnInMouseDown { get { return Frontend.Startup.InMouseDown; } set { Frontend.Startup.InMouseDown = value; } }
+        public static Cursor m_curPieceCursor { get { return Frontend.Startup.PieceCursor; } set { Frontend.Startup.PieceCursor = value; } }
+        public static int m_squareTo { get { return Frontend.Startup.SquareTo; } set { Frontend.Startup.SquareTo = value; } }
+        public static int MovesInListView { get { return Frontend.Startup.MovesInListView; } set { Frontend.Startup.MovesInListView = value; } }
+        public static SharpChess.frmMain ShownMainWindow { get { return Frontend.Startup.ShownMainWindow; } }
         internal static SharpChess.frmMain MainWindow { get { return Frontend.Startup.MainWindow; } }
 
         internal static void AppendMessage(string msg)
@@ -56,8 +56,8 @@ namespace FSharpChess
         internal static FSharpFunc<Unit, Unit> BoardRefreshAction { get { return Frontend.Startup.BoardRefreshAction; } }
         internal static Color WhiteSquareColour { get { return Frontend.Startup.LightSquareColor; } }
         internal static Color BlackSquareColour { get { return Frontend.Startup.DarkSquareColor; } }
-        internal static Color SelectedColour { get { return Frontend.Startup.HighlightLightColor; } }
-        internal static Color HintColour { get { return Frontend.Startup.HighlightDarkColor; } }
+        internal static Color SelectedColour { get { return Frontend.Startup.SelectedSquareColor; } }
+        internal static Color HintColour { get { return Frontend.Startup.HintSquareColor; } }
 
         internal static Image PieceImage(int pieceid)
         {
@@ -273,7 +273,7 @@ namespace FSharpChess
             ListModule.Iterate<string>(new ReplayOpeningMove(), path);
         }
 
-        internal static FSharpFunc<Unit, Unit> MoveListResetAction { get { return Frontend.Startup.ResetAction; } }
+        internal static FSharpFunc<Unit, Unit> MoveListResetAction { get { return Frontend.Startup.MoveListResetAction; } }
 
         internal static void UpdateClockDisplay(Unit unitVar0)
         {

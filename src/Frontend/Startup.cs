@@ -10,30 +10,28 @@ namespace Frontend
   internal static class Startup
   {
     /// <summary>
-    /// Holds -1 until a move is selected, so any reader has to treat a negative value as "no
-    /// selection" rather than as an index into MoveHistory.
+    /// The square a piece is picked up from; -1 while no piece is held.
     /// </summary>
-    internal static int SelectedMoveIndex;
+    internal static int SquareFrom;
 
-    internal static global::System.Collections.Generic.List<global::FSharpChess.Move> MoveHistory;
+    internal static global::System.Collections.Generic.List<global::FSharpChess.Move> MovesPossible;
 
     /// <summary>
-    /// Starts false in Main. It is a plain static bool with no locking, so it should only be read
-    /// and written on the UI thread.
+    /// True from a mouse-down on a square until its drag ends. A plain static bool with no locking,
+    /// so it should only be read and written on the UI thread.
     /// </summary>
-    internal static bool IsBusy;
+    internal static bool InMouseDown;
 
-    internal static global::System.Windows.Forms.Cursor SavedCursor;
+    internal static global::System.Windows.Forms.Cursor PieceCursor;
 
     /// <summary>
-    /// Uses -1 as the "no square pending" value, matching the sentinel convention of
-    /// SelectedMoveIndex.
+    /// The square a piece was last dropped on; -1 until the first drop, as for SquareFrom.
     /// </summary>
-    internal static int PendingSquare;
+    internal static int SquareTo;
 
-    internal static int MoveCount;
+    internal static int MovesInListView;
 
-    internal static global::SharpChess.frmMain ActiveMainForm;
+    internal static global::SharpChess.frmMain ShownMainWindow;
 
     internal static global::SharpChess.frmMain MainWindow;
 
@@ -43,11 +41,11 @@ namespace Frontend
 
     internal static global::System.Drawing.Color DarkSquareColor;
 
-    internal static global::System.Drawing.Color HighlightLightColor;
+    internal static global::System.Drawing.Color SelectedSquareColor;
 
-    internal static global::System.Drawing.Color HighlightDarkColor;
+    internal static global::System.Drawing.Color HintSquareColor;
 
-    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> ResetAction;
+    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> MoveListResetAction;
 
     internal static global::SharpChess.frmDifficulty DifficultyForm;
 
@@ -62,26 +60,25 @@ namespace Frontend
     internal static global::System.Windows.Forms.RadioButton CustomRadioButton;
 
     /// <summary>
-    /// Shares a field with the other difficulty controls, which are all taken from the same
-    /// DifficultyControls source.
+    /// Taken from DifficultyControls, like the other difficulty controls.
     /// </summary>
     internal static global::System.Windows.Forms.CheckBox RestrictSearchDepthCheckBox;
 
-    internal static global::System.Windows.Forms.NumericUpDown MovesLimitUpDown;
+    internal static global::System.Windows.Forms.NumericUpDown MovesUpDown;
 
     internal static global::System.Windows.Forms.NumericUpDown MinutesUpDown;
 
     /// <summary>
-    /// Main assigns this the same control as MovesLimitUpDown. The second field exists so that a
-    /// key handler can be attached next to it, so both names refer to one NumericUpDown.
+    /// Main assigns this the same control as MovesUpDown, again before its KeyUp handler is
+    /// attached, so both names refer to one NumericUpDown.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MovesLimitSpinner;
+    internal static global::System.Windows.Forms.NumericUpDown MovesUpDownForKeys;
 
     /// <summary>
     /// Main assigns this the same control as MinutesUpDown, for the same reason as
-    /// MovesLimitSpinner.
+    /// MovesUpDownForKeys.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MinutesSpinner;
+    internal static global::System.Windows.Forms.NumericUpDown MinutesUpDownForKeys;
 
     internal static global::System.Windows.Forms.MenuItem MoveNowMenuItem;
 
@@ -109,7 +106,7 @@ namespace Frontend
 
     internal static global::System.Windows.Forms.ToolBar MainToolBar;
 
-    internal static global::System.Windows.Forms.Timer RefreshTimer;
+    internal static global::System.Windows.Forms.Timer ClockTimer;
 
     internal static global::System.Windows.Forms.ComboBox WhiteIntelligenceComboBox;
 
@@ -129,13 +126,13 @@ namespace Frontend
 
     internal static global::System.Windows.Forms.TreeView OpeningsTreeView;
 
-    internal static global::System.Windows.Forms.Button AddButton;
+    internal static global::System.Windows.Forms.Button BookAddButton;
 
-    internal static global::System.Windows.Forms.Button DeleteButton;
+    internal static global::System.Windows.Forms.Button BookDeleteButton;
 
-    internal static global::System.Windows.Forms.Button SaveButton;
+    internal static global::System.Windows.Forms.Button BookSaveButton;
 
-    internal static global::System.Windows.Forms.Button BestButton;
+    internal static global::System.Windows.Forms.Button BookBestButton;
 
     internal static int SearchDepth;
 
@@ -147,30 +144,30 @@ namespace Frontend
     [global::System.STAThread()]
     public static void Main()
     {
-      // Reset the selection and pending-square sentinels to -1 and clear the move list and
-      // counters before any handler is attached, so no event can see uninitialised state.
-      Startup.SelectedMoveIndex = -1;
-      Startup.MoveHistory = new global::System.Collections.Generic.List<global::FSharpChess.Move>();
-      Startup.IsBusy = false;
-      Startup.SavedCursor = null;
-      Startup.PendingSquare = -1;
-      Startup.MoveCount = 0;
-      // Creating a second frmMain here is separate from the form later passed to Application.Run.
-      // MainWindow and ActiveMainForm are set from different sources.
+      // No piece held, no square dropped on, no possible moves and no moves in the list view,
+      // before any handler is attached, so no event can see uninitialised state.
+      Startup.SquareFrom = -1;
+      Startup.MovesPossible = new global::System.Collections.Generic.List<global::FSharpChess.Move>();
+      Startup.InMouseDown = false;
+      Startup.PieceCursor = null;
+      Startup.SquareTo = -1;
+      Startup.MovesInListView = 0;
+      // The one main window: main.form, later passed to Application.Run, is this form, and
+      // ShownMainWindow is set to it once it shows.
       Startup.MainWindow = new global::SharpChess.frmMain();
       Startup.BoardRefreshAction = new global::FSharpChess.main.RefreshAction();
-      // Fixed board colours as RGB triples. The highlight colours below are built from these same
-      // channels brightened.
+      // Fixed board colours as RGB triples. The selected and hint colours below are built from
+      // these same channels brightened.
       Startup.LightSquareColor = global::System.Drawing.Color.FromArgb(229, 197, 105);
       Startup.DarkSquareColor = global::System.Drawing.Color.FromArgb(189, 117, 53);
       // Math.Min clamps each channel to 255 because Color.FromArgb throws ArgumentException for
       // any component outside 0 to 255. Here the red channel 277 is clamped, giving FromArgb(255,
       // 245, 153). Keep the clamp if the brightening offset is changed.
-      Startup.HighlightLightColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(277, 255), global::System.Math.Min(245, 255), global::System.Math.Min(153, 255));
+      Startup.SelectedSquareColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(277, 255), global::System.Math.Min(245, 255), global::System.Math.Min(153, 255));
       // None of these values exceed 255, so the result is FromArgb(237, 165, 101). The clamp only
       // guards against a future change to the offsets.
-      Startup.HighlightDarkColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(237, 255), global::System.Math.Min(165, 255), global::System.Math.Min(101, 255));
-      Startup.ResetAction = new global::FSharpChess.main.ResetActionHandler();
+      Startup.HintSquareColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(237, 255), global::System.Math.Min(165, 255), global::System.Math.Min(101, 255));
+      Startup.MoveListResetAction = new global::FSharpChess.main.ResetActionHandler();
       // The difficulty dialog must exist before its controls are read from DifficultyControls in
       // the statements that follow.
       Startup.DifficultyForm = new global::SharpChess.frmDifficulty();
@@ -181,8 +178,8 @@ namespace Frontend
       // dialog's cancel button.
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CancelClickAdd(), new global::FSharpChess.main.CancelClickRemove(), new global::FSharpChess.main.CancelClickDelegate()), new global::FSharpChess.main.CancelClick());
       Startup.OkButton = global::FSharpChess.main.DifficultyControls.btnOK;
-      // OK and the next subscription both follow the OkButton assignment, so two separate events
-      // are wired at this point.
+      // OK has two Click handlers: one applies the difficulty, the next closes the dialog with
+      // OK.
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OkClickApplyAdd(), new global::FSharpChess.main.OkClickApplyRemove(), new global::FSharpChess.main.OkClickApplyDelegate()), new global::FSharpChess.main.OkClickApply());
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OkClickCloseAdd(), new global::FSharpChess.main.OkClickCloseRemove(), new global::FSharpChess.main.OkClickCloseDelegate()), new global::FSharpChess.main.OkClickClose());
       Startup.LevelTrackBar = global::FSharpChess.main.DifficultyControls.trkLevel;
@@ -193,15 +190,15 @@ namespace Frontend
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CustomCheckedChangedAdd(), new global::FSharpChess.main.CustomCheckedChangedRemove(), new global::FSharpChess.main.CustomCheckedChangedDelegate()), new global::FSharpChess.main.CustomCheckedChanged());
       Startup.RestrictSearchDepthCheckBox = global::FSharpChess.main.DifficultyControls.chkRestrictSearchDepth;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.RestrictSearchDepthCheckedChangedAdd(), new global::FSharpChess.main.RestrictSearchDepthCheckedChangedRemove(), new global::FSharpChess.main.RestrictSearchDepthCheckedChangedDelegate()), new global::FSharpChess.main.RestrictSearchDepthCheckedChanged());
-      Startup.MovesLimitUpDown = global::FSharpChess.main.DifficultyControls.numMoves;
+      Startup.MovesUpDown = global::FSharpChess.main.DifficultyControls.numMoves;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.MovesValueChangedAdd(), new global::FSharpChess.main.MovesValueChangedRemove(), new global::FSharpChess.main.MovesValueChangedDelegate()), new global::FSharpChess.main.MovesValueChanged());
       Startup.MinutesUpDown = global::FSharpChess.main.DifficultyControls.numMinutes;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.MinutesValueChangedAdd(), new global::FSharpChess.main.MinutesValueChangedRemove(), new global::FSharpChess.main.MinutesValueChangedDelegate()), new global::FSharpChess.main.MinutesValueChanged());
-      Startup.MovesLimitSpinner = global::FSharpChess.main.DifficultyControls.numMoves;
+      Startup.MovesUpDownForKeys = global::FSharpChess.main.DifficultyControls.numMoves;
       // These subscribe to key events rather than EventArgs, separately from the value-changed
       // subscriptions made on the same controls just above.
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.MovesKeyUpAdd(), new global::FSharpChess.main.MovesKeyUpRemove(), new global::FSharpChess.main.MovesKeyUpDelegate()), new global::FSharpChess.main.MovesKeyUp());
-      Startup.MinutesSpinner = global::FSharpChess.main.DifficultyControls.numMinutes;
+      Startup.MinutesUpDownForKeys = global::FSharpChess.main.DifficultyControls.numMinutes;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.MinutesKeyUpAdd(), new global::FSharpChess.main.MinutesKeyUpRemove(), new global::FSharpChess.main.MinutesKeyUpDelegate()), new global::FSharpChess.main.MinutesKeyUp());
       // The Funcs events below are engine-side notifications, published as observables, that the
       // UI reacts to. They are attached before CreateBoard and GameLoadGame so that nothing raised
@@ -243,7 +240,7 @@ namespace Frontend
       // Toolbar clicks carry ToolBarButtonClickEventArgs, so a single handler serves every button
       // on the toolbar.
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.ToolBarButtonClickEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.ToolBarButtonClickEventHandler, global::System.Windows.Forms.ToolBarButtonClickEventArgs>(new global::FSharpChess.main.ToolBarButtonClickAdd(), new global::FSharpChess.main.ToolBarButtonClickRemove(), new global::FSharpChess.main.ToolBarButtonClickDelegate()), new global::FSharpChess.main.ToolBarButtonClick());
-      Startup.RefreshTimer = global::FSharpChess.main.MainWindowModule.timer;
+      Startup.ClockTimer = global::FSharpChess.main.MainWindowModule.timer;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ClockTimerTickAdd(), new global::FSharpChess.main.ClockTimerTickRemove(), new global::FSharpChess.main.ClockTimerTickDelegate()), new global::FSharpChess.main.ClockTimerTick());
       Startup.WhiteIntelligenceComboBox = global::FSharpChess.main.MainWindowModule.cboIntellegenceWhite;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedAdd(), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedRemove(), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedDelegate()), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChanged());
@@ -257,8 +254,8 @@ namespace Frontend
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ShowOpeningsClickAdd(), new global::FSharpChess.main.ShowOpeningsClickRemove(), new global::FSharpChess.main.ShowOpeningsClickDelegate()), new global::FSharpChess.main.ShowOpeningsClick());
       Startup.ExitMenuItem = global::FSharpChess.main.MainWindowModule.mnuExit;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ExitClickAdd(), new global::FSharpChess.main.ExitClickRemove(), new global::FSharpChess.main.ExitClickDelegate()), new global::FSharpChess.main.ExitClick());
-      // A second subscription after Exit uses CancelEventArgs, which lets its handler veto the
-      // action by setting Cancel.
+      // The window's Closing event, however it is closed, stops the thinking and saves the
+      // game.
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.ComponentModel.CancelEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.ComponentModel.CancelEventHandler, global::System.ComponentModel.CancelEventArgs>(new global::FSharpChess.main.MainWindowClosingAdd(), new global::FSharpChess.main.MainWindowClosingRemove(), new global::FSharpChess.main.MainWindowClosingDelegate()), new global::FSharpChess.main.MainWindowClosing());
       Startup.CopyFenMenuItem = global::FSharpChess.main.MainWindowModule.mnuCopyFEN;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CopyFenClickAdd(), new global::FSharpChess.main.CopyFenClickRemove(), new global::FSharpChess.main.CopyFenClickDelegate()), new global::FSharpChess.main.CopyFenClick());
@@ -266,13 +263,13 @@ namespace Frontend
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.PasteFenClickAdd(), new global::FSharpChess.main.PasteFenClickRemove(), new global::FSharpChess.main.PasteFenClickDelegate()), new global::FSharpChess.main.PasteFenClick());
       Startup.OpeningsTreeView = global::FSharpChess.main.MainWindowModule.opntreeView;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OpeningsTreeClickAdd(), new global::FSharpChess.main.OpeningsTreeClickRemove(), new global::FSharpChess.main.OpeningsTreeClickDelegate()), new global::FSharpChess.main.OpeningsTreeClick());
-      Startup.AddButton = global::FSharpChess.main.MainWindowModule.addbutton;
+      Startup.BookAddButton = global::FSharpChess.main.MainWindowModule.addbutton;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookAddClickAdd(), new global::FSharpChess.main.BookAddClickRemove(), new global::FSharpChess.main.BookAddClickDelegate()), new global::FSharpChess.main.BookAddClick());
-      Startup.DeleteButton = global::FSharpChess.main.MainWindowModule.delbutton;
+      Startup.BookDeleteButton = global::FSharpChess.main.MainWindowModule.delbutton;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookDeleteClickAdd(), new global::FSharpChess.main.BookDeleteClickRemove(), new global::FSharpChess.main.BookDeleteClickDelegate()), new global::FSharpChess.main.BookDeleteClick());
-      Startup.SaveButton = global::FSharpChess.main.MainWindowModule.savbutton;
+      Startup.BookSaveButton = global::FSharpChess.main.MainWindowModule.savbutton;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookSaveClickAdd(), new global::FSharpChess.main.BookSaveClickRemove(), new global::FSharpChess.main.BookSaveClickDelegate()), new global::FSharpChess.main.BookSaveClick());
-      Startup.BestButton = global::FSharpChess.main.MainWindowModule.bestbutton;
+      Startup.BookBestButton = global::FSharpChess.main.MainWindowModule.bestbutton;
       global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookBestClickAdd(), new global::FSharpChess.main.BookBestClickRemove(), new global::FSharpChess.main.BookBestClickDelegate()), new global::FSharpChess.main.BookBestClick());
       // The board must be created before the saved game is loaded into it.
       global::FSharpChess.Funcs.CreateBoard();
@@ -283,15 +280,15 @@ namespace Frontend
       // available.
       global::FSharpChess.main.MainWindowModule.LoadCursors();
       global::FSharpChess.main.SetUpSquares(null);
-      // The title is set before Show so the window never appears with its designer default title.
+      // The title is set before Show.
       global::FSharpChess.main.MainWindowModule.Text = "F#Chess";
       global::FSharpChess.main.ShowIntellegence(null);
       global::FSharpChess.main.StartClocks(null);
       global::FSharpChess.main.LoadOpenings(null);
-      // The later setup call and the ActiveMainForm assignment run after the window is visible.
+      // StartPlay and the ShownMainWindow assignment run after the window is visible.
       global::FSharpChess.main.MainWindowModule.Show();
       global::FSharpChess.main.StartPlay(null);
-      Startup.ActiveMainForm = global::FSharpChess.main.MainWindowModule;
+      Startup.ShownMainWindow = global::FSharpChess.main.MainWindowModule;
       // This blocks until the main form closes. Nothing placed after this call runs while the game
       // is open.
       global::System.Windows.Forms.Application.Run(global::FSharpChess.main.form);
