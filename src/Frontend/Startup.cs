@@ -1,4 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using FSharpChess;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Core.CompilerServices;
+using SharpChess;
+
 namespace Frontend
 {
 
@@ -14,7 +24,7 @@ namespace Frontend
     /// </summary>
     internal static int SquareFrom;
 
-    internal static global::System.Collections.Generic.List<global::FSharpChess.Move> MovesPossible;
+    internal static List<Move> MovesPossible;
 
     /// <summary>
     /// True from a mouse-down on a square until its drag ends. A plain static bool with no locking,
@@ -22,7 +32,7 @@ namespace Frontend
     /// </summary>
     internal static bool InMouseDown;
 
-    internal static global::System.Windows.Forms.Cursor PieceCursor;
+    internal static Cursor PieceCursor;
 
     /// <summary>
     /// The square a piece was last dropped on; -1 until the first drop, as for SquareFrom.
@@ -31,108 +41,108 @@ namespace Frontend
 
     internal static int MovesInListView;
 
-    internal static global::SharpChess.frmMain ShownMainWindow;
+    internal static frmMain ShownMainWindow;
 
-    internal static global::SharpChess.frmMain MainWindow;
+    internal static frmMain MainWindow;
 
-    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> BoardRefreshAction;
+    internal static FSharpFunc<Unit, Unit> BoardRefreshAction;
 
-    internal static global::System.Drawing.Color LightSquareColor;
+    internal static Color LightSquareColor;
 
-    internal static global::System.Drawing.Color DarkSquareColor;
+    internal static Color DarkSquareColor;
 
-    internal static global::System.Drawing.Color SelectedSquareColor;
+    internal static Color SelectedSquareColor;
 
-    internal static global::System.Drawing.Color HintSquareColor;
+    internal static Color HintSquareColor;
 
-    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> MoveListResetAction;
+    internal static FSharpFunc<Unit, Unit> MoveListResetAction;
 
-    internal static global::SharpChess.frmDifficulty DifficultyForm;
+    internal static frmDifficulty DifficultyForm;
 
-    internal static global::System.Windows.Forms.Button CancelButton;
+    internal static Button CancelButton;
 
-    internal static global::System.Windows.Forms.Button OkButton;
+    internal static Button OkButton;
 
-    internal static global::System.Windows.Forms.TrackBar LevelTrackBar;
+    internal static TrackBar LevelTrackBar;
 
-    internal static global::System.Windows.Forms.RadioButton LevelRadioButton;
+    internal static RadioButton LevelRadioButton;
 
-    internal static global::System.Windows.Forms.RadioButton CustomRadioButton;
+    internal static RadioButton CustomRadioButton;
 
     /// <summary>
     /// Taken from DifficultyControls, like the other difficulty controls.
     /// </summary>
-    internal static global::System.Windows.Forms.CheckBox RestrictSearchDepthCheckBox;
+    internal static CheckBox RestrictSearchDepthCheckBox;
 
-    internal static global::System.Windows.Forms.NumericUpDown MovesUpDown;
+    internal static NumericUpDown MovesUpDown;
 
-    internal static global::System.Windows.Forms.NumericUpDown MinutesUpDown;
+    internal static NumericUpDown MinutesUpDown;
 
     /// <summary>
     /// Main assigns this the same control as MovesUpDown, again before its KeyUp handler is
     /// attached, so both names refer to one NumericUpDown.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MovesUpDownForKeys;
+    internal static NumericUpDown MovesUpDownForKeys;
 
     /// <summary>
     /// Main assigns this the same control as MinutesUpDown, for the same reason as
     /// MovesUpDownForKeys.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MinutesUpDownForKeys;
+    internal static NumericUpDown MinutesUpDownForKeys;
 
-    internal static global::System.Windows.Forms.MenuItem MoveNowMenuItem;
+    internal static MenuItem MoveNowMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem NewGameMenuItem;
+    internal static MenuItem NewGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem OpenGameMenuItem;
+    internal static MenuItem OpenGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem SaveGameMenuItem;
+    internal static MenuItem SaveGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem UndoMoveMenuItem;
+    internal static MenuItem UndoMoveMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem RedoMoveMenuItem;
+    internal static MenuItem RedoMoveMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem UndoAllMovesMenuItem;
+    internal static MenuItem UndoAllMovesMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem RedoAllMovesMenuItem;
+    internal static MenuItem RedoAllMovesMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ThinkMenuItem;
+    internal static MenuItem ThinkMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem PausePlayMenuItem;
+    internal static MenuItem PausePlayMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ResumePlayMenuItem;
+    internal static MenuItem ResumePlayMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem FlipBoardMenuItem;
+    internal static MenuItem FlipBoardMenuItem;
 
-    internal static global::System.Windows.Forms.ToolBar MainToolBar;
+    internal static ToolBar MainToolBar;
 
-    internal static global::System.Windows.Forms.Timer ClockTimer;
+    internal static Timer ClockTimer;
 
-    internal static global::System.Windows.Forms.ComboBox WhiteIntelligenceComboBox;
+    internal static ComboBox WhiteIntelligenceComboBox;
 
-    internal static global::System.Windows.Forms.ComboBox BlackIntelligenceComboBox;
+    internal static ComboBox BlackIntelligenceComboBox;
 
-    internal static global::System.Windows.Forms.MenuItem DifficultyMenuItem;
+    internal static MenuItem DifficultyMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ShowThinkingMenuItem;
+    internal static MenuItem ShowThinkingMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ShowOpeningsMenuItem;
+    internal static MenuItem ShowOpeningsMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ExitMenuItem;
+    internal static MenuItem ExitMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem CopyFenMenuItem;
+    internal static MenuItem CopyFenMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem PasteFenMenuItem;
+    internal static MenuItem PasteFenMenuItem;
 
-    internal static global::System.Windows.Forms.TreeView OpeningsTreeView;
+    internal static TreeView OpeningsTreeView;
 
-    internal static global::System.Windows.Forms.Button BookAddButton;
+    internal static Button BookAddButton;
 
-    internal static global::System.Windows.Forms.Button BookDeleteButton;
+    internal static Button BookDeleteButton;
 
-    internal static global::System.Windows.Forms.Button BookSaveButton;
+    internal static Button BookSaveButton;
 
-    internal static global::System.Windows.Forms.Button BookBestButton;
+    internal static Button BookBestButton;
 
     internal static int SearchDepth;
 
@@ -141,157 +151,156 @@ namespace Frontend
     /// the FEN copy and paste menu items depend on, and for common dialogs such as open and save.
     /// Removing this attribute breaks those features at run time.
     /// </summary>
-    [global::System.STAThread()]
+    [STAThread]
     public static void Main()
     {
       // No piece held, no square dropped on, no possible moves and no moves in the list view,
       // before any handler is attached, so no event can see uninitialised state.
       Startup.SquareFrom = -1;
-      Startup.MovesPossible = new global::System.Collections.Generic.List<global::FSharpChess.Move>();
+      Startup.MovesPossible = new List<Move>();
       Startup.InMouseDown = false;
       Startup.PieceCursor = null;
       Startup.SquareTo = -1;
       Startup.MovesInListView = 0;
       // The one main window: main.form, later passed to Application.Run, is this form, and
       // ShownMainWindow is set to it once it shows.
-      Startup.MainWindow = new global::SharpChess.frmMain();
-      Startup.BoardRefreshAction = new global::FSharpChess.main.RefreshAction();
+      Startup.MainWindow = new frmMain();
+      Startup.BoardRefreshAction = new main.RefreshAction();
       // Fixed board colours as RGB triples. The selected and hint colours below are built from
       // these same channels brightened.
-      Startup.LightSquareColor = global::System.Drawing.Color.FromArgb(229, 197, 105);
-      Startup.DarkSquareColor = global::System.Drawing.Color.FromArgb(189, 117, 53);
+      Startup.LightSquareColor = Color.FromArgb(229, 197, 105);
+      Startup.DarkSquareColor = Color.FromArgb(189, 117, 53);
       // Math.Min clamps each channel to 255 because Color.FromArgb throws ArgumentException for
       // any component outside 0 to 255. Here the red channel 277 is clamped, giving FromArgb(255,
       // 245, 153). Keep the clamp if the brightening offset is changed.
-      Startup.SelectedSquareColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(277, 255), global::System.Math.Min(245, 255), global::System.Math.Min(153, 255));
+      Startup.SelectedSquareColor = Color.FromArgb(Math.Min(277, 255), Math.Min(245, 255), Math.Min(153, 255));
       // None of these values exceed 255, so the result is FromArgb(237, 165, 101). The clamp only
       // guards against a future change to the offsets.
-      Startup.HintSquareColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(237, 255), global::System.Math.Min(165, 255), global::System.Math.Min(101, 255));
-      Startup.MoveListResetAction = new global::FSharpChess.main.ResetActionHandler();
+      Startup.HintSquareColor = Color.FromArgb(Math.Min(237, 255), Math.Min(165, 255), Math.Min(101, 255));
+      Startup.MoveListResetAction = new main.ResetActionHandler();
       // The difficulty dialog must exist before its controls are read from DifficultyControls in
       // the statements that follow.
-      Startup.DifficultyForm = new global::SharpChess.frmDifficulty();
-      Startup.CancelButton = global::FSharpChess.main.DifficultyControls.btnCancel;
+      Startup.DifficultyForm = new frmDifficulty();
+      Startup.CancelButton = main.DifficultyControls.btnCancel;
       // Each pattern of CreateEvent plus AddToObservable builds an F# event from add and remove
       // handler delegates and subscribes the final object as the observer. The control field
       // assigned just before each one names the control whose event is wired; here that is the
       // dialog's cancel button.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CancelClickAdd(), new global::FSharpChess.main.CancelClickRemove(), new global::FSharpChess.main.CancelClickDelegate()), new global::FSharpChess.main.CancelClick());
-      Startup.OkButton = global::FSharpChess.main.DifficultyControls.btnOK;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CancelClickAdd(), new main.CancelClickRemove(), new main.CancelClickDelegate()), new main.CancelClick());
+      Startup.OkButton = main.DifficultyControls.btnOK;
       // OK has two Click handlers: one applies the difficulty, the next closes the dialog with
       // OK.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OkClickApplyAdd(), new global::FSharpChess.main.OkClickApplyRemove(), new global::FSharpChess.main.OkClickApplyDelegate()), new global::FSharpChess.main.OkClickApply());
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OkClickCloseAdd(), new global::FSharpChess.main.OkClickCloseRemove(), new global::FSharpChess.main.OkClickCloseDelegate()), new global::FSharpChess.main.OkClickClose());
-      Startup.LevelTrackBar = global::FSharpChess.main.DifficultyControls.trkLevel;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.LevelScrollAdd(), new global::FSharpChess.main.LevelScrollRemove(), new global::FSharpChess.main.LevelScrollDelegate()), new global::FSharpChess.main.LevelScroll());
-      Startup.LevelRadioButton = global::FSharpChess.main.DifficultyControls.radLevel;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.LevelCheckedChangedAdd(), new global::FSharpChess.main.LevelCheckedChangedRemove(), new global::FSharpChess.main.LevelCheckedChangedDelegate()), new global::FSharpChess.main.LevelCheckedChanged());
-      Startup.CustomRadioButton = global::FSharpChess.main.DifficultyControls.radCustom;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CustomCheckedChangedAdd(), new global::FSharpChess.main.CustomCheckedChangedRemove(), new global::FSharpChess.main.CustomCheckedChangedDelegate()), new global::FSharpChess.main.CustomCheckedChanged());
-      Startup.RestrictSearchDepthCheckBox = global::FSharpChess.main.DifficultyControls.chkRestrictSearchDepth;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.RestrictSearchDepthCheckedChangedAdd(), new global::FSharpChess.main.RestrictSearchDepthCheckedChangedRemove(), new global::FSharpChess.main.RestrictSearchDepthCheckedChangedDelegate()), new global::FSharpChess.main.RestrictSearchDepthCheckedChanged());
-      Startup.MovesUpDown = global::FSharpChess.main.DifficultyControls.numMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.MovesValueChangedAdd(), new global::FSharpChess.main.MovesValueChangedRemove(), new global::FSharpChess.main.MovesValueChangedDelegate()), new global::FSharpChess.main.MovesValueChanged());
-      Startup.MinutesUpDown = global::FSharpChess.main.DifficultyControls.numMinutes;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.MinutesValueChangedAdd(), new global::FSharpChess.main.MinutesValueChangedRemove(), new global::FSharpChess.main.MinutesValueChangedDelegate()), new global::FSharpChess.main.MinutesValueChanged());
-      Startup.MovesUpDownForKeys = global::FSharpChess.main.DifficultyControls.numMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickApplyAdd(), new main.OkClickApplyRemove(), new main.OkClickApplyDelegate()), new main.OkClickApply());
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickCloseAdd(), new main.OkClickCloseRemove(), new main.OkClickCloseDelegate()), new main.OkClickClose());
+      Startup.LevelTrackBar = main.DifficultyControls.trkLevel;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelScrollAdd(), new main.LevelScrollRemove(), new main.LevelScrollDelegate()), new main.LevelScroll());
+      Startup.LevelRadioButton = main.DifficultyControls.radLevel;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelCheckedChangedAdd(), new main.LevelCheckedChangedRemove(), new main.LevelCheckedChangedDelegate()), new main.LevelCheckedChanged());
+      Startup.CustomRadioButton = main.DifficultyControls.radCustom;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CustomCheckedChangedAdd(), new main.CustomCheckedChangedRemove(), new main.CustomCheckedChangedDelegate()), new main.CustomCheckedChanged());
+      Startup.RestrictSearchDepthCheckBox = main.DifficultyControls.chkRestrictSearchDepth;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RestrictSearchDepthCheckedChangedAdd(), new main.RestrictSearchDepthCheckedChangedRemove(), new main.RestrictSearchDepthCheckedChangedDelegate()), new main.RestrictSearchDepthCheckedChanged());
+      Startup.MovesUpDown = main.DifficultyControls.numMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MovesValueChangedAdd(), new main.MovesValueChangedRemove(), new main.MovesValueChangedDelegate()), new main.MovesValueChanged());
+      Startup.MinutesUpDown = main.DifficultyControls.numMinutes;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MinutesValueChangedAdd(), new main.MinutesValueChangedRemove(), new main.MinutesValueChangedDelegate()), new main.MinutesValueChanged());
+      Startup.MovesUpDownForKeys = main.DifficultyControls.numMoves;
       // These subscribe to key events rather than EventArgs, separately from the value-changed
       // subscriptions made on the same controls just above.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.MovesKeyUpAdd(), new global::FSharpChess.main.MovesKeyUpRemove(), new global::FSharpChess.main.MovesKeyUpDelegate()), new global::FSharpChess.main.MovesKeyUp());
-      Startup.MinutesUpDownForKeys = global::FSharpChess.main.DifficultyControls.numMinutes;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.MinutesKeyUpAdd(), new global::FSharpChess.main.MinutesKeyUpRemove(), new global::FSharpChess.main.MinutesKeyUpDelegate()), new global::FSharpChess.main.MinutesKeyUp());
+      CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MovesKeyUpAdd(), new main.MovesKeyUpRemove(), new main.MovesKeyUpDelegate()), new main.MovesKeyUp());
+      Startup.MinutesUpDownForKeys = main.DifficultyControls.numMinutes;
+      CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MinutesKeyUpAdd(), new main.MinutesKeyUpRemove(), new main.MinutesKeyUpDelegate()), new main.MinutesKeyUp());
       // The Funcs events below are engine-side notifications, published as observables, that the
       // UI reacts to. They are attached before CreateBoard and GameLoadGame so that nothing raised
       // during loading is missed.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<string>((global::System.IObservable<string>)global::FSharpChess.Funcs.eventMC.Publish, new global::FSharpChess.main.MessageReceived());
+      CommonExtensions.AddToObservable<string>(Funcs.eventMC.Publish, new main.MessageReceived());
       // The thinking and board-position handlers are fields of main; the others are made here.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventTh.Publish, global::FSharpChess.main.ThinkingChangedHandler);
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventBPC.Publish, global::FSharpChess.main.BoardPositionChangedHandler);
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventGP.Publish, new global::FSharpChess.main.GamePaused());
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventGR.Publish, new global::FSharpChess.main.GameResumed());
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventTh.Publish, main.ThinkingChangedHandler);
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventBPC.Publish, main.BoardPositionChangedHandler);
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventGP.Publish, new main.GamePaused());
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventGR.Publish, new main.GameResumed());
       // From here on, main-window menu items, the toolbar, the timer and the openings editor are
       // wired one control at a time. The pattern is to assign the field and then subscribe the
       // next event.
-      Startup.MoveNowMenuItem = global::FSharpChess.main.MainWindowModule.mnuMoveNow;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.MoveNowClickAdd(), new global::FSharpChess.main.MoveNowClickRemove(), new global::FSharpChess.main.MoveNowClickDelegate()), new global::FSharpChess.main.MoveNowClick());
-      Startup.NewGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuNew;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.NewGameClickAdd(), new global::FSharpChess.main.NewGameClickRemove(), new global::FSharpChess.main.NewGameClickDelegate()), new global::FSharpChess.main.NewGameClick());
-      Startup.OpenGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuOpen;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OpenGameClickAdd(), new global::FSharpChess.main.OpenGameClickRemove(), new global::FSharpChess.main.OpenGameClickDelegate()), new global::FSharpChess.main.OpenGameClick());
-      Startup.SaveGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuSave;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.SaveGameClickAdd(), new global::FSharpChess.main.SaveGameClickRemove(), new global::FSharpChess.main.SaveGameClickDelegate()), new global::FSharpChess.main.SaveGameClick());
-      Startup.UndoMoveMenuItem = global::FSharpChess.main.MainWindowModule.mnuUndoMove;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.UndoMoveClickAdd(), new global::FSharpChess.main.UndoMoveClickRemove(), new global::FSharpChess.main.UndoMoveClickDelegate()), new global::FSharpChess.main.UndoMoveClick());
-      Startup.RedoMoveMenuItem = global::FSharpChess.main.MainWindowModule.mnuRedoMove;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.RedoMoveClickAdd(), new global::FSharpChess.main.RedoMoveClickRemove(), new global::FSharpChess.main.RedoMoveClickDelegate()), new global::FSharpChess.main.RedoMoveClick());
-      Startup.UndoAllMovesMenuItem = global::FSharpChess.main.MainWindowModule.mnuUndoAllMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.UndoAllMovesClickAdd(), new global::FSharpChess.main.UndoAllMovesClickRemove(), new global::FSharpChess.main.UndoAllMovesClickDelegate()), new global::FSharpChess.main.UndoAllMovesClick());
-      Startup.RedoAllMovesMenuItem = global::FSharpChess.main.MainWindowModule.mnuRedoAllMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.RedoAllMovesClickAdd(), new global::FSharpChess.main.RedoAllMovesClickRemove(), new global::FSharpChess.main.RedoAllMovesClickDelegate()), new global::FSharpChess.main.RedoAllMovesClick());
-      Startup.ThinkMenuItem = global::FSharpChess.main.MainWindowModule.mnuThink;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ThinkClickAdd(), new global::FSharpChess.main.ThinkClickRemove(), new global::FSharpChess.main.ThinkClickDelegate()), new global::FSharpChess.main.ThinkClick());
-      Startup.PausePlayMenuItem = global::FSharpChess.main.MainWindowModule.mnuPausePlay;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.PausePlayClickAdd(), new global::FSharpChess.main.PausePlayClickRemove(), new global::FSharpChess.main.PausePlayClickDelegate()), new global::FSharpChess.main.PausePlayClick());
-      Startup.ResumePlayMenuItem = global::FSharpChess.main.MainWindowModule.mnuResumePlay;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ResumePlayClickAdd(), new global::FSharpChess.main.ResumePlayClickRemove(), new global::FSharpChess.main.ResumePlayClickDelegate()), new global::FSharpChess.main.ResumePlayClick());
-      Startup.FlipBoardMenuItem = global::FSharpChess.main.MainWindowModule.mnuFlipBoard;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.FlipBoardClickAdd(), new global::FSharpChess.main.FlipBoardClickRemove(), new global::FSharpChess.main.FlipBoardClickDelegate()), new global::FSharpChess.main.FlipBoardClick());
-      Startup.MainToolBar = global::FSharpChess.main.MainWindowModule.tbr;
+      Startup.MoveNowMenuItem = main.MainWindowModule.mnuMoveNow;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MoveNowClickAdd(), new main.MoveNowClickRemove(), new main.MoveNowClickDelegate()), new main.MoveNowClick());
+      Startup.NewGameMenuItem = main.MainWindowModule.mnuNew;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.NewGameClickAdd(), new main.NewGameClickRemove(), new main.NewGameClickDelegate()), new main.NewGameClick());
+      Startup.OpenGameMenuItem = main.MainWindowModule.mnuOpen;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OpenGameClickAdd(), new main.OpenGameClickRemove(), new main.OpenGameClickDelegate()), new main.OpenGameClick());
+      Startup.SaveGameMenuItem = main.MainWindowModule.mnuSave;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.SaveGameClickAdd(), new main.SaveGameClickRemove(), new main.SaveGameClickDelegate()), new main.SaveGameClick());
+      Startup.UndoMoveMenuItem = main.MainWindowModule.mnuUndoMove;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.UndoMoveClickAdd(), new main.UndoMoveClickRemove(), new main.UndoMoveClickDelegate()), new main.UndoMoveClick());
+      Startup.RedoMoveMenuItem = main.MainWindowModule.mnuRedoMove;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RedoMoveClickAdd(), new main.RedoMoveClickRemove(), new main.RedoMoveClickDelegate()), new main.RedoMoveClick());
+      Startup.UndoAllMovesMenuItem = main.MainWindowModule.mnuUndoAllMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.UndoAllMovesClickAdd(), new main.UndoAllMovesClickRemove(), new main.UndoAllMovesClickDelegate()), new main.UndoAllMovesClick());
+      Startup.RedoAllMovesMenuItem = main.MainWindowModule.mnuRedoAllMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RedoAllMovesClickAdd(), new main.RedoAllMovesClickRemove(), new main.RedoAllMovesClickDelegate()), new main.RedoAllMovesClick());
+      Startup.ThinkMenuItem = main.MainWindowModule.mnuThink;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ThinkClickAdd(), new main.ThinkClickRemove(), new main.ThinkClickDelegate()), new main.ThinkClick());
+      Startup.PausePlayMenuItem = main.MainWindowModule.mnuPausePlay;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.PausePlayClickAdd(), new main.PausePlayClickRemove(), new main.PausePlayClickDelegate()), new main.PausePlayClick());
+      Startup.ResumePlayMenuItem = main.MainWindowModule.mnuResumePlay;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ResumePlayClickAdd(), new main.ResumePlayClickRemove(), new main.ResumePlayClickDelegate()), new main.ResumePlayClick());
+      Startup.FlipBoardMenuItem = main.MainWindowModule.mnuFlipBoard;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.FlipBoardClickAdd(), new main.FlipBoardClickRemove(), new main.FlipBoardClickDelegate()), new main.FlipBoardClick());
+      Startup.MainToolBar = main.MainWindowModule.tbr;
       // Toolbar clicks carry ToolBarButtonClickEventArgs, so a single handler serves every button
       // on the toolbar.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.ToolBarButtonClickEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.ToolBarButtonClickEventHandler, global::System.Windows.Forms.ToolBarButtonClickEventArgs>(new global::FSharpChess.main.ToolBarButtonClickAdd(), new global::FSharpChess.main.ToolBarButtonClickRemove(), new global::FSharpChess.main.ToolBarButtonClickDelegate()), new global::FSharpChess.main.ToolBarButtonClick());
-      Startup.ClockTimer = global::FSharpChess.main.MainWindowModule.timer;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ClockTimerTickAdd(), new global::FSharpChess.main.ClockTimerTickRemove(), new global::FSharpChess.main.ClockTimerTickDelegate()), new global::FSharpChess.main.ClockTimerTick());
-      Startup.WhiteIntelligenceComboBox = global::FSharpChess.main.MainWindowModule.cboIntellegenceWhite;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedAdd(), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedRemove(), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChangedDelegate()), new global::FSharpChess.main.WhiteIntellegenceSelectedIndexChanged());
-      Startup.BlackIntelligenceComboBox = global::FSharpChess.main.MainWindowModule.cboIntellegenceBlack;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BlackIntellegenceSelectedIndexChangedAdd(), new global::FSharpChess.main.BlackIntellegenceSelectedIndexChangedRemove(), new global::FSharpChess.main.BlackIntellegenceSelectedIndexChangedDelegate()), new global::FSharpChess.main.BlackIntellegenceSelectedIndexChanged());
-      Startup.DifficultyMenuItem = global::FSharpChess.main.MainWindowModule.mnuDifficulty;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.DifficultyClickAdd(), new global::FSharpChess.main.DifficultyClickRemove(), new global::FSharpChess.main.DifficultyClickDelegate()), new global::FSharpChess.main.DifficultyClick());
-      Startup.ShowThinkingMenuItem = global::FSharpChess.main.MainWindowModule.mnuShowThinking;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ShowThinkingClickAdd(), new global::FSharpChess.main.ShowThinkingClickRemove(), new global::FSharpChess.main.ShowThinkingClickDelegate()), new global::FSharpChess.main.ShowThinkingClick());
-      Startup.ShowOpeningsMenuItem = global::FSharpChess.main.MainWindowModule.mnuShowOpenings;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ShowOpeningsClickAdd(), new global::FSharpChess.main.ShowOpeningsClickRemove(), new global::FSharpChess.main.ShowOpeningsClickDelegate()), new global::FSharpChess.main.ShowOpeningsClick());
-      Startup.ExitMenuItem = global::FSharpChess.main.MainWindowModule.mnuExit;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ExitClickAdd(), new global::FSharpChess.main.ExitClickRemove(), new global::FSharpChess.main.ExitClickDelegate()), new global::FSharpChess.main.ExitClick());
-      // The window's Closing event, however it is closed, stops the thinking and saves the
-      // game.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.ComponentModel.CancelEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.ComponentModel.CancelEventHandler, global::System.ComponentModel.CancelEventArgs>(new global::FSharpChess.main.MainWindowClosingAdd(), new global::FSharpChess.main.MainWindowClosingRemove(), new global::FSharpChess.main.MainWindowClosingDelegate()), new global::FSharpChess.main.MainWindowClosing());
-      Startup.CopyFenMenuItem = global::FSharpChess.main.MainWindowModule.mnuCopyFEN;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.CopyFenClickAdd(), new global::FSharpChess.main.CopyFenClickRemove(), new global::FSharpChess.main.CopyFenClickDelegate()), new global::FSharpChess.main.CopyFenClick());
-      Startup.PasteFenMenuItem = global::FSharpChess.main.MainWindowModule.mnuPasteFEN;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.PasteFenClickAdd(), new global::FSharpChess.main.PasteFenClickRemove(), new global::FSharpChess.main.PasteFenClickDelegate()), new global::FSharpChess.main.PasteFenClick());
-      Startup.OpeningsTreeView = global::FSharpChess.main.MainWindowModule.opntreeView;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.OpeningsTreeClickAdd(), new global::FSharpChess.main.OpeningsTreeClickRemove(), new global::FSharpChess.main.OpeningsTreeClickDelegate()), new global::FSharpChess.main.OpeningsTreeClick());
-      Startup.BookAddButton = global::FSharpChess.main.MainWindowModule.addbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookAddClickAdd(), new global::FSharpChess.main.BookAddClickRemove(), new global::FSharpChess.main.BookAddClickDelegate()), new global::FSharpChess.main.BookAddClick());
-      Startup.BookDeleteButton = global::FSharpChess.main.MainWindowModule.delbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookDeleteClickAdd(), new global::FSharpChess.main.BookDeleteClickRemove(), new global::FSharpChess.main.BookDeleteClickDelegate()), new global::FSharpChess.main.BookDeleteClick());
-      Startup.BookSaveButton = global::FSharpChess.main.MainWindowModule.savbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookSaveClickAdd(), new global::FSharpChess.main.BookSaveClickRemove(), new global::FSharpChess.main.BookSaveClickDelegate()), new global::FSharpChess.main.BookSaveClick());
-      Startup.BookBestButton = global::FSharpChess.main.MainWindowModule.bestbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.BookBestClickAdd(), new global::FSharpChess.main.BookBestClickRemove(), new global::FSharpChess.main.BookBestClickDelegate()), new global::FSharpChess.main.BookBestClick());
+      CommonExtensions.AddToObservable<ToolBarButtonClickEventArgs>(RuntimeHelpers.CreateEvent<ToolBarButtonClickEventHandler, ToolBarButtonClickEventArgs>(new main.ToolBarButtonClickAdd(), new main.ToolBarButtonClickRemove(), new main.ToolBarButtonClickDelegate()), new main.ToolBarButtonClick());
+      Startup.ClockTimer = main.MainWindowModule.timer;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ClockTimerTickAdd(), new main.ClockTimerTickRemove(), new main.ClockTimerTickDelegate()), new main.ClockTimerTick());
+      Startup.WhiteIntelligenceComboBox = main.MainWindowModule.cboIntellegenceWhite;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.WhiteIntellegenceSelectedIndexChangedAdd(), new main.WhiteIntellegenceSelectedIndexChangedRemove(), new main.WhiteIntellegenceSelectedIndexChangedDelegate()), new main.WhiteIntellegenceSelectedIndexChanged());
+      Startup.BlackIntelligenceComboBox = main.MainWindowModule.cboIntellegenceBlack;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BlackIntellegenceSelectedIndexChangedAdd(), new main.BlackIntellegenceSelectedIndexChangedRemove(), new main.BlackIntellegenceSelectedIndexChangedDelegate()), new main.BlackIntellegenceSelectedIndexChanged());
+      Startup.DifficultyMenuItem = main.MainWindowModule.mnuDifficulty;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.DifficultyClickAdd(), new main.DifficultyClickRemove(), new main.DifficultyClickDelegate()), new main.DifficultyClick());
+      Startup.ShowThinkingMenuItem = main.MainWindowModule.mnuShowThinking;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ShowThinkingClickAdd(), new main.ShowThinkingClickRemove(), new main.ShowThinkingClickDelegate()), new main.ShowThinkingClick());
+      Startup.ShowOpeningsMenuItem = main.MainWindowModule.mnuShowOpenings;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ShowOpeningsClickAdd(), new main.ShowOpeningsClickRemove(), new main.ShowOpeningsClickDelegate()), new main.ShowOpeningsClick());
+      Startup.ExitMenuItem = main.MainWindowModule.mnuExit;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ExitClickAdd(), new main.ExitClickRemove(), new main.ExitClickDelegate()), new main.ExitClick());
+      // Closing the window, by Exit or otherwise, stops the thinking and saves the game.
+      CommonExtensions.AddToObservable<CancelEventArgs>(RuntimeHelpers.CreateEvent<CancelEventHandler, CancelEventArgs>(new main.MainWindowClosingAdd(), new main.MainWindowClosingRemove(), new main.MainWindowClosingDelegate()), new main.MainWindowClosing());
+      Startup.CopyFenMenuItem = main.MainWindowModule.mnuCopyFEN;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CopyFenClickAdd(), new main.CopyFenClickRemove(), new main.CopyFenClickDelegate()), new main.CopyFenClick());
+      Startup.PasteFenMenuItem = main.MainWindowModule.mnuPasteFEN;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.PasteFenClickAdd(), new main.PasteFenClickRemove(), new main.PasteFenClickDelegate()), new main.PasteFenClick());
+      Startup.OpeningsTreeView = main.MainWindowModule.opntreeView;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OpeningsTreeClickAdd(), new main.OpeningsTreeClickRemove(), new main.OpeningsTreeClickDelegate()), new main.OpeningsTreeClick());
+      Startup.BookAddButton = main.MainWindowModule.addbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookAddClickAdd(), new main.BookAddClickRemove(), new main.BookAddClickDelegate()), new main.BookAddClick());
+      Startup.BookDeleteButton = main.MainWindowModule.delbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookDeleteClickAdd(), new main.BookDeleteClickRemove(), new main.BookDeleteClickDelegate()), new main.BookDeleteClick());
+      Startup.BookSaveButton = main.MainWindowModule.savbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookSaveClickAdd(), new main.BookSaveClickRemove(), new main.BookSaveClickDelegate()), new main.BookSaveClick());
+      Startup.BookBestButton = main.MainWindowModule.bestbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookBestClickAdd(), new main.BookBestClickRemove(), new main.BookBestClickDelegate()), new main.BookBestClick());
       // The board must be created before the saved game is loaded into it.
-      global::FSharpChess.Funcs.CreateBoard();
+      Funcs.CreateBoard();
       // The game is loaded only after every handler is attached, so any events raised while
       // loading reach the UI.
-      global::FSharpChess.Funcs.GameLoadGame();
+      Funcs.GameLoadGame();
       // Cursors are loaded before the window is shown, so the first paint and mouse move have them
       // available.
-      global::FSharpChess.main.MainWindowModule.LoadCursors();
-      global::FSharpChess.main.SetUpSquares(null);
+      main.MainWindowModule.LoadCursors();
+      main.SetUpSquares(null);
       // The title is set before Show.
-      global::FSharpChess.main.MainWindowModule.Text = "F#Chess";
-      global::FSharpChess.main.ShowIntellegence(null);
-      global::FSharpChess.main.StartClocks(null);
-      global::FSharpChess.main.LoadOpenings(null);
+      main.MainWindowModule.Text = "F#Chess";
+      main.ShowIntellegence(null);
+      main.StartClocks(null);
+      main.LoadOpenings(null);
       // StartPlay and the ShownMainWindow assignment run after the window is visible.
-      global::FSharpChess.main.MainWindowModule.Show();
-      global::FSharpChess.main.StartPlay(null);
-      Startup.ShownMainWindow = global::FSharpChess.main.MainWindowModule;
+      main.MainWindowModule.Show();
+      main.StartPlay(null);
+      Startup.ShownMainWindow = main.MainWindowModule;
       // This blocks until the main form closes. Nothing placed after this call runs while the game
       // is open.
-      global::System.Windows.Forms.Application.Run(global::FSharpChess.main.form);
+      Application.Run(main.form);
     }
   }
 }
