@@ -38,8 +38,8 @@ public sealed class WindowFixture : IDisposable {
 }
 
 /// <summary>
-/// The window's jobs, each done on the window's thread through the handlers Startup wired and
-/// module main's functions.
+/// What the window does, each step done on the window's thread through the handlers Startup
+/// wired and module main's functions.
 /// </summary>
 public class window_tests : IClassFixture<WindowFixture> {
   readonly WindowFixture fixture;
@@ -62,7 +62,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   internal static void ui(Action action) => Startup.MainWindow.Invoke(action);
 
   /// <summary>
-  /// Acts on the first dialog of type T to open, from the window's thread, while a job waits on it.
+  /// Acts on the first dialog of type T to open, from the window's thread, while a test waits on it.
   /// </summary>
   static Thread whenShown<T>(Action<T> act) where T : Form
   {

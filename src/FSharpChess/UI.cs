@@ -27,8 +27,7 @@ namespace FSharpChess
           // instead of the generic exception text.
           if (ex is Funcs.FENValidationExceptionException)
           {
-            var strError = ((Funcs.FENValidationExceptionException)ex).data0;
-            MessageBox.Show(strError);
+            MessageBox.Show(((Funcs.FENValidationExceptionException)ex).data0);
           }
           else
           {
@@ -51,43 +50,43 @@ namespace FSharpChess
       // piece, e.g. a pawn gives 9 or 8.
       if (!c)
       {
-        switch ((int) o)
+        switch (o)
         {
-          case 0:
+          case enmName.Pawn:
             return 9;
-          case 1:
+          case enmName.Bishop:
             return 1;
-          case 2:
+          case enmName.Knight:
             return 7;
-          case 3:
+          case enmName.Rook:
             return 3;
-          case 4:
+          case enmName.Queen:
             return 11;
-          case 5:
+          case enmName.King:
             return 5;
-          case 6:
-          // Null (6) has no image and throws.
+          case enmName.Null:
+          // Null has no image and throws.
           default:
             throw new InvalidName();
         }
       }
       else
       {
-        switch ((int) o)
+        switch (o)
         {
-          case 0:
+          case enmName.Pawn:
             return 8;
-          case 1:
+          case enmName.Bishop:
             return 0;
-          case 2:
+          case enmName.Knight:
             return 6;
-          case 3:
+          case enmName.Rook:
             return 2;
-          case 4:
+          case enmName.Queen:
             return 10;
-          case 5:
+          case enmName.King:
             return 4;
-          case 6:
+          case enmName.Null:
           default:
             throw new InvalidName();
         }

@@ -45,8 +45,7 @@ namespace FSharpChess
                 if (MainWindow.InvokeRequired)
                 {
                     // F# unit is represented as null, so the delegate returns null.
-                    Converter<string, Unit> append = new Converter<string, Unit>(text => { AppendMessage(text); return null; });
-                    MainWindow.Invoke(append, new object[] { msg });
+                    MainWindow.Invoke(new Converter<string, Unit>(text => { AppendMessage(text); return null; }), new object[] { msg });
                     return;
                 }
                 AppendMessage(msg);
@@ -251,9 +250,8 @@ namespace FSharpChess
         {
             while (node != null)
             {
-                FSharpList<string> path = FSharpList<string>.Cons(node.Text, acc);
+                acc = FSharpList<string>.Cons(node.Text, acc);
                 node = node.Parent;
-                acc = path;
             }
             return acc;
         }
