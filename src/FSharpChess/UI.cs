@@ -44,13 +44,13 @@ namespace FSharpChess
     }
 
     // Piece image indices.
-    public static int imageIndex(bool c, enmName o)
+    public static int imageIndex(bool isWhite, enmName name)
     {
       // Black uses the odd image indices; white uses the even index one below for the same
       // piece, e.g. a pawn gives 9 or 8.
-      if (!c)
+      if (!isWhite)
       {
-        switch (o)
+        switch (name)
         {
           case enmName.Pawn:
             return 9;
@@ -72,7 +72,7 @@ namespace FSharpChess
       }
       else
       {
-        switch (o)
+        switch (name)
         {
           case enmName.Pawn:
             return 8;

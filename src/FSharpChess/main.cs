@@ -16,7 +16,7 @@ namespace FSharpChess
     {
         public static SharpChess.frmMain MainWindowModule { get { return Frontend.Startup.MainWindow; } }
         public static Form form { get { return Frontend.Startup.MainWindow; } }
-        public static SharpChess.frmDifficulty DifficultyControls { get { return Frontend.Startup.DifficultyForm; } }
+        public static SharpChess.frmDifficulty DifficultyDialog { get { return Frontend.Startup.DifficultyForm; } }
 
         /// <summary>
         /// Handlers of eventTh (thinking started or ended) and eventBPC (board position changed).
@@ -218,7 +218,7 @@ namespace FSharpChess
         /// </summary>
         internal static void ApplyDifficulty(Unit unitVar0)
         {
-            SharpChess.frmDifficulty dialog = DifficultyControls;
+            SharpChess.frmDifficulty dialog = DifficultyDialog;
             int level = dialog.trkLevel.Value;
             Funcs.SetDifficulty(dialog.radLevel.Checked ? 60 : (int) dialog.numMoves.Value,
                 dialog.radLevel.Checked ? level : (int) dialog.numMinutes.Value,
@@ -227,7 +227,7 @@ namespace FSharpChess
 
         internal static void ShowDifficulty(Unit unitVar0)
         {
-            SharpChess.frmDifficulty dialog = DifficultyControls;
+            SharpChess.frmDifficulty dialog = DifficultyDialog;
             dialog.Text = (dialog.radLevel.Checked ? "Difficulty: level " + dialog.trkLevel.Value
                 : "Difficulty: " + dialog.numMoves.Value + " moves in " + dialog.numMinutes.Value + " minutes")
                 + (dialog.chkRestrictSearchDepth.Checked ? ", depth " + dialog.trkLevel.Value : "");

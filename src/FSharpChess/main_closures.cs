@@ -12,60 +12,60 @@ namespace FSharpChess
     /// </summary>
     public static partial class main
     {
-        internal sealed class CancelClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnCancel.Click += h; return null; } }
-        internal sealed class CancelClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnCancel.Click -= h; return null; } }
+        internal sealed class CancelClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnCancel.Click += h; return null; } }
+        internal sealed class CancelClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnCancel.Click -= h; return null; } }
         internal sealed class CancelClickDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class CancelClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.DialogResult = DialogResult.Cancel; return null; } }
+        internal sealed class CancelClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.DialogResult = DialogResult.Cancel; return null; } }
 
-        internal sealed class OkClickApplyAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnOK.Click += h; return null; } }
-        internal sealed class OkClickApplyRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnOK.Click -= h; return null; } }
+        internal sealed class OkClickApplyAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnOK.Click += h; return null; } }
+        internal sealed class OkClickApplyRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnOK.Click -= h; return null; } }
         internal sealed class OkClickApplyDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
         internal sealed class OkClickApply : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { ApplyDifficulty(null); return null; } }
 
-        internal sealed class OkClickCloseAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnOK.Click += h; return null; } }
-        internal sealed class OkClickCloseRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.btnOK.Click -= h; return null; } }
+        internal sealed class OkClickCloseAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnOK.Click += h; return null; } }
+        internal sealed class OkClickCloseRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.btnOK.Click -= h; return null; } }
         internal sealed class OkClickCloseDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class OkClickClose : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.DialogResult = DialogResult.OK; return null; } }
+        internal sealed class OkClickClose : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.DialogResult = DialogResult.OK; return null; } }
 
-        internal sealed class LevelScrollAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.trkLevel.Scroll += h; return null; } }
-        internal sealed class LevelScrollRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.trkLevel.Scroll -= h; return null; } }
+        internal sealed class LevelScrollAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.trkLevel.Scroll += h; return null; } }
+        internal sealed class LevelScrollRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.trkLevel.Scroll -= h; return null; } }
         internal sealed class LevelScrollDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class LevelScroll : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.radLevel.Checked = true; ShowDifficulty(null); return null; } }
+        internal sealed class LevelScroll : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.radLevel.Checked = true; ShowDifficulty(null); return null; } }
 
-        internal sealed class LevelCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.radLevel.CheckedChanged += h; return null; } }
-        internal sealed class LevelCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.radLevel.CheckedChanged -= h; return null; } }
+        internal sealed class LevelCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.radLevel.CheckedChanged += h; return null; } }
+        internal sealed class LevelCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.radLevel.CheckedChanged -= h; return null; } }
         internal sealed class LevelCheckedChangedDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
         internal sealed class LevelCheckedChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { ShowDifficulty(null); return null; } }
 
-        internal sealed class CustomCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.radCustom.CheckedChanged += h; return null; } }
-        internal sealed class CustomCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.radCustom.CheckedChanged -= h; return null; } }
+        internal sealed class CustomCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.radCustom.CheckedChanged += h; return null; } }
+        internal sealed class CustomCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.radCustom.CheckedChanged -= h; return null; } }
         internal sealed class CustomCheckedChangedDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
         internal sealed class CustomCheckedChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { ShowDifficulty(null); return null; } }
 
-        internal sealed class RestrictSearchDepthCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.chkRestrictSearchDepth.CheckedChanged += h; return null; } }
-        internal sealed class RestrictSearchDepthCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.chkRestrictSearchDepth.CheckedChanged -= h; return null; } }
+        internal sealed class RestrictSearchDepthCheckedChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.chkRestrictSearchDepth.CheckedChanged += h; return null; } }
+        internal sealed class RestrictSearchDepthCheckedChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.chkRestrictSearchDepth.CheckedChanged -= h; return null; } }
         internal sealed class RestrictSearchDepthCheckedChangedDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
         internal sealed class RestrictSearchDepthCheckedChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { ShowDifficulty(null); return null; } }
 
-        internal sealed class MovesValueChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.numMoves.ValueChanged += h; return null; } }
-        internal sealed class MovesValueChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.numMoves.ValueChanged -= h; return null; } }
+        internal sealed class MovesValueChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.numMoves.ValueChanged += h; return null; } }
+        internal sealed class MovesValueChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.numMoves.ValueChanged -= h; return null; } }
         internal sealed class MovesValueChangedDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class MovesValueChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.radCustom.Checked = true; ShowDifficulty(null); return null; } }
+        internal sealed class MovesValueChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.radCustom.Checked = true; ShowDifficulty(null); return null; } }
 
-        internal sealed class MinutesValueChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.numMinutes.ValueChanged += h; return null; } }
-        internal sealed class MinutesValueChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyControls.numMinutes.ValueChanged -= h; return null; } }
+        internal sealed class MinutesValueChangedAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.numMinutes.ValueChanged += h; return null; } }
+        internal sealed class MinutesValueChangedRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { DifficultyDialog.numMinutes.ValueChanged -= h; return null; } }
         internal sealed class MinutesValueChangedDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class MinutesValueChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.radCustom.Checked = true; ShowDifficulty(null); return null; } }
+        internal sealed class MinutesValueChanged : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.radCustom.Checked = true; ShowDifficulty(null); return null; } }
 
-        internal sealed class MovesKeyUpAdd : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyControls.numMoves.KeyUp += h; return null; } }
-        internal sealed class MovesKeyUpRemove : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyControls.numMoves.KeyUp -= h; return null; } }
+        internal sealed class MovesKeyUpAdd : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyDialog.numMoves.KeyUp += h; return null; } }
+        internal sealed class MovesKeyUpRemove : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyDialog.numMoves.KeyUp -= h; return null; } }
         internal sealed class MovesKeyUpDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler> { public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class MovesKeyUp : FSharpFunc<KeyEventArgs, Unit> { public override Unit Invoke(KeyEventArgs e) { DifficultyControls.radCustom.Checked = true; ShowDifficulty(null); return null; } }
+        internal sealed class MovesKeyUp : FSharpFunc<KeyEventArgs, Unit> { public override Unit Invoke(KeyEventArgs e) { DifficultyDialog.radCustom.Checked = true; ShowDifficulty(null); return null; } }
 
-        internal sealed class MinutesKeyUpAdd : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyControls.numMinutes.KeyUp += h; return null; } }
-        internal sealed class MinutesKeyUpRemove : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyControls.numMinutes.KeyUp -= h; return null; } }
+        internal sealed class MinutesKeyUpAdd : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyDialog.numMinutes.KeyUp += h; return null; } }
+        internal sealed class MinutesKeyUpRemove : FSharpFunc<KeyEventHandler, Unit> { public override Unit Invoke(KeyEventHandler h) { DifficultyDialog.numMinutes.KeyUp -= h; return null; } }
         internal sealed class MinutesKeyUpDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler> { public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class MinutesKeyUp : FSharpFunc<KeyEventArgs, Unit> { public override Unit Invoke(KeyEventArgs e) { DifficultyControls.radCustom.Checked = true; ShowDifficulty(null); return null; } }
+        internal sealed class MinutesKeyUp : FSharpFunc<KeyEventArgs, Unit> { public override Unit Invoke(KeyEventArgs e) { DifficultyDialog.radCustom.Checked = true; ShowDifficulty(null); return null; } }
 
         internal sealed class MoveNowClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuMoveNow.Click += h; return null; } }
         internal sealed class MoveNowClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuMoveNow.Click -= h; return null; } }
@@ -150,7 +150,7 @@ namespace FSharpChess
         internal sealed class DifficultyClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuDifficulty.Click += h; return null; } }
         internal sealed class DifficultyClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuDifficulty.Click -= h; return null; } }
         internal sealed class DifficultyClickDelegate : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler> { public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f) => (sender, e) => f.Invoke(sender).Invoke(e); }
-        internal sealed class DifficultyClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyControls.ShowDialog(MainWindow); return null; } }
+        internal sealed class DifficultyClick : FSharpFunc<EventArgs, Unit> { public override Unit Invoke(EventArgs e) { DifficultyDialog.ShowDialog(MainWindow); return null; } }
 
         internal sealed class ShowThinkingClickAdd : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuShowThinking.Click += h; return null; } }
         internal sealed class ShowThinkingClickRemove : FSharpFunc<EventHandler, Unit> { public override Unit Invoke(EventHandler h) { MainWindowModule.mnuShowThinking.Click -= h; return null; } }

@@ -70,7 +70,7 @@ namespace Frontend
     internal static RadioButton CustomRadioButton;
 
     /// <summary>
-    /// Taken from DifficultyControls, like the other difficulty controls.
+    /// Taken from DifficultyDialog, like the other difficulty controls.
     /// </summary>
     internal static CheckBox RestrictSearchDepthCheckBox;
 
@@ -178,37 +178,37 @@ namespace Frontend
       // guards against a future change to the offsets.
       Startup.HintSquareColor = Color.FromArgb(Math.Min(237, 255), Math.Min(165, 255), Math.Min(101, 255));
       Startup.MoveListResetAction = new main.ResetActionHandler();
-      // The difficulty dialog must exist before its controls are read from DifficultyControls in
+      // The difficulty dialog must exist before its controls are read from DifficultyDialog in
       // the statements that follow.
       Startup.DifficultyForm = new frmDifficulty();
-      Startup.CancelButton = main.DifficultyControls.btnCancel;
+      Startup.CancelButton = main.DifficultyDialog.btnCancel;
       // Each pattern of CreateEvent plus AddToObservable builds an F# event from add and remove
       // handler delegates and subscribes the final object as the observer. The control field
       // assigned just before each one names the control whose event is wired; here that is the
       // dialog's cancel button.
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CancelClickAdd(), new main.CancelClickRemove(), new main.CancelClickDelegate()), new main.CancelClick());
-      Startup.OkButton = main.DifficultyControls.btnOK;
+      Startup.OkButton = main.DifficultyDialog.btnOK;
       // OK has two Click handlers: one applies the difficulty, the next closes the dialog with
       // OK.
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickApplyAdd(), new main.OkClickApplyRemove(), new main.OkClickApplyDelegate()), new main.OkClickApply());
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickCloseAdd(), new main.OkClickCloseRemove(), new main.OkClickCloseDelegate()), new main.OkClickClose());
-      Startup.LevelTrackBar = main.DifficultyControls.trkLevel;
+      Startup.LevelTrackBar = main.DifficultyDialog.trkLevel;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelScrollAdd(), new main.LevelScrollRemove(), new main.LevelScrollDelegate()), new main.LevelScroll());
-      Startup.LevelRadioButton = main.DifficultyControls.radLevel;
+      Startup.LevelRadioButton = main.DifficultyDialog.radLevel;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelCheckedChangedAdd(), new main.LevelCheckedChangedRemove(), new main.LevelCheckedChangedDelegate()), new main.LevelCheckedChanged());
-      Startup.CustomRadioButton = main.DifficultyControls.radCustom;
+      Startup.CustomRadioButton = main.DifficultyDialog.radCustom;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CustomCheckedChangedAdd(), new main.CustomCheckedChangedRemove(), new main.CustomCheckedChangedDelegate()), new main.CustomCheckedChanged());
-      Startup.RestrictSearchDepthCheckBox = main.DifficultyControls.chkRestrictSearchDepth;
+      Startup.RestrictSearchDepthCheckBox = main.DifficultyDialog.chkRestrictSearchDepth;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RestrictSearchDepthCheckedChangedAdd(), new main.RestrictSearchDepthCheckedChangedRemove(), new main.RestrictSearchDepthCheckedChangedDelegate()), new main.RestrictSearchDepthCheckedChanged());
-      Startup.MovesUpDown = main.DifficultyControls.numMoves;
+      Startup.MovesUpDown = main.DifficultyDialog.numMoves;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MovesValueChangedAdd(), new main.MovesValueChangedRemove(), new main.MovesValueChangedDelegate()), new main.MovesValueChanged());
-      Startup.MinutesUpDown = main.DifficultyControls.numMinutes;
+      Startup.MinutesUpDown = main.DifficultyDialog.numMinutes;
       CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MinutesValueChangedAdd(), new main.MinutesValueChangedRemove(), new main.MinutesValueChangedDelegate()), new main.MinutesValueChanged());
-      Startup.MovesUpDownForKeys = main.DifficultyControls.numMoves;
+      Startup.MovesUpDownForKeys = main.DifficultyDialog.numMoves;
       // These subscribe to key events rather than EventArgs, separately from the value-changed
       // subscriptions made on the same controls just above.
       CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MovesKeyUpAdd(), new main.MovesKeyUpRemove(), new main.MovesKeyUpDelegate()), new main.MovesKeyUp());
-      Startup.MinutesUpDownForKeys = main.DifficultyControls.numMinutes;
+      Startup.MinutesUpDownForKeys = main.DifficultyDialog.numMinutes;
       CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MinutesKeyUpAdd(), new main.MinutesKeyUpRemove(), new main.MinutesKeyUpDelegate()), new main.MinutesKeyUp());
       // The Funcs events below are engine-side notifications, published as observables, that the
       // UI reacts to. They are attached before CreateBoard and GameLoadGame so that nothing raised
