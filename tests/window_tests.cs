@@ -24,7 +24,7 @@ public sealed class WindowFixture : IDisposable {
     thread.IsBackground = true;
     thread.Start();
     var until = DateTime.Now.AddSeconds(30);
-    while ((Startup.ActiveMainForm == null || !Startup.ActiveMainForm.IsHandleCreated) && DateTime.Now < until)
+    while ((Startup.ShownMainWindow == null || !Startup.ShownMainWindow.IsHandleCreated) && DateTime.Now < until)
       Thread.Sleep(50);
     window_tests.ui(() => { });
   }
@@ -38,8 +38,8 @@ public sealed class WindowFixture : IDisposable {
 }
 
 /// <summary>
-/// The window's jobs, each done on the window's thread through the handlers Startup wired and
-/// module main's functions.
+/// What the window does, each step done on the window's thread through the handlers Startup
+/// wired and module main's functions.
 /// </summary>
 public class window_tests : IClassFixture<WindowFixture> {
   readonly WindowFixture fixture;
@@ -62,7 +62,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   internal static void ui(Action action) => Startup.MainWindow.Invoke(action);
 
   /// <summary>
-  /// Acts on the first dialog of type T to open, from the window's thread, while a job waits on it.
+  /// Acts on the first dialog of type T to open, from the window's thread, while a test waits on it.
   /// </summary>
   static Thread whenShown<T>(Action<T> act) where T : Form
   {
@@ -180,7 +180,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     ui(() => w.mnuUndoMove.PerformClick());
     ui(() => Assert.Equal("1 e4 e5", moveList()));
     // The toolbar's Undo button does what the menu item does.
-    ui(() => new main.fl().Invoke(new ToolBarButtonClickEventArgs(w.tbr.Buttons.Cast<ToolBarButton>().First(b => (string) b.Tag == "Undo"))));
+    ui(() => new main.ToolBarButtonClick().Invoke(new ToolBarButtonClickEventArgs(w.tbr.Buttons.Cast<ToolBarButton>().First(b => (string) b.Tag == "Undo"))));
     ui(() => Assert.Equal("1 e4 ", moveList()));
     ui(() => w.mnuRedoAllMoves.PerformClick());
     ui(() => Assert.Equal("1 e4 e5 / 2 Nf3 ", moveList()));
@@ -312,7 +312,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   {
     play("e4");
     play("e5");
-    ui(() => new main.gz().Invoke(new CancelEventArgs()));
+    ui(() => new main.MainWindowClosing().Invoke(new CancelEventArgs()));
     Assert.Equal("e4 e5", File.ReadAllLines(fixture.SavedGame)[1]);
     ui(() =>
     {
@@ -329,7 +329,7 @@ public class window_tests : IClassFixture<WindowFixture> {
   {
     string file = Path.Combine(Path.GetTempPath(), "fsharpchess-book-" + Guid.NewGuid().ToString("N") + ".txt");
     File.WriteAllText(file, book);
-    ui(() => { Opn.BookFile = file; main.kq(null); });
+    ui(() => { Opn.BookFile = file; main.LoadOpenings(null); });
     return file;
   }
 
@@ -359,7 +359,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     {
       Attack.PlayerBlack.Intellegence = oIntellegence.Computer;
       w.opntreeView.SelectedNode = w.opntreeView.Nodes[0].Nodes[0].Nodes[0];
-      new main.ho().Invoke(EventArgs.Empty);
+      new main.OpeningsTreeClick().Invoke(EventArgs.Empty);
     });
     ui(() =>
     {
@@ -378,7 +378,7 @@ public class window_tests : IClassFixture<WindowFixture> {
     play("Nf6");
     ui(() => { w.addbutton.PerformClick(); w.savbutton.PerformClick(); });
     Assert.Equal(new[] { "e4 e5", "d4 Nf6" }, File.ReadAllLines(file));
-    ui(() => main.kq(null));
+    ui(() => main.LoadOpenings(null));
     ui(() => Assert.Equal("e4(e5) d4(Nf6)", tree(w.opntreeView.Nodes)));
     File.Delete(file);
   }

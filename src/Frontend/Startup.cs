@@ -1,4 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using FSharpChess;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Core.CompilerServices;
+using SharpChess;
+
 namespace Frontend
 {
 
@@ -10,132 +20,129 @@ namespace Frontend
   internal static class Startup
   {
     /// <summary>
-    /// Holds -1 until a move is selected, so any reader has to treat a negative value as "no
-    /// selection" rather than as an index into MoveHistory.
+    /// The square a piece is picked up from; -1 while no piece is held.
     /// </summary>
-    internal static int SelectedMoveIndex;
+    internal static int SquareFrom;
 
-    internal static global::System.Collections.Generic.List<global::FSharpChess.Move> MoveHistory;
+    internal static List<Move> MovesPossible;
 
     /// <summary>
-    /// Starts false in Main. It is a plain static bool with no locking, so it should only be read
-    /// and written on the UI thread.
+    /// True from a mouse-down on a square until its drag ends. A plain static bool with no locking,
+    /// so it should only be read and written on the UI thread.
     /// </summary>
-    internal static bool IsBusy;
+    internal static bool InMouseDown;
 
-    internal static global::System.Windows.Forms.Cursor SavedCursor;
+    internal static Cursor PieceCursor;
 
     /// <summary>
-    /// Uses -1 as the "no square pending" value, matching the sentinel convention of
-    /// SelectedMoveIndex.
+    /// The square a piece was last dropped on; -1 until the first drop, as for SquareFrom.
     /// </summary>
-    internal static int PendingSquare;
+    internal static int SquareTo;
 
-    internal static int MoveCount;
+    internal static int MovesInListView;
 
-    internal static global::SharpChess.frmMain ActiveMainForm;
+    internal static frmMain ShownMainWindow;
 
-    internal static global::SharpChess.frmMain MainWindow;
+    internal static frmMain MainWindow;
 
-    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> BoardRefreshAction;
+    internal static FSharpFunc<Unit, Unit> BoardRefreshAction;
 
-    internal static global::System.Drawing.Color LightSquareColor;
+    internal static Color LightSquareColor;
 
-    internal static global::System.Drawing.Color DarkSquareColor;
+    internal static Color DarkSquareColor;
 
-    internal static global::System.Drawing.Color HighlightLightColor;
+    internal static Color SelectedSquareColor;
 
-    internal static global::System.Drawing.Color HighlightDarkColor;
+    internal static Color HintSquareColor;
 
-    internal static global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit /* unit */, global::Microsoft.FSharp.Core.Unit /* unit */> ResetAction;
+    internal static FSharpFunc<Unit, Unit> MoveListResetAction;
 
-    internal static global::SharpChess.frmDifficulty DifficultyForm;
+    internal static frmDifficulty DifficultyForm;
 
-    internal static global::System.Windows.Forms.Button CancelButton;
+    internal static Button CancelButton;
 
-    internal static global::System.Windows.Forms.Button OkButton;
+    internal static Button OkButton;
 
-    internal static global::System.Windows.Forms.TrackBar LevelTrackBar;
+    internal static TrackBar LevelTrackBar;
 
-    internal static global::System.Windows.Forms.RadioButton LevelRadioButton;
+    internal static RadioButton LevelRadioButton;
 
-    internal static global::System.Windows.Forms.RadioButton CustomRadioButton;
+    internal static RadioButton CustomRadioButton;
 
     /// <summary>
-    /// Shares a field with the other difficulty controls, which are all taken from the same
-    /// DifficultyControls source.
+    /// Taken from DifficultyDialog, like the other difficulty controls.
     /// </summary>
-    internal static global::System.Windows.Forms.CheckBox RestrictSearchDepthCheckBox;
+    internal static CheckBox RestrictSearchDepthCheckBox;
 
-    internal static global::System.Windows.Forms.NumericUpDown MovesLimitUpDown;
+    internal static NumericUpDown MovesUpDown;
 
-    internal static global::System.Windows.Forms.NumericUpDown MinutesUpDown;
+    internal static NumericUpDown MinutesUpDown;
 
     /// <summary>
-    /// Main assigns this the same control as MovesLimitUpDown. The second field exists so that a
-    /// key handler can be attached next to it, so both names refer to one NumericUpDown.
+    /// Main assigns this the same control as MovesUpDown, again before its KeyUp handler is
+    /// attached, so both names refer to one NumericUpDown.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MovesLimitSpinner;
+    internal static NumericUpDown MovesUpDownForKeys;
 
     /// <summary>
     /// Main assigns this the same control as MinutesUpDown, for the same reason as
-    /// MovesLimitSpinner.
+    /// MovesUpDownForKeys.
     /// </summary>
-    internal static global::System.Windows.Forms.NumericUpDown MinutesSpinner;
+    internal static NumericUpDown MinutesUpDownForKeys;
 
-    internal static global::System.Windows.Forms.MenuItem MoveNowMenuItem;
+    internal static MenuItem MoveNowMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem NewGameMenuItem;
+    internal static MenuItem NewGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem OpenGameMenuItem;
+    internal static MenuItem OpenGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem SaveGameMenuItem;
+    internal static MenuItem SaveGameMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem UndoMoveMenuItem;
+    internal static MenuItem UndoMoveMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem RedoMoveMenuItem;
+    internal static MenuItem RedoMoveMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem UndoAllMovesMenuItem;
+    internal static MenuItem UndoAllMovesMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem RedoAllMovesMenuItem;
+    internal static MenuItem RedoAllMovesMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ThinkMenuItem;
+    internal static MenuItem ThinkMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem PausePlayMenuItem;
+    internal static MenuItem PausePlayMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ResumePlayMenuItem;
+    internal static MenuItem ResumePlayMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem FlipBoardMenuItem;
+    internal static MenuItem FlipBoardMenuItem;
 
-    internal static global::System.Windows.Forms.ToolBar MainToolBar;
+    internal static ToolBar MainToolBar;
 
-    internal static global::System.Windows.Forms.Timer RefreshTimer;
+    internal static Timer ClockTimer;
 
-    internal static global::System.Windows.Forms.ComboBox WhiteIntelligenceComboBox;
+    internal static ComboBox WhiteIntelligenceComboBox;
 
-    internal static global::System.Windows.Forms.ComboBox BlackIntelligenceComboBox;
+    internal static ComboBox BlackIntelligenceComboBox;
 
-    internal static global::System.Windows.Forms.MenuItem DifficultyMenuItem;
+    internal static MenuItem DifficultyMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ShowThinkingMenuItem;
+    internal static MenuItem ShowThinkingMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ShowOpeningsMenuItem;
+    internal static MenuItem ShowOpeningsMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem ExitMenuItem;
+    internal static MenuItem ExitMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem CopyFenMenuItem;
+    internal static MenuItem CopyFenMenuItem;
 
-    internal static global::System.Windows.Forms.MenuItem PasteFenMenuItem;
+    internal static MenuItem PasteFenMenuItem;
 
-    internal static global::System.Windows.Forms.TreeView OpeningsTreeView;
+    internal static TreeView OpeningsTreeView;
 
-    internal static global::System.Windows.Forms.Button AddButton;
+    internal static Button BookAddButton;
 
-    internal static global::System.Windows.Forms.Button DeleteButton;
+    internal static Button BookDeleteButton;
 
-    internal static global::System.Windows.Forms.Button SaveButton;
+    internal static Button BookSaveButton;
 
-    internal static global::System.Windows.Forms.Button BestButton;
+    internal static Button BookBestButton;
 
     internal static int SearchDepth;
 
@@ -144,158 +151,156 @@ namespace Frontend
     /// the FEN copy and paste menu items depend on, and for common dialogs such as open and save.
     /// Removing this attribute breaks those features at run time.
     /// </summary>
-    [global::System.STAThread()]
+    [STAThread]
     public static void Main()
     {
-      // Reset the selection and pending-square sentinels to -1 and clear the move list and
-      // counters before any handler is attached, so no event can see uninitialised state.
-      Startup.SelectedMoveIndex = -1;
-      Startup.MoveHistory = new global::System.Collections.Generic.List<global::FSharpChess.Move>();
-      Startup.IsBusy = false;
-      Startup.SavedCursor = null;
-      Startup.PendingSquare = -1;
-      Startup.MoveCount = 0;
-      // Creating a second frmMain here is separate from the form later passed to Application.Run.
-      // MainWindow and ActiveMainForm are set from different sources.
-      Startup.MainWindow = new global::SharpChess.frmMain();
-      Startup.BoardRefreshAction = new global::FSharpChess.main.RefreshAction();
-      // Fixed board colours as RGB triples. The highlight colours below are built from these same
-      // channels brightened.
-      Startup.LightSquareColor = global::System.Drawing.Color.FromArgb(229, 197, 105);
-      Startup.DarkSquareColor = global::System.Drawing.Color.FromArgb(189, 117, 53);
+      // No piece held, no square dropped on, no possible moves and no moves in the list view,
+      // before any handler is attached, so no event can see uninitialised state.
+      Startup.SquareFrom = -1;
+      Startup.MovesPossible = new List<Move>();
+      Startup.InMouseDown = false;
+      Startup.PieceCursor = null;
+      Startup.SquareTo = -1;
+      Startup.MovesInListView = 0;
+      // The one main window: main.form, later passed to Application.Run, is this form, and
+      // ShownMainWindow is set to it once it shows.
+      Startup.MainWindow = new frmMain();
+      Startup.BoardRefreshAction = new main.RefreshAction();
+      // Fixed board colours as RGB triples. The selected and hint colours below are built from
+      // these same channels brightened.
+      Startup.LightSquareColor = Color.FromArgb(229, 197, 105);
+      Startup.DarkSquareColor = Color.FromArgb(189, 117, 53);
       // Math.Min clamps each channel to 255 because Color.FromArgb throws ArgumentException for
       // any component outside 0 to 255. Here the red channel 277 is clamped, giving FromArgb(255,
       // 245, 153). Keep the clamp if the brightening offset is changed.
-      Startup.HighlightLightColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(277, 255), global::System.Math.Min(245, 255), global::System.Math.Min(153, 255));
+      Startup.SelectedSquareColor = Color.FromArgb(Math.Min(277, 255), Math.Min(245, 255), Math.Min(153, 255));
       // None of these values exceed 255, so the result is FromArgb(237, 165, 101). The clamp only
       // guards against a future change to the offsets.
-      Startup.HighlightDarkColor = global::System.Drawing.Color.FromArgb(global::System.Math.Min(237, 255), global::System.Math.Min(165, 255), global::System.Math.Min(101, 255));
-      Startup.ResetAction = new global::FSharpChess.main.ResetActionHandler();
-      // The difficulty dialog must exist before its controls are read from DifficultyControls in
+      Startup.HintSquareColor = Color.FromArgb(Math.Min(237, 255), Math.Min(165, 255), Math.Min(101, 255));
+      Startup.MoveListResetAction = new main.ResetActionHandler();
+      // The difficulty dialog must exist before its controls are read from DifficultyDialog in
       // the statements that follow.
-      Startup.DifficultyForm = new global::SharpChess.frmDifficulty();
-      Startup.CancelButton = global::FSharpChess.main.DifficultyControls.btnCancel;
+      Startup.DifficultyForm = new frmDifficulty();
+      Startup.CancelButton = main.DifficultyDialog.btnCancel;
       // Each pattern of CreateEvent plus AddToObservable builds an F# event from add and remove
       // handler delegates and subscribes the final object as the observer. The control field
       // assigned just before each one names the control whose event is wired; here that is the
       // dialog's cancel button.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ap(), new global::FSharpChess.main.aq(), new global::FSharpChess.main.at()), new global::FSharpChess.main.au());
-      Startup.OkButton = global::FSharpChess.main.DifficultyControls.btnOK;
-      // OK and the next subscription both follow the OkButton assignment, so two separate events
-      // are wired at this point.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.av(), new global::FSharpChess.main.aw(), new global::FSharpChess.main.ay()), new global::FSharpChess.main.az());
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ba(), new global::FSharpChess.main.bb(), new global::FSharpChess.main.bd()), new global::FSharpChess.main.be());
-      Startup.LevelTrackBar = global::FSharpChess.main.DifficultyControls.trkLevel;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.bf(), new global::FSharpChess.main.bg(), new global::FSharpChess.main.bi()), new global::FSharpChess.main.bj());
-      Startup.LevelRadioButton = global::FSharpChess.main.DifficultyControls.radLevel;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.bk(), new global::FSharpChess.main.bl(), new global::FSharpChess.main.bn()), new global::FSharpChess.main.bo());
-      Startup.CustomRadioButton = global::FSharpChess.main.DifficultyControls.radCustom;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.bp(), new global::FSharpChess.main.bq(), new global::FSharpChess.main.bs()), new global::FSharpChess.main.bt());
-      Startup.RestrictSearchDepthCheckBox = global::FSharpChess.main.DifficultyControls.chkRestrictSearchDepth;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.bu(), new global::FSharpChess.main.bv(), new global::FSharpChess.main.bx()), new global::FSharpChess.main.bz());
-      Startup.MovesLimitUpDown = global::FSharpChess.main.DifficultyControls.numMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ca(), new global::FSharpChess.main.cb(), new global::FSharpChess.main.cd()), new global::FSharpChess.main.ce());
-      Startup.MinutesUpDown = global::FSharpChess.main.DifficultyControls.numMinutes;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.cf(), new global::FSharpChess.main.cg(), new global::FSharpChess.main.ci()), new global::FSharpChess.main.cj());
-      Startup.MovesLimitSpinner = global::FSharpChess.main.DifficultyControls.numMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CancelClickAdd(), new main.CancelClickRemove(), new main.CancelClickDelegate()), new main.CancelClick());
+      Startup.OkButton = main.DifficultyDialog.btnOK;
+      // OK has two Click handlers: one applies the difficulty, the next closes the dialog with
+      // OK.
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickApplyAdd(), new main.OkClickApplyRemove(), new main.OkClickApplyDelegate()), new main.OkClickApply());
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OkClickCloseAdd(), new main.OkClickCloseRemove(), new main.OkClickCloseDelegate()), new main.OkClickClose());
+      Startup.LevelTrackBar = main.DifficultyDialog.trkLevel;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelScrollAdd(), new main.LevelScrollRemove(), new main.LevelScrollDelegate()), new main.LevelScroll());
+      Startup.LevelRadioButton = main.DifficultyDialog.radLevel;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.LevelCheckedChangedAdd(), new main.LevelCheckedChangedRemove(), new main.LevelCheckedChangedDelegate()), new main.LevelCheckedChanged());
+      Startup.CustomRadioButton = main.DifficultyDialog.radCustom;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CustomCheckedChangedAdd(), new main.CustomCheckedChangedRemove(), new main.CustomCheckedChangedDelegate()), new main.CustomCheckedChanged());
+      Startup.RestrictSearchDepthCheckBox = main.DifficultyDialog.chkRestrictSearchDepth;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RestrictSearchDepthCheckedChangedAdd(), new main.RestrictSearchDepthCheckedChangedRemove(), new main.RestrictSearchDepthCheckedChangedDelegate()), new main.RestrictSearchDepthCheckedChanged());
+      Startup.MovesUpDown = main.DifficultyDialog.numMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MovesValueChangedAdd(), new main.MovesValueChangedRemove(), new main.MovesValueChangedDelegate()), new main.MovesValueChanged());
+      Startup.MinutesUpDown = main.DifficultyDialog.numMinutes;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MinutesValueChangedAdd(), new main.MinutesValueChangedRemove(), new main.MinutesValueChangedDelegate()), new main.MinutesValueChanged());
+      Startup.MovesUpDownForKeys = main.DifficultyDialog.numMoves;
       // These subscribe to key events rather than EventArgs, separately from the value-changed
       // subscriptions made on the same controls just above.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.ck(), new global::FSharpChess.main.cl(), new global::FSharpChess.main.co()), new global::FSharpChess.main.cp());
-      Startup.MinutesSpinner = global::FSharpChess.main.DifficultyControls.numMinutes;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.KeyEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.KeyEventHandler, global::System.Windows.Forms.KeyEventArgs>(new global::FSharpChess.main.cq(), new global::FSharpChess.main.cr(), new global::FSharpChess.main.ct()), new global::FSharpChess.main.cu());
+      CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MovesKeyUpAdd(), new main.MovesKeyUpRemove(), new main.MovesKeyUpDelegate()), new main.MovesKeyUp());
+      Startup.MinutesUpDownForKeys = main.DifficultyDialog.numMinutes;
+      CommonExtensions.AddToObservable<KeyEventArgs>(RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new main.MinutesKeyUpAdd(), new main.MinutesKeyUpRemove(), new main.MinutesKeyUpDelegate()), new main.MinutesKeyUp());
       // The Funcs events below are engine-side notifications, published as observables, that the
       // UI reacts to. They are attached before CreateBoard and GameLoadGame so that nothing raised
       // during loading is missed.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<string>((global::System.IObservable<string>)global::FSharpChess.Funcs.eventMC.Publish, new global::FSharpChess.main.cv());
-      // nw and ob are existing handler instances that are reused here rather than newly
-      // constructed.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventTh.Publish, global::FSharpChess.main.nw);
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventBPC.Publish, global::FSharpChess.main.ob);
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventGP.Publish, new global::FSharpChess.main.cw());
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::Microsoft.FSharp.Core.Unit /* unit */>((global::System.IObservable<global::Microsoft.FSharp.Core.Unit /* unit */>)global::FSharpChess.Funcs.eventGR.Publish, new global::FSharpChess.main.cx());
+      CommonExtensions.AddToObservable<string>(Funcs.eventMC.Publish, new main.MessageReceived());
+      // The thinking and board-position handlers are fields of main; the others are made here.
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventTh.Publish, main.ThinkingChangedHandler);
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventBPC.Publish, main.BoardPositionChangedHandler);
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventGP.Publish, new main.GamePaused());
+      CommonExtensions.AddToObservable<Unit>(Funcs.eventGR.Publish, new main.GameResumed());
       // From here on, main-window menu items, the toolbar, the timer and the openings editor are
       // wired one control at a time. The pattern is to assign the field and then subscribe the
       // next event.
-      Startup.MoveNowMenuItem = global::FSharpChess.main.MainWindowModule.mnuMoveNow;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.cy(), new global::FSharpChess.main.cz(), new global::FSharpChess.main.db()), new global::FSharpChess.main.dc());
-      Startup.NewGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuNew;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.dd(), new global::FSharpChess.main.de(), new global::FSharpChess.main.dg()), new global::FSharpChess.main.dh());
-      Startup.OpenGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuOpen;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.di(), new global::FSharpChess.main.dj(), new global::FSharpChess.main.dl()), new global::FSharpChess.main.dm());
-      Startup.SaveGameMenuItem = global::FSharpChess.main.MainWindowModule.mnuSave;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.dn(), new global::FSharpChess.main.dp(), new global::FSharpChess.main.dr()), new global::FSharpChess.main.ds());
-      Startup.UndoMoveMenuItem = global::FSharpChess.main.MainWindowModule.mnuUndoMove;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.dt(), new global::FSharpChess.main.du(), new global::FSharpChess.main.dw()), new global::FSharpChess.main.dx());
-      Startup.RedoMoveMenuItem = global::FSharpChess.main.MainWindowModule.mnuRedoMove;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.dy(), new global::FSharpChess.main.dz(), new global::FSharpChess.main.eb()), new global::FSharpChess.main.ec());
-      Startup.UndoAllMovesMenuItem = global::FSharpChess.main.MainWindowModule.mnuUndoAllMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ed(), new global::FSharpChess.main.ee(), new global::FSharpChess.main.eg()), new global::FSharpChess.main.eh());
-      Startup.RedoAllMovesMenuItem = global::FSharpChess.main.MainWindowModule.mnuRedoAllMoves;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ei(), new global::FSharpChess.main.ej(), new global::FSharpChess.main.el()), new global::FSharpChess.main.em());
-      Startup.ThinkMenuItem = global::FSharpChess.main.MainWindowModule.mnuThink;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.en(), new global::FSharpChess.main.eo(), new global::FSharpChess.main.eq()), new global::FSharpChess.main.er());
-      Startup.PausePlayMenuItem = global::FSharpChess.main.MainWindowModule.mnuPausePlay;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.es(), new global::FSharpChess.main.et(), new global::FSharpChess.main.ev()), new global::FSharpChess.main.ew());
-      Startup.ResumePlayMenuItem = global::FSharpChess.main.MainWindowModule.mnuResumePlay;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ex(), new global::FSharpChess.main.ey(), new global::FSharpChess.main.fa()), new global::FSharpChess.main.fb());
-      Startup.FlipBoardMenuItem = global::FSharpChess.main.MainWindowModule.mnuFlipBoard;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.fc(), new global::FSharpChess.main.fd(), new global::FSharpChess.main.ff()), new global::FSharpChess.main.fg());
-      Startup.MainToolBar = global::FSharpChess.main.MainWindowModule.tbr;
+      Startup.MoveNowMenuItem = main.MainWindowModule.mnuMoveNow;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.MoveNowClickAdd(), new main.MoveNowClickRemove(), new main.MoveNowClickDelegate()), new main.MoveNowClick());
+      Startup.NewGameMenuItem = main.MainWindowModule.mnuNew;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.NewGameClickAdd(), new main.NewGameClickRemove(), new main.NewGameClickDelegate()), new main.NewGameClick());
+      Startup.OpenGameMenuItem = main.MainWindowModule.mnuOpen;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OpenGameClickAdd(), new main.OpenGameClickRemove(), new main.OpenGameClickDelegate()), new main.OpenGameClick());
+      Startup.SaveGameMenuItem = main.MainWindowModule.mnuSave;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.SaveGameClickAdd(), new main.SaveGameClickRemove(), new main.SaveGameClickDelegate()), new main.SaveGameClick());
+      Startup.UndoMoveMenuItem = main.MainWindowModule.mnuUndoMove;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.UndoMoveClickAdd(), new main.UndoMoveClickRemove(), new main.UndoMoveClickDelegate()), new main.UndoMoveClick());
+      Startup.RedoMoveMenuItem = main.MainWindowModule.mnuRedoMove;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RedoMoveClickAdd(), new main.RedoMoveClickRemove(), new main.RedoMoveClickDelegate()), new main.RedoMoveClick());
+      Startup.UndoAllMovesMenuItem = main.MainWindowModule.mnuUndoAllMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.UndoAllMovesClickAdd(), new main.UndoAllMovesClickRemove(), new main.UndoAllMovesClickDelegate()), new main.UndoAllMovesClick());
+      Startup.RedoAllMovesMenuItem = main.MainWindowModule.mnuRedoAllMoves;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.RedoAllMovesClickAdd(), new main.RedoAllMovesClickRemove(), new main.RedoAllMovesClickDelegate()), new main.RedoAllMovesClick());
+      Startup.ThinkMenuItem = main.MainWindowModule.mnuThink;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ThinkClickAdd(), new main.ThinkClickRemove(), new main.ThinkClickDelegate()), new main.ThinkClick());
+      Startup.PausePlayMenuItem = main.MainWindowModule.mnuPausePlay;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.PausePlayClickAdd(), new main.PausePlayClickRemove(), new main.PausePlayClickDelegate()), new main.PausePlayClick());
+      Startup.ResumePlayMenuItem = main.MainWindowModule.mnuResumePlay;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ResumePlayClickAdd(), new main.ResumePlayClickRemove(), new main.ResumePlayClickDelegate()), new main.ResumePlayClick());
+      Startup.FlipBoardMenuItem = main.MainWindowModule.mnuFlipBoard;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.FlipBoardClickAdd(), new main.FlipBoardClickRemove(), new main.FlipBoardClickDelegate()), new main.FlipBoardClick());
+      Startup.MainToolBar = main.MainWindowModule.tbr;
       // Toolbar clicks carry ToolBarButtonClickEventArgs, so a single handler serves every button
       // on the toolbar.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.Windows.Forms.ToolBarButtonClickEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.Windows.Forms.ToolBarButtonClickEventHandler, global::System.Windows.Forms.ToolBarButtonClickEventArgs>(new global::FSharpChess.main.fh(), new global::FSharpChess.main.fi(), new global::FSharpChess.main.fk()), new global::FSharpChess.main.fl());
-      Startup.RefreshTimer = global::FSharpChess.main.MainWindowModule.timer;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.fm(), new global::FSharpChess.main.fn(), new global::FSharpChess.main.fp()), new global::FSharpChess.main.fq());
-      Startup.WhiteIntelligenceComboBox = global::FSharpChess.main.MainWindowModule.cboIntellegenceWhite;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.fr(), new global::FSharpChess.main.fs(), new global::FSharpChess.main.fu()), new global::FSharpChess.main.fv());
-      Startup.BlackIntelligenceComboBox = global::FSharpChess.main.MainWindowModule.cboIntellegenceBlack;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.fw(), new global::FSharpChess.main.fx(), new global::FSharpChess.main.fz()), new global::FSharpChess.main.ga());
-      Startup.DifficultyMenuItem = global::FSharpChess.main.MainWindowModule.mnuDifficulty;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.gb(), new global::FSharpChess.main.gc(), new global::FSharpChess.main.ge()), new global::FSharpChess.main.gf());
-      Startup.ShowThinkingMenuItem = global::FSharpChess.main.MainWindowModule.mnuShowThinking;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.gg(), new global::FSharpChess.main.gh(), new global::FSharpChess.main.gj()), new global::FSharpChess.main.gk());
-      Startup.ShowOpeningsMenuItem = global::FSharpChess.main.MainWindowModule.mnuShowOpenings;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.gl(), new global::FSharpChess.main.gm(), new global::FSharpChess.main.go()), new global::FSharpChess.main.gp());
-      Startup.ExitMenuItem = global::FSharpChess.main.MainWindowModule.mnuExit;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.gq(), new global::FSharpChess.main.gr(), new global::FSharpChess.main.gt()), new global::FSharpChess.main.gu());
-      // A second subscription after Exit uses CancelEventArgs, which lets its handler veto the
-      // action by setting Cancel.
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.ComponentModel.CancelEventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.ComponentModel.CancelEventHandler, global::System.ComponentModel.CancelEventArgs>(new global::FSharpChess.main.gv(), new global::FSharpChess.main.gw(), new global::FSharpChess.main.gy()), new global::FSharpChess.main.gz());
-      Startup.CopyFenMenuItem = global::FSharpChess.main.MainWindowModule.mnuCopyFEN;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ha(), new global::FSharpChess.main.hb(), new global::FSharpChess.main.hd()), new global::FSharpChess.main.he());
-      Startup.PasteFenMenuItem = global::FSharpChess.main.MainWindowModule.mnuPasteFEN;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.hf(), new global::FSharpChess.main.hg(), new global::FSharpChess.main.hi()), new global::FSharpChess.main.hj());
-      Startup.OpeningsTreeView = global::FSharpChess.main.MainWindowModule.opntreeView;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.hk(), new global::FSharpChess.main.hl(), new global::FSharpChess.main.hn()), new global::FSharpChess.main.ho());
-      Startup.AddButton = global::FSharpChess.main.MainWindowModule.addbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.hp(), new global::FSharpChess.main.hq(), new global::FSharpChess.main.hs()), new global::FSharpChess.main.ht());
-      Startup.DeleteButton = global::FSharpChess.main.MainWindowModule.delbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.hu(), new global::FSharpChess.main.hv(), new global::FSharpChess.main.hx()), new global::FSharpChess.main.hy());
-      Startup.SaveButton = global::FSharpChess.main.MainWindowModule.savbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.hz(), new global::FSharpChess.main.ia(), new global::FSharpChess.main.ic()), new global::FSharpChess.main.id());
-      Startup.BestButton = global::FSharpChess.main.MainWindowModule.bestbutton;
-      global::Microsoft.FSharp.Control.CommonExtensions.AddToObservable<global::System.EventArgs>(global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<global::System.EventHandler, global::System.EventArgs>(new global::FSharpChess.main.ie(), new global::FSharpChess.main.ig(), new global::FSharpChess.main.ii()), new global::FSharpChess.main.ij());
+      CommonExtensions.AddToObservable<ToolBarButtonClickEventArgs>(RuntimeHelpers.CreateEvent<ToolBarButtonClickEventHandler, ToolBarButtonClickEventArgs>(new main.ToolBarButtonClickAdd(), new main.ToolBarButtonClickRemove(), new main.ToolBarButtonClickDelegate()), new main.ToolBarButtonClick());
+      Startup.ClockTimer = main.MainWindowModule.timer;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ClockTimerTickAdd(), new main.ClockTimerTickRemove(), new main.ClockTimerTickDelegate()), new main.ClockTimerTick());
+      Startup.WhiteIntelligenceComboBox = main.MainWindowModule.cboIntellegenceWhite;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.WhiteIntellegenceSelectedIndexChangedAdd(), new main.WhiteIntellegenceSelectedIndexChangedRemove(), new main.WhiteIntellegenceSelectedIndexChangedDelegate()), new main.WhiteIntellegenceSelectedIndexChanged());
+      Startup.BlackIntelligenceComboBox = main.MainWindowModule.cboIntellegenceBlack;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BlackIntellegenceSelectedIndexChangedAdd(), new main.BlackIntellegenceSelectedIndexChangedRemove(), new main.BlackIntellegenceSelectedIndexChangedDelegate()), new main.BlackIntellegenceSelectedIndexChanged());
+      Startup.DifficultyMenuItem = main.MainWindowModule.mnuDifficulty;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.DifficultyClickAdd(), new main.DifficultyClickRemove(), new main.DifficultyClickDelegate()), new main.DifficultyClick());
+      Startup.ShowThinkingMenuItem = main.MainWindowModule.mnuShowThinking;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ShowThinkingClickAdd(), new main.ShowThinkingClickRemove(), new main.ShowThinkingClickDelegate()), new main.ShowThinkingClick());
+      Startup.ShowOpeningsMenuItem = main.MainWindowModule.mnuShowOpenings;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ShowOpeningsClickAdd(), new main.ShowOpeningsClickRemove(), new main.ShowOpeningsClickDelegate()), new main.ShowOpeningsClick());
+      Startup.ExitMenuItem = main.MainWindowModule.mnuExit;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.ExitClickAdd(), new main.ExitClickRemove(), new main.ExitClickDelegate()), new main.ExitClick());
+      // Closing the window, by Exit or otherwise, stops the thinking and saves the game.
+      CommonExtensions.AddToObservable<CancelEventArgs>(RuntimeHelpers.CreateEvent<CancelEventHandler, CancelEventArgs>(new main.MainWindowClosingAdd(), new main.MainWindowClosingRemove(), new main.MainWindowClosingDelegate()), new main.MainWindowClosing());
+      Startup.CopyFenMenuItem = main.MainWindowModule.mnuCopyFEN;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.CopyFenClickAdd(), new main.CopyFenClickRemove(), new main.CopyFenClickDelegate()), new main.CopyFenClick());
+      Startup.PasteFenMenuItem = main.MainWindowModule.mnuPasteFEN;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.PasteFenClickAdd(), new main.PasteFenClickRemove(), new main.PasteFenClickDelegate()), new main.PasteFenClick());
+      Startup.OpeningsTreeView = main.MainWindowModule.opntreeView;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.OpeningsTreeClickAdd(), new main.OpeningsTreeClickRemove(), new main.OpeningsTreeClickDelegate()), new main.OpeningsTreeClick());
+      Startup.BookAddButton = main.MainWindowModule.addbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookAddClickAdd(), new main.BookAddClickRemove(), new main.BookAddClickDelegate()), new main.BookAddClick());
+      Startup.BookDeleteButton = main.MainWindowModule.delbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookDeleteClickAdd(), new main.BookDeleteClickRemove(), new main.BookDeleteClickDelegate()), new main.BookDeleteClick());
+      Startup.BookSaveButton = main.MainWindowModule.savbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookSaveClickAdd(), new main.BookSaveClickRemove(), new main.BookSaveClickDelegate()), new main.BookSaveClick());
+      Startup.BookBestButton = main.MainWindowModule.bestbutton;
+      CommonExtensions.AddToObservable<EventArgs>(RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new main.BookBestClickAdd(), new main.BookBestClickRemove(), new main.BookBestClickDelegate()), new main.BookBestClick());
       // The board must be created before the saved game is loaded into it.
-      global::FSharpChess.Funcs.CreateBoard();
+      Funcs.CreateBoard();
       // The game is loaded only after every handler is attached, so any events raised while
       // loading reach the UI.
-      global::FSharpChess.Funcs.GameLoadGame();
+      Funcs.GameLoadGame();
       // Cursors are loaded before the window is shown, so the first paint and mouse move have them
       // available.
-      global::FSharpChess.main.MainWindowModule.LoadCursors();
-      global::FSharpChess.main.js(null);
-      // The title is set before Show so the window never appears with its designer default title.
-      global::FSharpChess.main.MainWindowModule.Text = "F#Chess";
-      global::FSharpChess.main.ko(null);
-      global::FSharpChess.main.kp(null);
-      global::FSharpChess.main.kq(null);
-      // The later setup call and the ActiveMainForm assignment run after the window is visible.
-      global::FSharpChess.main.MainWindowModule.Show();
-      global::FSharpChess.main.jn(null);
-      Startup.ActiveMainForm = global::FSharpChess.main.MainWindowModule;
+      main.MainWindowModule.LoadCursors();
+      main.SetUpSquares(null);
+      // The title is set before Show.
+      main.MainWindowModule.Text = "F#Chess";
+      main.ShowIntellegence(null);
+      main.StartClocks(null);
+      main.LoadOpenings(null);
+      // StartPlay and the ShownMainWindow assignment run after the window is visible.
+      main.MainWindowModule.Show();
+      main.StartPlay(null);
+      Startup.ShownMainWindow = main.MainWindowModule;
       // This blocks until the main form closes. Nothing placed after this call runs while the game
       // is open.
-      global::System.Windows.Forms.Application.Run(global::FSharpChess.main.form);
+      Application.Run(main.form);
     }
   }
 }
