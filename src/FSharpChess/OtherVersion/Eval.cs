@@ -69,13 +69,13 @@ namespace FSharpChess
         /// </summary>
         public static int Value(int pcid, Posn psn)
         {
-            Piece piece = psn.dz[pcid];
-            switch (piece.cp)
+            Piece piece = psn.Pcs[pcid];
+            switch (piece.Name)
             {
                 case enmName.Pawn:
                     // A pawn standing on rank index 7 or 0 is worth 0x55 (85) instead of 100. The
-                    // cq != -1 check must come first because Ref.ri cannot take -1.
-                    if ((((piece.cq != -1) && (Ref.ri[piece.cq] == 7)) || ((piece.cq != -1) && (Ref.ri[piece.cq] == 0))))
+                    // Sq != -1 check must come first because Ref.ri cannot take -1.
+                    if ((((piece.Sq != -1) && (Ref.ri[piece.Sq] == 7)) || ((piece.Sq != -1) && (Ref.ri[piece.Sq] == 0))))
                     {
                         return 0x55;
                     }
@@ -111,8 +111,8 @@ namespace FSharpChess
                 {
                     return false;
                 }
-                int ord = psn.dy[ordl.Head];
-                if (((ord != -1) && (psn.dz[ord].cr != pccol)) && (psn.dz[ord].cp == enmName.Pawn))
+                int ord = psn.Sqs[ordl.Head];
+                if (((ord != -1) && (psn.Pcs[ord].pcIsWhite != pccol)) && (psn.Pcs[ord].Name == enmName.Pawn))
                 {
                     return true;
                 }
@@ -165,19 +165,19 @@ namespace FSharpChess
                 else
                 {
                     int on = r.Head;
-                    if (psn.dy[on] == -1)
+                    if (psn.Sqs[on] == -1)
                     {
                         r = r.Tail;
                     }
                     else
                     {
-                        if ((psn.dz[psn.dy[on]].cr == pc.cr) && (psn.dz[psn.dy[on]].cp == nm))
+                        if ((psn.Pcs[psn.Sqs[on]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[on]].Name == nm))
                         {
                             return true;
                         }
                         else
                         {
-                            if ((psn.dz[psn.dy[on]].cr == pc.cr) && (psn.dz[psn.dy[on]].cp == enmName.Queen))
+                            if ((psn.Pcs[psn.Sqs[on]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[on]].Name == enmName.Queen))
                             {
                                 DefensedByQ.contents = true;
                                 if (rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
@@ -223,13 +223,13 @@ namespace FSharpChess
                 else
                 {
                     int nn = ml.Head;
-                    if (psn.dy[nn] == -1)
+                    if (psn.Sqs[nn] == -1)
                     {
                         ml = ml.Tail;
                     }
                     else
                     {
-                        if ((psn.dz[psn.dy[nn]].cr == pc.cr) && (psn.dz[psn.dy[nn]].cp == nm))
+                        if ((psn.Pcs[psn.Sqs[nn]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[nn]].Name == nm))
                         {
                             return true;
                         }
@@ -245,27 +245,27 @@ namespace FSharpChess
         internal static bool IsAttackedByPawn(Posn psn, Piece pc, Unit unitVar0)
         {
             FSharpList<int> attackers;
-            if (pc.cr)
+            if (pc.pcIsWhite)
             {
-                attackers = Ref.attsPWto[pc.cq];
+                attackers = Ref.attsPWto[pc.Sq];
             }
             else
             {
-                attackers = Ref.attsPBto[pc.cq];
+                attackers = Ref.attsPBto[pc.Sq];
             }
             return Eval.ListHasAttacker(psn, pc, enmName.Pawn, attackers);
         }
 
         internal static bool IsAttackedAlongBishopRays(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0)
         {
-            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.cq].Head, Ref.raysB[pc.cq].Tail);
+            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
         }
 
 
         internal static bool IsAttackedAlongRookRays(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0)
         {
 
-            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.cq].Head, Ref.raysR[pc.cq].Tail);
+            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace FSharpChess
         internal static int AttackThreatLevel(Posn psn, int pcid, Unit unitVar0)
         {
 
-            Piece piece = psn.dz[pcid];
+            Piece piece = psn.Pcs[pcid];
             // This is a fresh cell for each call, so the queen flag from one piece never leaks
             // into another piece's evaluation.
             FSharpRef<bool> DefensedByQ = new FSharpRef<bool>(false);
@@ -287,7 +287,7 @@ namespace FSharpChess
             }
             else
             {
-                if (Eval.ListHasAttacker(psn, piece, enmName.Knight, Ref.movsN[piece.cq]))
+                if (Eval.ListHasAttacker(psn, piece, enmName.Knight, Ref.movsN[piece.Sq]))
                 {
                     return 5;
                 }
@@ -311,7 +311,7 @@ namespace FSharpChess
                             }
                             else
                             {
-                                if (Eval.ListHasAttacker(psn, piece, enmName.King, Ref.movsK[piece.cq]))
+                                if (Eval.ListHasAttacker(psn, piece, enmName.King, Ref.movsK[piece.Sq]))
                                 {
                                     return 2;
                                 }
@@ -330,20 +330,20 @@ namespace FSharpChess
         /// <summary>
         /// Manhattan distance in ranks plus files from this piece to the king of the other side.
         /// Ids below 0x10 measure to piece 0x14, and the rest measure to piece 4. A captured piece
-        /// (cq -1) returns 0. Example: rank gap 2 and file gap 3 give 5.
+        /// (Sq -1) returns 0. Example: rank gap 2 and file gap 3 give 5.
         /// </summary>
         internal static int KingDistance(Posn psn, int pcid, Unit unitVar0)
         {
-            int nn = psn.dz[pcid].cq;
+            int nn = psn.Pcs[pcid].Sq;
             if (nn != -1)
             {
                 if (pcid < 0x10)
                 {
-                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.dz[0x14].cq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.dz[0x14].cq]);
+                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.Pcs[0x14].Sq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.Pcs[0x14].Sq]);
                 }
                 else
                 {
-                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.dz[4].cq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.dz[4].cq]);
+                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.Pcs[4].Sq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.Pcs[4].Sq]);
                 }
             }
             else
@@ -378,7 +378,7 @@ namespace FSharpChess
                     }
                 }
                 int on = r.Head;
-                if (psn.dy[on] == -1)
+                if (psn.Sqs[on] == -1)
                 {
                     sqrs[i] = on;
                     i = i + 1;
@@ -388,7 +388,7 @@ namespace FSharpChess
                 }
                 else
                 {
-                    if ((psn.dz[psn.dy[on]].cr != pccol) && (psn.dz[psn.dy[on]].cp != enmName.King))
+                    if ((psn.Pcs[psn.Sqs[on]].pcIsWhite != pccol) && (psn.Pcs[psn.Sqs[on]].Name != enmName.King))
                     {
                         sqrs[i] = on;
                         if (!rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
@@ -430,23 +430,23 @@ namespace FSharpChess
         /// </summary>
         internal static int ExchangeValue(Posn psn, bool pccol, int pieceid1, int pieceid2, Unit unitVar)
         {
-            if ((((psn.dz[pieceid2].cr != pccol) && (psn.dz[pieceid2].cp != enmName.King)) && (psn.dz[pieceid2].cp != enmName.Pawn)) && (((psn.dz[pieceid1].cr != pccol) && (psn.dz[pieceid1].cp != enmName.King)) && (psn.dz[pieceid1].cp != enmName.Pawn)))
+            if ((((psn.Pcs[pieceid2].pcIsWhite != pccol) && (psn.Pcs[pieceid2].Name != enmName.King)) && (psn.Pcs[pieceid2].Name != enmName.Pawn)) && (((psn.Pcs[pieceid1].pcIsWhite != pccol) && (psn.Pcs[pieceid1].Name != enmName.King)) && (psn.Pcs[pieceid1].Name != enmName.Pawn)))
             {
                 return Math.Min(Eval.Value(pieceid1, psn), Eval.Value(pieceid2, psn));
             }
             else
             {
-                if ((psn.dz[pieceid2].cr != pccol) && (psn.dz[pieceid2].cp != enmName.King))
+                if ((psn.Pcs[pieceid2].pcIsWhite != pccol) && (psn.Pcs[pieceid2].Name != enmName.King))
                 {
-                    if (psn.dz[pieceid2].cp != enmName.Pawn)
+                    if (psn.Pcs[pieceid2].Name != enmName.Pawn)
                     {
                         return 3;
                     }
                     else
                     {
-                        if ((psn.dz[pieceid1].cr != pccol) && (psn.dz[pieceid1].cp != enmName.King))
+                        if ((psn.Pcs[pieceid1].pcIsWhite != pccol) && (psn.Pcs[pieceid1].Name != enmName.King))
                         {
-                            if (psn.dz[pieceid1].cp != enmName.Pawn)
+                            if (psn.Pcs[pieceid1].Name != enmName.Pawn)
                             {
                                 return 3;
                             }
@@ -463,9 +463,9 @@ namespace FSharpChess
                 }
                 else
                 {
-                    if ((psn.dz[pieceid1].cr != pccol) && (psn.dz[pieceid1].cp != enmName.King))
+                    if ((psn.Pcs[pieceid1].pcIsWhite != pccol) && (psn.Pcs[pieceid1].Name != enmName.King))
                     {
-                        if (psn.dz[pieceid1].cp != enmName.Pawn)
+                        if (psn.Pcs[pieceid1].Name != enmName.Pawn)
                         {
                             return 3;
                         }
@@ -490,13 +490,13 @@ namespace FSharpChess
         /// </summary>
         internal static int CaptureValue(Posn psn, bool pccol, FSharpList<int> caps, Unit unitVar)
         {
-            int nn = psn.dy[caps.Head];
-            int on = psn.dy[caps.Tail.Head];
+            int nn = psn.Sqs[caps.Head];
+            int on = psn.Sqs[caps.Tail.Head];
             if ((nn != -1) || (on != -1))
             {
                 if (nn == -1)
                 {
-                    if (((psn.dz[on].cr != pccol) && (psn.dz[on].cp != enmName.King)) && (psn.dz[on].cp != enmName.Pawn))
+                    if (((psn.Pcs[on].pcIsWhite != pccol) && (psn.Pcs[on].Name != enmName.King)) && (psn.Pcs[on].Name != enmName.Pawn))
                     {
                         return 30;
                     }
@@ -506,7 +506,7 @@ namespace FSharpChess
                 {
                     if (on == -1)
                     {
-                        if (((psn.dz[nn].cr != pccol) && (psn.dz[nn].cp != enmName.King)) && (psn.dz[nn].cp != enmName.Pawn))
+                        if (((psn.Pcs[nn].pcIsWhite != pccol) && (psn.Pcs[nn].Name != enmName.King)) && (psn.Pcs[nn].Name != enmName.Pawn))
                         {
                             return 30;
                         }
@@ -570,10 +570,10 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int fm = psn.dy[ordl.Head];
-                    if ((fm != -1) && (psn.dz[fm].cp == enmName.Pawn))
+                    int fm = psn.Sqs[ordl.Head];
+                    if ((fm != -1) && (psn.Pcs[fm].Name == enmName.Pawn))
                     {
-                        if (psn.dz[fm].cr == pccol)
+                        if (psn.Pcs[fm].pcIsWhite == pccol)
                         {
                             if (he)
                             {
@@ -651,8 +651,8 @@ namespace FSharpChess
                     }
                 }
                 int fm = r.Head;
-                int on = psn.dy[fm];
-                if (((on == -1) || ((psn.dz[on].cp != enmName.Pawn) && (psn.dz[on].cp != enmName.Rook))) || (psn.dz[on].cr != pccol))
+                int on = psn.Sqs[fm];
+                if (((on == -1) || ((psn.Pcs[on].Name != enmName.Pawn) && (psn.Pcs[on].Name != enmName.Rook))) || (psn.Pcs[on].pcIsWhite != pccol))
                 {
                     r = r.Tail;
                     ip = ip + 7;
@@ -698,10 +698,10 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int fm = psn.dy[ordl.Head];
-                    if ((fm != -1) && (psn.dz[fm].cp == enmName.Pawn))
+                    int fm = psn.Sqs[ordl.Head];
+                    if ((fm != -1) && (psn.Pcs[fm].Name == enmName.Pawn))
                     {
-                        if (psn.dz[fm].cr == pccol)
+                        if (psn.Pcs[fm].pcIsWhite == pccol)
                         {
                             return true;
                         }
@@ -721,15 +721,15 @@ namespace FSharpChess
 
         /// <summary>
         /// Positional bonus for one piece, on top of its material value. The caller must make sure
-        /// the piece is on the board (cq not -1), since num indexes the square tables directly.
+        /// the piece is on the board (Sq not -1), since num indexes the square tables directly.
         /// </summary>
         public static int PositionalPoints(int pcid, Posn psn)
         {
-            Piece piece = psn.dz[pcid];
-            bool pccol = piece.cr;
-            int num = piece.cq;
+            Piece piece = psn.Pcs[pcid];
+            bool pccol = piece.pcIsWhite;
+            int num = piece.Sq;
             int points = 0;
-            switch (piece.cp)
+            switch (piece.Name)
             {
                 case enmName.Pawn:
                     {
@@ -781,12 +781,12 @@ namespace FSharpChess
                         bool pq = true;
                         for (int i = stFile; i <= enFile; i++)
                         {
-                            Piece pc = psn.dz[i];
-                            int pcf = pc.cq;
+                            Piece pc = psn.Pcs[i];
+                            int pcf = pc.Sq;
                             if (pcf != -1)
                             {
                                 int f = Ref.fi[pcf];
-                                if (((pc.cp == enmName.Pawn) && !pc.Equals(piece, LanguagePrimitives.GenericEqualityComparer)))
+                                if (((pc.Name == enmName.Pawn) && !pc.Equals(piece, LanguagePrimitives.GenericEqualityComparer)))
                                 {
                                     if (f == fi)
                                     {
@@ -831,12 +831,12 @@ namespace FSharpChess
                         bool passed = true;
                         for (int i = stFile; i <= enFile; i++)
                         {
-                            Piece pc = psn.dz[i];
-                            int pcf = pc.cq;
+                            Piece pc = psn.Pcs[i];
+                            int pcf = pc.Sq;
                             if (pcf != -1)
                             {
                                 int f = Ref.fi[pcf];
-                                if (((pc.cp == enmName.Pawn) && Eval.IsAheadOfRank(pccol, ri, Ref.ri[pcf])) && ((f == fi) || (f == (fi + 1)) || (f == (fi - 1))))
+                                if (((pc.Name == enmName.Pawn) && Eval.IsAheadOfRank(pccol, ri, Ref.ri[pcf])) && ((f == fi) || (f == (fi + 1)) || (f == (fi - 1))))
                                 {
                                     passed = false;
                                 }
@@ -893,10 +893,10 @@ namespace FSharpChess
                             // pmv 240 becomes 480 / 10 = 48.
                             pmv = (pmv << 1) / 10;
                         }
-                        // The bonus is scaled by (32 - eg - ef) * 2 / 32. Example: with eg + ef =
+                        // The bonus is scaled by (32 - Wct - Bct) * 2 / 32. Example: with Wct + Bct =
                         // 16, 48 * 32 / 32 = 48. Multiplying before dividing keeps integer
                         // precision.
-                        pmv = pmv * ((32 - psn.eg - psn.ef) * 2) / 32;
+                        pmv = pmv * ((32 - psn.Wct - psn.Bct) * 2) / 32;
                         return points + pmv + pieceAttckedByValue + pvs[fi];
                     }
                 case enmName.Bishop:
@@ -1016,11 +1016,11 @@ namespace FSharpChess
                         {
                             // The other side's id 3 or 0x13 must still be on the board for the
                             // king-shelter terms to apply.
-                            stw = psn.dz[3].cq;
+                            stw = psn.Pcs[3].Sq;
                         }
                         else
                         {
-                            stw = psn.dz[0x13].cq;
+                            stw = psn.Pcs[0x13].Sq;
                         }
                         if (stw != -1)
                         {
@@ -1050,9 +1050,9 @@ namespace FSharpChess
                             {
                                 // Checks the square in front of the king, then the one beyond it.
                                 // A missing own pawn costs 7, and missing both costs 22 in total.
-                                fpo = psn.dy[fcid];
+                                fpo = psn.Sqs[fcid];
                             }
-                            if ((fpo == -1) || (psn.dz[fpo].cp != enmName.Pawn) || (psn.dz[fpo].cr != pccol))
+                            if ((fpo == -1) || (psn.Pcs[fpo].Name != enmName.Pawn) || (psn.Pcs[fpo].pcIsWhite != pccol))
                             {
                                 points = points - 7;
                                 int fcid2;
@@ -1075,25 +1075,25 @@ namespace FSharpChess
                                 }
                                 else
                                 {
-                                    foo = psn.dy[fcid2];
+                                    foo = psn.Sqs[fcid2];
                                 }
-                                if ((foo == -1) || (psn.dz[foo].cp != enmName.Pawn) || (psn.dz[foo].cr != pccol))
+                                if ((foo == -1) || (psn.Pcs[foo].Name != enmName.Pawn) || (psn.Pcs[foo].pcIsWhite != pccol))
                                 {
                                     points = points - 15;
                                 }
                             }
-                            // A side with ed or ee set tolerates one more count in cu before
+                            // A side with Bcas or Wcas set tolerates one more count in NoOfMoves before
                             // losing 20.
-                            if ((!pccol && psn.ed) || (pccol && psn.ee))
+                            if ((!pccol && psn.Bcas) || (pccol && psn.Wcas))
                             {
-                                if (piece.cu >= 2)
+                                if (piece.NoOfMoves >= 2)
                                 {
                                     points = points - 20;
                                 }
                             }
                             else
                             {
-                                if (piece.cu >= 1)
+                                if (piece.NoOfMoves >= 1)
                                 {
                                     points = points - 20;
                                 }
@@ -1170,7 +1170,7 @@ namespace FSharpChess
 
         /// <summary>
         /// Sums only the positional part for one side, with no material. Ids 0 to 15 belong to the
-        /// side where ds is true and 16 to 31 to the other. Captured pieces contribute 0 through
+        /// side where prIsWhite is true and 16 to 31 to the other. Captured pieces contribute 0 through
         /// the mapper.
         /// </summary>
         public static int PositionPoints(Player pr, Posn psn)
@@ -1178,7 +1178,7 @@ namespace FSharpChess
             FSharpFunc<int, int> mapper = new Eval.PositionalPointsMapper(psn);
             Eval.IntSumFunction sum = new Eval.IntSumFunction();
             FSharpList<int> pts;
-            if (pr.ds)
+            if (pr.prIsWhite)
             {
                 pts = ListModule.Map<int, int>(mapper, SeqModule.ToList<int>(Operators.CreateSequence<int>(Operators.OperatorIntrinsics.RangeInt32(0, 1, 15))));
             }
@@ -1200,7 +1200,7 @@ namespace FSharpChess
         /// </summary>
         public static int Points(Player pr, Posn psn)
         {
-            bool pccol = pr.ds;
+            bool pccol = pr.prIsWhite;
             int points = 0;
             int bishops = 0;
             int rooks = 0;
@@ -1218,15 +1218,15 @@ namespace FSharpChess
             }
             for (int i = first; i <= last; i++)
             {
-                Piece pc = psn.dz[i];
-                if (pc.cq != -1)
+                Piece pc = psn.Pcs[i];
+                if (pc.Sq != -1)
                 {
                     points = points + Eval.PointsTotal(i, psn);
-                    if (pc.cp == enmName.Bishop)
+                    if (pc.Name == enmName.Bishop)
                     {
                         bishops = bishops + 1;
                     }
-                    if (pc.cp == enmName.Rook)
+                    if (pc.Name == enmName.Rook)
                     {
                         rooks = rooks + 1;
                     }
@@ -1245,20 +1245,21 @@ namespace FSharpChess
             bool lastMoveFlag;
             // An empty move history counts as "flag not set", so the last-move bonus can never
             // index before the start of the list.
-            if (psn.eh.Count > 0)
+            if (psn.Mhst.Count > 0)
             {
-                lastMoveFlag = psn.eh[psn.eh.Count - 1].dj;
+                lastMoveFlag = psn.Mhst[psn.Mhst.Count - 1].IsThreeMoveRepetition;
             }
             else
             {
                 lastMoveFlag = false;
             }
-            // When the last move's dj flag is set, a Human player gets +1000000000. Combined with
-            // the checkmate scores near 999999999, a difference of scores could exceed int range.
+            // When the last move's IsThreeMoveRepetition flag is set, a Human player gets +1000000000.
+            // Combined with the checkmate scores near 999999999, a difference of scores could exceed
+            // int range.
             if (lastMoveFlag)
             {
                 int bonus;
-                if (pr.dw.Equals(oIntellegence.Human, LanguagePrimitives.GenericEqualityComparer))
+                if (pr.Intellegence.Equals(oIntellegence.Human, LanguagePrimitives.GenericEqualityComparer))
                 {
                     bonus = 1000000000;
                 }
@@ -1268,10 +1269,10 @@ namespace FSharpChess
                 }
                 points = points + bonus;
             }
-            // A side with ed or ee set gets +12. Otherwise, a moved king costs 25. With an unmoved
+            // A side with Bcas or Wcas set gets +12. Otherwise, a moved king costs 25. With an unmoved
             // king, each corner rook that is missing, not an own rook, or already moved costs 11.
             // So an unmoved king with both rooks gone scores -22.
-            if ((!pccol && psn.ed) || (pccol && psn.ee))
+            if ((!pccol && psn.Bcas) || (pccol && psn.Wcas))
             {
                 points = points + 12;
             }
@@ -1286,28 +1287,28 @@ namespace FSharpChess
                     int rookId;
                     if (pccol)
                     {
-                        // Squares 7 and 0 are the corner squares checked for the side where ds is
+                        // Squares 7 and 0 are the corner squares checked for the side where prIsWhite is
                         // true, and 63 and 56 for the other side. The occupant is looked up
-                        // through dy.
-                        rookId = psn.dy[7];
+                        // through Sqs.
+                        rookId = psn.Sqs[7];
                     }
                     else
                     {
-                        rookId = psn.dy[63];
+                        rookId = psn.Sqs[63];
                     }
-                    if ((rookId == -1) || (psn.dz[rookId].cp != enmName.Rook) || (psn.dz[rookId].cr != pccol) || Funcs2.HasMoved(rookId, psn))
+                    if ((rookId == -1) || (psn.Pcs[rookId].Name != enmName.Rook) || (psn.Pcs[rookId].pcIsWhite != pccol) || Funcs2.HasMoved(rookId, psn))
                     {
                         points = points - 11;
                     }
                     if (pccol)
                     {
-                        rookId = psn.dy[0];
+                        rookId = psn.Sqs[0];
                     }
                     else
                     {
-                        rookId = psn.dy[56];
+                        rookId = psn.Sqs[56];
                     }
-                    if ((rookId == -1) || (psn.dz[rookId].cp != enmName.Rook) || (psn.dz[rookId].cr != pccol) || Funcs2.HasMoved(rookId, psn))
+                    if ((rookId == -1) || (psn.Pcs[rookId].Name != enmName.Rook) || (psn.Pcs[rookId].pcIsWhite != pccol) || Funcs2.HasMoved(rookId, psn))
                     {
                         points = points - 11;
                     }
@@ -1317,19 +1318,19 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Scores the position for pr as own points minus the opponent's points. A cached score (ek
+        /// Scores the position for pr as own points minus the opponent's points. A cached score (Scr
         /// not -1) is returned at once, so nothing is recomputed; it is stored relative to the side
-        /// ej, which is why it is negated when pr is not that side.
+        /// PlayerToPlay, which is why it is negated when pr is not that side.
         /// </summary>
         public static int Score(Player pr, Posn psn, bool testCM, FSharpList<FSharpList<int>> checks)
         {
-            if (psn.ek != -1)
+            if (psn.Scr != -1)
             {
-                if (pr.ds == psn.ej.ds)
+                if (pr.prIsWhite == psn.PlayerToPlay.prIsWhite)
                 {
-                    return psn.ek;
+                    return psn.Scr;
                 }
-                return -psn.ek;
+                return -psn.Scr;
             }
             bool mate;
             if (testCM)
@@ -1345,10 +1346,10 @@ namespace FSharpChess
             int score;
             if (mate)
             {
-                // Being mated while pr is the side ej scores -999999999 for pr; the opposite case
+                // Being mated while pr is the side PlayerToPlay scores -999999999 for pr; the opposite case
                 // scores +999999999. Both sit just inside the int range, so negating them cannot
                 // overflow.
-                if (pr.ds == psn.ej.ds)
+                if (pr.prIsWhite == psn.PlayerToPlay.prIsWhite)
                 {
                     score = -999999999;
                 }
@@ -1361,9 +1362,9 @@ namespace FSharpChess
             {
                 score = Eval.Points(pr, psn) - Eval.Points(Attack.OtherPlayer(pr), psn);
             }
-            // The cache is written relative to ej, matching the read at the top. Swapping the sign
+            // The cache is written relative to PlayerToPlay, matching the read at the top. Swapping the sign
             // here would make later cached reads return the wrong sign.
-            if (pr.ds == psn.ej.ds)
+            if (pr.prIsWhite == psn.PlayerToPlay.prIsWhite)
             {
                 psn.Scr = score;
             }
@@ -1394,8 +1395,8 @@ namespace FSharpChess
             /// </summary>
             public override Unit Invoke(int ord)
             {
-                int pin = Position.dy[ord];
-                if ((pin == -1) || ((Position.dz[pin].cr != pccol) && (Position.dz[pin].cp != enmName.King)))
+                int pin = Position.Sqs[ord];
+                if ((pin == -1) || ((Position.Pcs[pin].pcIsWhite != pccol) && (Position.Pcs[pin].Name != enmName.King)))
                 {
                     TargetCount.contents = TargetCount.contents + 1;
                 }
@@ -1415,7 +1416,7 @@ namespace FSharpChess
 
             public override int Invoke(int i)
             {
-                if (Position.dz[i].cq != -1)
+                if (Position.Pcs[i].Sq != -1)
                 {
                     return Eval.PositionalPoints(i, Position);
                 }
