@@ -30,7 +30,7 @@ namespace FSharpChess
         else
         {
           var sqord = r.Head;
-          if (psn.dy[sqord] == -1)
+          if (psn.Sqs[sqord] == -1)
           {
             r = r.Tail;
           }
@@ -38,9 +38,9 @@ namespace FSharpChess
           {
             // Kings are never offered as capture targets, and a square held by the mover's own
             // side ends the ray without adding a move.
-            if ((psn.dz[psn.dy[sqord]].cr != pccol) && (psn.dz[psn.dy[sqord]].cp != enmName.King))
+            if ((psn.Pcs[psn.Sqs[sqord]].pcIsWhite != pccol) && (psn.Pcs[psn.Sqs[sqord]].Name != enmName.King))
             {
-              ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).cq, sqord, psn.dy[sqord], 0));
+              ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).Sq, sqord, psn.Sqs[sqord], 0));
             }
 
             // Any occupied square ends the ray whether or not a capture was added, so the scan
@@ -59,10 +59,10 @@ namespace FSharpChess
 
     internal static void AddEnemyCapture(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord, int ord, oMoveName typ)
     {
-      var bid = psn.dy[ord];
+      var bid = psn.Sqs[ord];
       // Adds a move only for an enemy piece other than the king. An empty square (bid of -1) and a
       // friendly piece both give nothing.
-      if ((bid != -1) && (psn.dz[bid].cr != pccol) && (psn.dz[bid].cp != enmName.King))
+      if ((bid != -1) && (psn.Pcs[bid].pcIsWhite != pccol) && (psn.Pcs[bid].Name != enmName.King))
       {
         ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, bid, 0));
       }
@@ -97,11 +97,12 @@ namespace FSharpChess
 
       if (op_1)
       {
-        var sqord = psn.dy[Ref.epPlpc[pcsqord]];
-        // The neighbouring piece must be an enemy pawn whose cu is 1 and whose cs matches the
-        // position's ec. All of these must hold before the en passant move is listed. The captured
-        // piece id, not the landing square, is passed as the captured id.
-        if (((sqord != -1) && (psn.dz[sqord].cu == 1)) && ((psn.dz[sqord].cs == psn.ec) && (psn.dz[sqord].cp == enmName.Pawn)) && (psn.dz[sqord].cr != (pc).cr))
+        var sqord = psn.Sqs[Ref.epPlpc[pcsqord]];
+        // The neighbouring piece must be an enemy pawn whose NoOfMoves is 1 and whose
+        // LastMoveTurnNo matches the position's Trn. All of these must hold before the en passant
+        // move is listed. The captured piece id, not the landing square, is passed as the captured
+        // id.
+        if (((sqord != -1) && (psn.Pcs[sqord].NoOfMoves == 1)) && ((psn.Pcs[sqord].LastMoveTurnNo == psn.Trn) && (psn.Pcs[sqord].Name == enmName.Pawn)) && (psn.Pcs[sqord].pcIsWhite != (pc).pcIsWhite))
         {
           int ord = 0;
           if (pccol)
@@ -131,8 +132,8 @@ namespace FSharpChess
       // Mirrors the left-side block using the right-side tables.
       if (op_3)
       {
-        var sqord = psn.dy[Ref.epPrpc[pcsqord]];
-        if (((sqord != -1) && (psn.dz[sqord].cu == 1)) && ((psn.dz[sqord].cs == psn.ec) && (psn.dz[sqord].cp == enmName.Pawn)) && (psn.dz[sqord].cr != (pc).cr))
+        var sqord = psn.Sqs[Ref.epPrpc[pcsqord]];
+        if (((sqord != -1) && (psn.Pcs[sqord].NoOfMoves == 1)) && ((psn.Pcs[sqord].LastMoveTurnNo == psn.Trn) && (psn.Pcs[sqord].Name == enmName.Pawn)) && (psn.Pcs[sqord].pcIsWhite != (pc).pcIsWhite))
         {
           int ord_1 = 0;
           if (pccol)
@@ -140,7 +141,7 @@ namespace FSharpChess
           else
             ord_1 = Ref.epPBrto[pcsqord];
 
-          ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, (pc).cq, ord_1, sqord, 0));
+          ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, (pc).Sq, ord_1, sqord, 0));
         }
 
       }
@@ -149,7 +150,7 @@ namespace FSharpChess
 
     /// <summary>
     /// Collects capture-only moves for every live piece of one side. Ids 0 to 15 are scanned when
-    /// ds is true and 16 to 31 otherwise. A piece with cq of -1 is skipped. Capacity 80 only
+    /// prIsWhite is true and 16 to 31 otherwise. A piece with Sq of -1 is skipped. Capacity 80 only
     /// presizes the list.
     /// </summary>
     [CompilationArgumentCounts(new int[]{ 1, 1 })]
@@ -157,11 +158,11 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 80;
-      if (pr.ds)
+      if (pr.prIsWhite)
       {
         for(int i = 0; i < 16; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             _ans.AddRange(gen_captures(i, psn));
 
@@ -171,7 +172,7 @@ namespace FSharpChess
       {
         for(int i = 16; i < 32; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             _ans.AddRange(gen_captures(i, psn));
 
@@ -201,16 +202,16 @@ namespace FSharpChess
         else
         {
           var ord = r.Head;
-          if (psn.dy[ord] == -1)
+          if (psn.Sqs[ord] == -1)
           {
-            ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).cq, ord, -1, 0));
+            ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).Sq, ord, -1, 0));
             r = r.Tail;
           }
           else
           {
-            if ((psn.dz[psn.dy[ord]].cr != pccol) && (psn.dz[psn.dy[ord]].cp != enmName.King))
+            if ((psn.Pcs[psn.Sqs[ord]].pcIsWhite != pccol) && (psn.Pcs[psn.Sqs[ord]].Name != enmName.King))
             {
-              ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).cq, ord, psn.dy[ord], 0));
+              ans.Add(psn.CreateMove(oMoveName.Standard, pcid, (pc).Sq, ord, psn.Sqs[ord], 0));
             }
 
             if (rl.IsEmpty)
@@ -227,8 +228,8 @@ namespace FSharpChess
 
     internal static void AddEnemyCaptureOfKind(int pcid, Posn psn, List<Move> ans, bool pccol, int pcsqord, int ord, oMoveName typ)
     {
-      var bid = psn.dy[ord];
-      if ((bid != -1) && (psn.dz[bid].cr != pccol) && (psn.dz[bid].cp != enmName.King))
+      var bid = psn.Sqs[ord];
+      if ((bid != -1) && (psn.Pcs[bid].pcIsWhite != pccol) && (psn.Pcs[bid].Name != enmName.King))
       {
         ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, bid, 0));
       }
@@ -240,7 +241,7 @@ namespace FSharpChess
     /// </summary>
     internal static void AddIfEmpty(int pcid, Posn psn, List<Move> ans, int pcsqord, int ord, oMoveName typ)
     {
-      var bid = psn.dy[ord];
+      var bid = psn.Sqs[ord];
       if (bid == -1)
       {
         ans.Add(psn.CreateMove(typ, pcid, pcsqord, ord, bid, 0));
@@ -261,7 +262,7 @@ namespace FSharpChess
       {
         // The double push also requires the single-push square to be empty, so a pawn cannot jump
         // over a piece.
-        var bid = psn.dy[sqord];
+        var bid = psn.Sqs[sqord];
         if (bid == -1)
           AddIfEmpty(pcid, psn, ans, pcsqord, sqord_1, oMoveName.Standard);
 
@@ -283,8 +284,8 @@ namespace FSharpChess
 
       if (op_1)
       {
-        var sqord_2 = psn.dy[Ref.epPlpc[pcsqord]];
-        if (((sqord_2 != -1) && (psn.dz[sqord_2].cu == 1)) && ((psn.dz[sqord_2].cs == psn.ec) && (psn.dz[sqord_2].cp == enmName.Pawn)) && (psn.dz[sqord_2].cr != (pc).cr))
+        var sqord_2 = psn.Sqs[Ref.epPlpc[pcsqord]];
+        if (((sqord_2 != -1) && (psn.Pcs[sqord_2].NoOfMoves == 1)) && ((psn.Pcs[sqord_2].LastMoveTurnNo == psn.Trn) && (psn.Pcs[sqord_2].Name == enmName.Pawn)) && (psn.Pcs[sqord_2].pcIsWhite != (pc).pcIsWhite))
         {
           int ord = 0;
           if (pccol)
@@ -313,8 +314,8 @@ namespace FSharpChess
 
       if (op_3)
       {
-        var sqord_2 = psn.dy[Ref.epPrpc[pcsqord]];
-        if (((sqord_2 != -1) && (psn.dz[sqord_2].cu == 1)) && ((psn.dz[sqord_2].cs == psn.ec) && (psn.dz[sqord_2].cp == enmName.Pawn)) && (psn.dz[sqord_2].cr != (pc).cr))
+        var sqord_2 = psn.Sqs[Ref.epPrpc[pcsqord]];
+        if (((sqord_2 != -1) && (psn.Pcs[sqord_2].NoOfMoves == 1)) && ((psn.Pcs[sqord_2].LastMoveTurnNo == psn.Trn) && (psn.Pcs[sqord_2].Name == enmName.Pawn)) && (psn.Pcs[sqord_2].pcIsWhite != (pc).pcIsWhite))
         {
           int ord = 0;
           if (pccol)
@@ -322,7 +323,7 @@ namespace FSharpChess
           else
             ord = Ref.epPBrto[pcsqord];
 
-          ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, (pc).cq, ord, sqord_2, 0));
+          ans.Add(psn.CreateMove(oMoveName.EnPassent, pcid, (pc).Sq, ord, sqord_2, 0));
         }
 
       }
@@ -364,10 +365,10 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 30;
-      Piece pc = psn.dz[pcid];
-      bool pccol = (pc).cr;
-      int pcsqord = (pc).cq;
-      switch (pc.cp)
+      Piece pc = psn.Pcs[pcid];
+      bool pccol = (pc).pcIsWhite;
+      int pcsqord = (pc).Sq;
+      switch (pc.Name)
       {
         case enmName.Pawn:
           // The pawn path hands its closures to ne and returns whatever ne returns.
@@ -402,11 +403,11 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 80;
-      if (pr.ds)
+      if (pr.prIsWhite)
       {
         for(int i = 0; i < 16; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             _ans.AddRange(gen_lazy_moves(i, psn));
 
@@ -416,7 +417,7 @@ namespace FSharpChess
       {
         for(int i = 16; i < 32; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             _ans.AddRange(gen_lazy_moves(i, psn));
 
@@ -450,16 +451,16 @@ namespace FSharpChess
     }
 
     /// <summary>
-    /// The side comes from psn.ej.ds rather than from a Player argument.
+    /// The side comes from psn.PlayerToPlay.prIsWhite rather than from a Player argument.
     /// </summary>
     public static List<Move> GenerateLegalMovesPr(Posn psn)
     {
       var mvl = new List<Move>();
-      if (psn.ej.ds)
+      if (psn.PlayerToPlay.prIsWhite)
       {
         for(int i = 0; i < 16; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             mvl.AddRange(GenerateLegalMoves(i, psn));
 
@@ -469,7 +470,7 @@ namespace FSharpChess
       {
         for(int i = 16; i < 32; i++)
         {
-          var q = psn.dz[i].cq;
+          var q = psn.Pcs[i].Sq;
           if (q != -1)
             mvl.AddRange(GenerateLegalMoves(i, psn));
 
@@ -510,7 +511,7 @@ namespace FSharpChess
     }
 
     /// <summary>
-    /// Checks ids from i up to top inclusive and skips ids whose cq is -1. It stops with false at
+    /// Checks ids from i up to top inclusive and skips ids whose Sq is -1. It stops with false at
     /// the first id for which nh returns true. If i is greater than top it returns true straight
     /// away.
     /// </summary>
@@ -520,7 +521,7 @@ namespace FSharpChess
       {
         if (i > top)
           return true;
-        else if (psn.dz[i].cq != -1)
+        else if (psn.Pcs[i].Sq != -1)
         {
           if (nh(psn, i))
           {
@@ -555,11 +556,11 @@ namespace FSharpChess
         else
         {
           var sqord = ml.Head;
-          if (psn.dy[sqord] == -1)
+          if (psn.Sqs[sqord] == -1)
           {
             ml = ml.Tail;
           }
-          else if ((psn.dz[psn.dy[sqord]].cr != kingisW) && (psn.dz[psn.dy[sqord]].cp == nm))
+          else if ((psn.Pcs[psn.Sqs[sqord]].pcIsWhite != kingisW) && (psn.Pcs[psn.Sqs[sqord]].Name == nm))
           {
             ml = ml.Tail;
             attl = FSharpList<FSharpList<int>>.Cons(FSharpList<int>.Cons(sqord, FSharpList<int>.Empty), attl);
@@ -598,7 +599,7 @@ namespace FSharpChess
         else
         {
           var sqord = r.Head;
-          if (psn.dy[sqord] == -1)
+          if (psn.Sqs[sqord] == -1)
           {
             r = r.Tail;
             r2 = FSharpList<int>.Cons(sqord, r2);
@@ -607,7 +608,7 @@ namespace FSharpChess
           {
             // Queens count in both the bishop and the rook scan, so a queen is found along
             // whichever line it checks on.
-            if ((psn.dz[psn.dy[sqord]].cr != kingisW) && ((psn.dz[psn.dy[sqord]].cp == nm) || (psn.dz[psn.dy[sqord]].cp == enmName.Queen)))
+            if ((psn.Pcs[psn.Sqs[sqord]].pcIsWhite != kingisW) && ((psn.Pcs[psn.Sqs[sqord]].Name == nm) || (psn.Pcs[psn.Sqs[sqord]].Name == enmName.Queen)))
             {
               attl = FSharpList<FSharpList<int>>.Cons(ListModule.Reverse<int>(FSharpList<int>.Cons(sqord, r2)), attl);
             }
@@ -632,10 +633,10 @@ namespace FSharpChess
     /// </summary>
     public static FSharpList<FSharpList<int>> do_checks(Posn psn)
     {
-      var psncol = psn.ej.ds;
+      var psncol = psn.PlayerToPlay.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      Piece kingpc = psn.dz[kingid];
-      var kingsq = kingpc.cq;
+      Piece kingpc = psn.Pcs[kingid];
+      var kingsq = kingpc.Sq;
       var check0 = CollectLeaperAttackers(psn, psncol, enmName.Pawn, psncol ? Ref.attsPBto[kingsq] : Ref.attsPWto[kingsq], FSharpList<FSharpList<int>>.Empty);
       var check1 = CollectLeaperAttackers(psn, psncol, enmName.Knight, Ref.movsN[kingsq], FSharpList<FSharpList<int>>.Empty);
       var check2 = CollectSliderAttackers(psn, psncol, enmName.Bishop, Ref.raysB[kingsq].Head, Ref.raysB[kingsq].Tail, FSharpList<int>.Empty, FSharpList<FSharpList<int>>.Empty);
@@ -670,9 +671,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 8;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       var capOK = new Move_gen.EvasionKingClosure(psn, checks, _ans, psncol, kingid, kingord);
       var ml = Ref.movsK[kingord];
       ListModule.Iterate<int>(capOK, ml);
@@ -684,9 +685,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 8;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       nq(psn, _ans, psncol, checks.Head);
       return _ans;
     }
@@ -696,9 +697,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 8;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       nr(psn, _ans, psncol, checks.Head);
       return _ans;
     }
@@ -713,12 +714,12 @@ namespace FSharpChess
     {
       while (true)
       {
-        int bid = psn.dy[il.Head];
+        int bid = psn.Sqs[il.Head];
         if (bid != -1)
         {
-          if ((psn.dz[bid].cr == kingcol) && ((psn.dz[bid].cp == enmName.Bishop) || (psn.dz[bid].cp == enmName.Queen)))
+          if ((psn.Pcs[bid].pcIsWhite == kingcol) && ((psn.Pcs[bid].Name == enmName.Bishop) || (psn.Pcs[bid].Name == enmName.Queen)))
           {
-            ans.Add(psn.CreateMove(oMoveName.Standard, bid, il.Head, ordl.Head, psn.dy[ordl.Head], 0));
+            ans.Add(psn.CreateMove(oMoveName.Standard, bid, il.Head, ordl.Head, psn.Sqs[ordl.Head], 0));
           }
 
           return;
@@ -736,9 +737,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 8;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       nt(psn, _ans, psncol, checks.Head);
       return _ans;
     }
@@ -750,12 +751,12 @@ namespace FSharpChess
     {
       while (true)
       {
-        int bid = psn.dy[il.Head];
+        int bid = psn.Sqs[il.Head];
         if (bid != -1)
         {
-          if ((psn.dz[bid].cr == kingcol) && ((psn.dz[bid].cp == enmName.Rook) || (psn.dz[bid].cp == enmName.Queen)))
+          if ((psn.Pcs[bid].pcIsWhite == kingcol) && ((psn.Pcs[bid].Name == enmName.Rook) || (psn.Pcs[bid].Name == enmName.Queen)))
           {
-            ans.Add(psn.CreateMove(oMoveName.Standard, bid, il.Head, ordl.Head, psn.dy[ordl.Head], 0));
+            ans.Add(psn.CreateMove(oMoveName.Standard, bid, il.Head, ordl.Head, psn.Sqs[ordl.Head], 0));
           }
 
           return;
@@ -773,9 +774,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 8;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       nv(psn, _ans, psncol, checks.Head);
       return _ans;
     }
@@ -789,9 +790,9 @@ namespace FSharpChess
     {
       List<Move> _ans = new List<Move>();
       _ans.Capacity = 40;
-      var psncol = pr.ds;
+      var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
-      var kingord = psn.dz[kingid].cq;
+      var kingord = psn.Pcs[kingid].Sq;
       _ans.AddRange(gen_evasions_K(pr, psn, checks));
       if (checks.Length < 2)
       {
@@ -880,8 +881,8 @@ namespace FSharpChess
 
       public override Unit Invoke(int ord)
       {
-        var bid = psn.dy[ord];
-        if ((bid == -1) || ((psn.dz[bid].cr != pccol) && (psn.dz[bid].cp != enmName.King)))
+        var bid = psn.Sqs[ord];
+        if ((bid == -1) || ((psn.Pcs[bid].pcIsWhite != pccol) && (psn.Pcs[bid].Name != enmName.King)))
         {
           ans.Add(psn.CreateMove(oMoveName.Standard, pcid, pcsqord, ord, bid, 0));
           return null;
@@ -991,8 +992,8 @@ namespace FSharpChess
       {
         if (Move_gen.no(checks, ord))
         {
-          var bid = psn.dy[ord];
-          if ((bid == -1) || ((psn.dz[bid].cr != kingcol) && (psn.dz[bid].cp != enmName.King)))
+          var bid = psn.Sqs[ord];
+          if ((bid == -1) || ((psn.Pcs[bid].pcIsWhite != kingcol) && (psn.Pcs[bid].Name != enmName.King)))
           {
             ans.Add(psn.CreateMove(oMoveName.Standard, kingid, kingord, ord, bid, 0));
             return null;
