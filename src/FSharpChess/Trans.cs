@@ -36,7 +36,7 @@ namespace FSharpChess {
       }
     }
     public static void trans_stats() {
-      double num = (double) trans.fu / (double) trans.fp;
+      double num = (double) trans.used / (double) trans.size;
     }
     /// <summary>
     /// Linear probe over four consecutive slots starting at indx, matching on the low 32 bits of
@@ -46,9 +46,9 @@ namespace FSharpChess {
       while (true) {
         if (ct == 4)
           return new Tuple<bool, ushort, sbyte, sbyte, short, short>(false, (ushort) 0, (sbyte) -1, (sbyte) -1, (short) -1, (short) -1);
-        entry_t entryT = trans.fo[indx];
-        if (entryT.fc == (uint) key)
-          return new Tuple<bool, ushort, sbyte, sbyte, short, short>(true, entryT.fd, entryT.fj, entryT.fk, entryT.fl, entryT.fm);
+        entry_t entryT = trans.table[indx];
+        if (entryT.@lock == (uint) key)
+          return new Tuple<bool, ushort, sbyte, sbyte, short, short>(true, entryT.emove, entryT.min_depth, entryT.max_depth, entryT.min_value, entryT.max_value);
         // No wrap-around, so indx plus three must still lie inside the entry array.
         indx = indx + 1;
         ct = ct + 1;
@@ -61,11 +61,11 @@ namespace FSharpChess {
     /// </summary>
     internal static entry_t FindReplaceEntry(ulong key, ushort mv, sbyte depth, short min_value, short max_value, int indx, int ct, int best_score, entry_t best_entry) {
       while (true) {
-        entry_t entry = trans.fo[indx];
-        if (entry.fc == (uint) key)
+        entry_t entry = trans.table[indx];
+        if (entry.@lock == (uint) key)
           return qf(mv, depth, min_value, max_value, entry, null);
         // Example: age weight 2 and depth 10 give 2*256-10 = 502.
-        int num = (int) trans.ft[(int) entry.ff] * 256 - (int) entry.fe;
+        int num = (int) trans.age[(int) entry.edate] * 256 - (int) entry.depth;
         if (num > best_score) {
           // On the fourth slot the scan ends, whether or not this slot scored best.
           if (ct == 3)
@@ -83,24 +83,24 @@ namespace FSharpChess {
     [CompilationArgumentCounts(new int[] {1, 1, 1, 1, 1})]
     public static void trans_store(ulong key, ushort mv, sbyte depth, short min_value, short max_value) {
       // The counter is incremented on every call, even when an existing entry is overwritten.
-      trans.write_nb = (ulong) ((long) trans.fx + 1L);
-      uint num1 = (uint) key & trans.fq;
+      trans.write_nb = (ulong) ((long) trans.write_nb + 1L);
+      uint num1 = (uint) key & trans.mask;
       ulong key1 = key;
       ushort mv1 = mv;
       sbyte depth1 = depth;
       short min_value1 = min_value;
       short max_value1 = max_value;
       int indx = (int) num1;
-      entry_t bestEntry = trans.fo[(int) num1];
+      entry_t bestEntry = trans.table[(int) num1];
       entry_t entry1 = FindReplaceEntry(key1, mv1, depth1, min_value1, max_value1, indx, 0, -32767, bestEntry);
       // An entry already stamped with the current date is being displaced, which counts as a
       // collision; otherwise it adds to the used count.
-      if ((int) entry1.ff == (int) trans.fr)
-        trans.write_collision = (ulong) ((long) trans.fz + 1L);
+      if ((int) entry1.edate == (int) trans.tdate)
+        trans.write_collision = (ulong) ((long) trans.write_collision + 1L);
       else
-        trans.used = trans.fu + 1U;
+        trans.used = trans.used + 1U;
       entry1.@lock = (uint) key;
-      entry1.edate = trans.fr;
+      entry1.edate = trans.tdate;
       entry1.depth = depth;
       entry_t entry2 = entry1;
       int num2;
@@ -135,15 +135,15 @@ namespace FSharpChess {
     /// </summary>
     public static bool trans_is_ok() {
       FSharpFunc<int, FSharpFunc<int, bool>> fSharpFunc = (FSharpFunc<int, FSharpFunc<int, bool>>) new Trans.AgeMatchFunc();
-      uint num = trans.fp;
+      uint num = trans.size;
       bool flag;
       if ((int) num != 0) {
-        num = trans.fq;
+        num = trans.mask;
         flag = (int) num != 0;
       } else
         flag = false;
-      if (flag && trans.fr < 16U)
-        return ArrayModule.Fold<bool, bool>((FSharpFunc<bool, FSharpFunc<bool, bool>>) new Trans.BoolAndFunc(), true, ArrayModule.MapIndexed<int, bool>(fSharpFunc, trans.ft));
+      if (flag && trans.tdate < 16U)
+        return ArrayModule.Fold<bool, bool>((FSharpFunc<bool, FSharpFunc<bool, bool>>) new Trans.BoolAndFunc(), true, ArrayModule.MapIndexed<int, bool>(fSharpFunc, trans.age));
       return false;
     }
     [Serializable]
