@@ -35,8 +35,8 @@ namespace App.Support
         internal static int CompareEntryGroupA(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            sbyte fromRegular22 = entry_t.ge;
-            sbyte inpAnyTemp119 = entry_tTemp.ge;
+            sbyte fromRegular22 = entry_t.min_depth;
+            sbyte inpAnyTemp119 = entry_tTemp.min_depth;
             x = ((sbyte)fromRegular22 < (sbyte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -48,8 +48,8 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = entry_t.gf;
-                inpAnyTemp119 = entry_tTemp.gf;
+                fromRegular22 = entry_t.max_depth;
+                inpAnyTemp119 = entry_tTemp.max_depth;
                 x = ((sbyte)fromRegular22 < (sbyte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
@@ -62,8 +62,8 @@ namespace App.Support
                 }
                 else
                 {
-                    // Reached only when both ge and gf are equal.
-                    x = ((short)entry_t.gg < (short)entry_tTemp.gg) ? -1 : (entry_t.gg > entry_tTemp.gg ? 1 : 0);
+                    // Reached only when both min_depth and max_depth are equal.
+                    x = ((short)entry_t.min_value < (short)entry_tTemp.min_value) ? -1 : (entry_t.min_value > entry_tTemp.min_value ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -75,8 +75,9 @@ namespace App.Support
                     }
                     else
                     {
-                        // Last key of the group. Equal here means ge, gf, gg and gh all match.
-                        return ((short)entry_t.gh < (short)entry_tTemp.gh) ? -1 : (entry_t.gh > entry_tTemp.gh ? 1 : 0)
+                        // Last key of the group. Equal here means min_depth, max_depth, min_value and
+                        // max_value all match.
+                        return ((short)entry_t.max_value < (short)entry_tTemp.max_value) ? -1 : (entry_t.max_value > entry_tTemp.max_value ? 1 : 0)
                         ;
                     }
                 }
@@ -87,9 +88,9 @@ namespace App.Support
         internal static int CompareEntryGroupB(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            byte fromRegular22 = entry_t.gb;
-            byte inpAnyTemp119 = entry_tTemp.gb;
-            // Field gb compares as an unsigned byte, so 200 sorts after 5.
+            byte fromRegular22 = entry_t.edate;
+            byte inpAnyTemp119 = entry_tTemp.edate;
+            // Field edate compares as an unsigned byte, so 200 sorts after 5.
             x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -101,8 +102,8 @@ namespace App.Support
             }
             else
             {
-                // Field gc compares as a signed byte, unlike gb and gd.
-                x = ((sbyte)entry_t.gc < (sbyte)entry_tTemp.gc) ? -1 : (entry_t.gc > entry_tTemp.gc ? 1 : 0);
+                // Field move_depth compares as a signed byte, unlike edate and flags.
+                x = ((sbyte)entry_t.move_depth < (sbyte)entry_tTemp.move_depth) ? -1 : (entry_t.move_depth > entry_tTemp.move_depth ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -114,8 +115,8 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = entry_t.gd;
-                    inpAnyTemp119 = entry_tTemp.gd;
+                    fromRegular22 = entry_t.flags;
+                    inpAnyTemp119 = entry_tTemp.flags;
                     x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
@@ -128,7 +129,7 @@ namespace App.Support
                     }
                     else
                     {
-                        // All of gb, gc and gd are equal, so the remaining fields decide.
+                        // All of edate, move_depth and flags are equal, so the remaining fields decide.
                         return CompareEntryGroupA(entry_t, entry_tTemp, null);
                     }
                 }
@@ -139,8 +140,8 @@ namespace App.Support
         internal static int CompareEntryFull(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            uint fromRegular22 = entry_t.fy;
-            uint inpAnyTemp119 = entry_tTemp.fy;
+            uint fromRegular22 = entry_t.@lock;
+            uint inpAnyTemp119 = entry_tTemp.@lock;
             x = ((uint)fromRegular22 < (uint)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -152,7 +153,7 @@ namespace App.Support
             }
             else
             {
-                x = ((ushort)entry_t.fz < (ushort)entry_tTemp.fz) ? -1 : (entry_t.fz > entry_tTemp.fz ? 1 : 0);
+                x = ((ushort)entry_t.emove < (ushort)entry_tTemp.emove) ? -1 : (entry_t.emove > entry_tTemp.emove ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -164,7 +165,7 @@ namespace App.Support
                 }
                 else
                 {
-                    x = ((sbyte)entry_t.ga < (sbyte)entry_tTemp.ga) ? -1 : (entry_t.ga > entry_tTemp.ga ? 1 : 0);
+                    x = ((sbyte)entry_t.depth < (sbyte)entry_tTemp.depth) ? -1 : (entry_t.depth > entry_tTemp.depth ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -176,7 +177,7 @@ namespace App.Support
                     }
                     else
                     {
-                        // Equal on fy, fz and ga, so the gb..gh chain decides.
+                        // Equal on lock, emove and depth, so the edate..max_value chain decides.
                         return CompareEntryGroupB(entry_t, entry_tTemp, null);
                     }
                 }
@@ -187,8 +188,8 @@ namespace App.Support
         internal static int CompareEntryGroupAOrdinal(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            sbyte fromRegular22 = entry_t.ge;
-            sbyte inpAnyTemp119 = entry_tTemp.ge;
+            sbyte fromRegular22 = entry_t.min_depth;
+            sbyte inpAnyTemp119 = entry_tTemp.min_depth;
             x = (fromRegular22 < inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -200,8 +201,8 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = entry_t.gf;
-                inpAnyTemp119 = entry_tTemp.gf;
+                fromRegular22 = entry_t.max_depth;
+                inpAnyTemp119 = entry_tTemp.max_depth;
                 x = (fromRegular22 < inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
@@ -214,7 +215,7 @@ namespace App.Support
                 }
                 else
                 {
-                    x = (entry_t.gg < entry_tTemp.gg) ? -1 : (entry_t.gg > entry_tTemp.gg ? 1 : 0);
+                    x = (entry_t.min_value < entry_tTemp.min_value) ? -1 : (entry_t.min_value > entry_tTemp.min_value ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -226,7 +227,7 @@ namespace App.Support
                     }
                     else
                     {
-                        return (entry_t.gh < entry_tTemp.gh) ? -1 : (entry_t.gh > entry_tTemp.gh ? 1 : 0);
+                        return (entry_t.max_value < entry_tTemp.max_value) ? -1 : (entry_t.max_value > entry_tTemp.max_value ? 1 : 0);
                     }
                 }
             }
@@ -240,8 +241,8 @@ namespace App.Support
                 return n;
             }
             var x = 0;
-            byte fromRegular22 = entry_t.gb;
-            byte inpAnyTemp119 = entry_tTemp.gb;
+            byte fromRegular22 = entry_t.edate;
+            byte inpAnyTemp119 = entry_tTemp.edate;
             x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -253,7 +254,7 @@ namespace App.Support
             }
             else
             {
-                x = ((sbyte)entry_t.gc < (sbyte)entry_tTemp.gc) ? -1 : (entry_t.gc > entry_tTemp.gc ? 1 : 0);
+                x = ((sbyte)entry_t.move_depth < (sbyte)entry_tTemp.move_depth) ? -1 : (entry_t.move_depth > entry_tTemp.move_depth ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -265,8 +266,8 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = entry_t.gd;
-                    inpAnyTemp119 = entry_tTemp.gd;
+                    fromRegular22 = entry_t.flags;
+                    inpAnyTemp119 = entry_tTemp.flags;
                     x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
@@ -279,7 +280,7 @@ namespace App.Support
                     }
                     else
                     {
-                        // Equal on gb, gc and gd, so the ge..gh keys decide.
+                        // Equal on edate, move_depth and flags, so the min_depth..max_value keys decide.
                         return CompareEntryGroupAOrdinal(entry_t, entry_tTemp, null);
                     }
                 }
@@ -292,27 +293,27 @@ namespace App.Support
             var x = 0;
             // The arithmetic runs unchecked and wraps on overflow. Because x >> 2 is an arithmetic
             // shift, a negative x keeps its sign bit.
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.gh) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.max_value) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.gg) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.min_value) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.gf) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.max_depth) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.ge) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.min_depth) + (((x << 6)) + ((x >> 2)))
             );
-            // Field gd is added directly as its numeric value rather than through the comparer.
-            // The same holds for gb and fy below.
-            x = -1640531527 + (entry_t.gd + (((x << 6)) + ((x >> 2))));
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.gc) + (((x << 6)) + ((x >> 2)))
+            // Field flags is added directly as its numeric value rather than through the comparer.
+            // The same holds for edate and lock below.
+            x = -1640531527 + (entry_t.flags + (((x << 6)) + ((x >> 2))));
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.move_depth) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (entry_t.gb + (((x << 6)) + ((x >> 2))));
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.ga) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (entry_t.edate + (((x << 6)) + ((x >> 2))));
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.depth) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.fz) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, entry_t.emove) + (((x << 6)) + ((x >> 2)))
             );
-            // Field fy is cast to int, so values above int.MaxValue enter the hash as negative
+            // Field lock is cast to int, so values above int.MaxValue enter the hash as negative
             // numbers.
-            x = -1640531527 + (((int)entry_t.fy + (((x << 6)) + ((x >> 2)))));
+            x = -1640531527 + (((int)entry_t.@lock + (((x << 6)) + ((x >> 2)))));
             return x;
         }
 
@@ -321,90 +322,90 @@ namespace App.Support
         {
             // Both sides are widened to int before subtracting, so the difference cannot overflow.
             // A nonzero difference means the fields differ.
-            if ((int)entry_t.fz - (int)entry_tTemp.fz != 0)
+            if ((int)entry_t.emove - (int)entry_tTemp.emove != 0)
             {
                 return false;
             }
-            if ((int)entry_t.ga - (int)entry_tTemp.ga != 0)
+            if ((int)entry_t.depth - (int)entry_tTemp.depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gb - (int)entry_tTemp.gb != 0)
+            if ((int)entry_t.edate - (int)entry_tTemp.edate != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gc - (int)entry_tTemp.gc != 0)
+            if ((int)entry_t.move_depth - (int)entry_tTemp.move_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gd - (int)entry_tTemp.gd != 0)
+            if ((int)entry_t.flags - (int)entry_tTemp.flags != 0)
             {
                 return false;
             }
-            if ((int)entry_t.ge - (int)entry_tTemp.ge != 0)
+            if ((int)entry_t.min_depth - (int)entry_tTemp.min_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gf - (int)entry_tTemp.gf != 0)
+            if ((int)entry_t.max_depth - (int)entry_tTemp.max_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gg - (int)entry_tTemp.gg != 0)
+            if ((int)entry_t.min_value - (int)entry_tTemp.min_value != 0)
             {
                 return false;
             }
-            return (int)entry_t.gh - (int)entry_tTemp.gh == 0;
+            return (int)entry_t.max_value - (int)entry_tTemp.max_value == 0;
         }
 
         /// <returns>bool</returns>
         internal static bool EntryEquals(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
-            // Field fy is cast to int on both sides. A difference of zero still means the two raw
+            // Field lock is cast to int on both sides. A difference of zero still means the two raw
             // values are equal.
-            if ((int)entry_t.fy - (int)entry_tTemp.fy != 0)
+            if ((int)entry_t.@lock - (int)entry_tTemp.@lock != 0)
             {
                 return false;
             }
-            if ((int)entry_t.fz - (int)entry_tTemp.fz != 0)
+            if ((int)entry_t.emove - (int)entry_tTemp.emove != 0)
             {
                 return false;
             }
-            if ((int)entry_t.ga - (int)entry_tTemp.ga != 0)
+            if ((int)entry_t.depth - (int)entry_tTemp.depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gb - (int)entry_tTemp.gb != 0)
+            if ((int)entry_t.edate - (int)entry_tTemp.edate != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gc - (int)entry_tTemp.gc != 0)
+            if ((int)entry_t.move_depth - (int)entry_tTemp.move_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gd - (int)entry_tTemp.gd != 0)
+            if ((int)entry_t.flags - (int)entry_tTemp.flags != 0)
             {
                 return false;
             }
-            if ((int)entry_t.ge - (int)entry_tTemp.ge != 0)
+            if ((int)entry_t.min_depth - (int)entry_tTemp.min_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gf - (int)entry_tTemp.gf != 0)
+            if ((int)entry_t.max_depth - (int)entry_tTemp.max_depth != 0)
             {
                 return false;
             }
-            if ((int)entry_t.gg - (int)entry_tTemp.gg != 0)
+            if ((int)entry_t.min_value - (int)entry_tTemp.min_value != 0)
             {
                 return false;
             }
-            return (int)entry_t.gh - (int)entry_tTemp.gh == 0;
+            return (int)entry_t.max_value - (int)entry_tTemp.max_value == 0;
         }
 
         /// <returns>-1, 0, 1</returns>
         internal static int CompareTransGroupA(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             var x = 0;
-            x = trans_t.gq < trans_tTemp.gq ? -1 : (trans_t.gq > trans_tTemp.gq ? 1 : 0);
+            x = trans_t.read_hit < trans_tTemp.read_hit ? -1 : (trans_t.read_hit > trans_tTemp.read_hit ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -415,7 +416,7 @@ namespace App.Support
             }
             else
             {
-                x = trans_t.gr < trans_tTemp.gr ? -1 : (trans_t.gr > trans_tTemp.gr ? 1 : 0);
+                x = trans_t.write_nb < trans_tTemp.write_nb ? -1 : (trans_t.write_nb > trans_tTemp.write_nb ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -427,7 +428,7 @@ namespace App.Support
                 }
                 else
                 {
-                    x = trans_t.gs < trans_tTemp.gs ? -1 : (trans_t.gs > trans_tTemp.gs ? 1 : 0);
+                    x = trans_t.write_hit < trans_tTemp.write_hit ? -1 : (trans_t.write_hit > trans_tTemp.write_hit ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -439,9 +440,9 @@ namespace App.Support
                     }
                     else
                     {
-                        // Field gt is read into long locals before the final comparison.
-                        long fromRegular22 = trans_t.gt;
-                        long inpAnyTemp119 = trans_tTemp.gt;
+                        // Field write_collision is read into long locals before the final comparison.
+                        long fromRegular22 = trans_t.write_collision;
+                        long inpAnyTemp119 = trans_tTemp.write_collision;
                         return fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0)
                         ;
                     }
@@ -453,8 +454,8 @@ namespace App.Support
         internal static int CompareTransFull(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             var x = 0;
-            byte fromRegular22 = trans_t.gl;
-            byte inpAnyTemp119 = trans_tTemp.gl;
+            byte fromRegular22 = trans_t.tdate;
+            byte inpAnyTemp119 = trans_tTemp.tdate;
             x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -466,10 +467,10 @@ namespace App.Support
             }
             else
             {
-                // The library's default generic comparer is used for gn. CompareTransWithComparer
+                // The library's default generic comparer is used for age. CompareTransWithComparer
                 // instead takes the comparer from its caller.
                 var comp1 = LanguagePrimitives.GenericComparer;
-                x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp1, trans_t.gn, trans_tTemp.gn);
+                x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp1, trans_t.age, trans_tTemp.age);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -481,7 +482,7 @@ namespace App.Support
                 }
                 else
                 {
-                    x = (trans_t.go < trans_tTemp.go) ? -1 : (trans_t.go > trans_tTemp.go ? 1 : 0);
+                    x = (trans_t.used < trans_tTemp.used) ? -1 : (trans_t.used > trans_tTemp.used ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -493,7 +494,7 @@ namespace App.Support
                     }
                     else
                     {
-                        x = trans_t.gp < trans_tTemp.gp ? -1 : (trans_t.gp > trans_tTemp.gp ? 1 : 0);
+                        x = trans_t.read_nb < trans_tTemp.read_nb ? -1 : (trans_t.read_nb > trans_tTemp.read_nb ? 1 : 0);
                         var sx2 = x;
                         if (sx2 < 0)
                         {
@@ -516,8 +517,8 @@ namespace App.Support
         internal static int CompareTransGroupAOrdinal(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             var x = 0;
-            long fromRegular22 = trans_t.gq;
-            long inpAnyTemp119 = trans_tTemp.gq;
+            long fromRegular22 = trans_t.read_hit;
+            long inpAnyTemp119 = trans_tTemp.read_hit;
             x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -529,8 +530,8 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = trans_t.gr;
-                inpAnyTemp119 = trans_tTemp.gr;
+                fromRegular22 = trans_t.write_nb;
+                inpAnyTemp119 = trans_tTemp.write_nb;
                 x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
@@ -543,8 +544,8 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = trans_t.gs;
-                    inpAnyTemp119 = trans_tTemp.gs;
+                    fromRegular22 = trans_t.write_hit;
+                    inpAnyTemp119 = trans_tTemp.write_hit;
                     x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
@@ -557,8 +558,8 @@ namespace App.Support
                     }
                     else
                     {
-                        fromRegular22 = trans_t.gt;
-                        inpAnyTemp119 = trans_tTemp.gt;
+                        fromRegular22 = trans_t.write_collision;
+                        inpAnyTemp119 = trans_tTemp.write_collision;
                         return fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
                     }
                 }
@@ -569,8 +570,8 @@ namespace App.Support
         internal static int CompareTransWithComparer(IComparer comp, trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             int x;
-            var fromRegular22 = trans_t.gl;
-            var inpAnyTemp119 = trans_tTemp.gl;
+            var fromRegular22 = trans_t.tdate;
+            var inpAnyTemp119 = trans_tTemp.tdate;
             x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
             if (x < 0)
             {
@@ -583,7 +584,7 @@ namespace App.Support
             else
             {
                 // The comparer's result is used as returned and is not clamped to -1, 0 or 1.
-                x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, trans_t.gn, trans_tTemp.gn);
+                x = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, trans_t.age, trans_tTemp.age);
                 if (x < 0)
                 {
                     return x;
@@ -594,7 +595,7 @@ namespace App.Support
                 }
                 else
                 {
-                    x = trans_t.go < trans_tTemp.go ? -1 : (trans_t.go > trans_tTemp.go ? 1 : 0);
+                    x = trans_t.used < trans_tTemp.used ? -1 : (trans_t.used > trans_tTemp.used ? 1 : 0);
                     if (x < 0)
                     {
                         return x;
@@ -605,7 +606,7 @@ namespace App.Support
                     }
                     else
                     {
-                        x = trans_t.gp < trans_tTemp.gp ? -1 : (trans_t.gp > trans_tTemp.gp ? 1 : 0);
+                        x = trans_t.read_nb < trans_tTemp.read_nb ? -1 : (trans_t.read_nb > trans_tTemp.read_nb ? 1 : 0);
                         if (x < 0)
                         {
                             return x;
@@ -627,23 +628,23 @@ namespace App.Support
         internal static int HashTransition(IEqualityComparer comp, trans_t trans_t, Unit unitVar0)
         {
             int x = 0;
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gt) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.write_collision) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gs) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.write_hit) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gr) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.write_nb) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gq) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.read_hit) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gp) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.read_nb) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (((int)trans_t.go + (((x << 6)) + ((x >> 2)))));
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gn) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (((int)trans_t.used + (((x << 6)) + ((x >> 2)))));
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.age) + (((x << 6)) + ((x >> 2)))
             );
-            x = -1640531527 + (trans_t.gl + (((x << 6)) + ((x >> 2))));
-            x = -1640531527 + (((int)trans_t.gk + (((x << 6)) + ((x >> 2)))));
-            x = -1640531527 + (((int)trans_t.gj + (((x << 6)) + ((x >> 2)))));
-            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.gi) + (((x << 6)) + ((x >> 2)))
+            x = -1640531527 + (trans_t.tdate + (((x << 6)) + ((x >> 2))));
+            x = -1640531527 + (((int)trans_t.mask + (((x << 6)) + ((x >> 2)))));
+            x = -1640531527 + (((int)trans_t.size + (((x << 6)) + ((x >> 2)))));
+            x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.table) + (((x << 6)) + ((x >> 2)))
             );
             return x;
         }
@@ -651,81 +652,81 @@ namespace App.Support
         /// <returns>bool</returns>
         internal static bool TransitionEqualsWithComparer(trans_t trans_t, trans_t that, IEqualityComparer comp, Unit unitVar0)
         {
-            if (trans_t.gk != that.gk)
+            if (trans_t.mask != that.mask)
             {
                 return false;
             }
-            if ((int)trans_t.gl - (int)that.gl != 0)
+            if ((int)trans_t.tdate - (int)that.tdate != 0)
             {
                 return false;
             }
-            if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, trans_t.gn, that.gn))
+            if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, trans_t.age, that.age))
             {
                 return false;
             }
-            if (trans_t.go != that.go)
+            if (trans_t.used != that.used)
             {
                 return false;
             }
-            if (trans_t.gp != that.gp)
+            if (trans_t.read_nb != that.read_nb)
             {
                 return false;
             }
-            if (trans_t.gq != that.gq)
+            if (trans_t.read_hit != that.read_hit)
             {
                 return false;
             }
-            if (trans_t.gr != that.gr)
+            if (trans_t.write_nb != that.write_nb)
             {
                 return false;
             }
-            if (trans_t.gs != that.gs)
+            if (trans_t.write_hit != that.write_hit)
             {
                 return false;
             }
-            return trans_t.gt == that.gt;
+            return trans_t.write_collision == that.write_collision;
         }
 
         /// <returns>bool</returns>
         internal static bool TransitionEquals(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
-            if (trans_t.gj != trans_tTemp.gj)
+            if (trans_t.size != trans_tTemp.size)
             {
                 return false;
             }
-            if (trans_t.gk != trans_tTemp.gk)
+            if (trans_t.mask != trans_tTemp.mask)
             {
                 return false;
             }
-            if ((int)trans_t.gl - (int)trans_tTemp.gl != 0)
+            if ((int)trans_t.tdate - (int)trans_tTemp.tdate != 0)
             {
                 return false;
             }
-            if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(trans_t.gn, trans_tTemp.gn))
+            if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(trans_t.age, trans_tTemp.age))
             {
                 return false;
             }
-            if (trans_t.go != trans_tTemp.go)
+            if (trans_t.used != trans_tTemp.used)
             {
                 return false;
             }
-            if (trans_t.gp != trans_tTemp.gp)
+            if (trans_t.read_nb != trans_tTemp.read_nb)
             {
                 return false;
             }
-            if (trans_t.gq != trans_tTemp.gq)
+            if (trans_t.read_hit != trans_tTemp.read_hit)
             {
                 return false;
             }
-            if (trans_t.gr != trans_tTemp.gr)
+            if (trans_t.write_nb != trans_tTemp.write_nb)
             {
                 return false;
             }
-            if (trans_t.gs != trans_tTemp.gs)
+            if (trans_t.write_hit != trans_tTemp.write_hit)
             {
                 return false;
             }
-            return trans_t.gt == trans_tTemp.gt;
+            return trans_t.write_collision == trans_tTemp.write_collision;
         }
     }
 }
