@@ -35,9 +35,9 @@ namespace App.Support
         internal static int CompareEntryGroupA(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            sbyte fromRegular22 = entry_t.min_depth;
-            sbyte inpAnyTemp119 = entry_tTemp.min_depth;
-            x = ((sbyte)fromRegular22 < (sbyte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            sbyte left = entry_t.min_depth;
+            sbyte right = entry_tTemp.min_depth;
+            x = ((sbyte)left < (sbyte)right) ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -48,9 +48,9 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = entry_t.max_depth;
-                inpAnyTemp119 = entry_tTemp.max_depth;
-                x = ((sbyte)fromRegular22 < (sbyte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                left = entry_t.max_depth;
+                right = entry_tTemp.max_depth;
+                x = ((sbyte)left < (sbyte)right) ? -1 : (left > right ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -88,10 +88,10 @@ namespace App.Support
         internal static int CompareEntryGroupB(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            byte fromRegular22 = entry_t.edate;
-            byte inpAnyTemp119 = entry_tTemp.edate;
+            byte left = entry_t.edate;
+            byte right = entry_tTemp.edate;
             // Field edate compares as an unsigned byte, so 200 sorts after 5.
-            x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            x = ((byte)left < (byte)right) ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -115,9 +115,9 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = entry_t.flags;
-                    inpAnyTemp119 = entry_tTemp.flags;
-                    x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                    left = entry_t.flags;
+                    right = entry_tTemp.flags;
+                    x = ((byte)left < (byte)right) ? -1 : (left > right ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -140,9 +140,9 @@ namespace App.Support
         internal static int CompareEntryFull(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            uint fromRegular22 = entry_t.@lock;
-            uint inpAnyTemp119 = entry_tTemp.@lock;
-            x = ((uint)fromRegular22 < (uint)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            uint left = entry_t.@lock;
+            uint right = entry_tTemp.@lock;
+            x = ((uint)left < (uint)right) ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -188,9 +188,9 @@ namespace App.Support
         internal static int CompareEntryGroupAOrdinal(entry_t entry_t, entry_t entry_tTemp, Unit unitVar0)
         {
             var x = 0;
-            sbyte fromRegular22 = entry_t.min_depth;
-            sbyte inpAnyTemp119 = entry_tTemp.min_depth;
-            x = (fromRegular22 < inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            sbyte left = entry_t.min_depth;
+            sbyte right = entry_tTemp.min_depth;
+            x = (left < right) ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -201,9 +201,9 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = entry_t.max_depth;
-                inpAnyTemp119 = entry_tTemp.max_depth;
-                x = (fromRegular22 < inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                left = entry_t.max_depth;
+                right = entry_tTemp.max_depth;
+                x = (left < right) ? -1 : (left > right ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -241,9 +241,9 @@ namespace App.Support
                 return n;
             }
             var x = 0;
-            byte fromRegular22 = entry_t.edate;
-            byte inpAnyTemp119 = entry_tTemp.edate;
-            x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            byte left = entry_t.edate;
+            byte right = entry_tTemp.edate;
+            x = left < right ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -266,9 +266,9 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = entry_t.flags;
-                    inpAnyTemp119 = entry_tTemp.flags;
-                    x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                    left = entry_t.flags;
+                    right = entry_tTemp.flags;
+                    x = left < right ? -1 : (left > right ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -441,9 +441,9 @@ namespace App.Support
                     else
                     {
                         // Field write_collision is read into long locals before the final comparison.
-                        long fromRegular22 = trans_t.write_collision;
-                        long inpAnyTemp119 = trans_tTemp.write_collision;
-                        return fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0)
+                        long left = trans_t.write_collision;
+                        long right = trans_tTemp.write_collision;
+                        return left < right ? -1 : (left > right ? 1 : 0)
                         ;
                     }
                 }
@@ -454,9 +454,9 @@ namespace App.Support
         internal static int CompareTransFull(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             var x = 0;
-            byte fromRegular22 = trans_t.tdate;
-            byte inpAnyTemp119 = trans_tTemp.tdate;
-            x = ((byte)fromRegular22 < (byte)inpAnyTemp119) ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            byte left = trans_t.tdate;
+            byte right = trans_tTemp.tdate;
+            x = ((byte)left < (byte)right) ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -517,9 +517,9 @@ namespace App.Support
         internal static int CompareTransGroupAOrdinal(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             var x = 0;
-            long fromRegular22 = trans_t.read_hit;
-            long inpAnyTemp119 = trans_tTemp.read_hit;
-            x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            long left = trans_t.read_hit;
+            long right = trans_tTemp.read_hit;
+            x = left < right ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
@@ -530,9 +530,9 @@ namespace App.Support
             }
             else
             {
-                fromRegular22 = trans_t.write_nb;
-                inpAnyTemp119 = trans_tTemp.write_nb;
-                x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                left = trans_t.write_nb;
+                right = trans_tTemp.write_nb;
+                x = left < right ? -1 : (left > right ? 1 : 0);
                 var sx = x;
                 if (sx < 0)
                 {
@@ -544,9 +544,9 @@ namespace App.Support
                 }
                 else
                 {
-                    fromRegular22 = trans_t.write_hit;
-                    inpAnyTemp119 = trans_tTemp.write_hit;
-                    x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                    left = trans_t.write_hit;
+                    right = trans_tTemp.write_hit;
+                    x = left < right ? -1 : (left > right ? 1 : 0);
                     var sx1 = x;
                     if (sx1 < 0)
                     {
@@ -558,9 +558,9 @@ namespace App.Support
                     }
                     else
                     {
-                        fromRegular22 = trans_t.write_collision;
-                        inpAnyTemp119 = trans_tTemp.write_collision;
-                        return fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+                        left = trans_t.write_collision;
+                        right = trans_tTemp.write_collision;
+                        return left < right ? -1 : (left > right ? 1 : 0);
                     }
                 }
             }
@@ -570,9 +570,9 @@ namespace App.Support
         internal static int CompareTransWithComparer(IComparer comp, trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             int x;
-            var fromRegular22 = trans_t.tdate;
-            var inpAnyTemp119 = trans_tTemp.tdate;
-            x = fromRegular22 < inpAnyTemp119 ? -1 : (fromRegular22 > inpAnyTemp119 ? 1 : 0);
+            var left = trans_t.tdate;
+            var right = trans_tTemp.tdate;
+            x = left < right ? -1 : (left > right ? 1 : 0);
             if (x < 0)
             {
                 return x;
