@@ -164,20 +164,20 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int on = r.Head;
-                    if (psn.Sqs[on] == -1)
+                    int head = r.Head;
+                    if (psn.Sqs[head] == -1)
                     {
                         r = r.Tail;
                     }
                     else
                     {
-                        if ((psn.Pcs[psn.Sqs[on]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[on]].Name == nm))
+                        if ((psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[head]].Name == nm))
                         {
                             return true;
                         }
                         else
                         {
-                            if ((psn.Pcs[psn.Sqs[on]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[on]].Name == enmName.Queen))
+                            if ((psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[head]].Name == enmName.Queen))
                             {
                                 DefensedByQ.contents = true;
                                 if (rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
@@ -222,14 +222,14 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int nn = ml.Head;
-                    if (psn.Sqs[nn] == -1)
+                    int head = ml.Head;
+                    if (psn.Sqs[head] == -1)
                     {
                         ml = ml.Tail;
                     }
                     else
                     {
-                        if ((psn.Pcs[psn.Sqs[nn]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[nn]].Name == nm))
+                        if ((psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[head]].Name == nm))
                         {
                             return true;
                         }
@@ -334,16 +334,16 @@ namespace FSharpChess
         /// </summary>
         internal static int KingDistance(Posn psn, int pcid, Unit unitVar0)
         {
-            int nn = psn.Pcs[pcid].Sq;
-            if (nn != -1)
+            int index = psn.Pcs[pcid].Sq;
+            if (index != -1)
             {
                 if (pcid < 0x10)
                 {
-                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.Pcs[0x14].Sq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.Pcs[0x14].Sq]);
+                    return Math.Abs(Ref.ri[index] - Ref.ri[psn.Pcs[0x14].Sq]) + Math.Abs(Ref.fi[index] - Ref.fi[psn.Pcs[0x14].Sq]);
                 }
                 else
                 {
-                    return Math.Abs(Ref.ri[nn] - Ref.ri[psn.Pcs[4].Sq]) + Math.Abs(Ref.fi[nn] - Ref.fi[psn.Pcs[4].Sq]);
+                    return Math.Abs(Ref.ri[index] - Ref.ri[psn.Pcs[4].Sq]) + Math.Abs(Ref.fi[index] - Ref.fi[psn.Pcs[4].Sq]);
                 }
             }
             else
@@ -377,10 +377,10 @@ namespace FSharpChess
                         return;
                     }
                 }
-                int on = r.Head;
-                if (psn.Sqs[on] == -1)
+                int head = r.Head;
+                if (psn.Sqs[head] == -1)
                 {
-                    sqrs[i] = on;
+                    sqrs[i] = head;
                     i = i + 1;
                     r = r.Tail;
 
@@ -388,9 +388,9 @@ namespace FSharpChess
                 }
                 else
                 {
-                    if ((psn.Pcs[psn.Sqs[on]].pcIsWhite != pccol) && (psn.Pcs[psn.Sqs[on]].Name != enmName.King))
+                    if ((psn.Pcs[psn.Sqs[head]].pcIsWhite != pccol) && (psn.Pcs[psn.Sqs[head]].Name != enmName.King))
                     {
-                        sqrs[i] = on;
+                        sqrs[i] = head;
                         if (!rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
                         {
                             i = i + 1;
@@ -490,13 +490,13 @@ namespace FSharpChess
         /// </summary>
         internal static int CaptureValue(Posn psn, bool pccol, FSharpList<int> caps, Unit unitVar)
         {
-            int nn = psn.Sqs[caps.Head];
-            int on = psn.Sqs[caps.Tail.Head];
-            if ((nn != -1) || (on != -1))
+            int index = psn.Sqs[caps.Head];
+            int index2 = psn.Sqs[caps.Tail.Head];
+            if ((index != -1) || (index2 != -1))
             {
-                if (nn == -1)
+                if (index == -1)
                 {
-                    if (((psn.Pcs[on].pcIsWhite != pccol) && (psn.Pcs[on].Name != enmName.King)) && (psn.Pcs[on].Name != enmName.Pawn))
+                    if (((psn.Pcs[index2].pcIsWhite != pccol) && (psn.Pcs[index2].Name != enmName.King)) && (psn.Pcs[index2].Name != enmName.Pawn))
                     {
                         return 30;
                     }
@@ -504,15 +504,15 @@ namespace FSharpChess
                 }
                 else
                 {
-                    if (on == -1)
+                    if (index2 == -1)
                     {
-                        if (((psn.Pcs[nn].pcIsWhite != pccol) && (psn.Pcs[nn].Name != enmName.King)) && (psn.Pcs[nn].Name != enmName.Pawn))
+                        if (((psn.Pcs[index].pcIsWhite != pccol) && (psn.Pcs[index].Name != enmName.King)) && (psn.Pcs[index].Name != enmName.Pawn))
                         {
                             return 30;
                         }
                         return 0;
                     }
-                    return Eval.ExchangeValue(psn, pccol, nn, on, null);
+                    return Eval.ExchangeValue(psn, pccol, index, index2, null);
                 }
             }
             return 0;
@@ -540,14 +540,14 @@ namespace FSharpChess
         {
             while (true)
             {
-                int ip = sqrs[i];
-                if (ip == -1)
+                int num = sqrs[i];
+                if (num == -1)
                 {
                     return vl;
                 }
                 else
                 {
-                    vl = vl + bishopAintSquareValues[ip];
+                    vl = vl + bishopAintSquareValues[num];
                     i++;
                 }
             }
@@ -570,10 +570,10 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int fm = psn.Sqs[ordl.Head];
-                    if ((fm != -1) && (psn.Pcs[fm].Name == enmName.Pawn))
+                    int index = psn.Sqs[ordl.Head];
+                    if ((index != -1) && (psn.Pcs[index].Name == enmName.Pawn))
                     {
-                        if (psn.Pcs[fm].pcIsWhite == pccol)
+                        if (psn.Pcs[index].pcIsWhite == pccol)
                         {
                             if (he)
                             {
@@ -613,14 +613,14 @@ namespace FSharpChess
         {
             while (true)
             {
-                int ip = sqrs[i];
-                if (ip == -1)
+                int num = sqrs[i];
+                if (num == -1)
                 {
                     return vl;
                 }
                 else
                 {
-                    vl = vl + rookAintSquareValues[ip];
+                    vl = vl + rookAintSquareValues[num];
                     i++;
                 }
             }
@@ -650,9 +650,9 @@ namespace FSharpChess
                         return ip;
                     }
                 }
-                int fm = r.Head;
-                int on = psn.Sqs[fm];
-                if (((on == -1) || ((psn.Pcs[on].Name != enmName.Pawn) && (psn.Pcs[on].Name != enmName.Rook))) || (psn.Pcs[on].pcIsWhite != pccol))
+                int head = r.Head;
+                int index = psn.Sqs[head];
+                if (((index == -1) || ((psn.Pcs[index].Name != enmName.Pawn) && (psn.Pcs[index].Name != enmName.Rook))) || (psn.Pcs[index].pcIsWhite != pccol))
                 {
                     r = r.Tail;
                     ip = ip + 7;
@@ -698,10 +698,10 @@ namespace FSharpChess
                 }
                 else
                 {
-                    int fm = psn.Sqs[ordl.Head];
-                    if ((fm != -1) && (psn.Pcs[fm].Name == enmName.Pawn))
+                    int index = psn.Sqs[ordl.Head];
+                    if ((index != -1) && (psn.Pcs[index].Name == enmName.Pawn))
                     {
-                        if (psn.Pcs[fm].pcIsWhite == pccol)
+                        if (psn.Pcs[index].pcIsWhite == pccol)
                         {
                             return true;
                         }
