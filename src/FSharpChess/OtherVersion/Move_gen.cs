@@ -252,8 +252,8 @@ namespace FSharpChess
     internal static void AddPawnMoves(int pcid, Posn psn, List<Move> ans, Piece pc, bool pccol, int pcsqord, FSharpFunc<int, Unit> capOK, Unit unitVar)
     {
       var f = capOK;
-      var ae = pccol ? Ref.attsPW[pcsqord] : Ref.attsPB[pcsqord];
-      ListModule.Iterate<int>(f, ae);
+      var atts = pccol ? Ref.attsPW[pcsqord] : Ref.attsPB[pcsqord];
+      ListModule.Iterate<int>(f, atts);
       var sqord = pccol ? Ref.movPW[pcsqord] : Ref.movPB[pcsqord];
       AddIfEmpty(pcid, psn, ans, pcsqord, sqord, oMoveName.Standard);
       // A movPW2/movPB2 entry of -1 means no double push is available from this square.
@@ -377,8 +377,8 @@ namespace FSharpChess
           AddRayMoves(pcid, psn, _ans, pc, pccol, Ref.raysB[pcsqord].Head, Ref.raysB[pcsqord].Tail);
           return _ans;
         case enmName.Knight:
-          var an = Ref.movsN[pcsqord];
-          ListModule.Iterate<int>(new Move_gen.StandardTargetFilter(pcid, psn, _ans, pccol, pcsqord), an);
+          var ml = Ref.movsN[pcsqord];
+          ListModule.Iterate<int>(new Move_gen.StandardTargetFilter(pcid, psn, _ans, pccol, pcsqord), ml);
           return _ans;
         case enmName.Rook:
           AddRayMoves(pcid, psn, _ans, pc, pccol, Ref.raysR[pcsqord].Head, Ref.raysR[pcsqord].Tail);
