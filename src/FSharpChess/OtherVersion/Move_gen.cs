@@ -371,8 +371,8 @@ namespace FSharpChess
       switch (pc.Name)
       {
         case enmName.Pawn:
-          // The pawn path hands its closures to ne and returns whatever ne returns.
-          return ne(pcid, psn, _ans, pc, pccol, pcsqord, new Move_gen.TypedCaptureClosure(pcid, psn, _ans, pccol, pcsqord), new Move_gen.CaptureClosure(pcid, psn, _ans, pccol, pcsqord), new Move_gen.TypedEmptyClosure(pcid, psn, _ans, pcsqord), null);
+          // The pawn path hands its closures to AddPawnOrPromotionMoves and returns what it returns.
+          return AddPawnOrPromotionMoves(pcid, psn, _ans, pc, pccol, pcsqord, new Move_gen.TypedCaptureClosure(pcid, psn, _ans, pccol, pcsqord), new Move_gen.CaptureClosure(pcid, psn, _ans, pccol, pcsqord), new Move_gen.TypedEmptyClosure(pcid, psn, _ans, pcsqord), null);
         case enmName.Bishop:
           AddRayMoves(pcid, psn, _ans, pc, pccol, Ref.raysB[pcsqord].Head, Ref.raysB[pcsqord].Tail);
           return _ans;
@@ -512,10 +512,10 @@ namespace FSharpChess
 
     /// <summary>
     /// Checks ids from i up to top inclusive and skips ids whose Sq is -1. It stops with false at
-    /// the first id for which nh returns true. If i is greater than top it returns true straight
-    /// away.
+    /// the first id for which HasLegalMove returns true. If i is greater than top it returns true
+    /// straight away.
     /// </summary>
-    internal static bool IsRangeUnattacked(Posn psn, int top, int i)
+    internal static bool NoPieceCanMove(Posn psn, int top, int i)
     {
       while (true)
       {
@@ -523,7 +523,7 @@ namespace FSharpChess
           return true;
         else if (psn.Pcs[i].Sq != -1)
         {
-          if (nh(psn, i))
+          if (HasLegalMove(psn, i))
           {
             return false;
           }
@@ -543,7 +543,7 @@ namespace FSharpChess
 
     /// <summary>
     /// Each matching attacker becomes a one-element list holding its square. Slider entries are
-    /// longer, and ListsAllStartWith relies on that difference. New entries are consed on the
+    /// longer, and NoCheckLineStartsAt relies on that difference. New entries are consed on the
     /// front, so they come out in reverse scan order.
     /// </summary>
     internal static FSharpList<FSharpList<int>> CollectLeaperAttackers(Posn psn, bool kingisW, enmName nm, FSharpList<int> ml, FSharpList<FSharpList<int>> attl)
@@ -648,7 +648,7 @@ namespace FSharpChess
     /// Returns false only when some entry has more than one square and begins with ord. One-square
     /// entries never cause false, and an empty list gives true.
     /// </summary>
-    internal static bool ListsAllStartWith<T>(T ord, FSharpList<FSharpList<T>> il)
+    internal static bool NoCheckLineStartsAt<T>(T ord, FSharpList<FSharpList<T>> il)
     {
       while (true)
       {
@@ -663,8 +663,8 @@ namespace FSharpChess
     }
 
     /// <summary>
-    /// King steps are first filtered by the checks list through no. The square must then be empty
-    /// or hold an enemy non-king.
+    /// King steps are first filtered by the checks list through KingMayEvadeTo. The square must
+    /// then be empty or hold an enemy non-king.
     /// </summary>
     [CompilationArgumentCounts(new int[]{ 1, 1, 1 })]
     public static List<Move> gen_evasions_K(Player pr, Posn psn, FSharpList<FSharpList<int>> checks)
@@ -688,7 +688,7 @@ namespace FSharpChess
       var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
       var kingord = psn.Pcs[kingid].Sq;
-      nq(psn, _ans, psncol, checks.Head);
+      AddPawnEvasions(psn, _ans, psncol, checks.Head);
       return _ans;
     }
 
@@ -700,7 +700,7 @@ namespace FSharpChess
       var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
       var kingord = psn.Pcs[kingid].Sq;
-      nr(psn, _ans, psncol, checks.Head);
+      AddKnightEvasions(psn, _ans, psncol, checks.Head);
       return _ans;
     }
 
@@ -740,7 +740,7 @@ namespace FSharpChess
       var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
       var kingord = psn.Pcs[kingid].Sq;
-      nt(psn, _ans, psncol, checks.Head);
+      AddBishopEvasions(psn, _ans, psncol, checks.Head);
       return _ans;
     }
 
@@ -777,7 +777,7 @@ namespace FSharpChess
       var psncol = pr.prIsWhite;
       var kingid = psncol ? 4 : 20;
       var kingord = psn.Pcs[kingid].Sq;
-      nv(psn, _ans, psncol, checks.Head);
+      AddRookEvasions(psn, _ans, psncol, checks.Head);
       return _ans;
     }
 
@@ -985,12 +985,12 @@ namespace FSharpChess
       }
 
       /// <summary>
-      /// The no test over checks runs before any occupancy test, so a square rejected there is
-      /// never considered.
+      /// The KingMayEvadeTo test over checks runs before any occupancy test, so a square rejected
+      /// there is never considered.
       /// </summary>
       public override Unit Invoke(int ord)
       {
-        if (Move_gen.no(checks, ord))
+        if (Move_gen.KingMayEvadeTo(checks, ord))
         {
           var bid = psn.Sqs[ord];
           if ((bid == -1) || ((psn.Pcs[bid].pcIsWhite != kingcol) && (psn.Pcs[bid].Name != enmName.King)))
