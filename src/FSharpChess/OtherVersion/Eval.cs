@@ -140,18 +140,18 @@ namespace FSharpChess
         /// <summary>
         /// Scans each ray of squares outward from the piece. Empty squares are skipped. The first
         /// occupied square ends the ray: if it holds a piece of pc's colour and kind nm, the result
-        /// is true. If that piece is a queen of the same colour, DefensedByQ is set and the scan
+        /// is true. If that piece is a queen of the same colour, DefendedByQ is set and the scan
         /// moves to the next ray. Any other blocker also just moves the scan to the next ray. It
         /// returns false once all rays are used.
         /// </summary>
-        internal static bool RayHasAttacker(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl)
+        internal static bool IsDefendedAlongRays(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, enmName nm, FSharpList<int> r, FSharpList<FSharpList<int>> rl)
         {
             while (true)
             {
                 if (r.TailOrNull == null)
                 {
                     // rl is the list of rays not yet scanned. When it is empty and the current ray
-                    // is done, no attacker was found.
+                    // is done, no defender was found.
                     if (rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
                     {
                         return false;
@@ -179,7 +179,7 @@ namespace FSharpChess
                         {
                             if ((psn.Pcs[psn.Sqs[head]].pcIsWhite == pc.pcIsWhite) && (psn.Pcs[psn.Sqs[head]].Name == enmName.Queen))
                             {
-                                DefensedByQ.contents = true;
+                                DefendedByQ.contents = true;
                                 if (rl.Equals(ListModule.Empty<FSharpList<int>>(), LanguagePrimitives.GenericEqualityComparer))
                                 {
                                     return false;
@@ -209,10 +209,10 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Like RayHasAttacker but for jump or step squares (knight, king, pawn), where nothing
+        /// Like IsDefendedAlongRays but for jump or step squares (knight, king, pawn), where nothing
         /// blocks. Every square in ml is checked.
         /// </summary>
-        internal static bool ListHasAttacker(Posn psn, Piece pc, enmName nm, FSharpList<int> ml)
+        internal static bool HasDefenderOfKind(Posn psn, Piece pc, enmName nm, FSharpList<int> ml)
         {
             while (true)
             {
@@ -242,7 +242,7 @@ namespace FSharpChess
             }
         }
 
-        internal static bool IsAttackedByPawn(Posn psn, Piece pc, Unit unitVar0)
+        internal static bool IsDefendedByPawn(Posn psn, Piece pc, Unit unitVar0)
         {
             FSharpList<int> attackers;
             if (pc.pcIsWhite)
@@ -253,65 +253,65 @@ namespace FSharpChess
             {
                 attackers = Ref.attsPBto[pc.Sq];
             }
-            return Eval.ListHasAttacker(psn, pc, enmName.Pawn, attackers);
+            return Eval.HasDefenderOfKind(psn, pc, enmName.Pawn, attackers);
         }
 
-        internal static bool IsAttackedAlongBishopRays(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0)
+        internal static bool IsDefendedOnDiagonals(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0)
         {
-            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
+            return Eval.IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
         }
 
 
-        internal static bool IsAttackedAlongRookRays(Posn psn, Piece pc, FSharpRef<bool> DefensedByQ, Unit unitVar0)
+        internal static bool IsDefendedOnLines(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0)
         {
 
-            return Eval.RayHasAttacker(psn, pc, DefensedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
+            return Eval.IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
         }
 
         /// <summary>
         /// Bonus by the cheapest kind of same-coloured piece bearing on this piece's square: pawn
         /// 6, knight or bishop 5, rook 3, queen seen on a ray or king 2, none 0. The order matters:
-        /// DefensedByQ is only filled by the bishop and rook ray scans, so it must be read after
+        /// DefendedByQ is only filled by the bishop and rook ray scans, so it must be read after
         /// both have run.
         /// </summary>
-        internal static int AttackThreatLevel(Posn psn, int pcid, Unit unitVar0)
+        internal static int DefenderBonus(Posn psn, int pcid, Unit unitVar0)
         {
 
             Piece piece = psn.Pcs[pcid];
             // This is a fresh cell for each call, so the queen flag from one piece never leaks
             // into another piece's evaluation.
-            FSharpRef<bool> DefensedByQ = new FSharpRef<bool>(false);
-            if (Eval.IsAttackedByPawn(psn, piece, null))
+            FSharpRef<bool> DefendedByQ = new FSharpRef<bool>(false);
+            if (Eval.IsDefendedByPawn(psn, piece, null))
             {
                 return 6;
             }
             else
             {
-                if (Eval.ListHasAttacker(psn, piece, enmName.Knight, Ref.movsN[piece.Sq]))
+                if (Eval.HasDefenderOfKind(psn, piece, enmName.Knight, Ref.movsN[piece.Sq]))
                 {
                     return 5;
                 }
                 else
                 {
-                    if (Eval.IsAttackedAlongBishopRays(psn, piece, DefensedByQ, null))
+                    if (Eval.IsDefendedOnDiagonals(psn, piece, DefendedByQ, null))
                     {
                         return 5;
                     }
                     else
                     {
-                        if (Eval.IsAttackedAlongRookRays(psn, piece, DefensedByQ, null))
+                        if (Eval.IsDefendedOnLines(psn, piece, DefendedByQ, null))
                         {
                             return 3;
                         }
                         else
                         {
-                            if (DefensedByQ.contents)
+                            if (DefendedByQ.contents)
                             {
                                 return 2;
                             }
                             else
                             {
-                                if (Eval.ListHasAttacker(psn, piece, enmName.King, Ref.movsK[piece.Sq]))
+                                if (Eval.HasDefenderOfKind(psn, piece, enmName.King, Ref.movsK[piece.Sq]))
                                 {
                                     return 2;
                                 }
@@ -921,7 +921,7 @@ namespace FSharpChess
                         // of each reachable square. The total is shifted right by 2 and then
                         // divided by 10: for example, 200 becomes 50, then 5.
                         int bsum = Eval.SumBishopSquareValues(bishopAintSquareValues, bsqrs, bishopAintSquareValues[num], 0);
-                        return points + Eval.AttackThreatLevel(psn, pcid, null) + (bsum >> 2) / 10;
+                        return points + Eval.DefenderBonus(psn, pcid, null) + (bsum >> 2) / 10;
                     }
                 case enmName.Knight:
                     {
@@ -946,7 +946,7 @@ namespace FSharpChess
                         {
                             points = points - 3;
                         }
-                        return points + Eval.AttackThreatLevel(psn, pcid, null);
+                        return points + Eval.DefenderBonus(psn, pcid, null);
                     }
                 case enmName.Rook:
                     {
@@ -983,7 +983,7 @@ namespace FSharpChess
                         int[] rsqrs = ArrayModule.Create<int>(15, -1);
                         Eval.FillRaySquares(psn, pccol, rsqrs, 0, Ref.raysR[num].Head, Ref.raysR[num].Tail);
                         int rsum = Eval.SumRookSquareValues(pfl, rsqrs, pfl[num], 0);
-                        return points + Eval.AttackThreatLevel(psn, pcid, null) + (rsum >> 2) / 10;
+                        return points + Eval.DefenderBonus(psn, pcid, null) + (rsum >> 2) / 10;
                     }
                 case enmName.Queen:
                     {
@@ -1006,7 +1006,7 @@ namespace FSharpChess
                         {
                             points = points - Eval.KingDistance(psn, pcid, null);
                         }
-                        return points + Eval.AttackThreatLevel(psn, pcid, null);
+                        return points + Eval.DefenderBonus(psn, pcid, null);
                     }
                 case enmName.King:
                     {
