@@ -14,25 +14,25 @@ namespace FSharpChess {
     [CompilationMapping(SourceConstructFlags.Value)]
     public static trans_t trans {
       get {
-        return App.Support.EntryTransComparers.EmptyTransition;
+        return App.Support.EntryTransComparers.TransTable;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int SizeBits {
       get {
-        return App.Support.EntryTransComparers.SeedA;
+        return App.Support.EntryTransComparers.SizeBits;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int AgeMask {
       get {
-        return App.Support.EntryTransComparers.SeedB;
+        return App.Support.EntryTransComparers.AgeMask;
       }
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static int AgeLimit {
       get {
-        return App.Support.EntryTransComparers.SeedC;
+        return App.Support.EntryTransComparers.AgeLimit;
       }
     }
     public static void trans_stats() {

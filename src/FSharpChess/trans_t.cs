@@ -212,7 +212,7 @@ namespace FSharpChess
         /// Hashing is delegated, so it must stay consistent with both Equals overloads. Records
         /// that compare equal must hash equal.
         /// </summary>
-        public int GetHashCode(IEqualityComparer comp) => this != null ? App.Support.EntryTransComparers.HashTransition(comp, this, null) : 0;
+        public int GetHashCode(IEqualityComparer comp) => this != null ? App.Support.EntryTransComparers.HashTrans(comp, this, null) : 0;
 
         public sealed override int GetHashCode() => this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
@@ -222,8 +222,8 @@ namespace FSharpChess
             {
                 trans_t transType = obj as trans_t;
                 // slotCount is checked here directly. The remaining fields go to
-                // TransitionEqualsWithComparer.
-                return transType != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.entries, transType.entries) && this.slotCount == transType.slotCount && App.Support.EntryTransComparers.TransitionEqualsWithComparer(this, transType, comp, null);
+                // TransEqualsWithComparer.
+                return transType != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.entries, transType.entries) && this.slotCount == transType.slotCount && App.Support.EntryTransComparers.TransEqualsWithComparer(this, transType, comp, null);
             }
             return obj == null;
         }
@@ -236,7 +236,7 @@ namespace FSharpChess
                     return false;
                 // The entries arrays are compared element-wise. Two separate arrays with equal
                 // entries count as equal.
-                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<entry_t[]>(this.entries, obj.entries) && App.Support.EntryTransComparers.TransitionEquals(this, obj, null);
+                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<entry_t[]>(this.entries, obj.entries) && App.Support.EntryTransComparers.TransEquals(this, obj, null);
             }
             return obj == null;
         }

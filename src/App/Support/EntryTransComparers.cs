@@ -17,16 +17,16 @@ namespace App.Support
         internal static readonly entry_t EmptyEntry;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly trans_t EmptyTransition;
+        internal static readonly trans_t TransTable;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly int SeedA;
+        internal static readonly int SizeBits;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly int SeedB;
+        internal static readonly int AgeMask;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly int SeedC;
+        internal static readonly int AgeLimit;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static int Counter;
@@ -625,7 +625,7 @@ namespace App.Support
         }
 
         /// <returns>int</returns>
-        internal static int HashTransition(IEqualityComparer comp, trans_t trans_t, Unit unitVar0)
+        internal static int HashTrans(IEqualityComparer comp, trans_t trans_t, Unit unitVar0)
         {
             int x = 0;
             x = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, trans_t.write_collision) + (((x << 6)) + ((x >> 2)))
@@ -650,7 +650,7 @@ namespace App.Support
         }
 
         /// <returns>bool</returns>
-        internal static bool TransitionEqualsWithComparer(trans_t trans_t, trans_t that, IEqualityComparer comp, Unit unitVar0)
+        internal static bool TransEqualsWithComparer(trans_t trans_t, trans_t that, IEqualityComparer comp, Unit unitVar0)
         {
             if (trans_t.mask != that.mask)
             {
@@ -688,7 +688,7 @@ namespace App.Support
         }
 
         /// <returns>bool</returns>
-        internal static bool TransitionEquals(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
+        internal static bool TransEquals(trans_t trans_t, trans_t trans_tTemp, Unit unitVar0)
         {
             if (trans_t.size != trans_tTemp.size)
             {
