@@ -43,7 +43,7 @@ namespace FSharpChess
             }
         }
 
-        public static ListView zo
+        public static ListView lvwWinBoard
         {
             get
             {
@@ -59,7 +59,7 @@ namespace FSharpChess
             }
         }
 
-        public static ColumnHeader zp
+        public static ColumnHeader colDir
         {
             get
             {
@@ -67,7 +67,7 @@ namespace FSharpChess
             }
         }
 
-        public static ColumnHeader zq
+        public static ColumnHeader colMessage
         {
             get
             {
@@ -75,7 +75,7 @@ namespace FSharpChess
             }
         }
 
-        public static Form zt
+        public static Form frmWinBoard
         {
             get
             {
