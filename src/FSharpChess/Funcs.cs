@@ -27,11 +27,11 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.StartPosition;
+                return WinBoardLog.GamePosition;
             }
             set
             {
-                WinBoardLog.StartPosition = value;
+                WinBoardLog.GamePosition = value;
             }
         }
 
@@ -55,7 +55,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.LogListView;
+                return WinBoardLog.WinBoardListView1;
             }
         }
 
@@ -90,7 +90,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.ResetRequested;
+                return WinBoardLog.BoardPositionChanged;
             }
         }
 
@@ -112,7 +112,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.GameStarted;
+                return WinBoardLog.ThinkingChanged;
             }
         }
 
@@ -123,7 +123,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.GameEnded;
+                return WinBoardLog.PlayPaused;
             }
         }
 
@@ -134,7 +134,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.ClockTicked;
+                return WinBoardLog.PlayResumed;
             }
         }
 

@@ -14,10 +14,10 @@ namespace App.Support
     internal static readonly WbMut WbState;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static Posn StartPosition;
+    internal static Posn GamePosition;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly ListView LogListView;
+    internal static readonly ListView WinBoardListView1;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly ListView WinBoardListView;
@@ -35,13 +35,13 @@ namespace App.Support
     internal static readonly int MessageColumnIndex;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly Form LogForm;
+    internal static readonly Form WinBoardForm1;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly Form WinBoardForm;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> ResetRequested;
+    internal static readonly FSharpEvent<Unit> BoardPositionChanged;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly FSharpEvent<string> MessageReceived;
@@ -50,16 +50,16 @@ namespace App.Support
     internal static readonly FSharpEvent<Move> MoveMade;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> GameStarted;
+    internal static readonly FSharpEvent<Unit> ThinkingChanged;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> GameEnded;
+    internal static readonly FSharpEvent<Unit> PlayPaused;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> ClockTicked;
+    internal static readonly FSharpEvent<Unit> PlayResumed;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static int PendingCount;
+    internal static int InitTrigger;
 
     /// <summary>
     /// The game's other values: the FEN it started from, the moves undone (the last undone at the
@@ -89,7 +89,7 @@ namespace App.Support
       WbMut wbMut = WbMut.def();
       WinBoardLog.WbState = wbMut;
       Posn start = Posn.start;
-      WinBoardLog.StartPosition = start;
+      WinBoardLog.GamePosition = start;
       ListView listView = new ListView();
       WinBoardLog.WinBoardListView = listView;
       Funcs.lvwWinBoard.Dock = DockStyle.Fill;
@@ -110,7 +110,7 @@ namespace App.Support
       Funcs.colDir.Width = 29;
       Funcs.colMessage.Text = "Message";
       Funcs.colMessage.Width = 400;
-      WinBoardLog.LogListView = Funcs.lvwWinBoard;
+      WinBoardLog.WinBoardListView1 = Funcs.lvwWinBoard;
       Form form = new Form();
       WinBoardLog.WinBoardForm = form;
       Funcs.frmWinBoard.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
@@ -121,13 +121,13 @@ namespace App.Support
       Funcs.frmWinBoard.Text = "WinBoard Message Log";
       // The log window opens minimized.
       Funcs.frmWinBoard.WindowState = FormWindowState.Minimized;
-      WinBoardLog.LogForm = Funcs.frmWinBoard;
-      WinBoardLog.ResetRequested = new FSharpEvent<Unit>();
+      WinBoardLog.WinBoardForm1 = Funcs.frmWinBoard;
+      WinBoardLog.BoardPositionChanged = new FSharpEvent<Unit>();
       WinBoardLog.MessageReceived = new FSharpEvent<string>();
       WinBoardLog.MoveMade = new FSharpEvent<Move>();
-      WinBoardLog.GameStarted = new FSharpEvent<Unit>();
-      WinBoardLog.GameEnded = new FSharpEvent<Unit>();
-      WinBoardLog.ClockTicked = new FSharpEvent<Unit>();
+      WinBoardLog.ThinkingChanged = new FSharpEvent<Unit>();
+      WinBoardLog.PlayPaused = new FSharpEvent<Unit>();
+      WinBoardLog.PlayResumed = new FSharpEvent<Unit>();
     }
   }
 }
