@@ -18,7 +18,7 @@ namespace ChessSupport {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly BestMove[] BlankBestMoves;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static int Counter;
+    internal static int InitTrigger;
     /// <summary>
     /// Orders two records field by field: move name, then move number, then own passed pawns, then
     /// repetition count; the first field that differs decides, and 0 means all four match.

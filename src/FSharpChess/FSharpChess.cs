@@ -104,7 +104,7 @@ namespace App.Support {
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     internal readonly static IComparer<global::FSharpChess.Move> MoveOrder;
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int NodeCounter;
+    internal static int InitTrigger;
     /// <summary>
     /// Both switches start off. MoveOrder is readonly and is set only here.
     /// </summary>

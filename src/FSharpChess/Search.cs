@@ -17,7 +17,8 @@ namespace FSharpChess
     {
         static Search()
         {
-            SearchGlobals.NodeCount = 0;
+            // The write runs SearchGlobals' static constructor, which sets the values below.
+            SearchGlobals.InitTrigger = 0;
         }
 
         public static int MinimumSearchDepth

@@ -22,7 +22,7 @@ namespace App.Support
         internal static readonly Move[] MovesB;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static int Counter;
+        internal static int InitTrigger;
 
         /// <summary>
         /// BlankMove must be assigned first. The arrays below are filled through

@@ -12,7 +12,7 @@ namespace App.Support
         internal static readonly FSharpChess.Player WhitePlayer;
         
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static int PlayerCounter;
+        internal static int InitTrigger;
         
         /// <summary>
         /// Both players are created once, when the class is first used, so every PlayerWhite and

@@ -11,7 +11,7 @@ namespace App.Support
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly FSharpRef<bool> LimitFlagRef;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static int SpareCounter;
+        internal static int InitTrigger;
 
         static RuntimeSettings()
         {

@@ -29,7 +29,7 @@ namespace App.Support
         internal static readonly Anals Analyses;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static int NodeCount;
+        internal static int InitTrigger;
 
         /// <summary>
         /// Field-wise equality in which two NaN doubles count as equal, since a != a holds only for
