@@ -7,8 +7,8 @@ using Microsoft.FSharp.Core;
 
 namespace ChessSupport {
   /// <summary>
-  /// Shared sentinel values and a preallocated blank table for best-move records; all are set once
-  /// by the static constructor.
+  /// Shared sentinel values and the table of best-move records, every slot blank at first; all are
+  /// set once by the static constructor.
   /// </summary>
   internal static class BestMoveTables {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -16,7 +16,7 @@ namespace ChessSupport {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly Move EmptyMove;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly BestMove[] BlankBestMoves;
+    internal static readonly BestMove[] BestMoves;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static int InitTrigger;
     /// <summary>
@@ -117,7 +117,7 @@ namespace ChessSupport {
       BestMoveTables.EmptyBestMove = BestMove.create(0UL, 0UL, -1, -1, oHashType.Exact, -1, -1, oMoveName.NullMove, true, -1);
       BestMoveTables.EmptyMove = Move.create(-1, -1, -1, -1, oMoveName.CastleKingSide, -1, -1, 0UL, 0UL, 0UL, 0UL, new TimeSpan(0L), false, -1, -1);
       // Holds 1048576 (2^20) slots, each starting as the blank best move.
-      BestMoveTables.BlankBestMoves = ArrayModule.Create<BestMove>(1048576, Bms.BestMove_Blank);
+      BestMoveTables.BestMoves = ArrayModule.Create<BestMove>(1048576, Bms.BestMove_Blank);
     }
   }
 }

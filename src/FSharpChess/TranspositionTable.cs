@@ -39,12 +39,12 @@ namespace FSharpChess
             ulong keyA = psn.Hca ^ sideKey;
             ulong keyB = psn.Hcb ^ sideKey;
             int slot = (int) (keyA & 0xFFFFFUL);
-            BestMove old = BestMoveTables.BlankBestMoves[slot];
+            BestMove old = BestMoveTables.BestMoves[slot];
             if (!old.IsBlank && old.HashA == keyA && old.HashB == keyB && old.Depth > ply)
             {
                 return;
             }
-            BestMoveTables.BlankBestMoves[slot] = BestMove.create(keyA, keyB, ply, score, ht, (mv.From << 6) + mv.To, -1, mv.mvName, false, -1);
+            BestMoveTables.BestMoves[slot] = BestMove.create(keyA, keyB, ply, score, ht, (mv.From << 6) + mv.To, -1, mv.mvName, false, -1);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace FSharpChess
         {
             ulong keyA = psn.Hca ^ sideKey;
             ulong keyB = psn.Hcb ^ sideKey;
-            BestMove entry = BestMoveTables.BlankBestMoves[(int) (keyA & 0xFFFFFUL)];
+            BestMove entry = BestMoveTables.BestMoves[(int) (keyA & 0xFFFFFUL)];
             if (entry.IsBlank || entry.HashA != keyA || entry.HashB != keyB || psn.Sqs[entry.move_number >> 6] == -1)
             {
                 return new Tuple<int, Move>(int.MinValue, Search.Move_Blank);
