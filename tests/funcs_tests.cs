@@ -46,11 +46,11 @@ public static class funcs_tests {
   [Fact]
   public static void test_bad_fen()
   {
-    var ex1 = Assert.Throws<FENValidationExceptionException>(() => New_Internal("8/8/8 w - - 0 1"));
+    var ex1 = Assert.Throws<FENValidationException>(() => New_Internal("8/8/8 w - - 0 1"));
     Assert.Contains("8 ranks", ex1.data0);
-    var ex2 = Assert.Throws<FENValidationExceptionException>(() => New_Internal("4k3/8/8/8/8/8/8/4X3 w - - 0 1"));
+    var ex2 = Assert.Throws<FENValidationException>(() => New_Internal("4k3/8/8/8/8/8/8/4X3 w - - 0 1"));
     Assert.Contains("'X'", ex2.data0);
-    Assert.Throws<FENValidationExceptionException>(() => New_Internal("8/8/8/8/8/8/8/4K3 w - - 0 1"));
+    Assert.Throws<FENValidationException>(() => New_Internal("8/8/8/8/8/8/8/4K3 w - - 0 1"));
   }
 
   [Fact]

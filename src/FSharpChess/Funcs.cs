@@ -213,11 +213,11 @@ namespace FSharpChess
         /// </summary>
         [Serializable]
         [CompilationMapping(SourceConstructFlags.Exception)]
-        public class FENValidationExceptionException : Exception
+        public class FENValidationException : Exception
         {
             public readonly string data0;
 
-            public FENValidationExceptionException(string data0) : base(data0)
+            public FENValidationException(string data0) : base(data0)
             {
                 this.data0 = data0;
             }
@@ -275,7 +275,7 @@ namespace FSharpChess
             string[] fields = fen.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             string[] ranks = fields.Length > 0 ? fields[0].Split('/') : new string[0];
             if (ranks.Length != 8)
-                throw new FENValidationExceptionException("The board must have 8 ranks separated by '/'");
+                throw new FENValidationException("The board must have 8 ranks separated by '/'");
             Posn psn = Posn.create(ArrayModule.Create<int>(64, -1), new Piece[32], 0UL, 0UL, 0, false, false, 16, 16,
                 new List<Move>(), new List<string>(), Attack.PlayerWhite, -1);
             var placed = new List<Tuple<enmName, bool, int>>();
@@ -291,16 +291,16 @@ namespace FSharpChess
                     }
                     int kind = PieceLetters.IndexOf(char.ToUpper(c));
                     if (kind < 0)
-                        throw new FENValidationExceptionException("Unknown piece '" + c + "'");
+                        throw new FENValidationException("Unknown piece '" + c + "'");
                     if (file > 7)
-                        throw new FENValidationExceptionException("Rank " + (8 - r) + " has more than 8 squares");
+                        throw new FENValidationException("Rank " + (8 - r) + " has more than 8 squares");
                     if (kind == 0 && (r == 0 || r == 7))
-                        throw new FENValidationExceptionException("A pawn cannot stand on rank " + (8 - r));
+                        throw new FENValidationException("A pawn cannot stand on rank " + (8 - r));
                     placed.Add(Tuple.Create((enmName) kind, char.IsUpper(c), ((7 - r) << 3) | file));
                     file++;
                 }
                 if (file != 8)
-                    throw new FENValidationExceptionException("Rank " + (8 - r) + " does not have 8 squares");
+                    throw new FENValidationException("Rank " + (8 - r) + " does not have 8 squares");
             }
             // Kings, queens, rooks, bishops and knights first, so they take their home ids before
             // extra pieces take pawn ids; pawns last.
@@ -308,7 +308,7 @@ namespace FSharpChess
             {
                 int id = FreeId(psn, pc.Item1, pc.Item2, pc.Item3);
                 if (id == -1)
-                    throw new FENValidationExceptionException("Too many " + (pc.Item2 ? "white" : "black") + " pieces");
+                    throw new FENValidationException("Too many " + (pc.Item2 ? "white" : "black") + " pieces");
                 bool promoted = (id & 15) >= 8 && pc.Item1 != enmName.Pawn;
                 psn.Pcs[id] = Piece.create(pc.Item1, pc.Item3, pc.Item2, -1, 0, promoted, (enmID) id);
                 psn.Sqs[pc.Item3] = id;
@@ -319,21 +319,21 @@ namespace FSharpChess
                     psn.Pcs[id] = Piece.create(Posn.HomeKind(id), -1, id < 16, -1, 0, false, (enmID) id);
             }
             if (psn.Pcs[4].Sq == -1 || psn.Pcs[20].Sq == -1 || psn.Pcs[4].Name != enmName.King || psn.Pcs[20].Name != enmName.King)
-                throw new FENValidationExceptionException("Each side must have one king");
+                throw new FENValidationException("Each side must have one king");
             string side = fields.Length > 1 ? fields[1] : "w";
             if (side != "w" && side != "b")
-                throw new FENValidationExceptionException("The side to move must be 'w' or 'b'");
+                throw new FENValidationException("The side to move must be 'w' or 'b'");
             psn.PlayerToPlay = side == "w" ? Attack.PlayerWhite : Attack.PlayerBlack;
             int fullMove = 1;
             if (fields.Length > 5 && (!int.TryParse(fields[5], out fullMove) || fullMove < 1))
-                throw new FENValidationExceptionException("The move number must be a number from 1");
+                throw new FENValidationException("The move number must be a number from 1");
             psn.Trn = (fullMove - 1) * 2 + (side == "w" ? 0 : 1);
             // Castling rights that are gone: the rook, or with both gone the king, counts as moved.
             string castling = fields.Length > 2 ? fields[2] : "-";
             foreach (char c in castling)
             {
                 if ("KQkq-".IndexOf(c) < 0)
-                    throw new FENValidationExceptionException("Castling rights must be made of K, Q, k, q or -");
+                    throw new FENValidationException("Castling rights must be made of K, Q, k, q or -");
             }
             MarkMovedUnless(psn, castling.Contains("K"), castling.Contains("Q"), 7, 0, 4);
             MarkMovedUnless(psn, castling.Contains("k"), castling.Contains("q"), 63, 56, 20);
@@ -343,7 +343,7 @@ namespace FSharpChess
                 int epsq = Array.IndexOf(Ref.f, ep);
                 int victimSq = epsq + (side == "w" ? -8 : 8);
                 if (epsq == -1 || Ref.ri[epsq] != (side == "w" ? 5 : 2) || psn.Sqs[victimSq] == -1)
-                    throw new FENValidationExceptionException("Bad en passant square '" + ep + "'");
+                    throw new FENValidationException("Bad en passant square '" + ep + "'");
                 // The pawn that just moved two squares: moved once, on the turn before this one.
                 Piece victim = psn.Pcs[psn.Sqs[victimSq]];
                 psn.Pcs[(int) victim.Id] = new Piece(victim.Name, victim.Sq, victim.pcIsWhite, psn.Trn - 1, 1, victim.IsPromoted, victim.Id);
@@ -646,7 +646,7 @@ namespace FSharpChess
                 foreach (string text in moves.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (!PlayText(text))
-                        throw new FENValidationExceptionException("Illegal move '" + text + "' in " + fileName);
+                        throw new FENValidationException("Illegal move '" + text + "' in " + fileName);
                 }
                 StartClock();
             }

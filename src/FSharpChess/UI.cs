@@ -25,9 +25,9 @@ namespace FSharpChess
         {
           // Validation failures carry their own text in data0, so the player sees that message
           // instead of the generic exception text.
-          if (ex is Funcs.FENValidationExceptionException)
+          if (ex is Funcs.FENValidationException)
           {
-            var strError = ((Funcs.FENValidationExceptionException)ex).data0;
+            var strError = ((Funcs.FENValidationException)ex).data0;
             MessageBox.Show(strError);
           }
           else
