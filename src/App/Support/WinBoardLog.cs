@@ -141,7 +141,7 @@ namespace FSharpChess
     /// Returns true only when the opponent of pr can move to every square in ordl. An empty list
     /// gives true. The first square the opponent cannot reach ends the walk with false.
     /// </summary>
-    internal static bool AllSquaresSafe(Posn psn, Player pr, FSharpList<int> ordl)
+    internal static bool AllSquaresAttacked(Posn psn, Player pr, FSharpList<int> ordl)
     {
       while (true)
       {
@@ -155,19 +155,19 @@ namespace FSharpChess
       }
     }
 
-    internal static bool IsKingSafe(Posn psn, Player pr, int kingsq, Unit unitVar0)
+    internal static bool AllKingSquaresAttacked(Posn psn, Player pr, int kingsq, Unit unitVar0)
     {
       // Uses the squares listed in Ref.movsK for kingsq, so the result is true only when the
       // opponent reaches all of them.
       FSharpList<int> kingMoves = Ref.movsK[kingsq];
-      bool result = AllSquaresSafe(psn, pr, kingMoves);
+      bool result = AllSquaresAttacked(psn, pr, kingMoves);
       return result;
     }
 
     /// <summary>
     /// True when the side has nothing left but its king.
     /// </summary>
-    internal static bool kg(Posn psn, bool isWhite, Unit unitVar0)
+    internal static bool IsBareKing(Posn psn, bool isWhite, Unit unitVar0)
     {
       return (isWhite ? psn.Wct : psn.Bct) == 1;
     }
@@ -175,35 +175,35 @@ namespace FSharpChess
     /// <summary>
     /// True for a corner square, where a bare king has the fewest squares to go to.
     /// </summary>
-    internal static bool kh(int kingsq, Unit unitVar0)
+    internal static bool IsCornerSquare(int kingsq, Unit unitVar0)
     {
       return kingsq == 0 || kingsq == 7 || kingsq == 56 || kingsq == 63;
     }
 
     /// <summary>
-    /// True only when kg and kh both hold and the opponent reaches every square listed for the
-    /// square read below. Each test runs only if the ones before it passed.
+    /// True only when IsBareKing and IsCornerSquare both hold and the opponent reaches every square
+    /// listed for the square read below. Each test runs only if the ones before it passed.
     /// </summary>
     public static bool simple_stalemate(Posn psn)
     {
       Player player = psn.PlayerToPlay;
-      bool dw = player.prIsWhite;
+      bool isWhite = player.prIsWhite;
       int index;
       // Which entry is read depends on the side to move: 4 when prIsWhite is set, 20 otherwise.
-      if (dw)
+      if (isWhite)
         index = 4;
       else
         index = 20;
       int index2 = index;
       int num = psn.Pcs[index2].Sq;
       bool flag;
-      if (kg(psn, dw, null))
-        flag = kh(num, null);
+      if (IsBareKing(psn, isWhite, null))
+        flag = IsCornerSquare(num, null);
       else
         flag = false;
       bool result;
       if (flag)
-        result = IsKingSafe(psn, player, num, null);
+        result = AllKingSquaresAttacked(psn, player, num, null);
       else
         result = false;
       return result;
@@ -291,13 +291,13 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool capture_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.mvPiece;
-      Piece piece = psn.Pcs[db];
-      bool cw = piece.pcIsWhite;
+      int pcId = mv.mvPiece;
+      Piece piece = psn.Pcs[pcId];
+      bool isWhite = piece.pcIsWhite;
       bool flag;
       // The tests run as pawn advance, then queen capture, then pawn capture, and they stop at the
       // first true one.
-      if (IsPawnAdvanceDangerous(mv, piece, cw, null))
+      if (IsPawnAdvanceDangerous(mv, piece, isWhite, null))
         flag = true;
       else
         flag = CapturesQueen(mv, psn, null);
@@ -305,7 +305,7 @@ namespace FSharpChess
       if (flag)
         result = true;
       else
-        result = IsPawnCaptureDangerous(mv, psn, cw, null);
+        result = IsPawnCaptureDangerous(mv, psn, isWhite, null);
       return result;
     }
 
@@ -315,14 +315,14 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool move_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.mvPiece;
-      Piece piece = psn.Pcs[db];
-      bool cw = piece.pcIsWhite;
+      int pcId = mv.mvPiece;
+      Piece piece = psn.Pcs[pcId];
+      bool isWhite = piece.pcIsWhite;
       bool result;
       if (piece.Name == enmName.Pawn)
       {
         bool flag;
-        if (cw)
+        if (isWhite)
           flag = Ref.ri[mv.To] > 5;
         else
           flag = false;
@@ -331,7 +331,7 @@ namespace FSharpChess
           result = true;
         else
         {
-          if (!cw)
+          if (!isWhite)
             flag2 = Ref.ri[mv.To] < 2;
           else
             flag2 = false;
