@@ -59,7 +59,7 @@ namespace FSharpChess {
     /// <summary>
     /// Orders moves by Score, highest first.
     /// </summary>
-    internal static int nv(Move x, Move y) {
+    internal static int CompareByScore(Move x, Move y) {
       return y.Score.CompareTo(x.Score);
     }
 
@@ -87,7 +87,7 @@ namespace FSharpChess {
     [global::System.Serializable]
     internal sealed class MoveComparer : IComparer<Move> {
       int global::System.Collections.Generic.IComparer<global::FSharpChess.Move>.Compare(Move x, Move y) {
-        return Funcs2.nv(x, y);
+        return Funcs2.CompareByScore(x, y);
       }
     }
   }
@@ -139,7 +139,8 @@ namespace FSharpChess {
 
     /// <summary>
     /// The side is taken from the piece's colour, not from the side to move. Castling is refused if
-    /// oa fails, the path is occupied, oc holds for the opponent, or the king is in check now.
+    /// the castling right is lost, the path is occupied, the opponent attacks a square the king
+    /// passes or lands on, or the king is in check now.
     /// </summary>
     public static bool CanCastle(int kingsq, bool ks, Posn psn) {
       Piece pc = psn.Pcs[kingsq];
@@ -148,7 +149,7 @@ namespace FSharpChess {
       Player pl = kisw ? Attack.PlayerWhite : Attack.PlayerBlack;
       Player opl = Attack.OtherPlayer(pl);
 
-      if (oa(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || oc(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
+      if (IsCastlingRightLost(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || IsCastlingPathAttacked(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
         return false;
       return true;
     }
@@ -157,7 +158,7 @@ namespace FSharpChess {
     /// True when the side can no longer castle that way: it has castled, its king has moved or is
     /// off its home square, or its rook is not unmoved in the corner.
     /// </summary>
-    internal static bool oa(Posn psn, bool ks, bool kisw, Unit unitVar0) {
+    internal static bool IsCastlingRightLost(Posn psn, bool ks, bool kisw, Unit unitVar0) {
       int kingid = kisw ? 4 : 20;
       int home = kisw ? 4 : 60;
       int corner = home + (ks ? 3 : -4);
@@ -171,7 +172,7 @@ namespace FSharpChess {
     /// <summary>
     /// True when the opponent attacks a square the king passes or lands on.
     /// </summary>
-    internal static bool oc(Posn psn, bool ks, int kingsq, Player opl, Unit unitVar0) {
+    internal static bool IsCastlingPathAttacked(Posn psn, bool ks, int kingsq, Player opl, Unit unitVar0) {
       int inc = ks ? 1 : -1;
       return Attack.CanBeMovedToBy(kingsq + inc, opl, psn, true) || Attack.CanBeMovedToBy(kingsq + 2 * inc, opl, psn, true);
     }
@@ -247,7 +248,7 @@ namespace FSharpChess {
     /// Direct check by a bishop-style slider from the destination: the king shares a diagonal with
     /// it and the squares between are empty.
     /// </summary>
-    internal static bool of(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+    internal static bool IsAttackedAlongDiagonal(Move mv, Posn psn, int kingsq, Unit unitVar0) {
       int df = Ref.fi[kingsq] - Ref.fi[mv.To];
       int dr = Ref.ri[kingsq] - Ref.ri[mv.To];
       if (df == 0 || (df != dr && df != -dr)) {
@@ -311,7 +312,7 @@ namespace FSharpChess {
           }
           return Move_check.ListContainsSquare(kingsq2, ml);
         case enmName.Bishop:
-          return Move_check.of(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongDiagonal(mv, psn, kingsq, null);
         case enmName.Knight:
           return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.To]);
         case enmName.Rook:
@@ -320,7 +321,7 @@ namespace FSharpChess {
           Move mv2 = mv;
           Posn psn2 = psn;
           int num = kingsq;
-          if (Move_check.of(mv2, psn2, num, null))
+          if (Move_check.IsAttackedAlongDiagonal(mv2, psn2, num, null))
             return true;
           return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
         case enmName.King:

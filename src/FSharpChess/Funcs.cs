@@ -443,8 +443,10 @@ namespace FSharpChess
                     sb.Append('/');
             }
             sb.Append(psn.PlayerToPlay.prIsWhite ? " w " : " b ");
-            string castling = (Move_check.oa(psn, true, true, null) ? "" : "K") + (Move_check.oa(psn, false, true, null) ? "" : "Q")
-                + (Move_check.oa(psn, true, false, null) ? "" : "k") + (Move_check.oa(psn, false, false, null) ? "" : "q");
+            string castling = (Move_check.IsCastlingRightLost(psn, true, true, null) ? "" : "K")
+                + (Move_check.IsCastlingRightLost(psn, false, true, null) ? "" : "Q")
+                + (Move_check.IsCastlingRightLost(psn, true, false, null) ? "" : "k")
+                + (Move_check.IsCastlingRightLost(psn, false, false, null) ? "" : "q");
             sb.Append(castling == "" ? "-" : castling);
             string ep = "-";
             foreach (Piece pc in psn.Pcs)
