@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using App.Support;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
@@ -13,11 +14,11 @@ namespace FSharpChess {
     {
       get
       {
-        return global::App.Support.EngineState.AnalyseMode;
+        return EngineState.AnalyseMode;
       }
       set
       {
-        global::App.Support.EngineState.AnalyseMode = value;
+        EngineState.AnalyseMode = value;
       }
     }
 
@@ -25,11 +26,11 @@ namespace FSharpChess {
     {
       get
       {
-        return global::App.Support.EngineState.Pondering;
+        return EngineState.Pondering;
       }
       set
       {
-        global::App.Support.EngineState.Pondering = value;
+        EngineState.Pondering = value;
       }
     }
 
@@ -52,7 +53,7 @@ namespace FSharpChess {
     /// </summary>
     public static IComparer<Move> CompareMove {
       get {
-        return global::App.Support.EngineState.MoveOrder;
+        return EngineState.MoveOrder;
       }
     }
 
@@ -84,9 +85,9 @@ namespace FSharpChess {
       return psn.Mhst.Count < 20 ? oStage.Opening : oStage.Middle;
     }
 
-    [global::System.Serializable]
+    [Serializable]
     internal sealed class MoveComparer : IComparer<Move> {
-      int global::System.Collections.Generic.IComparer<global::FSharpChess.Move>.Compare(Move x, Move y) {
+      int IComparer<Move>.Compare(Move x, Move y) {
         return Funcs2.CompareByScore(x, y);
       }
     }
@@ -95,23 +96,25 @@ namespace FSharpChess {
 
 namespace App.Support {
   using System.Collections.Generic;
+  using System.Diagnostics;
+  using FSharpChess;
 
   internal static class EngineState {
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static bool AnalyseMode;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static bool Pondering;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal readonly static IComparer<global::FSharpChess.Move> MoveOrder;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal readonly static IComparer<Move> MoveOrder;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static int InitTrigger;
     /// <summary>
     /// Both switches start off. MoveOrder is readonly and is set only here.
     /// </summary>
     static EngineState() {
-      global::App.Support.EngineState.AnalyseMode = false;
-      global::App.Support.EngineState.Pondering = false;
-      global::App.Support.EngineState.MoveOrder = new global::FSharpChess.Funcs2.MoveComparer();
+      EngineState.AnalyseMode = false;
+      EngineState.Pondering = false;
+      EngineState.MoveOrder = new Funcs2.MoveComparer();
     }
   }
 }

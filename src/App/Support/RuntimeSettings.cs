@@ -18,7 +18,7 @@ namespace App.Support
             int coreType;
             // Two processors or fewer give code 0, more give 1; read once in the static
             // constructor, so changes to the processor count later are not seen.
-            if (global::System.Environment.ProcessorCount <= 2)
+            if (Environment.ProcessorCount <= 2)
             {
                 coreType = 0;
             }
