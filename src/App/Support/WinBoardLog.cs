@@ -86,12 +86,9 @@ namespace App.Support
     /// </summary>
     static WinBoardLog()
     {
-      WbMut wbMut = WbMut.def();
-      WinBoardLog.WbState = wbMut;
-      Posn start = Posn.start;
-      WinBoardLog.GamePosition = start;
-      ListView listView = new ListView();
-      WinBoardLog.WinBoardListView = listView;
+      WinBoardLog.WbState = WbMut.def();
+      WinBoardLog.GamePosition = Posn.start;
+      WinBoardLog.WinBoardListView = new ListView();
       Funcs.lvwWinBoard.Dock = DockStyle.Fill;
       Funcs.lvwWinBoard.FullRowSelect = true;
       Funcs.lvwWinBoard.HeaderStyle = ColumnHeaderStyle.Nonclickable;
@@ -111,8 +108,7 @@ namespace App.Support
       Funcs.colMessage.Text = "Message";
       Funcs.colMessage.Width = 400;
       WinBoardLog.WinBoardListView1 = Funcs.lvwWinBoard;
-      Form form = new Form();
-      WinBoardLog.WinBoardForm = form;
+      WinBoardLog.WinBoardForm = new Form();
       Funcs.frmWinBoard.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
       Funcs.frmWinBoard.ClientSize = new System.Drawing.Size(500, 250);
       Funcs.frmWinBoard.Controls.Add(Funcs.lvwWinBoard1);
