@@ -48,7 +48,7 @@ namespace FSharpChess
             [DebuggerNonUserCode]
             get
             {
-                return 2147483647;
+                return int.MaxValue;
             }
         }
 
@@ -102,8 +102,8 @@ namespace FSharpChess
         }
 
         /// <summary>
-        /// Returns the depth extension for a reply. It is 1 when the reply's destination has the
-        /// same Eval.Value as the previous move's destination and the same To. It is also 1 when
+        /// Returns the depth extension for a reply. It is 1 for a recapture: the previous move and
+        /// the reply both capture, on the same To, pieces of the same Eval.Value. It is also 1 when
         /// a pawn moves to rank index 6 for white or index 1 for black. Otherwise it is 0.
         /// </summary>
         internal static int ScoreRefutation(Move moveAnalysed, Anal an, Move mpr, Unit unitVar)
@@ -472,7 +472,7 @@ namespace FSharpChess
             Tuple<int, Move> tuple = TranspositionTable.ProbeHash<int>(ply, alpha, beta, player.CurrentPositionHash,
                 Ref.FiftyMoveDrawBase, an.CurrentPosn);
             // ProbeHash returns int.MinValue when it has no usable entry.
-            if (tuple.Item1 != -2147483648)
+            if (tuple.Item1 != int.MinValue)
             {
                 List<Move> list = new List<Move>();
                 list.Add(tuple.Item2);
@@ -519,8 +519,8 @@ namespace FSharpChess
             {
                 oMoveName type = moveAnalysed.mvName;
                 oMoveName pawnPromotionQueen = oMoveName.PawnPromotionQueen;
-                // At the leaf, a node reached by a move whose To is -1 returns the static score,
-                // unless that move is a queen promotion.
+                // At the leaf, a node reached by a move that captures nothing returns the static
+                // score, unless that move is a queen promotion.
                 flag2 = moveAnalysed.mvCapturedPiece == -1
                     && !type.Equals(pawnPromotionQueen, LanguagePrimitives.GenericEqualityComparer);
             }
