@@ -26,7 +26,7 @@ namespace ChessSupport {
     internal static int CompareBestMoves(BestMove @this, BestMove obj, Unit unitVar) {
       // Move names are compared with the generic comparer, so equal names fall through to the
       // numeric fields.
-      int num1 = @this.move_name.CompareTo((object) obj.move_name, LanguagePrimitives.GenericComparer);
+      int num1 = @this.move_name.CompareTo(obj.move_name, LanguagePrimitives.GenericComparer);
       if (num1 < 0) {
         return num1;
       }
@@ -71,7 +71,7 @@ namespace ChessSupport {
     /// instead of the generic one.
     /// </summary>
     internal static int CompareBestMovesWith(IComparer comp, BestMove @this, BestMove objTemp, Unit unitVar) {
-      int num1 = @this.move_name.CompareTo((object) objTemp.move_name, comp);
+      int num1 = @this.move_name.CompareTo(objTemp.move_name, comp);
       if (num1 < 0) {
         return num1;
       }

@@ -15,7 +15,7 @@ namespace FSharpChess
         /// </summary>
         internal static FSharpAsync<TResult> CreateDelayedAsync<TInput, TResult>(FSharpFunc<TInput, TResult> f, TInput x)
         {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.@Delay(new AsyncInvocation<TResult, TInput>(f, x));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new AsyncInvocation<TResult, TInput>(f, x));
         }
 
         [CompilationMapping(SourceConstructFlags.Value)]
@@ -49,8 +49,6 @@ namespace FSharpChess
                 // The parameter name reported is "array", not "i".
                 throw new ArgumentNullException("array");
             }
-            FSharpAsync<TResult[]> combined;
-            FSharpAsync<TResult>[] computations;
             int length = i.Length;
             FSharpAsync<TResult>[] delayed = new FSharpAsync<TResult>[length];
             int last = length - 1;
@@ -66,9 +64,7 @@ namespace FSharpChess
                 }
                 while (index != (last + 1));
             }
-            computations = delayed;
-            combined = FSharpAsync.Parallel<TResult>(computations);
-            return FSharpAsync.RunSynchronously<TResult[]>(combined, null, null);
+            return FSharpAsync.RunSynchronously<TResult[]>(FSharpAsync.Parallel<TResult>(delayed), null, null);
         }
 
         [Serializable]
