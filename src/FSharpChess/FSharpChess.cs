@@ -193,8 +193,6 @@ namespace FSharpChess {
           return true;
         }
 
-        int num = kingsq;
-        kingsq = num;
         ml = ml.Tail;
       }
     }
@@ -210,13 +208,8 @@ namespace FSharpChess {
 
           if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
             return false;
-          Posn psn2 = psn;
-          int kingsq2 = kingsq;
-          FSharpList<int> r2 = rl.Head;
+          r = rl.Head;
           rl = rl.Tail;
-          r = r2;
-          kingsq = kingsq2;
-          psn = psn2;
         } else {
           int head = r.Head;
           if (head == kingsq) {
@@ -224,22 +217,12 @@ namespace FSharpChess {
           }
 
           if (psn.Sqs[head] == -1) {
-            Posn psn3 = psn;
-            int kingsq3 = kingsq;
-            FSharpList<int> r3 = r.Tail;
-            r = r3;
-            kingsq = kingsq3;
-            psn = psn3;
+            r = r.Tail;
           } else {
             if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
               return false;
-            Posn psn4 = psn;
-            int kingsq4 = kingsq;
-            FSharpList<int> r4 = rl.Head;
+            r = rl.Head;
             rl = rl.Tail;
-            r = r4;
-            kingsq = kingsq4;
-            psn = psn4;
           }
         }
       }
@@ -344,13 +327,7 @@ namespace FSharpChess {
         if (Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -367,13 +344,7 @@ namespace FSharpChess {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7) {
           return false;
         }
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -390,15 +361,7 @@ namespace FSharpChess {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Move mv2 = mv;
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
-        mv = mv2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -411,15 +374,7 @@ namespace FSharpChess {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Move mv2 = mv;
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
-        mv = mv2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -447,10 +402,6 @@ namespace FSharpChess {
         // The squares between the king and the vacated square must be empty before looking past it
         // for a slider.
         if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff2)) {
-          Move mv2 = mv;
-          Posn psn2 = psn;
-          bool kingisW2 = kingisW;
-          int diff3 = diff2;
           return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.From + diff2);
         }
         return false;
@@ -469,10 +420,6 @@ namespace FSharpChess {
             return false;
           }
           if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff4)) {
-            Move mv3 = mv;
-            Posn psn3 = psn;
-            bool kingisW3 = kingisW;
-            int diff5 = diff4;
             return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.From + diff4);
           }
           return false;
@@ -501,10 +448,6 @@ namespace FSharpChess {
           return false;
         }
         if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc2)) {
-          Posn psn2 = psn;
-          bool kingisW2 = kingisW;
-          int dc = (int)mv.From;
-          int inc3 = inc2;
           return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.From + inc2);
         }
         return false;
@@ -525,10 +468,6 @@ namespace FSharpChess {
             return false;
           }
           if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc5)) {
-            Posn psn3 = psn;
-            bool kingisW3 = kingisW;
-            int dc2 = (int)mv.From;
-            int inc6 = inc5;
             return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.From + inc5);
           }
           return false;
@@ -563,9 +502,6 @@ namespace FSharpChess {
       }
       Piece pc2 = psn.Pcs[kid];
       int kingsq = pc2.Sq;
-      int kingsq2 = kingsq;
-      Posn psn2 = psn;
-      int kingsq3 = kingsq;
       // Direct check is tried first. The discovered line test runs only when the moved piece
       // itself gives no check.
       if (Move_check.IsAttackedByPiece(mv, psn, pc, kingisW, kingsq, null)) {
