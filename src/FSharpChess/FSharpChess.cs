@@ -250,11 +250,11 @@ namespace FSharpChess {
     /// false.
     /// </summary>
     internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
-      int num = (int)mv.To - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.To]) {
+      int num = mv.To - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[mv.To]) {
         Posn psn2 = psn;
         int kingsq2 = kingsq;
-        int dd = (int)mv.To;
+        int dd = mv.To;
         int inc;
         if (num > 0) {
           inc = 1;
@@ -265,10 +265,10 @@ namespace FSharpChess {
         return Attack.line_is_empty(psn2, kingsq2, dd, inc);
       }
 
-      if (Ref.fi[kingsq] == Ref.fi[(int)mv.To]) {
+      if (Ref.fi[kingsq] == Ref.fi[mv.To]) {
         Posn psn3 = psn;
         int k = kingsq;
-        int dd = (int)mv.To;
+        int dd = mv.To;
         int inc;
         if (num > 0) {
           inc = 8;
@@ -291,16 +291,16 @@ namespace FSharpChess {
           int kingsq2 = kingsq;
           FSharpList<int> ml;
           if (kingisW) {
-            ml = Ref.attsPB[(int)mv.To];
+            ml = Ref.attsPB[mv.To];
           }
           else {
-            ml = Ref.attsPW[(int)mv.To];
+            ml = Ref.attsPW[mv.To];
           }
           return Move_check.ListContainsSquare(kingsq2, ml);
         case enmName.Bishop:
           return Move_check.IsAttackedAlongDiagonal(mv, psn, kingsq, null);
         case enmName.Knight:
-          return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.To]);
+          return Move_check.ListContainsSquare(kingsq, Ref.movsN[mv.To]);
         case enmName.Rook:
           return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
         case enmName.Queen:
@@ -387,7 +387,7 @@ namespace FSharpChess {
     /// from-square on the board edge cannot have a line piece behind it, so the result is false.
     /// </summary>
     internal static bool IsAttackedOnDiagonal(Move mv, Posn psn, bool kingisW, int kingsq, int diff, Unit unitVar) {
-      if ((kingsq - (int)mv.From) % 7 == 0) {
+      if ((kingsq - mv.From) % 7 == 0) {
         int inc;
         if (diff > 0) {
           inc = 7;
@@ -396,18 +396,18 @@ namespace FSharpChess {
           inc = -7;
         }
         int diff2 = inc;
-        if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7 || Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
           return false;
         }
         // The squares between the king and the vacated square must be empty before looking past it
         // for a slider.
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff2)) {
-          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.From + diff2);
+        if (Attack.line_is_empty(psn, kingsq, mv.From, diff2)) {
+          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, mv.From + diff2);
         }
         return false;
       }
       else {
-        if ((kingsq - (int)mv.From) % 9 == 0) {
+        if ((kingsq - mv.From) % 9 == 0) {
           int inc2;
           if (diff > 0) {
             inc2 = 9;
@@ -416,11 +416,11 @@ namespace FSharpChess {
             inc2 = -9;
           }
           int diff4 = inc2;
-          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+          if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7 || Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff4)) {
-            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.From + diff4);
+          if (Attack.line_is_empty(psn, kingsq, mv.From, diff4)) {
+            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, mv.From + diff4);
           }
           return false;
         }
@@ -433,8 +433,8 @@ namespace FSharpChess {
     /// the moving side. Example: king on 4, From on 6, so inc is +1 and the scan starts at square 7.
     /// </summary>
     internal static bool IsKingAttackedAlongLine(Move mv, Posn psn, bool kingisW, int kingsq, Unit unitVar0) {
-      int num = (int)mv.From - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.From]) {
+      int num = mv.From - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[mv.From]) {
         int inc;
         if (num > 0) {
           inc = 1;
@@ -444,17 +444,17 @@ namespace FSharpChess {
         }
         int inc2 = inc;
         // A from-square on file 0 or 7 leaves nothing beyond it along the rank.
-        if (Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
           return false;
         }
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc2)) {
-          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.From + inc2);
+        if (Attack.line_is_empty(psn, kingsq, mv.From, inc2)) {
+          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, mv.From + inc2);
         }
         return false;
       }
       else
       {
-        if (Ref.fi[kingsq] == Ref.fi[(int)mv.From])
+        if (Ref.fi[kingsq] == Ref.fi[mv.From])
         {
           int inc4;
           if (num > 0) {
@@ -464,11 +464,11 @@ namespace FSharpChess {
             inc4 = -8;
           }
           int inc5 = inc4;
-          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7) {
+          if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc5)) {
-            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.From + inc5);
+          if (Attack.line_is_empty(psn, kingsq, mv.From, inc5)) {
+            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, mv.From + inc5);
           }
           return false;
         }
@@ -491,7 +491,7 @@ namespace FSharpChess {
       }
       // For a standard move psn is still before the move. The king checked is that of the side not
       // to move, with piece id 4 for white and 20 for black.
-      Piece pc = psn.Pcs[(int)mv.mvPiece];
+      Piece pc = psn.Pcs[mv.mvPiece];
       bool kingisW = !psn.PlayerToPlay.prIsWhite;
       int kid;
       if (kingisW) {
