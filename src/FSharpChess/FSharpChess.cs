@@ -249,7 +249,7 @@ namespace FSharpChess {
     /// and ±8 when on the same file, pointing from the king toward To. Any other placement gives
     /// false.
     /// </summary>
-    internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+    internal static bool IsAttackedAlongRankOrFile(Move mv, Posn psn, int kingsq, Unit unitVar0) {
       int num = mv.To - kingsq;
       if (Ref.ri[kingsq] == Ref.ri[mv.To]) {
         Posn psn2 = psn;
@@ -302,14 +302,14 @@ namespace FSharpChess {
         case enmName.Knight:
           return Move_check.ListContainsSquare(kingsq, Ref.movsN[mv.To]);
         case enmName.Rook:
-          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongRankOrFile(mv, psn, kingsq, null);
         case enmName.Queen:
           Move mv2 = mv;
           Posn psn2 = psn;
           int num = kingsq;
           if (Move_check.IsAttackedAlongDiagonal(mv2, psn2, num, null))
             return true;
-          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongRankOrFile(mv, psn, kingsq, null);
         case enmName.King:
           return false;
         default:
@@ -322,7 +322,7 @@ namespace FSharpChess {
     /// file 0 or 7 is reached first. A hit counts only for a rook or queen of the other colour than
     /// the king.
     /// </summary>
-    internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
+    internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
         if (Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
@@ -339,7 +339,7 @@ namespace FSharpChess {
     /// The same as the scan above, but the edge is tested on the rank, so it is used with the ±8
     /// step.
     /// </summary>
-    internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
+    internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7) {
           return false;
@@ -448,7 +448,7 @@ namespace FSharpChess {
           return false;
         }
         if (Attack.line_is_empty(psn, kingsq, mv.From, inc2)) {
-          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, mv.From + inc2);
+          return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc2, mv.From + inc2);
         }
         return false;
       }
@@ -468,7 +468,7 @@ namespace FSharpChess {
             return false;
           }
           if (Attack.line_is_empty(psn, kingsq, mv.From, inc5)) {
-            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, mv.From + inc5);
+            return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc5, mv.From + inc5);
           }
           return false;
         }
