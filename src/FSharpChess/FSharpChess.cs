@@ -484,10 +484,10 @@ namespace FSharpChess {
       oMoveName onMoveName = mv.mvName;
       oMoveName a = oMoveName.Standard;
       if (!onMoveName.Equals(a, LanguagePrimitives.GenericEqualityComparer)) {
-        bool defaultArg = Move_do.DoMoveOK(mv, psn);
-        defaultArg = Attack.is_in_check(psn.PlayerToPlay, psn, false);
+        bool inCheck = Move_do.DoMoveOK(mv, psn);
+        inCheck = Attack.is_in_check(psn.PlayerToPlay, psn, false);
         Move_do.Undo(mv, psn);
-        return defaultArg;
+        return inCheck;
       }
       // For a standard move psn is still before the move. The king checked is that of the side not
       // to move, with piece id 4 for white and 20 for black.
