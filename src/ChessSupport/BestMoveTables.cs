@@ -7,8 +7,8 @@ using Microsoft.FSharp.Core;
 
 namespace ChessSupport {
   /// <summary>
-  /// Shared sentinel values and a preallocated blank table for best-move records; all are set once
-  /// by the static constructor.
+  /// Shared sentinel values and the table of best-move records, every slot blank at first; all are
+  /// set once by the static constructor.
   /// </summary>
   internal static class BestMoveTables {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -16,9 +16,9 @@ namespace ChessSupport {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly Move EmptyMove;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly BestMove[] BlankBestMoves;
+    internal static readonly BestMove[] BestMoves;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static int Counter;
+    internal static int InitTrigger;
     /// <summary>
     /// Orders two records field by field: move name, then move number, then own passed pawns, then
     /// repetition count; the first field that differs decides, and 0 means all four match.
@@ -26,7 +26,7 @@ namespace ChessSupport {
     internal static int CompareBestMoves(BestMove @this, BestMove obj, Unit unitVar) {
       // Move names are compared with the generic comparer, so equal names fall through to the
       // numeric fields.
-      int num1 = @this.move_name.CompareTo((object) obj.move_name, LanguagePrimitives.GenericComparer);
+      int num1 = @this.move_name.CompareTo(obj.move_name, LanguagePrimitives.GenericComparer);
       if (num1 < 0) {
         return num1;
       }
@@ -71,7 +71,7 @@ namespace ChessSupport {
     /// instead of the generic one.
     /// </summary>
     internal static int CompareBestMovesWith(IComparer comp, BestMove @this, BestMove objTemp, Unit unitVar) {
-      int num1 = @this.move_name.CompareTo((object) objTemp.move_name, comp);
+      int num1 = @this.move_name.CompareTo(objTemp.move_name, comp);
       if (num1 < 0) {
         return num1;
       }
@@ -117,7 +117,7 @@ namespace ChessSupport {
       BestMoveTables.EmptyBestMove = BestMove.create(0UL, 0UL, -1, -1, oHashType.Exact, -1, -1, oMoveName.NullMove, true, -1);
       BestMoveTables.EmptyMove = Move.create(-1, -1, -1, -1, oMoveName.CastleKingSide, -1, -1, 0UL, 0UL, 0UL, 0UL, new TimeSpan(0L), false, -1, -1);
       // Holds 1048576 (2^20) slots, each starting as the blank best move.
-      BestMoveTables.BlankBestMoves = ArrayModule.Create<BestMove>(1048576, Bms.BestMove_Blank);
+      BestMoveTables.BestMoves = ArrayModule.Create<BestMove>(1048576, Bms.BestMove_Blank);
     }
   }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using App.Support;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
@@ -13,11 +14,11 @@ namespace FSharpChess {
     {
       get
       {
-        return global::App.Support.EngineState.AnalyseMode;
+        return EngineState.AnalyseMode;
       }
       set
       {
-        global::App.Support.EngineState.AnalyseMode = value;
+        EngineState.AnalyseMode = value;
       }
     }
 
@@ -25,11 +26,11 @@ namespace FSharpChess {
     {
       get
       {
-        return global::App.Support.EngineState.Pondering;
+        return EngineState.Pondering;
       }
       set
       {
-        global::App.Support.EngineState.Pondering = value;
+        EngineState.Pondering = value;
       }
     }
 
@@ -52,14 +53,14 @@ namespace FSharpChess {
     /// </summary>
     public static IComparer<Move> CompareMove {
       get {
-        return global::App.Support.EngineState.MoveOrder;
+        return EngineState.MoveOrder;
       }
     }
 
     /// <summary>
     /// Orders moves by Score, highest first.
     /// </summary>
-    internal static int nv(Move x, Move y) {
+    internal static int CompareByScore(Move x, Move y) {
       return y.Score.CompareTo(x.Score);
     }
 
@@ -84,10 +85,10 @@ namespace FSharpChess {
       return psn.Mhst.Count < 20 ? oStage.Opening : oStage.Middle;
     }
 
-    [global::System.Serializable]
+    [Serializable]
     internal sealed class MoveComparer : IComparer<Move> {
-      int global::System.Collections.Generic.IComparer<global::FSharpChess.Move>.Compare(Move x, Move y) {
-        return Funcs2.nv(x, y);
+      int IComparer<Move>.Compare(Move x, Move y) {
+        return Funcs2.CompareByScore(x, y);
       }
     }
   }
@@ -95,23 +96,25 @@ namespace FSharpChess {
 
 namespace App.Support {
   using System.Collections.Generic;
+  using System.Diagnostics;
+  using FSharpChess;
 
   internal static class EngineState {
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static bool AnalyseMode;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static bool Pondering;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal readonly static IComparer<global::FSharpChess.Move> MoveOrder;
-    [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    internal static int NodeCounter;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal readonly static IComparer<Move> MoveOrder;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static int InitTrigger;
     /// <summary>
     /// Both switches start off. MoveOrder is readonly and is set only here.
     /// </summary>
     static EngineState() {
-      global::App.Support.EngineState.AnalyseMode = false;
-      global::App.Support.EngineState.Pondering = false;
-      global::App.Support.EngineState.MoveOrder = new global::FSharpChess.Funcs2.MoveComparer();
+      EngineState.AnalyseMode = false;
+      EngineState.Pondering = false;
+      EngineState.MoveOrder = new Funcs2.MoveComparer();
     }
   }
 }
@@ -139,7 +142,8 @@ namespace FSharpChess {
 
     /// <summary>
     /// The side is taken from the piece's colour, not from the side to move. Castling is refused if
-    /// oa fails, the path is occupied, oc holds for the opponent, or the king is in check now.
+    /// the castling right is lost, the path is occupied, the opponent attacks a square the king
+    /// passes or lands on, or the king is in check now.
     /// </summary>
     public static bool CanCastle(int kingsq, bool ks, Posn psn) {
       Piece pc = psn.Pcs[kingsq];
@@ -148,7 +152,7 @@ namespace FSharpChess {
       Player pl = kisw ? Attack.PlayerWhite : Attack.PlayerBlack;
       Player opl = Attack.OtherPlayer(pl);
 
-      if (oa(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || oc(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
+      if (IsCastlingRightLost(psn, ks, kisw, null) || IsCastlePathBlocked(psn, ks, kingsq2, null) || IsCastlingPathAttacked(psn, ks, kingsq2, opl, null) || Attack.is_in_check(pl, psn, false))
         return false;
       return true;
     }
@@ -157,7 +161,7 @@ namespace FSharpChess {
     /// True when the side can no longer castle that way: it has castled, its king has moved or is
     /// off its home square, or its rook is not unmoved in the corner.
     /// </summary>
-    internal static bool oa(Posn psn, bool ks, bool kisw, Unit unitVar0) {
+    internal static bool IsCastlingRightLost(Posn psn, bool ks, bool kisw, Unit unitVar0) {
       int kingid = kisw ? 4 : 20;
       int home = kisw ? 4 : 60;
       int corner = home + (ks ? 3 : -4);
@@ -171,7 +175,7 @@ namespace FSharpChess {
     /// <summary>
     /// True when the opponent attacks a square the king passes or lands on.
     /// </summary>
-    internal static bool oc(Posn psn, bool ks, int kingsq, Player opl, Unit unitVar0) {
+    internal static bool IsCastlingPathAttacked(Posn psn, bool ks, int kingsq, Player opl, Unit unitVar0) {
       int inc = ks ? 1 : -1;
       return Attack.CanBeMovedToBy(kingsq + inc, opl, psn, true) || Attack.CanBeMovedToBy(kingsq + 2 * inc, opl, psn, true);
     }
@@ -189,8 +193,6 @@ namespace FSharpChess {
           return true;
         }
 
-        int num = kingsq;
-        kingsq = num;
         ml = ml.Tail;
       }
     }
@@ -206,13 +208,8 @@ namespace FSharpChess {
 
           if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
             return false;
-          Posn psn2 = psn;
-          int kingsq2 = kingsq;
-          FSharpList<int> r2 = rl.Head;
+          r = rl.Head;
           rl = rl.Tail;
-          r = r2;
-          kingsq = kingsq2;
-          psn = psn2;
         } else {
           int head = r.Head;
           if (head == kingsq) {
@@ -220,22 +217,12 @@ namespace FSharpChess {
           }
 
           if (psn.Sqs[head] == -1) {
-            Posn psn3 = psn;
-            int kingsq3 = kingsq;
-            FSharpList<int> r3 = r.Tail;
-            r = r3;
-            kingsq = kingsq3;
-            psn = psn3;
+            r = r.Tail;
           } else {
             if (rl.Equals(FSharpList<FSharpList<int>>.Empty, LanguagePrimitives.GenericEqualityComparer))
               return false;
-            Posn psn4 = psn;
-            int kingsq4 = kingsq;
-            FSharpList<int> r4 = rl.Head;
+            r = rl.Head;
             rl = rl.Tail;
-            r = r4;
-            kingsq = kingsq4;
-            psn = psn4;
           }
         }
       }
@@ -247,7 +234,7 @@ namespace FSharpChess {
     /// Direct check by a bishop-style slider from the destination: the king shares a diagonal with
     /// it and the squares between are empty.
     /// </summary>
-    internal static bool of(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+    internal static bool IsAttackedAlongDiagonal(Move mv, Posn psn, int kingsq, Unit unitVar0) {
       int df = Ref.fi[kingsq] - Ref.fi[mv.To];
       int dr = Ref.ri[kingsq] - Ref.ri[mv.To];
       if (df == 0 || (df != dr && df != -dr)) {
@@ -262,12 +249,12 @@ namespace FSharpChess {
     /// and ±8 when on the same file, pointing from the king toward To. Any other placement gives
     /// false.
     /// </summary>
-    internal static bool IsAttackedAlongRank(Move mv, Posn psn, int kingsq, Unit unitVar0) {
-      int num = (int)mv.To - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.To]) {
+    internal static bool IsAttackedAlongRankOrFile(Move mv, Posn psn, int kingsq, Unit unitVar0) {
+      int num = mv.To - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[mv.To]) {
         Posn psn2 = psn;
         int kingsq2 = kingsq;
-        int dd = (int)mv.To;
+        int dd = mv.To;
         int inc;
         if (num > 0) {
           inc = 1;
@@ -278,10 +265,10 @@ namespace FSharpChess {
         return Attack.line_is_empty(psn2, kingsq2, dd, inc);
       }
 
-      if (Ref.fi[kingsq] == Ref.fi[(int)mv.To]) {
+      if (Ref.fi[kingsq] == Ref.fi[mv.To]) {
         Posn psn3 = psn;
         int k = kingsq;
-        int dd = (int)mv.To;
+        int dd = mv.To;
         int inc;
         if (num > 0) {
           inc = 8;
@@ -304,25 +291,25 @@ namespace FSharpChess {
           int kingsq2 = kingsq;
           FSharpList<int> ml;
           if (kingisW) {
-            ml = Ref.attsPB[(int)mv.To];
+            ml = Ref.attsPB[mv.To];
           }
           else {
-            ml = Ref.attsPW[(int)mv.To];
+            ml = Ref.attsPW[mv.To];
           }
           return Move_check.ListContainsSquare(kingsq2, ml);
         case enmName.Bishop:
-          return Move_check.of(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongDiagonal(mv, psn, kingsq, null);
         case enmName.Knight:
-          return Move_check.ListContainsSquare(kingsq, Ref.movsN[(int)mv.To]);
+          return Move_check.ListContainsSquare(kingsq, Ref.movsN[mv.To]);
         case enmName.Rook:
-          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongRankOrFile(mv, psn, kingsq, null);
         case enmName.Queen:
           Move mv2 = mv;
           Posn psn2 = psn;
           int num = kingsq;
-          if (Move_check.of(mv2, psn2, num, null))
+          if (Move_check.IsAttackedAlongDiagonal(mv2, psn2, num, null))
             return true;
-          return Move_check.IsAttackedAlongRank(mv, psn, kingsq, null);
+          return Move_check.IsAttackedAlongRankOrFile(mv, psn, kingsq, null);
         case enmName.King:
           return false;
         default:
@@ -335,18 +322,12 @@ namespace FSharpChess {
     /// file 0 or 7 is reached first. A hit counts only for a rook or queen of the other colour than
     /// the king.
     /// </summary>
-    internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
+    internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
         if (Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -358,18 +339,12 @@ namespace FSharpChess {
     /// The same as the scan above, but the edge is tested on the rank, so it is used with the ±8
     /// step.
     /// </summary>
-    internal static bool RookOrQueenAttacksAlongRank(Posn psn, bool kingisW, int inc, int sq) {
+    internal static bool RookOrQueenAttacksAlongFile(Posn psn, bool kingisW, int inc, int sq) {
       while (psn.Sqs[sq] == -1) {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7) {
           return false;
         }
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Rook) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -386,15 +361,7 @@ namespace FSharpChess {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Move mv2 = mv;
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
-        mv = mv2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -407,15 +374,7 @@ namespace FSharpChess {
         if (Ref.ri[sq] == 0 || Ref.ri[sq] == 7 || Ref.fi[sq] == 0 || Ref.fi[sq] == 7) {
           return false;
         }
-        Move mv2 = mv;
-        Posn psn2 = psn;
-        bool kingisW2 = kingisW;
-        int num = inc;
         sq = sq + inc;
-        inc = num;
-        kingisW = kingisW2;
-        psn = psn2;
-        mv = mv2;
       }
 
       if (psn.Pcs[psn.Sqs[sq]].pcIsWhite != kingisW && ((psn.Pcs[psn.Sqs[sq]].Name == enmName.Bishop) || psn.Pcs[psn.Sqs[sq]].Name == enmName.Queen))
@@ -428,7 +387,7 @@ namespace FSharpChess {
     /// from-square on the board edge cannot have a line piece behind it, so the result is false.
     /// </summary>
     internal static bool IsAttackedOnDiagonal(Move mv, Posn psn, bool kingisW, int kingsq, int diff, Unit unitVar) {
-      if ((kingsq - (int)mv.From) % 7 == 0) {
+      if ((kingsq - mv.From) % 7 == 0) {
         int inc;
         if (diff > 0) {
           inc = 7;
@@ -437,22 +396,18 @@ namespace FSharpChess {
           inc = -7;
         }
         int diff2 = inc;
-        if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7 || Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
           return false;
         }
         // The squares between the king and the vacated square must be empty before looking past it
         // for a slider.
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff2)) {
-          Move mv2 = mv;
-          Posn psn2 = psn;
-          bool kingisW2 = kingisW;
-          int diff3 = diff2;
-          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, (int)mv.From + diff2);
+        if (Attack.line_is_empty(psn, kingsq, mv.From, diff2)) {
+          return Move_check.BishopOrQueenAttacksDiagonal(mv, psn, kingisW, diff2, mv.From + diff2);
         }
         return false;
       }
       else {
-        if ((kingsq - (int)mv.From) % 9 == 0) {
+        if ((kingsq - mv.From) % 9 == 0) {
           int inc2;
           if (diff > 0) {
             inc2 = 9;
@@ -461,15 +416,11 @@ namespace FSharpChess {
             inc2 = -9;
           }
           int diff4 = inc2;
-          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7 || Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+          if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7 || Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, diff4)) {
-            Move mv3 = mv;
-            Posn psn3 = psn;
-            bool kingisW3 = kingisW;
-            int diff5 = diff4;
-            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, (int)mv.From + diff4);
+          if (Attack.line_is_empty(psn, kingsq, mv.From, diff4)) {
+            return Move_check.BishopOrQueenAttacksOtherDiagonal(mv, psn, kingisW, diff4, mv.From + diff4);
           }
           return false;
         }
@@ -482,8 +433,8 @@ namespace FSharpChess {
     /// the moving side. Example: king on 4, From on 6, so inc is +1 and the scan starts at square 7.
     /// </summary>
     internal static bool IsKingAttackedAlongLine(Move mv, Posn psn, bool kingisW, int kingsq, Unit unitVar0) {
-      int num = (int)mv.From - kingsq;
-      if (Ref.ri[kingsq] == Ref.ri[(int)mv.From]) {
+      int num = mv.From - kingsq;
+      if (Ref.ri[kingsq] == Ref.ri[mv.From]) {
         int inc;
         if (num > 0) {
           inc = 1;
@@ -493,21 +444,17 @@ namespace FSharpChess {
         }
         int inc2 = inc;
         // A from-square on file 0 or 7 leaves nothing beyond it along the rank.
-        if (Ref.fi[(int)mv.From] == 0 || Ref.fi[(int)mv.From] == 7) {
+        if (Ref.fi[mv.From] == 0 || Ref.fi[mv.From] == 7) {
           return false;
         }
-        if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc2)) {
-          Posn psn2 = psn;
-          bool kingisW2 = kingisW;
-          int dc = (int)mv.From;
-          int inc3 = inc2;
-          return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc2, (int)mv.From + inc2);
+        if (Attack.line_is_empty(psn, kingsq, mv.From, inc2)) {
+          return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc2, mv.From + inc2);
         }
         return false;
       }
       else
       {
-        if (Ref.fi[kingsq] == Ref.fi[(int)mv.From])
+        if (Ref.fi[kingsq] == Ref.fi[mv.From])
         {
           int inc4;
           if (num > 0) {
@@ -517,15 +464,11 @@ namespace FSharpChess {
             inc4 = -8;
           }
           int inc5 = inc4;
-          if (Ref.ri[(int)mv.From] == 0 || Ref.ri[(int)mv.From] == 7) {
+          if (Ref.ri[mv.From] == 0 || Ref.ri[mv.From] == 7) {
             return false;
           }
-          if (Attack.line_is_empty(psn, kingsq, (int)mv.From, inc5)) {
-            Posn psn3 = psn;
-            bool kingisW3 = kingisW;
-            int dc2 = (int)mv.From;
-            int inc6 = inc5;
-            return Move_check.RookOrQueenAttacksAlongRank(psn, kingisW, inc5, (int)mv.From + inc5);
+          if (Attack.line_is_empty(psn, kingsq, mv.From, inc5)) {
+            return Move_check.RookOrQueenAttacksAlongFile(psn, kingisW, inc5, mv.From + inc5);
           }
           return false;
         }
@@ -541,14 +484,14 @@ namespace FSharpChess {
       oMoveName onMoveName = mv.mvName;
       oMoveName a = oMoveName.Standard;
       if (!onMoveName.Equals(a, LanguagePrimitives.GenericEqualityComparer)) {
-        bool defaultArg = Move_do.DoMoveOK(mv, psn);
-        defaultArg = Attack.is_in_check(psn.PlayerToPlay, psn, false);
+        bool inCheck = Move_do.DoMoveOK(mv, psn);
+        inCheck = Attack.is_in_check(psn.PlayerToPlay, psn, false);
         Move_do.Undo(mv, psn);
-        return defaultArg;
+        return inCheck;
       }
       // For a standard move psn is still before the move. The king checked is that of the side not
       // to move, with piece id 4 for white and 20 for black.
-      Piece pc = psn.Pcs[(int)mv.mvPiece];
+      Piece pc = psn.Pcs[mv.mvPiece];
       bool kingisW = !psn.PlayerToPlay.prIsWhite;
       int kid;
       if (kingisW) {
@@ -559,9 +502,6 @@ namespace FSharpChess {
       }
       Piece pc2 = psn.Pcs[kid];
       int kingsq = pc2.Sq;
-      int kingsq2 = kingsq;
-      Posn psn2 = psn;
-      int kingsq3 = kingsq;
       // Direct check is tried first. The discovered line test runs only when the moved piece
       // itself gives no check.
       if (Move_check.IsAttackedByPiece(mv, psn, pc, kingisW, kingsq, null)) {

@@ -11,14 +11,14 @@ namespace App.Support
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly FSharpRef<bool> LimitFlagRef;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static int SpareCounter;
+        internal static int InitTrigger;
 
         static RuntimeSettings()
         {
             int coreType;
             // Two processors or fewer give code 0, more give 1; read once in the static
             // constructor, so changes to the processor count later are not seen.
-            if (global::System.Environment.ProcessorCount <= 2)
+            if (Environment.ProcessorCount <= 2)
             {
                 coreType = 0;
             }

@@ -14,10 +14,10 @@ namespace App.Support
     internal static readonly WbMut WbState;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static Posn StartPosition;
+    internal static Posn GamePosition;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly ListView LogListView;
+    internal static readonly ListView WinBoardListView1;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly ListView WinBoardListView;
@@ -35,13 +35,13 @@ namespace App.Support
     internal static readonly int MessageColumnIndex;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly Form LogForm;
+    internal static readonly Form WinBoardForm1;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly Form WinBoardForm;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> ResetRequested;
+    internal static readonly FSharpEvent<Unit> BoardPositionChanged;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly FSharpEvent<string> MessageReceived;
@@ -50,16 +50,16 @@ namespace App.Support
     internal static readonly FSharpEvent<Move> MoveMade;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> GameStarted;
+    internal static readonly FSharpEvent<Unit> ThinkingChanged;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> GameEnded;
+    internal static readonly FSharpEvent<Unit> PlayPaused;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly FSharpEvent<Unit> ClockTicked;
+    internal static readonly FSharpEvent<Unit> PlayResumed;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static int PendingCount;
+    internal static int InitTrigger;
 
     /// <summary>
     /// The game's other values: the FEN it started from, the moves undone (the last undone at the
@@ -86,48 +86,44 @@ namespace App.Support
     /// </summary>
     static WinBoardLog()
     {
-      WbMut wbMut = WbMut.def();
-      WinBoardLog.WbState = wbMut;
-      Posn start = Posn.start;
-      WinBoardLog.StartPosition = start;
-      ListView listView = new ListView();
-      WinBoardLog.WinBoardListView = listView;
-      Funcs.zo.Dock = DockStyle.Fill;
-      Funcs.zo.FullRowSelect = true;
-      Funcs.zo.HeaderStyle = ColumnHeaderStyle.Nonclickable;
-      Funcs.zo.Location = new System.Drawing.Point(0, 0);
-      Funcs.zo.Name = "lvwWinBoard";
-      Funcs.zo.Size = new System.Drawing.Size(500, 250);
-      Funcs.zo.TabIndex = 143;
-      Funcs.zo.View = View.Details;
+      WinBoardLog.WbState = WbMut.def();
+      WinBoardLog.GamePosition = Posn.start;
+      WinBoardLog.WinBoardListView = new ListView();
+      Funcs.lvwWinBoard.Dock = DockStyle.Fill;
+      Funcs.lvwWinBoard.FullRowSelect = true;
+      Funcs.lvwWinBoard.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+      Funcs.lvwWinBoard.Location = new System.Drawing.Point(0, 0);
+      Funcs.lvwWinBoard.Name = "lvwWinBoard";
+      Funcs.lvwWinBoard.Size = new System.Drawing.Size(500, 250);
+      Funcs.lvwWinBoard.TabIndex = 143;
+      Funcs.lvwWinBoard.View = View.Details;
       WinBoardLog.DirColumnHeader = new ColumnHeader();
       WinBoardLog.MessageColumnHeader = new ColumnHeader();
       // The stored indexes follow the order of the two Add calls, so swapping those calls swaps
       // the indexes.
-      WinBoardLog.DirColumnIndex = Funcs.zo.Columns.Add(Funcs.zp);
-      WinBoardLog.MessageColumnIndex = Funcs.zo.Columns.Add(Funcs.zq);
-      Funcs.zp.Text = "Dir";
-      Funcs.zp.Width = 29;
-      Funcs.zq.Text = "Message";
-      Funcs.zq.Width = 400;
-      WinBoardLog.LogListView = Funcs.zo;
-      Form form = new Form();
-      WinBoardLog.WinBoardForm = form;
-      Funcs.zt.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-      Funcs.zt.ClientSize = new System.Drawing.Size(500, 250);
-      Funcs.zt.Controls.Add(Funcs.lvwWinBoard1);
-      Funcs.zt.FormBorderStyle = FormBorderStyle.Sizable;
-      Funcs.zt.Name = "frmWinBoard";
-      Funcs.zt.Text = "WinBoard Message Log";
+      WinBoardLog.DirColumnIndex = Funcs.lvwWinBoard.Columns.Add(Funcs.colDir);
+      WinBoardLog.MessageColumnIndex = Funcs.lvwWinBoard.Columns.Add(Funcs.colMessage);
+      Funcs.colDir.Text = "Dir";
+      Funcs.colDir.Width = 29;
+      Funcs.colMessage.Text = "Message";
+      Funcs.colMessage.Width = 400;
+      WinBoardLog.WinBoardListView1 = Funcs.lvwWinBoard;
+      WinBoardLog.WinBoardForm = new Form();
+      Funcs.frmWinBoard.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+      Funcs.frmWinBoard.ClientSize = new System.Drawing.Size(500, 250);
+      Funcs.frmWinBoard.Controls.Add(Funcs.lvwWinBoard1);
+      Funcs.frmWinBoard.FormBorderStyle = FormBorderStyle.Sizable;
+      Funcs.frmWinBoard.Name = "frmWinBoard";
+      Funcs.frmWinBoard.Text = "WinBoard Message Log";
       // The log window opens minimized.
-      Funcs.zt.WindowState = FormWindowState.Minimized;
-      WinBoardLog.LogForm = Funcs.zt;
-      WinBoardLog.ResetRequested = new FSharpEvent<Unit>();
+      Funcs.frmWinBoard.WindowState = FormWindowState.Minimized;
+      WinBoardLog.WinBoardForm1 = Funcs.frmWinBoard;
+      WinBoardLog.BoardPositionChanged = new FSharpEvent<Unit>();
       WinBoardLog.MessageReceived = new FSharpEvent<string>();
       WinBoardLog.MoveMade = new FSharpEvent<Move>();
-      WinBoardLog.GameStarted = new FSharpEvent<Unit>();
-      WinBoardLog.GameEnded = new FSharpEvent<Unit>();
-      WinBoardLog.ClockTicked = new FSharpEvent<Unit>();
+      WinBoardLog.ThinkingChanged = new FSharpEvent<Unit>();
+      WinBoardLog.PlayPaused = new FSharpEvent<Unit>();
+      WinBoardLog.PlayResumed = new FSharpEvent<Unit>();
     }
   }
 }
@@ -141,7 +137,7 @@ namespace FSharpChess
     /// Returns true only when the opponent of pr can move to every square in ordl. An empty list
     /// gives true. The first square the opponent cannot reach ends the walk with false.
     /// </summary>
-    internal static bool AllSquaresSafe(Posn psn, Player pr, FSharpList<int> ordl)
+    internal static bool AllSquaresAttacked(Posn psn, Player pr, FSharpList<int> ordl)
     {
       while (true)
       {
@@ -155,19 +151,19 @@ namespace FSharpChess
       }
     }
 
-    internal static bool IsKingSafe(Posn psn, Player pr, int kingsq, Unit unitVar0)
+    internal static bool AllKingSquaresAttacked(Posn psn, Player pr, int kingsq, Unit unitVar0)
     {
       // Uses the squares listed in Ref.movsK for kingsq, so the result is true only when the
       // opponent reaches all of them.
       FSharpList<int> kingMoves = Ref.movsK[kingsq];
-      bool result = AllSquaresSafe(psn, pr, kingMoves);
+      bool result = AllSquaresAttacked(psn, pr, kingMoves);
       return result;
     }
 
     /// <summary>
     /// True when the side has nothing left but its king.
     /// </summary>
-    internal static bool kg(Posn psn, bool isWhite, Unit unitVar0)
+    internal static bool IsBareKing(Posn psn, bool isWhite, Unit unitVar0)
     {
       return (isWhite ? psn.Wct : psn.Bct) == 1;
     }
@@ -175,35 +171,35 @@ namespace FSharpChess
     /// <summary>
     /// True for a corner square, where a bare king has the fewest squares to go to.
     /// </summary>
-    internal static bool kh(int kingsq, Unit unitVar0)
+    internal static bool IsCornerSquare(int kingsq, Unit unitVar0)
     {
       return kingsq == 0 || kingsq == 7 || kingsq == 56 || kingsq == 63;
     }
 
     /// <summary>
-    /// True only when kg and kh both hold and the opponent reaches every square listed for the
-    /// square read below. Each test runs only if the ones before it passed.
+    /// True only when IsBareKing and IsCornerSquare both hold and the opponent reaches every square
+    /// listed for the square read below. Each test runs only if the ones before it passed.
     /// </summary>
     public static bool simple_stalemate(Posn psn)
     {
       Player player = psn.PlayerToPlay;
-      bool dw = player.prIsWhite;
+      bool isWhite = player.prIsWhite;
       int index;
       // Which entry is read depends on the side to move: 4 when prIsWhite is set, 20 otherwise.
-      if (dw)
+      if (isWhite)
         index = 4;
       else
         index = 20;
       int index2 = index;
       int num = psn.Pcs[index2].Sq;
       bool flag;
-      if (kg(psn, dw, null))
-        flag = kh(num, null);
+      if (IsBareKing(psn, isWhite, null))
+        flag = IsCornerSquare(num, null);
       else
         flag = false;
       bool result;
       if (flag)
-        result = IsKingSafe(psn, player, num, null);
+        result = AllKingSquaresAttacked(psn, player, num, null);
       else
         result = false;
       return result;
@@ -291,13 +287,13 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool capture_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.mvPiece;
-      Piece piece = psn.Pcs[db];
-      bool cw = piece.pcIsWhite;
+      int pcId = mv.mvPiece;
+      Piece piece = psn.Pcs[pcId];
+      bool isWhite = piece.pcIsWhite;
       bool flag;
       // The tests run as pawn advance, then queen capture, then pawn capture, and they stop at the
       // first true one.
-      if (IsPawnAdvanceDangerous(mv, piece, cw, null))
+      if (IsPawnAdvanceDangerous(mv, piece, isWhite, null))
         flag = true;
       else
         flag = CapturesQueen(mv, psn, null);
@@ -305,7 +301,7 @@ namespace FSharpChess
       if (flag)
         result = true;
       else
-        result = IsPawnCaptureDangerous(mv, psn, cw, null);
+        result = IsPawnCaptureDangerous(mv, psn, isWhite, null);
       return result;
     }
 
@@ -315,14 +311,14 @@ namespace FSharpChess
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     public static bool move_is_dangerous(Move mv, Posn psn)
     {
-      int db = mv.mvPiece;
-      Piece piece = psn.Pcs[db];
-      bool cw = piece.pcIsWhite;
+      int pcId = mv.mvPiece;
+      Piece piece = psn.Pcs[pcId];
+      bool isWhite = piece.pcIsWhite;
       bool result;
       if (piece.Name == enmName.Pawn)
       {
         bool flag;
-        if (cw)
+        if (isWhite)
           flag = Ref.ri[mv.To] > 5;
         else
           flag = false;
@@ -331,7 +327,7 @@ namespace FSharpChess
           result = true;
         else
         {
-          if (!cw)
+          if (!isWhite)
             flag2 = Ref.ri[mv.To] < 2;
           else
             flag2 = false;
