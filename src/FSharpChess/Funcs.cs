@@ -256,7 +256,7 @@ namespace FSharpChess
                 foreach (Player player in new[] { Attack.PlayerWhite, Attack.PlayerBlack })
                 {
                     player.Clock.TimeElapsed = TimeSpan.Zero;
-                    player.Clock.Flag3 = false;
+                    player.Clock.IsRunning = false;
                 }
                 StartClock();
             }
@@ -683,16 +683,16 @@ namespace FSharpChess
             foreach (Player player in new[] { Attack.PlayerWhite, Attack.PlayerBlack })
             {
                 PlayerClock clock = player.Clock;
-                if (clock.Flag3)
+                if (clock.IsRunning)
                 {
                     clock.TimeElapsed += DateTime.Now - clock.StartTime;
-                    clock.Flag3 = false;
+                    clock.IsRunning = false;
                 }
             }
             if (!WinBoardLog.Paused)
             {
                 gm.PlayerToPlay.Clock.StartTime = DateTime.Now;
-                gm.PlayerToPlay.Clock.Flag3 = true;
+                gm.PlayerToPlay.Clock.IsRunning = true;
             }
         }
 
@@ -743,7 +743,7 @@ namespace FSharpChess
             Search.gmanals.imm.contents = false;
             Search.gmanals.BestLine.Clear();
             MoveTable.reset();
-            if (!player.Clock.Flag3)
+            if (!player.Clock.IsRunning)
                 player.Clock.StartTime = DateTime.Now;
             Thread thread = new Thread(() => ThinkAndMove(player, copy, token));
             thread.IsBackground = true;

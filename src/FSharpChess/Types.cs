@@ -316,7 +316,7 @@ namespace FSharpChess
 
   /// <summary>
   /// A player's clock: time used on earlier turns, when the current turn started, and whether it
-  /// is running (Flag3).
+  /// is running (IsRunning).
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.RecordType)]
@@ -324,21 +324,21 @@ namespace FSharpChess
   {
     public TimeSpan TimeElapsed { get; set; }
     public DateTime StartTime { get; set; }
-    public bool Flag3 { get; set; }
+    public bool IsRunning { get; set; }
     public bool Flag4 { get; set; }
 
-    public PlayerClock(TimeSpan timeElapsed, DateTime startTime, bool flag3, bool flag4)
+    public PlayerClock(TimeSpan timeElapsed, DateTime startTime, bool isRunning, bool flag4)
     {
       this.TimeElapsed = timeElapsed;
       this.StartTime = startTime;
-      this.Flag3 = flag3;
+      this.IsRunning = isRunning;
       this.Flag4 = flag4;
     }
 
     /// <summary>
     /// The time used so far, the running turn included.
     /// </summary>
-    public TimeSpan TimeElapsedDisplay => this.Flag3 ? this.TimeElapsed + (DateTime.Now - this.StartTime) : this.TimeElapsed;
+    public TimeSpan TimeElapsedDisplay => this.IsRunning ? this.TimeElapsed + (DateTime.Now - this.StartTime) : this.TimeElapsed;
   }
 
   /// <summary>

@@ -727,7 +727,7 @@ namespace App.Support
         }
 
         /// <summary>
-        /// Orders clocks by TimeElapsed, then StartTime, then Flag3, then Flag4. A null obj makes this clock sort after
+        /// Orders clocks by TimeElapsed, then StartTime, then IsRunning, then Flag4. A null obj makes this clock sort after
         /// it and returns 1; this itself must not be null.
         /// </summary>
         internal static int ComparePlayerClocks(PlayerClock @this, PlayerClock obj, Unit unitVar)
@@ -744,8 +744,8 @@ namespace App.Support
                 {
                     return dateResult;
                 }
-                bool leftFlag = @this.Flag3;
-                bool rightFlag = obj.Flag3;
+                bool leftFlag = @this.IsRunning;
+                bool rightFlag = obj.IsRunning;
                 int flagResult;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {
@@ -797,8 +797,8 @@ namespace App.Support
                 {
                     return dateResult;
                 }
-                bool leftFlag = @this.Flag3;
-                bool rightFlag = objTemp.Flag3;
+                bool leftFlag = @this.IsRunning;
+                bool rightFlag = objTemp.IsRunning;
                 int flagResult;
                 if ((leftFlag ? 1 : 0) < (rightFlag ? 1 : 0))
                 {

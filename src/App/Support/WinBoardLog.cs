@@ -238,14 +238,14 @@ namespace FSharpChess
 
     internal static bool CapturesQueen(Move mv, Posn psn, Unit unitVar0)
     {
-      bool cu;
+      bool takesQueen;
       // A mvCapturedPiece of -1 is never used as an index into psn.Pcs, and such moves count as not taking a
       // queen.
       if (mv.mvCapturedPiece != -1)
-        cu = psn.Pcs[mv.mvCapturedPiece].Name == enmName.Queen;
+        takesQueen = psn.Pcs[mv.mvCapturedPiece].Name == enmName.Queen;
       else
-        cu = false;
-      return cu;
+        takesQueen = false;
+      return takesQueen;
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ namespace App.Support
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal static readonly int[] HistTotals;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static int NodeCount;
+        internal static int InitTrigger;
 
         /// <summary>
         /// All three tables start at zero. Until a slot has been counted, HistTot holds 0 there,
