@@ -110,8 +110,7 @@ namespace FSharpChess {
             else {
                 list = Ref.canattPBto[ord];
             }
-            bool result = HasEnemyPawnAlongOrder(psn, pccol, list);
-            return result;
+            return HasEnemyPawnAlongOrder(psn, pccol, list);
         }
 
         /// <summary>
@@ -194,18 +193,15 @@ namespace FSharpChess {
             else {
                 list = Ref.attsPBto[pc.Sq];
             }
-            bool result = HasDefenderOfKind(psn, pc, enmName.Pawn, list);
-            return result;
+            return HasDefenderOfKind(psn, pc, enmName.Pawn, list);
         }
 
         internal static bool IsDefendedOnDiagonals(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0) {
-            bool result = IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
-            return result;
+            return IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Bishop, Ref.raysB[pc.Sq].Head, Ref.raysB[pc.Sq].Tail);
         }
 
         internal static bool IsDefendedOnLines(Posn psn, Piece pc, FSharpRef<bool> DefendedByQ, Unit unitVar0) {
-            bool result = IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
-            return result;
+            return IsDefendedAlongRays(psn, pc, DefendedByQ, enmName.Rook, Ref.raysR[pc.Sq].Head, Ref.raysR[pc.Sq].Tail);
         }
 
         /// <summary>
@@ -680,8 +676,7 @@ namespace FSharpChess {
                     // The pawn-advance bonus grows as material comes off the board. With Wct + Bct =
                     // 0 it is scaled by 2, and with Wct + Bct = 16 it is scaled by 1.
                     index8 = index8 * ((32 - psn.Wct - psn.Bct) * 2) / 32;
-                    int score = num + index8 + PAttTotal + ri[pcFi];
-                    return score;
+                    return num + index8 + PAttTotal + ri[pcFi];
                 }
 
                 case enmName.Bishop: {
@@ -711,8 +706,7 @@ namespace FSharpChess {
                     int bishopSquVal = Eval.SumBishopSquares(sqrBishopA, free, sqrBishopA[pcsqr], 0);
                     // The mobility total is divided by 40 with integer truncation, e.g. 200 >> 2 =
                     // 50, and 50 / 10 = 5.
-                    int score = num + Eval.DefenderBonus(psn, pcid, null) + (bishopSquVal >> 2) / 10;
-                    return score;
+                    return num + Eval.DefenderBonus(psn, pcid, null) + (bishopSquVal >> 2) / 10;
                 }
 
                 case enmName.Knight: {
@@ -739,8 +733,7 @@ namespace FSharpChess {
                         num = num - 3;
                     }
 
-                    int score = num + Eval.DefenderBonus(psn, pcid, null);
-                    return score;
+                    return num + Eval.DefenderBonus(psn, pcid, null);
                 }
 
                 case enmName.Rook: {
@@ -783,8 +776,7 @@ namespace FSharpChess {
                     Eval.CollectRayMoves(psn, pccol, free2, 0, Ref.raysR[pcsqr].Head, Ref.raysR[pcsqr].Tail);
 
                     int rookSquVal = Eval.SumRookSquares(sqrRookA, free2, sqrRookA[pcsqr], 0);
-                    int score = num + Eval.DefenderBonus(psn, pcid, null) + (rookSquVal >> 2) / 10;
-                    return score;
+                    return num + Eval.DefenderBonus(psn, pcid, null) + (rookSquVal >> 2) / 10;
                 }
 
                 case enmName.Queen: {
@@ -802,8 +794,7 @@ namespace FSharpChess {
                     else {
                         num = num - Eval.DistanceToKing(psn, pcid, null);
                     }
-                    int score = num + Eval.DefenderBonus(psn, pcid, null);
-                    return score;
+                    return num + Eval.DefenderBonus(psn, pcid, null);
                 }
 
                 case enmName.King: {
@@ -1087,8 +1078,7 @@ namespace FSharpChess {
             if (psn.Scr != -1) {
                 // The cached score Scr is stored from the viewpoint of the side to move (PlayerToPlay), so it
                 // is negated when scoring for the other player.
-                int score = pr.prIsWhite == psn.PlayerToPlay.prIsWhite ? psn.Scr : -psn.Scr;
-                return score;
+                return pr.prIsWhite == psn.PlayerToPlay.prIsWhite ? psn.Scr : -psn.Scr;
             }
 
             int finalScore;

@@ -156,8 +156,7 @@ namespace FSharpChess
       // Uses the squares listed in Ref.movsK for kingsq, so the result is true only when the
       // opponent reaches all of them.
       FSharpList<int> kingMoves = Ref.movsK[kingsq];
-      bool result = AllSquaresAttacked(psn, pr, kingMoves);
-      return result;
+      return AllSquaresAttacked(psn, pr, kingMoves);
     }
 
     /// <summary>
