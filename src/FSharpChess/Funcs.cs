@@ -55,7 +55,7 @@ namespace FSharpChess
         {
             get
             {
-                return WinBoardLog.WinBoardListView1;
+                return WinBoardLog.LogListView;
             }
         }
 

@@ -17,7 +17,7 @@ namespace App.Support
     internal static Posn GamePosition;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly ListView WinBoardListView1;
+    internal static readonly ListView LogListView;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly ListView WinBoardListView;
@@ -35,7 +35,7 @@ namespace App.Support
     internal static readonly int MessageColumnIndex;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly Form WinBoardForm1;
+    internal static readonly Form LogForm;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal static readonly Form WinBoardForm;
@@ -107,7 +107,7 @@ namespace App.Support
       Funcs.colDir.Width = 29;
       Funcs.colMessage.Text = "Message";
       Funcs.colMessage.Width = 400;
-      WinBoardLog.WinBoardListView1 = Funcs.lvwWinBoard;
+      WinBoardLog.LogListView = Funcs.lvwWinBoard;
       WinBoardLog.WinBoardForm = new Form();
       Funcs.frmWinBoard.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
       Funcs.frmWinBoard.ClientSize = new System.Drawing.Size(500, 250);
@@ -117,7 +117,7 @@ namespace App.Support
       Funcs.frmWinBoard.Text = "WinBoard Message Log";
       // The log window opens minimized.
       Funcs.frmWinBoard.WindowState = FormWindowState.Minimized;
-      WinBoardLog.WinBoardForm1 = Funcs.frmWinBoard;
+      WinBoardLog.LogForm = Funcs.frmWinBoard;
       WinBoardLog.BoardPositionChanged = new FSharpEvent<Unit>();
       WinBoardLog.MessageReceived = new FSharpEvent<string>();
       WinBoardLog.MoveMade = new FSharpEvent<Move>();
